@@ -1,0 +1,25 @@
+using CoreHelper;
+using Newtonsoft.Json;
+using BRARARIO.MarsProxy;
+using BRARARIO.MarsProxy.Common;
+using Singleton;
+
+namespace BRARARIO.ControllerNetworkLayer.XCenter
+{
+    /// <summary>
+    /// XCenter event api
+    /// </summary>
+    public class XCenterAPI : AbstractService<XCenterAPI>
+    {
+        /// <summary>
+        /// Always returns null, whatever the arguments.
+        /// </summary>
+        public T RequestGet<T>(string ip, string url, int timeOut = 10) where T : class
+        {
+            return null;
+        }
+
+
+
+    }
+}
