@@ -124,7 +124,7 @@ namespace Commom.Helper
             frameworkElement.Measure(size);
             frameworkElement.SnapsToDevicePixels = true;
             // Lays the element out at the origin so it can be rendered at that size.
-            frameworkElement.Arrange(new Rect(new Point(0, 0), size));
+            frameworkElement.Arrange(new System.Windows.Rect(new Point(0, 0), size));
             return CreateElementScreeshot(frameworkElement, Convert.ToInt32(Math.Truncate(frameworkElement.ActualWidth * matrixtransform))
                                          , Convert.ToInt32(Math.Truncate(frameworkElement.ActualHeight * matrixtransform)));
         }

@@ -1,6 +1,7 @@
 using Common.Log;
 using Nova.DMLayer.Object.Program;
 using Nova.Xml;
+using SelnoTor.ModuleInfo;
 using System;
 using System.Diagnostics;
 

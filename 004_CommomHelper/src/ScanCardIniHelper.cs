@@ -1,5 +1,5 @@
 using Common.Log;
-using Nova.XmlFile;
+
 using System;
 using System.Collections.Generic;
 using System.Linq;

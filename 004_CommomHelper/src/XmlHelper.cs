@@ -665,6 +665,18 @@ namespace Commom.Helper
         }
 
         /// <summary>
+        /// The values of one attribute on each child element of the root element of an XML text.
+        /// </summary>
+        public static string[] GetXmlDogIdsByXml(string xml, string rootName, string attributeName)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            XmlNode root = doc.SelectSingleNode(rootName);
+            if (root == null) return new string[0];
+            return root.ChildNodes.OfType<XmlElement>().Where(e => e.HasAttribute(attributeName)).Select(e => e.GetAttribute(attributeName)).ToArray();
+        }
+
+        /// <summary>
         /// 通过Path获得xmlDocument对象
         /// </summary>
         /// <param name="xmlPath"></param>

@@ -28,5 +28,13 @@ namespace Common.Log
         Status = 4,
         //函数测试
         Test = 5,
+
+        // Names the callers use for the same levels.
+        ERROR = Error, error = Error, ERR = Error, 错误 = Error, Fatal = Error, Exception = Error,
+        NestedException = Error, Serious = Error, 严重 = Error, HIGH = Error, High = Error, 高 = Error,
+        ErrLog = Error, ErrMgr = Error, Web = Error, Level1 = Error, Leve_0 = Error, MustOperated = Error,
+        WARN = Warn, Warning = Warn, Warnning = Warn, 警告 = Warn, Level2 = Warn, MidLevelOperation = Warn,
+        DEBUG = Debug, LocalLog = Debug, 扫描卡 = Debug, Low = Debug,
+        INFO = Info, info = Info, Normal = Info, Nomal = Info, Tips = Info, Notify = Info, None = Info, Leve_3 = Info,
     }
 }

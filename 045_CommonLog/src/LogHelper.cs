@@ -241,6 +241,30 @@ namespace Common.Log
         }
 
         /// <summary>
+        /// 添加日志（提示级别）
+        /// </summary>
+        public static void WriteLog(string caption, string log)
+        {
+            WriteLog(caption, log, ErrLevel.Info);
+        }
+
+        /// <summary>
+        /// 在指定文件夹下添加日志
+        /// </summary>
+        public static void WriteLog(string caption, string log, ErrLevel errLevel, PathEnum pathEnum)
+        {
+            WriteLog(new MsgInfo() { Caption = caption, Content = log, ErrLevel = errLevel, FileNamePath = pathEnum });
+        }
+
+        /// <summary>
+        /// 添加异常输出（错误级别）
+        /// </summary>
+        public static void WriteLog(string caption, Exception ex)
+        {
+            WriteLog(caption, ex, ErrLevel.Error);
+        }
+
+        /// <summary>
         /// 在特定文件夹下写入日志
         /// </summary>
         /// <param name="msg">日志信息</param>

@@ -20,7 +20,22 @@ namespace Common.Log
         HotTemp = 3,
         RL = 4,
         GammaCorrect = 5,
-        MG20 = 6
+        MG20 = 6,
+        Log = 7,
+        Base = 8,
+        SystemException = 9,
+        Protocol = 10,
+        File = 11,
+        Debug = 12,
+        DeBug = Debug,
+        WinSvrLog = 13,
+        sys = 14,
+        User = 15,
+        Run = 16,
+        Send = 17,
+        None = Unknown,
+        CoolingFanLib = 18,
+        Controls = 19
     }
     
 }

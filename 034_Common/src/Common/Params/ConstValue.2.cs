@@ -3,6 +3,7 @@ using System.IO.Ports;
 using System.Windows;
 using Common.Log;
 using System.Collections.Concurrent;
+using System;
 using System.ComponentModel;
 
 namespace Common.Params
@@ -18,6 +19,33 @@ namespace Common.Params
 
         [Description("CreativePixels")]
         CreativePixels,
+
+        Creative = CreativePixels,
+
+        [Description("Receive")]
+        Receive,
+
+        [Description("IrregularApp")]
+        IrregularApp,
+
+        [Description("NormalGigMatrix")]
+        NormalGigMatrix,
+
+        [Description("XcEnd")]
+        XcEnd,
+    }
+
+    public static class AppTypeEnumExtensions
+    {
+        /// <summary>
+        /// The display name from the member's Description attribute, or its name.
+        /// </summary>
+        public static string Description(this AppTypeEnum appType)
+        {
+            var field = typeof(AppTypeEnum).GetField(appType.ToString());
+            var attribute = field == null ? null : (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+            return attribute?.Description ?? appType.ToString();
+        }
     }
 
     /// <summary>

@@ -19,6 +19,8 @@ namespace Common.Params
         /// Numbers follow declaration order: OrdinaryGamma 0, HDRGamma 1, HLGGamma 2. Add new
         /// members at the end.
         /// </summary>
-        HLGGamma
+        HLGGamma,
+
+        Simple
     }
 }

@@ -14,5 +14,7 @@ namespace Common.Params
         /// 10位视频源
         /// </summary>
         Bit10,
+
+        Simple,
     }
 }

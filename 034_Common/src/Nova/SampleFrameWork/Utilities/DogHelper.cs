@@ -7,6 +7,7 @@ using Frame.Utilities.Helper;
 using System.Management;
 using Common.Log;
 using Common.Params;
+using Commom.Helper;
 using FrameWork.GlobalCommon.CommonClass.Authorize;
 using Nova.Codec.KeyCodec;
 
@@ -345,7 +346,7 @@ namespace Nova.SampleFrameWork.Utilities
             Authorizing = licenseFile.LimitedModule;
             // On .NET Framework, Encoding.Default is the system ANSI code page, so the stored
             // bytes depend on the machine's regional settings.
-            var buff = Encoding.Default.GetBytes(Nova.ProductPlatform.Common.Helper.JsonHelper.ToJson(licenseFile));
+            var buff = Encoding.Default.GetBytes(Commom.Helper.JsonHelper.ToJson(licenseFile));
             DataFileKeyCodec.EncryptDatatoFile(buff, ConstPathValue.DefaultLicensePath);
 
             return loginState;

@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 using Common.ConfigAPPSet;
 using Nova.SampleFrameWork.Utilities;
 using System.Diagnostics;
-using Nova.ProductPlatform.Common.Helper;
+using Commom.Helper;
 using Nova.Codec.KeyCodec;
 using FrameWork.GlobalCommon.CommonClass.Authorize;
 

@@ -1,0 +1,9 @@
+namespace Nova.DMLayer.Common
+{
+    public enum ModuleDataDirectionType
+    {
+        Positive = 0,
+        LeftToRight,
+        TopToDown
+    }
+}

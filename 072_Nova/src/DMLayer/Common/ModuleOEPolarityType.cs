@@ -1,0 +1,8 @@
+namespace Nova.DMLayer.Common
+{
+    public enum ModuleOEPolarityType
+    {
+        Lowvalid = 0,
+        Positive
+    }
+}

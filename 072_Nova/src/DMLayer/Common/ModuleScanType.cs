@@ -1,0 +1,8 @@
+namespace Nova.DMLayer.Common
+{
+    public enum ModuleScanType
+    {
+        Static = 0,
+        One
+    }
+}

@@ -1,0 +1,13 @@
+namespace Nova.DMLayer.Object.ScanBoard
+{
+    /// <summary>
+    /// One HUB address of a receiving card: its original and current (mapped) address.
+    /// </summary>
+    public class HubMappingInfo
+    {
+        public int JXIndex { get; set; }
+        public int OriginalAddress { get; set; }
+        public int CurrentAddress { get; set; }
+        public bool IsShowAddress { get; set; }
+    }
+}

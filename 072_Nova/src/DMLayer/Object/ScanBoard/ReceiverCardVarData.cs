@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Nova.DMLayer.Object.ScanBoard
+{
+    /// <summary>
+    /// Receiving-card data kept by the program beside the card's own parameters.
+    /// </summary>
+    public class ReceiverCardVarData
+    {
+        public List<HubMappingInfo> HubMappingInfos { get; set; } = new List<HubMappingInfo>();
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Nova.SampleFrameWork.Utilities
+{
+    /// <summary>
+    /// A chip of the support list: its hex code and, per frame-rate framework version ("V2.1"...),
+    /// whether the card supports it.
+    /// </summary>
+    public class IniChipInfo
+    {
+        public string ChipCode { get; set; }
+        public Dictionary<string, bool> FieldFreqAdaps { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Model
+{
+    /// <summary>
+    /// One entry of the hardware list file (ArrayOfHardwareInfo).
+    /// </summary>
+    public class HardwareInfo
+    {
+    }
+}
