@@ -55,168 +55,24 @@ namespace Nova.GigabitController
         /// </summary>
         private const int DELAYTIME = 500; 
         private const int DELAYCYCTIME = 30;
-        /// <summary>
-        /// 10 * 1000 = 10 000, passed as the interval argument of OpenMonitorFunc.
-        /// </summary>
-        private const int REGISTER_TO_SERVER_INTERVAL = 10*1000;
 
         #endregion
 
         #region 变量定义
-        /// <summary>
-        /// Classic test tool path, relative to the startup folder.
-        /// </summary>
-        private string PLUG_IN_PATH = Application.StartupPath + "\\SyveTra TestTools\\SyveTra TestTools.exe";
-        // 新测试工具路径
-        private string NEWPLUG_IN_PATH_64 = Application.StartupPath + ConstValue.NEW_TESTTOOL_64_PATH;
-        private string NEWPLUG_IN_PATH_32 = Application.StartupPath + ConstValue.NEW_TESTTOOL_32_PATH;
 
-        /// <summary>
-        /// 服务程序的代理
-        /// </summary>
-        private ILCTServerBaseProxy _proxy;
         /// <summary>
         /// 选中的异步发送卡设备信息
         /// </summary>
         public SyveTra.GigabitSystem.UI.AsyncDeviceInfo SelectDeviceInfo;
         /// <summary>
-        /// 标识灯箱数据访问对象
-        /// </summary>
-        private ModuleCabinetDataBase _moduleCabinetDB = null;
-        /// <summary>
-        /// 是否是演示模式
-        /// </summary>
-        private bool _isDemoMode;
-        /// <summary>
-        /// 复合屏配置文件监控
-        /// </summary>
-        private CombineDisplayFileWatcher _combineFileMonitorWatcher;
-        /// <summary>
-        /// 本地串口匹配
-        /// </summary>
-        private SerialPortMatch _serialPortMatch;
-        /// <summary>
-        /// 复合屏的串口SN
-        /// </summary>
-        private Dictionary<string, string> _commPortSNDic;
-        /// <summary>
-        /// 所有的串口对应的所有的屏幕显示信息
-        /// </summary>
-        private Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic;
-
-        /// <summary>
-        /// 多功能卡管理
-        /// </summary>
-        private Frm_FuncCardManagement _frmFuncCard;
-        /// <summary>
-        /// 监控器
-        /// </summary>
-        private UC_ErrInfo _uc_MonitorInfo;
-        /// <summary>
-        /// 点检UI
-        /// </summary>
-        private FrmPointDetect _frmPointDetect = null;
-        /// <summary>
-        /// 当前软件的配置信息
-        /// </summary>
-        private ProgramConfig _programConfig;
-        /// <summary>
-        /// 启动测试工具时，需要设置的当前系统类型
-        /// </summary>
-        private SystemType _curSystemType;
-        /// <summary>
-        /// 语言表
-        /// </summary>
-        private Hashtable _hsLangTable;
-        /// <summary>
-        /// 按键操作的锁状态
-        /// </summary>
-        private int _stripBtLockState;
-        /// <summary>
         /// 设置的本地化软件界面的字体
         /// </summary>
         private Font _softwareFont = new Font("Microsoft YaHei", (float)12);
-
-        private bool _isNoHardware = false;
 
         /// <summary>
         /// Monitor-open retries so far. Reset to 0 when the final result is handled.
         /// </summary>
         private int tryCount = 0;
-        /// <summary>
-        /// 测试工具按键
-        /// </summary>
-        private ToolStripButton toolStripButtonTestTool;
-        private Font _enFont = new Font("Segoe UI", (float)12); 
-        #region 点检界面静态数据
-
-        /// <summary>
-        /// 所有的串口对应的所有的屏幕显示信息
-        /// </summary>
-        public Dictionary<string, List<ILEDDisplayInfo>> AllCommPortLedDisplayDic { get; set; }
-
-        /// <summary>
-        /// 物理屏列表
-        /// </summary>
-        public List<PhysicalDisplayInfo> PhyDisplayInfoList { get; set; }
-
-        #endregion
-
-        /// <summary>
-        /// 冗余备份状态
-        /// </summary>
-        private Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic;
-        /// <summary>
-        /// 主程序启动的监控外的其他进程列表
-        /// </summary>
-        private List<Process> _myStartProcessList;
-        /// <summary>
-        /// 应用程序支持的多语言协议翻译文件
-        /// </summary>
-        private string _protocalLangFile;
-        /// <summary>
-        /// 多功能卡语言文件
-        /// </summary>
-        private string _frmFuncCardLangFile;
-        /// <summary>
-        /// 点检语言文件
-        /// </summary>
-        private string _frmPointDetectLangFile;
-
-        /// <summary>
-        /// 测试工具的语言设置标志
-        /// </summary>
-        private string _testToolsLangFlag;
-
-        /// <summary>
-        /// lf视频控件的语言文件
-        /// </summary>
-        private string _frm_VideoControl;
-
-        /// <summary>
-        /// 芯片信息
-        /// </summary>
-        private Dictionary<ChipType, ChipInfo> _chipInherentPropertyDict;
-
-        /// <summary>
-        /// 是否关闭显示调节控件 
-        /// </summary>
-        private bool _isColseDisplayAdjustment = false;
-
-        /// <summary>
-        /// 用户登录的基本信息
-        /// </summary>
-        private UserLoginInfo _userLoginInfo;
-        //Version
-        private string _productCompany;
-        private string _productCopyRight;
-        private string _companyURLAddress;
-
-        /// <summary>
-        /// 1 selects the new test tool, any other value the classic one. Set from the TestToolType
-        /// setting on each click.
-        /// </summary>
-        private int TestToolSetType;
         #endregion
 
         #region 1-0-1 进入视频

@@ -50,18 +50,12 @@ namespace Nova.GigabitController
     /// </summary>
     public partial class FormMain : Form, ILCTFunctionForm
     {
-        /// <summary>
-        /// 启动程序时屏的屏幕信息
-        /// </summary>
-        public List<ILEDDisplayInfo> LEDDisplayInfoList { get; set; }
-
         #region 变量定义
         /// <summary>
         /// The event starts signalled, so the first WaitOne returns at once.
         /// </summary>
         private static AutoResetEvent autoResetEvent = new AutoResetEvent(true);
 
-        private ILCTServerBaseProxy _proxy = null;
         private static String APPLICATION_LANG_PATH = AppDomain.CurrentDomain.BaseDirectory + "\\Lang\\";
         public static bool IsPingBossReloadShow = false;
         /// <summary>
@@ -237,22 +231,6 @@ namespace Nova.GigabitController
         #endregion
 
         #region 属性
-
-        private ScanBoardProperty _scanBoardProp = null;
-
-        private SaveDataToHWInfo _saveDataToHWInfo = null;
-
-        /// <summary>
-        /// This is keyed by port name and holds the displays reached through that port.
-        /// </summary>
-        private Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic = new Dictionary<string, List<ILEDDisplayInfo>>();
-
-        /// <summary>
-        /// 异步设备冗余信息
-        /// </summary>
-        private Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic = new Dictionary<string, List<SenderRedundancyInfo>>();
-
-        private string _selectedPortName = "";
 
         /// <summary>
         /// This maps a screen index in LEDDisplayInfoList to the brightness percent (0 to 100) read

@@ -498,11 +498,6 @@ namespace Nova.GigabitController
         private int AutoRefreshMaxCount = 3;
         private int RefreshInterval = 3000;
 
-        /// <summary>
-        /// Initialized non-null, so the null check in SelectedPortName matters only if the field is
-        /// reassigned.
-        /// </summary>
-        private Dictionary<int, int> lastscreenLum = new Dictionary<int, int>();
         private void FormMain_Load(object sender, EventArgs e)
         {
             try

@@ -217,8 +217,6 @@ namespace Nova.GigabitController
 
         }
 
-        delegate void ChangeDeviceListDele(Dictionary<string, EquipmentInfo> equipmentTable);
-        
         /// <summary>
         /// 改变设备
         /// </summary>
@@ -513,9 +511,6 @@ namespace Nova.GigabitController
         /// <param name="Button"></param>
         /// <param name="messageType"></param>
         /// <returns></returns>
-        delegate DialogResult ShowCustomMessageBoxDele(
-            Form parent, string sMsg, string sTitle, MessageBoxButtons Button, MessageBoxIconType messageType);
-
         private DialogResult ShowCustomMessageBox(Form parent, string sMsg, string sTitle, MessageBoxButtons Button,
                                                   MessageBoxIconType messageType)
         {
@@ -533,8 +528,6 @@ namespace Nova.GigabitController
         }
 
         #region 进度条窗口控制
-
-        delegate void ShowProcessFormDele(string msg, bool isShowCancelButton);
 
         /// <summary>
         /// 显示进度条窗口
@@ -563,8 +556,6 @@ namespace Nova.GigabitController
                 Invoke(sps, msg, isShowCancelButton);
             }
         }
-
-        delegate void CloseProcessFormDele();
 
         /// <summary>
         /// 关闭进度条窗口

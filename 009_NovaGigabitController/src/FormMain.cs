@@ -134,8 +134,6 @@ namespace Nova.GigabitController
         public static extern int SetWindowPos(int hWnd, int hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags);
 
         private BaseDataManager.Mode.ScanBorad.ScanBoardCardVer scanBoardCardVer;
-        private const int DELAYTIME = 500;
-        private const int DELAYCYCTIME = 30;
 
         /// <summary>
         /// Windows sends this message when a window of another application is activated or
@@ -282,11 +280,6 @@ namespace Nova.GigabitController
         private int _curReadModulationIndex;
         #endregion
         #region menuItem对应的Form的指针
-
-        /// <summary>
-        /// 单屏对象
-        /// </summary>
-        public AsyncDeviceInfo SelectDeviceInfo;
 
         /// <summary>
         /// 模组柜数据库
@@ -481,10 +474,6 @@ namespace Nova.GigabitController
         /// </summary>
         private int _stripBtLockState;
         /// <summary>
-        /// 启用窗体前窗体关闭的时候使用
-        /// </summary>
-        private int _closeFormLockState;
-        /// <summary>
         /// 启用窗体前的窗体
         /// </summary>
         private Form _curForm = null;
@@ -503,10 +492,6 @@ namespace Nova.GigabitController
         private int _otherDeviceCount;
         #endregion
 
-        /// <summary>
-        /// 重新设置软件字体
-        /// </summary>
-        private Font _softwareFont;
         /// <summary>
         /// 当前显示的故障框
         /// </summary>
@@ -552,10 +537,6 @@ namespace Nova.GigabitController
         /// </summary>
         private SyveTra.Ncp.Manager.DataFromScannerForNcp _readFromScannerForNcp;
 
-        /// <summary>
-        /// 读取电源序号的次数
-        /// </summary>
-        private int tryCount;
         private TimePointDetectInfo _timePointDetectInfo;
         private ILEDDisplayInfo _oneLedDisplayInfo;
         /// <summary>
