@@ -37,4 +37,17 @@ namespace Common.Log
         DEBUG = Debug, LocalLog = Debug, 扫描卡 = Debug, Low = Debug,
         INFO = Info, info = Info, Normal = Info, Nomal = Info, Tips = Info, Notify = Info, None = Info, Leve_3 = Info,
     }
+
+    public static class ErrLevelExtensions
+    {
+        private static readonly string[] srNames = { "Error", "Warn", "Debug", "Info", "Status", "Test" };
+
+        /// <summary>
+        /// The level's own name, whichever of its synonyms was used: "Error" for ERROR or Fatal.
+        /// </summary>
+        public static string Name(this ErrLevel level)
+        {
+            return (int)level >= 0 && (int)level < srNames.Length ? srNames[(int)level] : level.ToString();
+        }
+    }
 }

@@ -219,7 +219,7 @@ namespace Common.Log
             if(AllowLog.ToLower()=="no") return;
             // The filter matches one level, not a threshold. For example, "warn" passes warnings
             // and drops errors.
-            if (exceptionTxt != null && (AllowLog.ToLower() == "all" || AllowLog.ToLower() == exceptionTxt.ErrLevel.ToString().ToLower()))
+            if (exceptionTxt != null && (AllowLog.ToLower() == "all" || AllowLog.ToLower() == exceptionTxt.ErrLevel.Name().ToLower()))
             {
                 lock (srExceptionStringQueue)
                 {

@@ -27,7 +27,7 @@ namespace Common.Log
         Protocol = 10,
         File = 11,
         Debug = 12,
-        DeBug = Debug,
+        DeBug = 20,
         WinSvrLog = 13,
         sys = 14,
         User = 15,

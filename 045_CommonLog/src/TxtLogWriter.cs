@@ -26,7 +26,7 @@ namespace Common.Log
         /// <param name="err">日志级别</param>
         private void VtLog(string text, ErrLevel err)
         {
-            string logFile = mLogFile + "_" + err.ToString() + ".log";
+            string logFile = mLogFile + "_" + err.Name() + ".log";
             if (File.Exists(logFile))
             {
                 FileInfo fileInfo1 = new FileInfo(logFile);
@@ -78,7 +78,7 @@ namespace Common.Log
             // <day>\Error_Error.log.
             if (model.FileNamePath != PathEnum.Unknown)
                 logPath = logPath + "\\" + model.FileNamePath.ToString();
-            else mLogFile = model.ErrLevel.ToString();
+            else mLogFile = model.ErrLevel.Name();
 
             if (!Directory.Exists(logPath))
             {

@@ -1,16 +1,14 @@
-using System.Windows;
-
 namespace LangStrResource
 {
     /// <summary>
-    /// Language strings: the text for a key from the loaded language resources, or the default
+    /// Language strings: the text for a key from the current language's tables, or the default
     /// text when the key has none.
     /// </summary>
     public static class ModeBase
     {
         public static string GetLangStrEx(string defaultText, string key)
         {
-            return Application.Current?.TryFindResource(key) as string ?? defaultText;
+            return key != null && LangParamsValue.Instance.Strings.TryGetValue(key, out string text) ? text : defaultText;
         }
 
         public static string GetResource(string key, string defaultText)
