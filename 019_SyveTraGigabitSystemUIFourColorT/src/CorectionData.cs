@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using SyveTra.CorrectionProtocol;
-using Nova.Control.ScreenView;
 using SyveTra.GigabitSystem.Common;
 
 namespace SyveTra.GigabitSystem.UI.FourColorTopology

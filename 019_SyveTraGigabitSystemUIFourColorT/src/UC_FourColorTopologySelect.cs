@@ -9,8 +9,6 @@ using System.Reflection;
 using Nova.Control;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.CorrectionProtocol;
-using SyveTra.LctCommon;
-using Nova.Equipment.Protocol.TGProtocol;
 using SyveTra.GigabitSystem.Log;
 
 
@@ -40,7 +38,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                 _owner = owner;
             }
 
-            public bool PreFilterMessage(ref Message m)
+            public bool PreFilterMessage(ref System.Windows.Forms.Message m)
             {
                 // Only wheel messages are inspected; once the owner is disposed, every message
                 // passes through untouched.

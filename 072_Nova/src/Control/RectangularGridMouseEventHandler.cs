@@ -1,0 +1,4 @@
+namespace Nova.Control
+{
+    public delegate void RectangularGridMouseEventHandler(object sender, RectangularGridMouseEventArgs e);
+}
