@@ -1,0 +1,4 @@
+namespace SyveTra.Message.Client
+{
+    public delegate void ConnectEquipmentEventHandler(object sender, ConnectEquipmentEventArgs e);
+}
