@@ -11,6 +11,8 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models
         /// <summary>
         /// Failed is a recognition result, not a mode; it has no MultiBatchMode counterpart.
         /// </summary>
-        Failed = 3 // 说明：识别失败
+        Failed = 3, // 说明：识别失败
+        AutoRoute = AllFourColor,
+        Select = Mixed
     }
 }

@@ -10,6 +10,8 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models
         /// FourColor has the same value, 1, as the four-color mbc_color_mode in
         /// FourColorCoefCalculator.
         /// </summary>
-        FourColor = 1  // 说明：四色补偿
+        FourColor = 1,  // 说明：四色补偿
+        Manual3Color = ThreeColor,
+        Auto4Color = FourColor
     }
 }

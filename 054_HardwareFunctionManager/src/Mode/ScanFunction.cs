@@ -399,6 +399,11 @@ namespace HardwareFunctionManager.Mode
         /// <summary>
         /// 未定义
         /// </summary>
-        UnKnow = 0xFFFF
+        UnKnow = 0xFFFF,
+
+        /// <summary>
+        /// 四色多批次 (018's name for FourColorMultipleBatches)
+        /// </summary>
+        STSFG = FourColorMultipleBatches
     }
 }

@@ -464,7 +464,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI.Controls
                 _owner = owner;
             }
 
-            public bool PreFilterMessage(ref Message m)
+            public bool PreFilterMessage(ref System.Windows.Forms.Message m)
             {
                 // Every wheel message in the application passes through here. The roller acts only
                 // when the pointer is over it and it is enabled and visible.
@@ -501,7 +501,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI.Controls
                 _owner = owner;
             }
 
-            public bool PreFilterMessage(ref Message m)
+            public bool PreFilterMessage(ref System.Windows.Forms.Message m)
             {
                 // Watches button-up in any window, including non-client areas. It always returns
                 // false, so the message still reaches its target.
