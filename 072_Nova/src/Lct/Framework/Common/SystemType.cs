@@ -1,0 +1,43 @@
+namespace Nova.Lct.Framework.Common
+{
+    /// <summary>
+    /// Working mode of the program and of the device service connection.
+    /// The code names one mode several ways; the synonyms share one value so that every
+    /// test of the mode holds whichever name it was set under.
+    /// </summary>
+    public enum SystemType
+    {
+        /// <summary>Local synchronous system: the program talks to the sending cards through the device service.</summary>
+        Control = 0,
+        GIGABIT_CTRLSEND = Control,
+        UniqueVersion = Control,
+        Normal = Control,
+        SynchronousSystem = Control,
+        Common = Control,
+        Global = Control,
+        LED = Control,
+        ETHERNET = Control,
+
+        /// <summary>Demonstration mode: no device, the demo proxy answers.</summary>
+        DEMO = 1,
+        Demo = DEMO,
+        DemoSystem = DEMO,
+        Demonstrate = DEMO,
+        Office = DEMO,
+        CtrlBox = DEMO,
+
+        /// <summary>Asynchronous (player) devices.</summary>
+        Async = 2,
+        AsynchronousSystem = Async,
+        Professor = Async,
+
+        /// <summary>Networked version: the device service runs on another host (IP and port).</summary>
+        NetVersion = 3,
+        /// <summary>Factory test proxy.</summary>
+        TestFactory = 4,
+        Professional = 5,
+        LedCabinet = 6,
+        Colorlight = 7,
+        Publishing = 8,
+    }
+}

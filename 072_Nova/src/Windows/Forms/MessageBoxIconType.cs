@@ -1,0 +1,12 @@
+namespace Nova.Windows.Forms
+{
+    /// <summary>Icon of a <see cref="CustomMessageBox"/>; Warn and Warning are one icon.</summary>
+    public enum MessageBoxIconType
+    {
+        Information = 0,
+        Question = 1,
+        Warning = 2,
+        Warn = Warning,
+        Error = 3,
+    }
+}

@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using SyveTra.GigabitSystem.Common.HardwareInfo;
+
+namespace SyveTra.GigabitSystem.Common
+{
+    /// <summary>
+    /// Conversions and small helpers shared by the windows: language table lookups, a delay
+    /// that keeps the window responsive, and device model classification.
+    /// </summary>
+    public static class CustomTransform
+    {
+        /// <summary>
+        /// Looks a text up in a language table. True only when the table holds the key with a
+        /// string value; otherwise value is empty and the caller uses its own default text.
+        /// </summary>
+        public static bool GetLanguageString(string key, Hashtable langTable, out string value)
+        {
+            value = string.Empty;
+            if (langTable == null || key == null || !langTable.ContainsKey(key))
+            {
+                return false;
+            }
+            value = langTable[key] as string;
+            if (value == null)
+            {
+                value = string.Empty;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>The text of the key, or defaultValue when it is missing or empty.</summary>
+        public static string GetLanguageStringDefault(string key, Hashtable langTable, string defaultValue)
+        {
+            string value;
+            if (GetLanguageString(key, langTable, out value) && !string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
+            return defaultValue;
+        }
+
+        /// <summary>
+        /// Waits about totalMs milliseconds in cycles steps, handling window messages between
+        /// steps so the UI stays responsive.
+        /// </summary>
+        public static void Delay(int totalMs, int cycles)
+        {
+            if (cycles <= 0)
+            {
+                cycles = 1;
+            }
+            int step = Math.Max(0, totalMs / cycles);
+            Stopwatch sw = Stopwatch.StartNew();
+            for (int i = 0; i < cycles && sw.ElapsedMilliseconds < totalMs; i++)
+            {
+                Thread.Sleep(step);
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// Device kind of a model ID: the card type named in config\HardwareInfo.xml, else the
+        /// model ID itself when it names a kind, else TSUnknowCard.
+        /// </summary>
+        public static NSCardType ModelIdToNSCarType(int modelId)
+        {
+            HardwareInfo.HardwareInfo info = HardwareInfoList.GetHardwareInfo(modelId);
+            NSCardType type;
+            if (info != null && !string.IsNullOrEmpty(info.CardType)
+                && Enum.TryParse(info.CardType, out type) && Enum.IsDefined(typeof(NSCardType), type))
+            {
+                return type;
+            }
+            if (Enum.IsDefined(typeof(NSCardType), modelId))
+            {
+                return (NSCardType)modelId;
+            }
+            return NSCardType.TSUnknowCard;
+        }
+
+        /// <summary>Controller systems (sending controllers, distributors, function-card controllers).</summary>
+        public static bool IsSystemController(NSCardType cardType)
+        {
+            return cardType == NSCardType.ControlSystem
+                || cardType == NSCardType.Distibutor
+                || cardType == NSCardType.FuncCardControlSystem;
+        }
+
+        /// <summary>Whether the device of this model ID is a controller system.</summary>
+        public static bool IsSystemController(int modelId)
+        {
+            return IsSystemController(ModelIdToNSCarType(modelId));
+        }
+
+        /// <summary>Taurus (TU) multimedia players: asynchronous devices handled as controllers.</summary>
+        public static bool IsTUDevice(NSCardType cardType)
+        {
+            return cardType == NSCardType.TB60;
+        }
+
+        /// <summary>Synchronous devices: every known model that is not asynchronous.</summary>
+        public static bool IsSyncDevice(NSCardType cardType)
+        {
+            if (cardType == NSCardType.UnInit || cardType == NSCardType.CARD_None || cardType == NSCardType.TSUnknowCard)
+            {
+                return false;
+            }
+            return !HardwareInfoList.IsAsynchronous((int)cardType) || IsTUDevice(cardType);
+        }
+
+        /// <summary>Whether a screen configuration can be made for this model.</summary>
+        public static bool IsSupportScreenConfig(int modelId)
+        {
+            NSCardType type = ModelIdToNSCarType(modelId);
+            return IsSystemController(type) || IsTUDevice(type) || type == NSCardType.TV;
+        }
+
+        /// <summary>Whether the screen configuration is saved to the hardware for this device.</summary>
+        public static bool IsSaveScreenCfgToHW(NSCardType cardType)
+        {
+            return IsSystemController(cardType) || IsTUDevice(cardType);
+        }
+
+        /// <summary>Display name of a device kind (the language table of ConstValue.LangType is not needed: names are product names).</summary>
+        public static string GetDeviceTypeLanguage(NSCardType cardType)
+        {
+            return cardType.ToString();
+        }
+    }
+}
