@@ -861,7 +861,7 @@ namespace Nova.GigabitController
                     foreach (string key in _proxy.EquipmentTable.Keys)
                     {
                         ushort moduleID = _proxy.EquipmentTable[key].ModuleID;
-                        if (HardwareInfo.HardwareInfoList.IsAsynchronous(moduleID) && !CustomTransform.IsTUDevice(CustomTransform.ModelIdToNSCarType(moduleID)))
+                        if (SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous(moduleID) && !CustomTransform.IsTUDevice(CustomTransform.ModelIdToNSCarType(moduleID)))
                         {
                             noAsynSender = false;
                             break;

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 
-using Nova.Drawing.FontAdjuster;
+using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Hardware;
 using SyveTra.GigabitSystem.ModuleCabinetDataBase;
@@ -44,7 +44,7 @@ using SyveTra.DT.UI.MultiBatchControls.FourColorMultiBatch;
 using ImagequalityEngine;
 using Nova.GigabitController.ProgramInnerData;
 using MonitorClient;
-using Nova.Control.CrystalButton;
+using Nova.Control;
 using SyveTra.GigabitSystem.BatchLoadProgram;
 using SyveTra.GigabitSystem.Transform;
 using Nova.Control.TreeViewEx;

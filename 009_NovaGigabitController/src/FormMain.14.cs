@@ -39,7 +39,7 @@ using SyveTra.GigabitSystem.Log;
 using static SyveTra.GigabitSystem.UI.FrmCloudKey;
 using static SyveTra.GigabitSystem.UI.FrmShowAIScreenData;
 using SyveTra.GigabitSystem.CloudServerManager.DTO;
-using Nova.Drawing.FontAdjuster;
+using Nova.Drawing;
 using SyveTra.GigabitSystem.BlackScreenSleep;
 using LoginWithMonitorServer;
 using SyveTra.GigabitSystem.UI.MultiCabinetConfigManager;

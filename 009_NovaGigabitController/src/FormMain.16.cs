@@ -1,6 +1,6 @@
 using LCT.Utils.Global.Info;
 using Nova.Control;
-using Nova.Drawing.FontAdjuster;
+using Nova.Drawing;
 using Nova.GigabitController.Bll;
 using SyveTra.GigabitSystem.AccessDataOperate;
 using SyveTra.GigabitSystem.CommonInfoAccessor;

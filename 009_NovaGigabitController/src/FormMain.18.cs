@@ -37,7 +37,6 @@ using SyveTra.Message.Client;
 using Nova.Lct.Framework.Utilities.Serialize;
 using SyveTra.GigabitSystem.Setting;
 using SyveTra.GigabitSystem.HardwareFiles;
-using Nova.Diagnostics.ExceptionHandle.Handler;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.DisplayPointDetect;
 using Assistant = SyveTra.GigabitSystem.Assistant;

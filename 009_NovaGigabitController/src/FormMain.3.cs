@@ -72,7 +72,7 @@ namespace Nova.GigabitController
 						_reRegisterTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerRegisterToServerCallBack), null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 						// Set before the proxy is initialised and registered so device state
 						// queries can already tell asynchronous models apart.
-						DeviceStateQuerier.VerifyModelIDIsAsync = (modelid) => { return HardwareInfo.HardwareInfoList.IsAsynchronous(modelid); };
+						DeviceStateQuerier.VerifyModelIDIsAsync = (modelid) => { return SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous(modelid); };
 						{
 							initalizeProxy(SystemType.GIGABIT_CTRLSEND);
 							Application.DoEvents();
@@ -210,7 +210,7 @@ namespace Nova.GigabitController
 					{
 						//加载硬件配置文件
 						if (
-							!HardwareInfo.HardwareInfoList.ReadFromFile(
+							!SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.ReadFromFile(
 								Application.StartupPath + "\\config\\HardwareInfo.xml"))
 						{
 							// The message box must be shown on the UI thread. Invoke blocks this

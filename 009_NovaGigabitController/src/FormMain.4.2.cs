@@ -249,7 +249,7 @@ namespace Nova.GigabitController
                         {
                             if (_quickScreenConfig.ServerProxy.EquipmentTable.ContainsKey(_quickScreenConfig.SelectedPortName))
                             {
-                                if (HardwareInfo.HardwareInfoList.IsAsynchronous((int)_quickScreenConfig.ServerProxy.EquipmentTable[_quickScreenConfig.SelectedPortName].ModuleID))
+                                if (SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous((int)_quickScreenConfig.ServerProxy.EquipmentTable[_quickScreenConfig.SelectedPortName].ModuleID))
                                 {
                                     _ledScreenConfig.isTheAsynchronous = true;
                                 }

@@ -1,7 +1,7 @@
 #region using
 
 using Nova.Control;
-using Nova.Control.CrystalButton;
+using Nova.Control;
 using Nova.Control.ModuleCabinetControl;
 using Nova.Drawing;
 using Nova.FuncCard.HWPointDetect;
@@ -225,7 +225,7 @@ namespace Nova.GigabitController
 
                     Interlocked.Exchange(ref _stripBtLockState, 0);
                 }
-                else if (_hwCardType == HWCardType.HW_TVCARD_RecvCard)
+                else if (_hwCardType == NSCardType.HW_TVCARD_RecvCard)
                 {
                     //电视卡：显示亮灯调试界面
                     if ((_ledDisplayInfoList != null) && (_ledDisplayInfoList.Count == 1) && _ledDisplayInfoList[0] is ComplexLEDDisplayInfo)
@@ -342,7 +342,7 @@ namespace Nova.GigabitController
                     SystemLogCtrl.Info("接收卡页签状态" + _curScanBdState.ToString());
 
                     // These values overwrite anything DeviceInfoOpreate left for an X3 card.
-                    if (_hwCardType == HWCardType.DEV_SCAN_BD_X3)
+                    if (_hwCardType == NSCardType.DEV_SCAN_BD_X3)
                     {
                         if (_senderProp != null)
                         {
@@ -360,7 +360,7 @@ namespace Nova.GigabitController
                         && frmConfig.ServerProxy.EquipmentTable != null
                         && frmConfig.ServerProxy.EquipmentTable.ContainsKey(frmConfig.SelectedPortName))
                     {
-                        if (HardwareInfo.HardwareInfoList.IsAsynchronous((int)frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
+                        if (SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous((int)frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
                         {
                             isAsynchronous = true;
                         }

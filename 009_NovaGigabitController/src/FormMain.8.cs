@@ -4,7 +4,7 @@ using LCT.ICSharpCode.SharpZipLib.Zip;
 using Nova.CASession;
 using Nova.CASession.Log;
 using Nova.CWrapperController;
-using Nova.Drawing.FontAdjuster;
+using Nova.Drawing;
 using Nova.General.DataSecretary;
 using Nova.General.FileDownload;
 using SyveTra.ChipToolCore;
@@ -39,7 +39,7 @@ using LCTServerBaseProxy;
 using Microsoft.Win32;
 using Models;
 using NcpManager;
-using Nova.Control.CrystalButton;
+using Nova.Control;
 using Nova.Control.ModuleCabinetControl;
 using Nova.CWrapperController.LCT.CommonBusiness;
 using Nova.FuncCard.Management;
@@ -268,7 +268,7 @@ namespace Nova.GigabitController
                     string mPuidSN = _proxy.EquipmentTable[e.Comport].FirstSenderSN;
                     // Scan-board update tracking only applies to asynchronous modules that report
                     // a first sender serial number. Other hardware just has monitoring paused.
-                    if (HardwareInfo.HardwareInfoList.IsAsynchronous(moduleId))
+                    if (SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous(moduleId))
                     {
                         if (!string.IsNullOrEmpty(mPuidSN))
                         {
@@ -291,7 +291,7 @@ namespace Nova.GigabitController
                 {
                     ushort moduleId = _proxy.EquipmentTable[e.Comport].ModuleID;
                     string mPuidSN = _proxy.EquipmentTable[e.Comport].FirstSenderSN;
-                    if (HardwareInfo.HardwareInfoList.IsAsynchronous(moduleId))
+                    if (SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous(moduleId))
                     {
                         if (!string.IsNullOrEmpty(mPuidSN))
                         {
@@ -758,7 +758,7 @@ namespace Nova.GigabitController
             {
                 // Only the asynchronous system shows a count and a server status. For other system
                 // types, nothing changes.
-                if (_curSystemType == Common.SystemType.AsynchronousSystem)
+                if (_curSystemType == Nova.Lct.Framework.Common.SystemType.AsynchronousSystem)
                 {
                     label_AsynTypeCountInfo.Text = "0";
                     string tempValue = string.Empty;
@@ -789,7 +789,7 @@ namespace Nova.GigabitController
                 // If the system type is neither synchronous, demo nor asynchronous, these stay
                 // empty and the group box and type label are cleared.
                 string tmpGroupInfo = string.Empty, tmpSysType = string.Empty, tmpConnectStatus = string.Empty, tmpProcssNo = string.Empty;
-                if (_curSystemType == Common.SystemType.SynchronousSystem || _curSystemType == Common.SystemType.DemoSystem)
+                if (_curSystemType == Nova.Lct.Framework.Common.SystemType.SynchronousSystem || _curSystemType == Nova.Lct.Framework.Common.SystemType.DemoSystem)
                 {
                     if (!CustomTransform.GetLanguageString("SynSystemConnectInfo", _hsLangTable, out tmpGroupInfo))
                     {
@@ -802,7 +802,7 @@ namespace Nova.GigabitController
                     panel_Syn.Visible = true;
                     panel_Asyn.Visible = false;
                     string tempStr = "";
-                    if (_curSystemType == Common.SystemType.DemoSystem)
+                    if (_curSystemType == Nova.Lct.Framework.Common.SystemType.DemoSystem)
                     {
                         if (!CustomTransform.GetLanguageString("ExitDemoMode", _hsLangTable, out tempStr))
                         {
@@ -819,7 +819,7 @@ namespace Nova.GigabitController
                         ToolStripMenuItem_enterDemo.Text = tempStr;
                     }
                 }
-                else if (_curSystemType == Common.SystemType.AsynchronousSystem)
+                else if (_curSystemType == Nova.Lct.Framework.Common.SystemType.AsynchronousSystem)
                 {
                     if (!CustomTransform.GetLanguageString("AsynSystemConnectInfo", _hsLangTable, out tmpGroupInfo))
                     {

@@ -36,7 +36,7 @@ using BaseDataManager;
 using NcpManager;
 using SyveTra.GigabitSystem.BitErrorDetection.DataAccesser;
 using SyveTra.GigabitSystem.UI.src.service;
-using Nova.Windows.Forms.CustomMessageBox;
+using Nova.Windows.Forms;
 using SyveTra.Ncp.Manager;
 using SyveTra.Ncp.Manager.NcpFileModel;
 using SyveTra.GigabitSystem.Control;
