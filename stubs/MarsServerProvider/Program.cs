@@ -25,11 +25,36 @@ namespace MarsServerProvider
             listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             Console.WriteLine("MarsServerProvider stand-in on " + address + ":" + port);
+            WatchStarter();
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
                 new Thread(() => new Session(client, device).Run()) { IsBackground = true }.Start();
             }
+        }
+
+        /// <summary>
+        /// The program stops the service by killing the processes named MarsServerProvider; under
+        /// Mono this process is named after the runtime, so the stand-in also ends when the
+        /// process that started it has gone.
+        /// </summary>
+        private static void WatchStarter()
+        {
+            string stat = "/proc/self/stat";
+            if (!File.Exists(stat))
+            {
+                return;
+            }
+            string text = File.ReadAllText(stat);
+            int starter = int.Parse(text.Substring(text.LastIndexOf(')') + 2).Split(' ')[1]);
+            new Thread(() =>
+            {
+                while (Directory.Exists("/proc/" + starter))
+                {
+                    Thread.Sleep(1000);
+                }
+                Environment.Exit(0);
+            }) { IsBackground = true }.Start();
         }
     }
 }
