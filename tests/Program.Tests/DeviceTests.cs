@@ -77,6 +77,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void NetProxyRegistersAtTheGivenAddressAndKeepsTheServiceVersion()
+        {
+            WithService(proxy =>
+            {
+                LCTServerNetProxy net = new LCTServerNetProxy();
+                net.Initalize();
+                Assert.True(net.Register("127.0.0.1", 9966));
+                Assert.Equal("1.0.0.0", net.ServerVer);
+                Assert.False(new LCTServerNetProxy().Register("127.0.0.1", 9));
+                net.Terminate();
+            });
+        }
+
+        [Fact]
         public void RegisterWriteThenReadReturnsTheBytes()
         {
             WithService(proxy =>

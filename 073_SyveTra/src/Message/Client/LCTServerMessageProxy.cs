@@ -28,6 +28,8 @@ namespace SyveTra.Message.Client
         private TcpClient _client;
         private NetworkStream _stream;
         private string _clientName;
+        private string _host = ServerHost;
+        private int _port = ServerPort;
 
         public LCTServerMessageProxy()
         {
@@ -105,6 +107,13 @@ namespace SyveTra.Message.Client
             }
             ConnectController();
             return true;
+        }
+
+        /// <summary>Points the proxy at the service on another host and port (the net version).</summary>
+        protected void SetServerAddress(string host, int port)
+        {
+            _host = host;
+            _port = port;
         }
 
         public void UnRegister()
@@ -458,7 +467,7 @@ namespace SyveTra.Message.Client
             }
             Disconnect();
             TcpClient client = new TcpClient();
-            IAsyncResult pending = client.BeginConnect(ServerHost, ServerPort, null, null);
+            IAsyncResult pending = client.BeginConnect(_host, _port, null, null);
             if (!pending.AsyncWaitHandle.WaitOne(CONNECT_TIMEOUT) || !client.Connected)
             {
                 client.Close();
