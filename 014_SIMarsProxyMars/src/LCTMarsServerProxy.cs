@@ -1,6 +1,5 @@
 using Common.Log;
 using Common.Params;
-using Nova.IO.Port;
 using SyveTra.Message.Client;
 using Nova.Message.Common;
 using Singleton;
@@ -15,7 +14,6 @@ using System.Threading;
 using System.IO;
 using System.Windows.Threading;
 using Nova.SampleFrameWork.Utilities;
-using SI.MarsProxy.Data;
 using System.Threading.Tasks;
 
 namespace SI.MarsProxy.Mars
