@@ -2,7 +2,8 @@
 // It holds the sending card(s) and receiving cards described in MarsServerProvider.data beside
 // it, keeps every card's registers in memory (a write stores the bytes, a read returns what is
 // stored) and answers the program's proxy (SyveTra.Message.Client.LCTServerMessageProxy) over
-// loopback TCP. Address and port: arguments 1 and 2, else 127.0.0.1:9966.
+// loopback TCP. Address and port: arguments 1 and 2, else 127.0.0.1:9966; argument 3 names
+// another data file.
 using System;
 using System.IO;
 using System.Net;
@@ -15,7 +16,7 @@ namespace MarsServerProvider
     {
         private static int Main(string[] args)
         {
-            string dataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarsServerProvider.data");
+            string dataFile = args.Length > 2 ? args[2] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarsServerProvider.data");
             Device device = Device.Load(dataFile);
             IPAddress address = args.Length > 0 ? IPAddress.Parse(args[0]) : IPAddress.Loopback;
             int port = args.Length > 1 ? int.Parse(args[1]) : 9966;

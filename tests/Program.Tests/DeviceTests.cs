@@ -23,7 +23,7 @@ namespace Program.Tests
     {
         private const string Port = "COM3";
 
-        private static string ServicePath()
+        internal static string ServicePath()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))

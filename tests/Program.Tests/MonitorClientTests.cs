@@ -6,10 +6,17 @@ using Xunit;
 
 namespace Program.Tests
 {
+    [CollectionDefinition("MonitorClient", DisableParallelization = true)]
+    public class MonitorClientCollection
+    {
+    }
+
     /// <summary>
     /// The monitor client. The monitor program itself cannot be had here, so its start fails and
     /// the client reports that the way the main window expects.
     /// </summary>
+    /// <remarks>Run alone: the failed start is logged, and the log test of FoundationTests reads its log file meanwhile.</remarks>
+    [Collection("MonitorClient")]
     public class MonitorClientTests
     {
         [Fact]

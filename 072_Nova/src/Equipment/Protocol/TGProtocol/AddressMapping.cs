@@ -96,5 +96,11 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         /// <summary>Header, 16 ports of three bytes and the end mark.</summary>
         public const int ScanerCountLength = 1 + 16 * 3 + 1;
+
+        /// <summary>Sending card of an asynchronous device: hardware monitoring settings (HWConfig layout).</summary>
+        public const uint Sender_AsyncHWConfigAddr = 0x02100000;
+
+        /// <summary>Sending card of an asynchronous device: data collection settings (AcquisitionConfig layout).</summary>
+        public const uint Sender_AsyncAcquisitionConfigAddr = 0x02100400;
     }
 }
