@@ -1,6 +1,7 @@
 using Common.Log;
 using Common.Params;
 using SyveTra.Message.Client;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using Singleton;
 using SI.ControllerMode.Equipment;

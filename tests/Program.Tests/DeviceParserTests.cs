@@ -3,7 +3,10 @@ using System.Threading;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
 using Nova.Equipment.Protocol.TGProtocol;
+using Nova.IO.Port;
 using Nova.Message.Common;
+using Nova.Lct.Framework.Common;
+using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.Message.Client;
 using Xunit;
 
@@ -120,6 +123,23 @@ namespace Program.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => TGProtocolParser.SetRefNumPerVs(Port, 0xFF, 0xFF, 0xFFFF, Timeout, "", false, 256, null, null));
             Assert.Throws<ArgumentOutOfRangeException>(() => TGProtocolParser.SetMasterOrSlave(Port, 0xFF, Timeout, "", false, 16, true, null, null, false, ""));
             Assert.Throws<ArgumentNullException>(() => TGProtocolParser.SetScanner_OE(Port, 0xFF, 0xFF, 0xFFFF, Timeout, "", false, null, null, null));
+        }
+
+        [Fact]
+        public void WritesOfAStartedSpecialPackMayTakeItsTimeout()
+        {
+            int offset;
+            Assert.False(CommonMarsTransportOperate.SendStartRequestSpecialPacke(new LCTServerMessageProxy(), SpecialPackID.SAVE_PARAMS_ID, 10, out offset));
+            DeviceTests.WithService(proxy =>
+            {
+                // 2 MB take about 2 s on the stand-in's line; the request itself allows 300 ms.
+                byte[] block = new byte[2000000];
+                Assert.False(CommonMarsTransportOperate.CommonSendCommandEx(DataType.Config, proxy, Port, 0xFE, 0, 0, 0, 0, 0x2000, 0x0000,
+                    SpecialPackID.SAVE_PARAMS_ID, 300, "big", false, block, null, 0));
+                Assert.True(CommonMarsTransportOperate.SendStartRequestSpecialPacke(proxy, SpecialPackID.SAVE_PARAMS_ID, SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT, out offset));
+                Assert.True(CommonMarsTransportOperate.CommonSendCommandEx(DataType.Config, proxy, Port, 0xFE, 0, 0, 0, 0, 0x2000, 0x0000,
+                    SpecialPackID.SAVE_PARAMS_ID, 300, "big", false, block, null, 0));
+            });
         }
 
         private static ScanBoardPositionNew Pos(int port, int card)

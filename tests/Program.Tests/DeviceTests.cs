@@ -8,6 +8,7 @@ using HardwareFunctionManager.Mode;
 using HardwareFunctionManager.Scanborad;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using SyveTra.Message.Client;
 using Xunit;

@@ -1,4 +1,5 @@
 using System;
+using Nova.IO.Port;
 
 namespace Nova.Message.Common
 {
@@ -75,5 +76,8 @@ namespace Nova.Message.Common
         public CommResults CommResult { get; set; }
 
         public byte AckCode { get; set; }
+
+        /// <summary>The special pack (SpecialPackID) the request belongs to; 0 for none.</summary>
+        public byte Reserved2 { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Nova.Message.Common
     /// <summary>
     /// Writes Data (its first DataLength bytes) at the register address of the addressed card(s).
     /// </summary>
-    public class PackageRequestWriteData : PackageBase
+    public class PackageRequestWriteData : PackageRequestWrite
     {
         public PackageRequestWriteData(string portName, byte srcAddr, byte desAddr, byte deviceType, byte portAddr, ushort scanBoardAddr,
             ushort addrHigh, ushort addrLow, byte reserved, int timeout, string tag, bool isVerify, byte[] data, int dataLength,

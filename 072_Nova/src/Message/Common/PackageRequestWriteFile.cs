@@ -6,7 +6,7 @@ namespace Nova.Message.Common
     /// Writes the content of the file FileNameWithPath at the register address of the addressed
     /// card(s) (for blocks too large for one data request, such as gamma tables).
     /// </summary>
-    public class PackageRequestWriteFile : PackageBase
+    public class PackageRequestWriteFile : PackageRequestWrite
     {
         public PackageRequestWriteFile(string portName, byte srcAddr, byte desAddr, byte deviceType, byte portAddr, ushort scanBoardAddr,
             ushort addrHigh, ushort addrLow, byte reserved, int timeout, string tag, bool isVerify, string fileNameWithPath,

@@ -43,5 +43,11 @@ namespace SyveTra.Message.Client
         bool SendRequestReadFile(PackageRequestReadFile request);
 
         bool SendRequestWriteFile(PackageRequestWriteFile request);
+
+        /// <summary>
+        /// Starts a special pack: requests carrying its id may take its timeout; offset is the
+        /// number of requests queued ahead of it.
+        /// </summary>
+        bool SendStartRequestSpecialPacke(SpecialPackageRequest specialPack, out int offset);
     }
 }

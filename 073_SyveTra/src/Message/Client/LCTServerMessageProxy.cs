@@ -5,6 +5,7 @@ using System.Configuration;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using Nova.IO.Port;
 using Nova.Message.Common;
 
 namespace SyveTra.Message.Client
@@ -328,7 +329,7 @@ namespace SyveTra.Message.Client
                 try
                 {
                     EnsureConnected();
-                    _client.ReceiveTimeout = request.Timeout > 0 ? request.Timeout : DEFAULT_REQUEST_TIMEOUT;
+                    _client.ReceiveTimeout = RequestTimeout(request);
                     MarsServiceFrame.Send(_stream, w =>
                     {
                         w.Write(data != null ? MarsServiceFrame.OpWrite : MarsServiceFrame.OpRead);
@@ -503,6 +504,33 @@ namespace SyveTra.Message.Client
                 }
             }
             return true;
+        }
+
+        private readonly ConcurrentDictionary<byte, ushort> _specialPacks = new ConcurrentDictionary<byte, ushort>();
+
+        /// <summary>Taken only while registered; a pack started again replaces its timeout.</summary>
+        public bool SendStartRequestSpecialPacke(SpecialPackageRequest specialPack, out int offset)
+        {
+            offset = 0;
+            if (specialPack == null || specialPack.PackID == 0 || !IsRegisted || _requests == null)
+            {
+                return false;
+            }
+            offset = _requests.Count;
+            _specialPacks[specialPack.PackID] = specialPack.TimeOut;
+            return true;
+        }
+
+        /// <summary>Milliseconds the reply may take: the request's, or its special pack's when longer.</summary>
+        private int RequestTimeout(PackageBase request)
+        {
+            int timeout = request.Timeout > 0 ? request.Timeout : DEFAULT_REQUEST_TIMEOUT;
+            ushort packSeconds;
+            if (request.Reserved2 != 0 && _specialPacks.TryGetValue(request.Reserved2, out packSeconds))
+            {
+                timeout = Math.Max(timeout, packSeconds * 1000);
+            }
+            return timeout;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Threading;
 using LCT.Utils.Models;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using SyveTra.Message.Client;
 

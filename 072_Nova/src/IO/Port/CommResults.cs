@@ -1,4 +1,4 @@
-namespace Nova.Message.Common
+namespace Nova.IO.Port
 {
     /// <summary>
     /// Result of the exchange with the device over the sending card's port. The callers spell
