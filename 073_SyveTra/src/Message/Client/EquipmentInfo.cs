@@ -1,4 +1,4 @@
-namespace Nova.Message.Common
+namespace SyveTra.Message.Client
 {
     /// <summary>
     /// One sending card (controller) the service holds on a port: an entry of the proxy's
