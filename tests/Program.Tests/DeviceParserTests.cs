@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
@@ -139,6 +140,22 @@ namespace Program.Tests
                 Assert.True(CommonMarsTransportOperate.SendStartRequestSpecialPacke(proxy, SpecialPackID.SAVE_PARAMS_ID, SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT, out offset));
                 Assert.True(CommonMarsTransportOperate.CommonSendCommandEx(DataType.Config, proxy, Port, 0xFE, 0, 0, 0, 0, 0x2000, 0x0000,
                     SpecialPackID.SAVE_PARAMS_ID, 300, "big", false, block, null, 0));
+            });
+        }
+
+        [Fact]
+        public void PortLinkStatusFollowsTheCountOfTheSendingCard()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                SenderPortLinkStatusAccessor accessor = new SenderPortLinkStatusAccessor(proxy);
+                Assert.False(accessor.GetSenderPortStatusByCom("COM9", list => { }));
+                List<SenderPortStatus> found = null;
+                ManualResetEvent done = new ManualResetEvent(false);
+                Assert.True(accessor.GetSenderPortStatusByCom(Port, list => { found = list; done.Set(); }));
+                Assert.True(done.WaitOne(5000));
+                Assert.Single(found);
+                Assert.Equal(new[] { true, true }, found[0].LinkList.ToArray());
             });
         }
 
