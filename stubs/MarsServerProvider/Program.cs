@@ -1,0 +1,60 @@
+// Stand-in for MarsServerProvider.exe, the device service that owns the sending card's port.
+// It holds the sending card(s) and receiving cards described in MarsServerProvider.data beside
+// it, keeps every card's registers in memory (a write stores the bytes, a read returns what is
+// stored) and answers the program's proxy (SyveTra.Message.Client.LCTServerMessageProxy) over
+// loopback TCP. Address and port: arguments 1 and 2, else 127.0.0.1:9966.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace MarsServerProvider
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            string dataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarsServerProvider.data");
+            Device device = Device.Load(dataFile);
+            IPAddress address = args.Length > 0 ? IPAddress.Parse(args[0]) : IPAddress.Loopback;
+            int port = args.Length > 1 ? int.Parse(args[1]) : 9966;
+
+            TcpListener listener = new TcpListener(address, port);
+            // A restarted service must be able to take the port again at once.
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            listener.Start();
+            Console.WriteLine("MarsServerProvider stand-in on " + address + ":" + port);
+            WatchStarter();
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() => new Session(client, device).Run()) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>
+        /// The program stops the service by killing the processes named MarsServerProvider; under
+        /// Mono this process is named after the runtime, so the stand-in also ends when the
+        /// process that started it has gone.
+        /// </summary>
+        private static void WatchStarter()
+        {
+            string stat = "/proc/self/stat";
+            if (!File.Exists(stat))
+            {
+                return;
+            }
+            string text = File.ReadAllText(stat);
+            int starter = int.Parse(text.Substring(text.LastIndexOf(')') + 2).Split(' ')[1]);
+            new Thread(() =>
+            {
+                while (Directory.Exists("/proc/" + starter))
+                {
+                    Thread.Sleep(1000);
+                }
+                Environment.Exit(0);
+            }) { IsBackground = true }.Start();
+        }
+    }
+}
