@@ -134,23 +134,23 @@ namespace ScanBoardAccessor
 
             #region 仅LCT10B需要发送的数据包不进行删除
             // When the list is null, i < null is false, so the loop does not run.
-            for (int i = 0; i < Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList?.Count; i++)
+            for (int i = 0; i < Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList?.Count; i++)
             {
                 // Addresses from 0x37000000 up to, but not including, 0x38000000 are skipped here.
-                if (Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr >= 0x37000000
-                    && Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr < 0x38000000)
+                if (Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr >= 0x37000000
+                    && Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr < 0x38000000)
                     continue;
-                if (Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr == 0x01000013)
+                if (Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr == 0x01000013)
                 {
                     // This writes into the shared singleton entry, so the 500 ms stays set for
                     // later runs. The address is the same one SetSmartModeGenerateLineTable sends.
-                    Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].AfterOverMillisecond = 500;  //LCTBUG-3300问题修改ccb缓存失败,缓存失败不生效问题
+                    Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].AfterOverMillisecond = 500;  //LCTBUG-3300问题修改ccb缓存失败,缓存失败不生效问题
                 }
-                SendPackage(GetPackage(Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ParamsData,
-                       Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr,
-                       Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].DelayMillisecond,
-                       Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].OverMillisecond,
-                       Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].AfterOverMillisecond, 0), isPublicD, listEquip, isBroad,30000);
+                SendPackage(GetPackage(Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ParamsData,
+                       Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].ScanBdAddr,
+                       Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].DelayMillisecond,
+                       Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].OverMillisecond,
+                       Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.ScanBoardRecordNoSendParamsList[i].AfterOverMillisecond, 0), isPublicD, listEquip, isBroad,30000);
             }
             #endregion
 
@@ -161,28 +161,28 @@ namespace ScanBoardAccessor
             SetDecodeParam(cbbInfo);
             SetICSpecialPackage(specialInfo);
             var isBigData = false;
-            for (int i = 0; i < Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList?.Count; i++)
+            for (int i = 0; i < Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList?.Count; i++)
             {
-                LogHelper.WriteLog(new MsgInfo() { Caption = "YM>>智能全设置", Content = string.Format("异形箱体包{2}：{0}>>>>{1}", Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr.ToString("X8"), string.Join("-", Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData ?? new byte[0]), i), ErrLevel = ErrLevel.Fatal });
+                LogHelper.WriteLog(new MsgInfo() { Caption = "YM>>智能全设置", Content = string.Format("异形箱体包{2}：{0}>>>>{1}", Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr.ToString("X8"), string.Join("-", Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData ?? new byte[0]), i), ErrLevel = ErrLevel.Fatal });
                 // The main-board entry gets a 10 s timeout. With isChannel, the grouping command
                 // 0x5A to 0x010000EE is sent before this entry's own data, even when that data is
                 // empty.
-                if (Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr == 0x04000000)  //主板参数
+                if (Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr == 0x04000000)  //主板参数
                 {
-                    Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].OverMillisecond = 10000;
+                    Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].OverMillisecond = 10000;
                     if (isChannel)
                         SendPackage(GetPackage(new byte[] { 0x5a }, 0x010000EE, 0, 500, 0, 0), isPublicD, listEquip, isBroad,30000);  //主板完成分组操作
                 }
 
                 // Null or empty entries are skipped and do not count as shaped-cabinet data.
-                if (Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData != null
-                    && Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData.Length != 0)
+                if (Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData != null
+                    && Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData.Length != 0)
                 {
-                    SendPackage(GetPackage(Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData,
-                           Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr,
-                           Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].DelayMillisecond,
-                           Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].OverMillisecond,
-                           Nova.SampleFrameWork.Common.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].AfterOverMillisecond, 0), isPublicD, listEquip, isBroad,30000);
+                    SendPackage(GetPackage(Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ParamsData,
+                           Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].ScanBdAddr,
+                           Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].DelayMillisecond,
+                           Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].OverMillisecond,
+                           Singleton.NormalSingleton<ThirdGenerationScanBoardAccessorNew>.Instance.BigDataNoSendParamsList[i].AfterOverMillisecond, 0), isPublicD, listEquip, isBroad,30000);
                     isBigData = true;
                 }
             }

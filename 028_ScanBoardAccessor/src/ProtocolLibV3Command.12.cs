@@ -421,7 +421,7 @@ namespace ScanBoardAccessor
             if (graydeptharr.Item1)
             {
                 // This reads ModuleInfos[0], so the card needs at least one module info.
-                var chipXbitInfo = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+                var chipXbitInfo = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
                 // Only the low 7 bits count; the top bit is masked off here and for the first byte
                 // below.
                 byte DriverChipType = (byte)(graydeptharr.Item2[1] & 0x7F);

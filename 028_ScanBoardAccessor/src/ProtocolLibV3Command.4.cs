@@ -218,7 +218,7 @@ namespace ScanBoardAccessor
             }
 
             // The chip type is taken from the first module only.
-            var chipXbitData = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var chipXbitData = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             if (chipXbitData != null && ConstFunctionList.Instance.IsSupport18BitV2 == true)
             {
                 // 18bit V2 support takes precedence over the 22bit branch for byte 412.
@@ -253,7 +253,7 @@ namespace ScanBoardAccessor
             // Returns (magnitude, 24bit magnitude, gray-extension bits, gray depth). Null arrays
             // mean no magnitude should be written.
             var cardObj = Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance;
-            var chipXbitData = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((ModuleChipType)cardObj.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var chipXbitData = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((ModuleChipType)cardObj.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
 
             OneMutiModePreciseGrayscaleCoef array = (cardObj.MutiModeCalibrationInfo?.PreciseGrayscaleCoefsList.Find(item => item.ModeName == cardObj.Modes[cardObj.SelectChipModelIndex]));
 

@@ -135,7 +135,7 @@ namespace ScanBoardAccessor
             SendPackage(GetPackage(brightness, 0x060003FD, 0, 0, 0, 0), isPublicD, listEquip, isBroad);
 
             // Only the first module's driver chip type is used, so ModuleInfos must not be empty.
-            var imageCollectInfo = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var imageCollectInfo = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             byte[] bufferLowOn = new byte[] { (byte)(imageCollectInfo.IsLowGrayCorrection ? 0x85 : 0x80) };
             SendPackage(GetPackage(bufferLowOn, 0x060003DD, 0, 0, 0, 0), isPublicD, listEquip, isBroad);
 

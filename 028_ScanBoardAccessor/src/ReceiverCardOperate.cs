@@ -122,8 +122,8 @@ namespace ScanBoardAccessor
             // Both chip lookups use the first module's driver chip type and may return null.
             // chipDrive is checked before the 0x23 byte, and extendData before the 0x25 and byte
             // 473 blocks.
-            var chipDrive = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
-            var extendData = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var chipDrive = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var extendData = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             // Non-smart mode writes back into the card model. IsLargePayLoad and IsIrRegular
             // become true, and both VarData group counts take the cabinet's LogicalDataGroupCount.
             // Smart mode clears the two flags and leaves the counts alone. Bytes 0x1b, 0x21, 0x22
@@ -955,8 +955,8 @@ namespace ScanBoardAccessor
             {
                 return new byte[0];
             }
-            var chipDrive = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
-            var extendData = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);//扩展Bit相关数据
+            var chipDrive = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var extendData = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipXBitData((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);//扩展Bit相关数据
             if (chipDrive == null || extendData == null)
             {
                 return new byte[0];
@@ -1501,7 +1501,7 @@ namespace ScanBoardAccessor
         {
             // Converts the text returned by the chip script's getDclkRam into bytes. GetLatchRAM
             // and GetGclkRAM work the same way with their own function names.
-            var data = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getDclkRam");
+            var data = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getDclkRam");
             return Helper.GetBytesFromString(data.ToString());
         }
         /// <summary>
@@ -1512,7 +1512,7 @@ namespace ScanBoardAccessor
         /// <returns>返回单元个数</returns>
         public byte[] GetLatchRAM(ReceiverCard scan)
         {
-            var data = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getLatchRAM");
+            var data = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getLatchRAM");
             return Helper.GetBytesFromString(data.ToString());
         }
         /// <summary>
@@ -1521,7 +1521,7 @@ namespace ScanBoardAccessor
         /// <returns>返回单元个数</returns>
         public byte[] GetGclkRAM(ReceiverCard scan)
         {
-            var data = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getGclkRAM");
+            var data = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.CallToJs((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType, "getGclkRAM");
             return Helper.GetBytesFromString(data.ToString());
         }
         /// <summary>
@@ -1863,7 +1863,7 @@ namespace ScanBoardAccessor
             // Overrides bytes 490–493 from the chip table. A packet shorter than 512 bytes or an
             // unknown chip leaves the packet unchanged.
             if (scan == null || data == null || data.Length < 512) return;
-            var chipBase = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            var chipBase = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)scan.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             if (chipBase == null)
             {
                 return;
@@ -2306,7 +2306,7 @@ namespace ScanBoardAccessor
             receiverCard.ConstData.DecodeParamCBB.TimingTableScanSwitchMultiple = data[216];
 
             // Must match the writer's test so that bytes 149–158 land in the same fields.
-            Nova.DMLayer.Object.ChipManager.ChipBaseProp chipBase = Nova.SampleFrameWork.Common.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            Nova.DMLayer.Object.ChipManager.ChipBaseProp chipBase = Singleton.NormalSingleton<Nova.DMLayer.Object.ChipManager.ChipManager>.Instance.GetChipBaseProp((Nova.DMLayer.Common.ModuleChipType)receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             if (chipBase != null && chipBase.SupportCbb && Common.Params.ConstFunctionList.Instance.IsSupportScanCbb)
             {
                 receiverCard.ConstData.DecodeParamCBB.RowChangPointEndLabCbbSend = ((data[150] << 8) | data[149]);//CBB发送行切换点和消隐结束点

@@ -9,12 +9,12 @@ using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
+using Singleton;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using ThirdGenProtocol;
 using ThirdGenProtocolLib.Common;
 using State = ProtocalLibComomon.PackageResult;
 

@@ -3,10 +3,10 @@ using Nova.SampleFrameWork.Common;
 using ProtocalLibComomon;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
-using SI.ControllerMode.Equipment.GlobalCommon;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
 using SI.ControllerNetworkLayer.XCenter;
+using Singleton;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -558,6 +558,35 @@ namespace ThirdGenProtocolLib
             bool isBroadcast = false, int clientTimeout = 30000, bool isSingleCardBoardcast = false, byte deviceType = 1)
         {
             return SendData(package, isPublicDevice, listEquipment, isBroadcast, clientTimeout, isSingleCardBoardcast);
+        }
+
+        /// <summary>
+        /// Smart-setting sends take the same route as SendData here.
+        /// </summary>
+        public PackageResult SendDataSmartSetting(IPackage iPackage, bool isPublicDevice = true, List<AbstractEquipment> listEquipment = null, bool isBroadcast = false, int clientTimeout = 30000, bool isSingleCardBoardCast = false)
+        {
+            return SendData(iPackage, isPublicDevice, listEquipment, isBroadcast, clientTimeout, isSingleCardBoardCast);
+        }
+
+        /// <summary>
+        /// Sends to one card: the given equipment, or the selection when isPublicDevice.
+        /// isPortBroadcast has no meaning on this route.
+        /// </summary>
+        public PackageResult SendDataByCard(IPackage iPackage, bool isPublicDevice = true, AbstractEquipment listEquipment = null, bool isBroadcast = false, bool isPortBroadcast = false, int clientTimeout = 30000)
+        {
+            List<AbstractEquipment> equipments = listEquipment == null ? null : new List<AbstractEquipment> { listEquipment };
+            return SendData(iPackage, isPublicDevice, equipments, isBroadcast, clientTimeout);
+        }
+
+        /// <summary>
+        /// Cast-mode sends go through the LED server (Mars), which this controller accessor does
+        /// not reach, so they are not supported here.
+        /// </summary>
+        public PackageResult SendDataByCastMode(IPackage iPackage, AbstractEquipment listEquipment = null, bool isBroadcast = false, bool isPortBroadcast = false, int clientTimeout = 30000)
+        {
+            LogHelper.WriteLog(new MsgInfo() { Caption = "参数下发【插卡式】", Content = "SendDataByCastMode not supported", ErrLevel = ErrLevel.Info });
+            DeviceLogHelper.DeviceLog.LogResult(PackageResult.ProtocolUnSupported);
+            return PackageResult.ProtocolUnSupported;
         }
     }
 }

@@ -13,6 +13,9 @@ namespace ThirdGenProtocolLib
     /// </summary>
     public static class PackageRequestV3Ex
     {
+        /// <summary>Bytes of a record's header (address, length, three timings) before its data.</summary>
+        public const int RecordHeaderLength = 20;
+
         public static PackageRequestV3 ToBinPackage(this PackageRequestV3 package)
         {
             return ToBinPackage(new List<PackageRequestV3> { package });
@@ -43,6 +46,37 @@ namespace ThirdGenProtocolLib
                 bin.DataThree = stream.ToArray();
             }
             return bin;
+        }
+
+        /// <summary>
+        /// Splits a bin package made by ToBinPackage back into its requests, in order. A
+        /// truncated record ends the list.
+        /// </summary>
+        public static List<PackageRequestV3> FromBinPackage(this PackageRequestV3 bin)
+        {
+            var list = new List<PackageRequestV3>();
+            byte[] data = bin?.DataThree;
+            int offset = 0;
+            while (data != null && offset + RecordHeaderLength <= data.Length)
+            {
+                int length = BitConverter.ToInt32(data, offset + 4);
+                if (length < 0 || offset + RecordHeaderLength + length > data.Length)
+                {
+                    break;
+                }
+                var payload = new byte[length];
+                Array.Copy(data, offset + RecordHeaderLength, payload, 0, length);
+                list.Add(new PackageRequestV3
+                {
+                    ScanboardAddr = BitConverter.ToUInt32(data, offset),
+                    DataThree = payload,
+                    SleepTime = BitConverter.ToInt32(data, offset + 8),
+                    Timeout = BitConverter.ToInt32(data, offset + 12),
+                    AfterTimeout = BitConverter.ToInt32(data, offset + 16),
+                });
+                offset += RecordHeaderLength + length;
+            }
+            return list;
         }
     }
 }

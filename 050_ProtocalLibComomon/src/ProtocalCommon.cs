@@ -58,7 +58,20 @@ namespace ProtocalLibComomon
         /// grow without colliding. It has no Description attribute, so code that shows descriptions
         /// must allow for none.
         /// </summary>
-        unKnown = 255
+        unKnown = 255,
+        // Names the callers use: synonyms share the value of the member they mean.
+        Success = success, SuccessFul = success, Successful = success, Succeed = success, WriteSuccess = success, RESP_OK = success, Ok = success,
+        EquipmentNoneConnected = noDevice, NoConnection = noDevice, NotConnect = noDevice, Offline = noDevice, ConnectNotOpen = noDevice, NoControllerInfo = noDevice,
+        DataError = dataErr, CommonDataError = dataErr,
+        Exception = catchErr, SendDataException = catchErr,
+        ProtocolUnSupported = notSupport, FuncNotSupport = notSupport,
+        Fail = fail, Failed = fail,
+        Unknown = unKnown,
+        ParameterError = 20, ParametersError = ParameterError,
+        CommunicationError = 21, RESP_COMM_ERROR = CommunicationError,
+        ParamIsNull = 22, Error = 23, RESP_TYPE_WRONG = 24, ReceiverCardChipIsNull = 25, EquipmentException = 26, Outcabinet = 27,
+        IsConnectCabErr = 28, OtherError = 29, SendAccessFail = 30, ModuleDecodeTypeIsNotMatchChip = 31, HttpOtherError = 32,
+        HttpConnectError = 33, FlashMode = 34, FirstCMD = 35,
     }
 
     /// <summary>
@@ -159,6 +172,10 @@ namespace ProtocalLibComomon
         /// Uses the same 255 as PackageResult.unKnown, clear of the sequential values 0 to 16. Like
         /// that member it has no Description.
         /// </summary>
-        unKnown = 255
+        unKnown = 255,
+        // Names the callers use: synonyms share the value of the member they mean.
+        ReadAutoFreParamFaild = AutoFrequencyDataFail, ReadIrCanbinetCfgFailed = IrCabinetInfoFail, ReadRunLineTableFailed = ScanBoardRunLineFail,
+        NoRcfgxTempleteFile = 20, NonePackage = 21, NotKeepStaticParMode = 22, ReadCoreParmFaild = 23, ReadNcpParamFaild = 24,
+        TempleteLightPointErr = 25, WriteChipNotExist = 26,
     }
 }

@@ -9,6 +9,7 @@ using SI.ControllerMode.Equipment;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
 using SI.ControllerNetworkLayer.XCenter;
+using Singleton;
 using System;
 
 namespace ProtocalLibComomon.Logic
@@ -194,7 +195,7 @@ namespace ProtocalLibComomon.Logic
         {
             // Reads dataLen bytes at 0xA0 from the board at equipment.Index. Any non-null,
             // non-empty array counts as success.
-            var result = Nova.SampleFrameWork.Common.NormalSingleton<FourthGenerationScanBoardAccessor>.Instance.ReadDataWithOffsetAndDevice(address, dataLen, 0, (ushort)equipment.Index, "", (byte)0, 500);
+            var result = Singleton.NormalSingleton<FourthGenerationScanBoardAccessor>.Instance.ReadDataWithOffsetAndDevice(address, dataLen, 0, (ushort)equipment.Index, "", (byte)0, 500);
 
             if (result!=null&&result.Length>0)
             {

@@ -1,9 +1,8 @@
 using Common.Log;
 using Newtonsoft.Json;
 using Nova.SampleFrameWork.Utilities;
-using BRARARIO.ControllerMode.NetWork;
-using BRARARIO.ControllerMode.XxController;
-using BRARARIO.MarsProxy;
+using SI.ControllerMode.NetWork;
+using SI.ControllerMode.XxController;
 using Singleton;
 using System;
 using System.Collections.Concurrent;
@@ -16,7 +15,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-namespace BRARARIO.ControllerNetworkLayer
+namespace SI.ControllerNetworkLayer
 {
     /// <summary>
     /// Listens for controller announcements on UDP port 54623 on one background thread and passes

@@ -1,16 +1,16 @@
 using Common.Log;
 using CoreHelper;
 using HttpClient;
-using BRARARIO.ControllerMode;
-using BRARARIO.ControllerMode.Equipment;
-using BRARARIO.ControllerMode.NetWork;
-using BRARARIO.ControllerMode.XxController;
-using BRARARIO.ControllerNetworkLayer.XCenter;
+using SI.ControllerMode;
+using SI.ControllerMode.Equipment;
+using SI.ControllerMode.NetWork;
+using SI.ControllerMode.XxController;
+using SI.ControllerNetworkLayer.XCenter;
 using Nova.SampleFrameWork.Utilities;
 using Singleton;
 using System;
 
-namespace BRARARIO.ControllerNetworkLayer
+namespace SI.ControllerNetworkLayer
 {
     /// <summary>
     /// Reads and writes receiving-card data for the self-test tool. Reads may be routed to UServer

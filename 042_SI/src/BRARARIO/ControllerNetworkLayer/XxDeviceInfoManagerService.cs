@@ -1,14 +1,14 @@
 using Common.Log;
-using BRARARIO.ControllerMode;
-using BRARARIO.ControllerMode.Equipment;
-using BRARARIO.ControllerMode.NetWork;
-using BRARARIO.ControllerMode.XxController;
+using SI.ControllerMode;
+using SI.ControllerMode.Equipment;
+using SI.ControllerMode.NetWork;
+using SI.ControllerMode.XxController;
 using Singleton;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-namespace BRARARIO.ControllerNetworkLayer
+namespace SI.ControllerNetworkLayer
 {
     /// <summary>
     /// Keeps one entry per controller IP, filled from scan announcements and read by the self-test

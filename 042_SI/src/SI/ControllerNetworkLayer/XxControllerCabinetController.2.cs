@@ -14,7 +14,6 @@ using System.Net;
 using SI.ControllerMode.NetWork;
 using SI.ControllerNetworkLayer.XCenter;
 using SI.ControllerMode.Equipment;
-using Common.Public.Enums;
 
 
 namespace SI.ControllerNetworkLayer

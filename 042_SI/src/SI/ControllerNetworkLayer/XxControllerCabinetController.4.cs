@@ -1,9 +1,9 @@
+using CoreHelper;
 using RestSharp;
 using Singleton;
 using SI.ControllerMode.Equipment;
 using SI.ControllerMode.NetWork;
 using SI.ControllerMode.XxController;
-using SI.ControllerNetworkLayer.CoreHelper;
 using Common.Log;
 using System;
 using System.Collections.Generic;

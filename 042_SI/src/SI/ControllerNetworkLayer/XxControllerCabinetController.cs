@@ -23,7 +23,7 @@ namespace SI.ControllerNetworkLayer
         /// parameter's enum type is read from that overload, so "GET" must match one of its member
         /// names exactly, with the same case. Otherwise Enum.Parse throws ArgumentException.
         /// </summary>
-        static private object InvokeGetContent(string ip, int apiPort, int httpsPort, string url, string httpMethod = "GET")
+        static private dynamic InvokeGetContent(string ip, int apiPort, int httpsPort, string url, string httpMethod = "GET")
         {
             Type restHelperType = typeof(CoreHelper.RestHelper);
             foreach (MethodInfo method in restHelperType.GetMethods())
@@ -42,7 +42,7 @@ namespace SI.ControllerNetworkLayer
             throw new InvalidOperationException("RestHelper.GetContent not found.");
         }
 
-        static private object InvokeExecute(object restClient, object restRequest)
+        static private dynamic InvokeExecute(object restClient, object restRequest)
         {
             // The overload is looked up by the request's runtime type. If no Execute overload
             // accepts it, this throws instead of returning null.

@@ -4,15 +4,11 @@ using Newtonsoft.Json;
 using RestSharp;
 using RestSharp.Deserializers;
 using Common.Log;
-using SI.ControllerMode.Enum;
 using SI.ControllerMode.XxController;
 using Singleton;
-using SI.ControllerMode.Log;
 using HttpClient;
 using Nova.SampleFrameWork.Utilities;
-using SI.ControllerMode.Alarm;
 using SI.ControllerMode.Equipment;
-using SI.ControllerMode.HW;
 using System.Text.RegularExpressions;
 
 namespace SI.ControllerNetworkLayer

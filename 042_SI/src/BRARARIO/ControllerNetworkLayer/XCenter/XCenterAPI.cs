@@ -1,10 +1,8 @@
 using CoreHelper;
 using Newtonsoft.Json;
-using BRARARIO.MarsProxy;
-using BRARARIO.MarsProxy.Common;
 using Singleton;
 
-namespace BRARARIO.ControllerNetworkLayer.XCenter
+namespace SI.ControllerNetworkLayer.XCenter
 {
     /// <summary>
     /// XCenter event api

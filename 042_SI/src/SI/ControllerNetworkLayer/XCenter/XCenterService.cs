@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Model;
-using SI.ControllerMode.Enum;
 using SI.ControllerMode.XxController;
 using SI.ControllerMode.XxController.XCenter;
 
