@@ -10,7 +10,7 @@ namespace SI.ControllerNetworkLayer
         /// <summary>
         /// 设备列表
         /// </summary>
-        public const string DeviceList = "http://127.0.0.1:19999/unico/v1/ucenter/device-list?clientType=10";
+        public static string DeviceList => $"http://{NetworkLayerSettings.UServerHost}:{NetworkLayerSettings.UServerPort}/unico/v1/ucenter/device-list?clientType=10";
 
         public const string Token = "/unico/v1/system/auth/login";
 

@@ -33,7 +33,7 @@ namespace SI.ControllerNetworkLayer
         /// ConnectionState is static as well.
         /// </summary>
         public static Uri serverUri;
-        private readonly string ip = "127.0.0.1";
+        private readonly string ip = NetworkLayerSettings.XCenterHost;
         /// <summary>
         /// The port is chosen by app type once, when the instance is built.
         /// </summary>

@@ -35,7 +35,7 @@ namespace SI.ControllerNetworkLayer.UServer
             try
             {
                 //源控制器对应
-                string url = "http://127.0.0.1:19999/unico/v1/ucenter/device-list?clientType=10";
+                string url = UrlsConstantsUSserver.DeviceList;
                 HttpResult httpResult = HttpRequestAccesser.HttpRequestNew_Userver(url, "", "GET");
                 if (httpResult?.code != 0)
                 {
