@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using SI.ControllerMode.Equipment;
+using SI.ControllerMode.XxController;
+using SI.ControllerNetworkLayer;
+using ThirdGenProtocolLib;
+using XController;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// One controller stand-in on 127.0.0.1 for the network and protocol tests, found by the
+    /// program the way an announced controller is (XxDeviceInfoManagerService.AddDeviceInfo).
+    /// </summary>
+    public sealed class ControllerFixture : IDisposable
+    {
+        public const string Ip = "127.0.0.1";
+
+        public ControllerFixture()
+        {
+            Server = new ControllerServer(Ip, FreePort());
+            Server.Cabinets.Add(new Cabinet { Id = 1, Output = 0, Index = 0, SubCard = 1 });
+            Server.Cabinets.Add(new Cabinet { Id = 2, Output = 0, Index = 1, SubCard = 1 });
+            Server.Start();
+            Register(Server.Port);
+        }
+
+        public ControllerServer Server { get; private set; }
+
+        /// <summary>(Re-)announces the controller at 127.0.0.1 on port.</summary>
+        public static void Register(int port)
+        {
+            XxDeviceInfoManagerService.Instance.RemoveDeviceInfo(Ip);
+            XxDeviceInfoManagerService.Instance.AddDeviceInfo(new XxDeviceInfo { Ip = Ip, ApiPort = port });
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+        }
+    }
+
+    [CollectionDefinition("XController")]
+    public class ControllerCollection : ICollectionFixture<ControllerFixture>
+    {
+    }
+
+    /// <summary>
+    /// 042's controller clients against the stand-in.
+    /// </summary>
+    [Collection("XController")]
+    public class NetworkTests
+    {
+        private readonly ControllerFixture _fixture;
+
+        public NetworkTests(ControllerFixture fixture)
+        {
+            _fixture = fixture;
+            ControllerFixture.Register(fixture.Server.Port);
+        }
+
+        [Fact]
+        public void SelfTestTool_WritesThenReadsCardBytes()
+        {
+            byte[] data = { 0x11, 0x22, 0x33, 0x44 };
+            Assert.True(XxControllerSelfTestToolController.Instance.WriteV1(ControllerFixture.Ip, new SelfTestWriteRequestV1(0, 1, 0x1B000010, data, 0, false, 0)));
+
+            string read = XxControllerSelfTestToolController.Instance.GetV1(ControllerFixture.Ip, new SelfTestReadRequestV1(0, 1, 0x1B000010, 4, 0, 0));
+
+            Assert.Equal(data, Convert.FromBase64String(read));
+        }
+
+        [Fact]
+        public void SelfTestTool_CardTheControllerLacks_NonZeroCodeGivesNothing()
+        {
+            Assert.False(XxControllerSelfTestToolController.Instance.WriteV1(ControllerFixture.Ip, new SelfTestWriteRequestV1(3, 7, 0x1B000000, new byte[] { 1 }, 0, false, 0)));
+            Assert.Equal("", XxControllerSelfTestToolController.Instance.GetV1(ControllerFixture.Ip, new SelfTestReadRequestV1(3, 7, 0x1B000000, 4, 0, 0)));
+        }
+
+        [Fact]
+        public void SelfTestTool_ControllerGone_NoAnswerGivesNothing()
+        {
+            ControllerFixture.Register(_fixture.Server.Port);
+            XxDeviceInfo info = XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip);
+            info.ApiPort = ControllerFixture.FreePort();
+            try
+            {
+                Assert.False(XxControllerSelfTestToolController.Instance.WriteV1(ControllerFixture.Ip, new SelfTestWriteRequestV1(0, 0, 0x1B000000, new byte[] { 1 }, 0, false, 0), 2000));
+                Assert.Equal("", XxControllerSelfTestToolController.Instance.GetV1(ControllerFixture.Ip, new SelfTestReadRequestV1(0, 0, 0x1B000000, 4, 0, 0), 2000));
+            }
+            finally
+            {
+                info.ApiPort = _fixture.Server.Port;
+            }
+        }
+
+        [Fact]
+        public void HwVersion_V11AndLaterIsTheNewProtocol()
+        {
+            Assert.True(XxControllerHwController.Instance.GetHwVersion(XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip)));
+            Assert.Equal(SI.ControllerMode.EquipmentConnectionMode.MX, XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip).ConnectionMode);
+        }
+
+        [Fact]
+        public void CabinetBin_UploadsToLicensedCabinetsOnly()
+        {
+            byte[] bin = new List<PackageRequestV3> { new PackageRequestV3 { ScanboardAddr = 0x1B000100, DataThree = new byte[] { 9, 8, 7 } } }.ToBinPackage().DataThree;
+            try
+            {
+                EquipmentAuthorizingService.Instance.HadAuthorizeCount = 1;
+                Assert.True(XxControllerCabinetController.Instance.MxPutCabinetRvCardBinAsync(ControllerFixture.Ip, new List<ulong> { 1 }, Convert.ToBase64String(bin), true));
+                Assert.Equal(new byte[] { 9, 8, 7 }, _fixture.Server.Memory.Read(1, 0x1B000100, 3));
+
+                // Cabinet 2 is beyond the licensed count of one.
+                Assert.False(XxControllerCabinetController.Instance.MxPutCabinetRvCardBinAsync(ControllerFixture.Ip, new List<ulong> { 2 }, Convert.ToBase64String(bin), true));
+            }
+            finally
+            {
+                EquipmentAuthorizingService.Instance.HadAuthorizeCount = 0;
+            }
+        }
+    }
+}
