@@ -107,6 +107,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ScanService_RegistersTheControllerThatAnnouncesItself()
+        {
+            XxDeviceInfoManagerService.Instance.RemoveDeviceInfo(ControllerFixture.Ip);
+            XxControllerScanService.Instance.StartScan();
+            try
+            {
+                XxDeviceInfo info = null;
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (info == null && watch.ElapsedMilliseconds < 10000)
+                {
+                    _fixture.Server.Announce(ControllerFixture.Ip);
+                    System.Threading.Thread.Sleep(300);
+                    info = XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip);
+                }
+
+                Assert.NotNull(info);
+                Assert.Equal(_fixture.Server.Port, info.ApiPort);
+            }
+            finally
+            {
+                XxControllerScanService.Instance.StopScan();
+                ControllerFixture.Register(_fixture.Server.Port);
+            }
+        }
+
+        [Fact]
         public void HwVersion_V11AndLaterIsTheNewProtocol()
         {
             Assert.True(XxControllerHwController.Instance.GetHwVersion(XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip)));
