@@ -16,5 +16,20 @@ namespace ChipCommon.Enums
 		PerformanceParam = 2,
 		[Description("译码参数")]
 		DecodePerformanceParam = 3,
+		// Spellings the plug-ins use for the same group.
+		Common = Global,
+		CapabilityGroup = PerformanceParam,
+		// Groups the plug-ins name on their own.
+		BasicParam = 4,
+		ChipParams = 5,
+		DisplayParam = 6,
+		DriverInfo = 7,
+		G2 = 8,
+		Group3 = 9, Grp_3 = Group3,
+		GroupRefresh = 10,
+		Line3 = 11,
+		Line4_5_6 = 12,
+		Normal = 13,
+		PWM = 14,
 	}
 }

@@ -3,7 +3,6 @@ using ChipCommon.Interfaces;
 using ChipCommon.Model;
 using Common.ImageQuality.CommonData;
 using Common.Log;
-using Nova.DMLayer.Common.Data;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Utilities;

@@ -6,7 +6,6 @@ using ChipCommon.Interfaces;
 using ChipCommon.Model.LSExtend;
 using Commom.Helper;
 using Common.Controls;
-using ControllerMode.Models.Registers;
 using Newtonsoft.Json;
 using Nova.SelnoTor.Plugins.ChipCommon;
 

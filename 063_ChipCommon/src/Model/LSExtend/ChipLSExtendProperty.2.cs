@@ -7,9 +7,6 @@ using System.Security;
 using System.Text;
 using Common.Log;
 using Newtonsoft.Json;
-using Nova.DMLayer.Common.Config;
-using Nova.DMLayer.Common.Language;
-using Nova.DMLayer.Common.LineScan;
 using ChipCommon.Helper;
 using Nova.DMLayer.Common;
 

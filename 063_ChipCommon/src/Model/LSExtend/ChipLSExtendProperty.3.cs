@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using Nova.DMLayer.Common;
 using ChipCommon.Native;
-using ChipCommon.Util;
 using Common.Log;
 
 namespace ChipCommon.Model.LSExtend

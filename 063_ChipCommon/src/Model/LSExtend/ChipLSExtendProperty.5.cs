@@ -5,9 +5,7 @@ using System.Security;
 using Nova.DMLayer.Common;
 using ChipCommon.Native;
 using Common.Log;
-using ChipCommon.View;
 using Common;
-using Nova.SampleFrameWork.UI.Wpf.Feature;
 using GalaSoft.MvvmLight.Messaging;
 using Controls.MessageBox;
 

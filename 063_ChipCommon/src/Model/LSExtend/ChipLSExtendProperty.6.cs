@@ -3,7 +3,6 @@ using System.Text;
 using Common.Log;
 using ChipCommon.Native;
 using Nova.DMLayer.Common;
-using Nova.SampleFrameWork.UI.Wpf.Utilities;
 using System.Security;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;

@@ -14,7 +14,6 @@ using System.Windows;
 using Common.ImageQuality.CommonData;
 using Common.ImageQuality.Enum;
 using Commom.Helper;
-using Common.Public.Models;
 using Controls.MessageBox;
 using Common.Log;
 using Common.Params;

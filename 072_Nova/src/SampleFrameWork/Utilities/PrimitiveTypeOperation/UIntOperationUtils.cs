@@ -1,0 +1,48 @@
+using System;
+
+namespace Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation
+{
+    /// <summary>
+    /// Reads and writes a bit field of a uint register value. A field runs from its high bit
+    /// (startBit) down to its low bit (endBit), as the register tables write them ("bits 7..0");
+    /// the two may also be given the other way round.
+    /// </summary>
+    public static class UIntOperationUtils
+    {
+        private const int Width = sizeof(uint) * 8;
+
+        /// <summary>Value of bits startBit..endBit of <paramref name="value"/>, shifted down to bit 0.</summary>
+        public static uint GetBitsValue(uint value, int startBit, int endBit)
+        {
+            int high = Math.Max(startBit, endBit);
+            int low = Math.Min(startBit, endBit);
+            CheckRange(high, low);
+            ulong mask = Mask(high - low + 1);
+            return (uint)(((ulong)value >> low) & mask);
+        }
+
+        /// <summary><paramref name="value"/> with bits startBit..endBit replaced by the low bits of <paramref name="bitsValue"/>.</summary>
+        public static uint SetBitsValue(uint value, int startBit, int endBit, uint bitsValue)
+        {
+            int high = Math.Max(startBit, endBit);
+            int low = Math.Min(startBit, endBit);
+            CheckRange(high, low);
+            ulong mask = Mask(high - low + 1) << low;
+            ulong result = ((ulong)value & ~mask) | (((ulong)bitsValue << low) & mask);
+            return (uint)result;
+        }
+
+        private static ulong Mask(int bitCount)
+        {
+            return bitCount >= 64 ? ulong.MaxValue : (1UL << bitCount) - 1;
+        }
+
+        private static void CheckRange(int high, int low)
+        {
+            if (low < 0 || high >= Width)
+            {
+                throw new ArgumentOutOfRangeException(nameof(high), "Bit " + low + ".." + high + " is outside a " + Width + "-bit value.");
+            }
+        }
+    }
+}
