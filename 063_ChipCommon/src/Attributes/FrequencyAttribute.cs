@@ -1,4 +1,5 @@
 using ChipCommon.Enums;
+using Common.Public.Enums;
 using Nova.SampleFrameWork.UI.Wpf;
 using System;
 using System.Windows;

@@ -5,6 +5,8 @@ using Common.Public.Enums;
 using Newtonsoft.Json;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
+using Nova.ProductPlatform.Common.Helper;
+using Nova.SampleFrameWork.Utilities.Helper;
 using System;
 using System.IO;
 using System.Linq;

@@ -2,6 +2,7 @@ using ChipCommon.Interfaces;
 using ChipCommon.Model;
 using Common.Log;
 using Common.SmartSetting;
+using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;

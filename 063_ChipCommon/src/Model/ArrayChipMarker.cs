@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Nova.DMLayer.Common;
+using Nova.SampleFrameWork.Utilities.Helper;
 
 namespace ChipCommon.Model
 {

@@ -71,6 +71,8 @@ namespace Nova.DMLayer.Common
         public static explicit operator int(ModuleChipType chipType) => chipType?.ChipCode ?? 0;
         public static explicit operator ushort(ModuleChipType chipType) => (ushort)(chipType?.ChipCode ?? 0);
         public static explicit operator byte(ModuleChipType chipType) => (byte)(chipType?.ChipCode ?? 0);
+        /// <summary>A chip type stands for its name where a chip name is asked for ("Chip_XXX").</summary>
+        public static implicit operator string(ModuleChipType chipType) => ModuleChipTypeHelper.GetChipName(chipType);
 
         public static bool operator ==(ModuleChipType a, ModuleChipType b) => ReferenceEquals(a, b) || (!(a is null) && !(b is null) && a.ChipCode == b.ChipCode);
         public static bool operator !=(ModuleChipType a, ModuleChipType b) => !(a == b);

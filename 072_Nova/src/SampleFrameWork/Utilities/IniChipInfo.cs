@@ -10,5 +10,7 @@ namespace Nova.SampleFrameWork.Utilities
     {
         public string ChipCode { get; set; }
         public Dictionary<string, bool> FieldFreqAdaps { get; set; }
+        /// <summary>0 for a driver chip entry.</summary>
+        public int ChipType { get; set; }
     }
 }

@@ -10,5 +10,7 @@ namespace Nova.SampleFrameWork.Utilities
         public bool IsScanCBBMain { get; set; }
         public string ScanCBBVersion { get; set; }
         public List<IniChipInfo> ChipSupports { get; set; } = new List<IniChipInfo>();
+        /// <summary>Function bits the scan card firmware offers (address, bit, enabled).</summary>
+        public List<Function> functions { get; set; }
     }
 }

@@ -1,12 +1,33 @@
+using System.Collections.Generic;
+using Common.Public.Enums;
+
 namespace Nova.DMLayer.Object.ScanBoard
 {
     /// <summary>
     /// A receiving (scan) card's parameters: the constant part written to the card and the
-    /// variable part kept by the program.
+    /// variable part kept by the program, plus the driver chips configured on it.
     /// </summary>
     public class ReceiverCard
     {
         public ReceiverCardConstData ConstData { get; set; } = new ReceiverCardConstData();
         public ReceiverCardVarData VarData { get; set; } = new ReceiverCardVarData();
+
+        /// <summary>Frame-frequency version of the card's chip plug-in; null when not known yet.</summary>
+        public FreVerionEnum? FreqVersion { get; set; }
+
+        /// <summary>Whether the card runs in frame-frequency (VS) mode; null when not known.</summary>
+        public bool? IsVsFreqMode { get; set; }
+
+        /// <summary>Version of the chip library the card's chip came from ("main.sub.revision").</summary>
+        public string ChipVersion { get; set; }
+
+        /// <summary>The card's driver chips (IChipCommon objects, or their JSON when read from a file).</summary>
+        public List<object> ChipList { get; set; } = new List<object>();
+
+        /// <summary>Index in ChipList of the chip (mode) being edited.</summary>
+        public int SelectChipModelIndex { get; set; }
+
+        /// <summary>A chip in the old (pre-plug-in) format, merged into ChipList once and then cleared.</summary>
+        public object Chip { get; set; }
     }
 }

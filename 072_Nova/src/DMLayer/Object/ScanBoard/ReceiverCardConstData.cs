@@ -1,14 +1,21 @@
 using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.CapabilityParam;
 using Nova.DMLayer.Object.RegValue;
 
 namespace Nova.DMLayer.Object.ScanBoard
 {
-    /// <summary>
-    /// The parameters a receiving card holds: cabinet construction and driver chip registers.
-    /// </summary>
     public class ReceiverCardConstData
     {
         public CabinetConstructionInfo CabinetConstructionInfo { get; set; } = new CabinetConstructionInfo();
         public RegValueGroup[] ChipRegisterGroups { get; set; }
+
+        /// <summary>Driver-chip timing capability of the card (clock, refresh, gray depth).</summary>
+        public ChipCapabilityParam CapabilityParam { get; set; } = new ChipCapabilityParam();
+
+        /// <summary>Row-decoder parameters.</summary>
+        public DecodeParam DecodeParam { get; set; } = new DecodeParam();
+
+        /// <summary>Row-decoder parameters of CBB (chip built-in) decoding.</summary>
+        public DecodeParamCbb DecodeParamCBB { get; set; } = new DecodeParamCbb();
     }
 }

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows;
+using Nova.DMLayer.Object.ScanBoard;
+
+namespace Nova.DMLayer.Object
+{
+    /// <summary>
+    /// The state the chip framework shares: the receiving card being edited (every chip plug-in
+    /// reads and writes its parameters there), the chip plug-in assemblies already loaded (by path)
+    /// and a few view flags.
+    /// </summary>
+    public class CommonConstValue
+    {
+        private static readonly CommonConstValue _instance = new CommonConstValue();
+
+        /// <summary>Plug-in assemblies loaded so far, by file path, so each is loaded once.</summary>
+        public static Dictionary<string, Assembly> loadedAssemblies = new Dictionary<string, Assembly>();
+
+        public static CommonConstValue Instance => _instance;
+
+        /// <summary>The receiving card whose chip parameters are being edited.</summary>
+        public ReceiverCard ReceiverCardInstance { get; set; } = new ReceiverCard();
+
+        /// <summary>A chip in the old (pre-plug-in) format still to be merged into the new chip; null once merged.</summary>
+        public object IChip { get; set; }
+
+        /// <summary>Whether register tables show the virtual-red column.</summary>
+        public Visibility IsShowVirtualRColunm { get; set; } = Visibility.Collapsed;
+
+        /// <summary>Whether a change of a driver-chip parameter is sent to the device at once.</summary>
+        public bool IsDriverChipParamsSendRealTime { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nova.DMLayer.Object
+{
+    /// <summary>Row-decoder parameters of a receiving card (ReceiverCardConstData.DecodeParam).</summary>
+    public class DecodeParam
+    {
+    }
+}

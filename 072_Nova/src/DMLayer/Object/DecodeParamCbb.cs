@@ -1,0 +1,9 @@
+namespace Nova.DMLayer.Object
+{
+    /// <summary>Row-decoder parameters when the driver chip decodes rows itself (CBB).</summary>
+    public class DecodeParamCbb
+    {
+        /// <summary>Row blanking time as sent to the card (ns).</summary>
+        public int BlankTimeSend { get; set; }
+    }
+}
