@@ -25,8 +25,15 @@ namespace Nova.DMLayer.Object
         /// <summary>A chip in the old (pre-plug-in) format still to be merged into the new chip; null once merged.</summary>
         public object IChip { get; set; }
 
-        /// <summary>Whether register tables show the virtual-red column.</summary>
-        public Visibility IsShowVirtualRColunm { get; set; } = Visibility.Collapsed;
+        // Kept as int so the class loads where WPF is absent (Mono): only the accessors use Visibility.
+        private int _isShowVirtualRColunm = 2;
+
+        /// <summary>Whether register tables show the virtual-red column (Collapsed by default).</summary>
+        public Visibility IsShowVirtualRColunm
+        {
+            get { return (Visibility)_isShowVirtualRColunm; }
+            set { _isShowVirtualRColunm = (int)value; }
+        }
 
         /// <summary>Whether a change of a driver-chip parameter is sent to the device at once.</summary>
         public bool IsDriverChipParamsSendRealTime { get; set; }
