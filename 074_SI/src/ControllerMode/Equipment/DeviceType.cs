@@ -5,7 +5,6 @@ namespace SI.ControllerMode.Equipment
     /// </summary>
     public enum DeviceType : byte
     {
-        SendCard = 0,
         ReceiveCard = 1,
     }
 }
