@@ -56,7 +56,6 @@ using Timer = System.Windows.Forms.Timer;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.HardwareDiagnostics.Class;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.UI.FourColorMultiBatch.AutoConfig;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using LCT.DataManager;
+using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Protocol;

@@ -1,7 +1,7 @@
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using Nova.Equipment.Protocol.TGProtocol;
-using LCT.DataManager;
+using TGDataManager = LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
 using SyveTra.Message.Client;
 using Nova.Message.Common;

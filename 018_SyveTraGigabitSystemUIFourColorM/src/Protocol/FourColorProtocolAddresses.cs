@@ -1,4 +1,4 @@
-using LCT.DataManager;
+using TGDataManager = LCT.DataManager.TGDataManager;
 using SyveTra.GigabitSystem.Common;
 
 namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.Protocol

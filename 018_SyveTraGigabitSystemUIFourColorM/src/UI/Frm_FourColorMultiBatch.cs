@@ -14,7 +14,6 @@ using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI.Controls;
 using SyveTra.GigabitSystem.UI.FourColorTopology;
 using SyveTra.Message.Client;
-using Nova.Lct.Framework.Global.UI;
 using Nova.Resource.Language;
 using Nova.Windows.Forms;
 namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI

@@ -15,5 +15,17 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Top-left corner of the screen: the smallest X and Y of its cabinets.</summary>
         Point GetScreenPosition();
+
+        /// <summary>Size of the box from the top-left corner to the far edges of every place, empty places included.</summary>
+        Size GetScreenSize();
+
+        /// <summary>Size of the box around the cabinets only (empty places, sender byte.MaxValue, left out).</summary>
+        Size GetScreenSizeNoBlank();
+
+        /// <summary>Index of the first place in chain order (sb = that place), or -1 when there is none.</summary>
+        int GetFirstScanBoardInList(out ScanBoardRegionInfo sb);
+
+        /// <summary>Index of the place after index (sb = that place), or -1 after the last.</summary>
+        int GetNextScanBoardInList(int index, out ScanBoardRegionInfo sb);
     }
 }

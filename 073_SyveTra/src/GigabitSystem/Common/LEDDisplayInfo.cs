@@ -44,5 +44,53 @@ namespace SyveTra.GigabitSystem.Common
             }
             return new Point(x, y);
         }
+
+        public Size GetScreenSize()
+        {
+            return GetBoundsSize(true);
+        }
+
+        public Size GetScreenSizeNoBlank()
+        {
+            return GetBoundsSize(false);
+        }
+
+        public int GetFirstScanBoardInList(out ScanBoardRegionInfo sb)
+        {
+            return GetNextScanBoardInList(-1, out sb);
+        }
+
+        public int GetNextScanBoardInList(int index, out ScanBoardRegionInfo sb)
+        {
+            for (int i = System.Math.Max(0, index + 1); i < _scanBoardRegionInfoList.Count; i++)
+            {
+                if (_scanBoardRegionInfoList[i] != null)
+                {
+                    sb = _scanBoardRegionInfoList[i];
+                    return i;
+                }
+            }
+            sb = null;
+            return -1;
+        }
+
+        private Size GetBoundsSize(bool withBlank)
+        {
+            bool any = false;
+            int left = 0, top = 0, right = 0, bottom = 0;
+            foreach (ScanBoardRegionInfo sb in _scanBoardRegionInfoList)
+            {
+                if (sb == null || (!withBlank && sb.SenderIndex == byte.MaxValue))
+                {
+                    continue;
+                }
+                left = any ? System.Math.Min(left, sb.X) : sb.X;
+                top = any ? System.Math.Min(top, sb.Y) : sb.Y;
+                right = any ? System.Math.Max(right, sb.X + sb.Width) : sb.X + sb.Width;
+                bottom = any ? System.Math.Max(bottom, sb.Y + sb.Height) : sb.Y + sb.Height;
+                any = true;
+            }
+            return any ? new Size(right - left, bottom - top) : Size.Empty;
+        }
     }
 }

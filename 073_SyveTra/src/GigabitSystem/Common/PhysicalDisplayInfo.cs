@@ -15,5 +15,8 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>How the screens are combined; null for a display of one screen.</summary>
         public SupperDisplayInfo ScreenCombineInfo { get; set; }
+
+        /// <summary>Name the user gave the combined (physical) screen; empty when none.</summary>
+        public string PhysicalScreenName { get; set; }
     }
 }

@@ -1,0 +1,30 @@
+namespace LCT.DataManager.TGDataManager
+{
+    /// <summary>
+    /// Register addresses and lengths of the receiving (scan) card.
+    /// </summary>
+    public static class AddressMappingScanner
+    {
+        /// <summary>The card's 64-byte function table (version in bytes 0-1, then one flag a bit).</summary>
+        public const uint ScannerFunctionTableAddr = 0x02000220;
+
+        public const int ScannerFunctionLenth = 64;
+
+        /// <summary>
+        /// The card's brightness, one byte 0-255. The card's register map is not in the
+        /// repository: this address is the program's own choice, the stand-in stores it like any
+        /// other register.
+        /// </summary>
+        public const uint Scanner_Brightness = 0x020001F0;
+
+        public const int Scanner_Brightness_length = 1;
+
+        /// <summary>
+        /// The topology of the light planks (modules) that the card keeps in flash (layout: see
+        /// LCT.Utils.Models.FlashTopology). Address chosen here like Scanner_Brightness.
+        /// </summary>
+        public const uint Scanner_LightPlankFlashTopologyAddr = 0x03000000;
+
+        public const int Scanner_LightPlankFlashTopologyAddr_length = 16;
+    }
+}
