@@ -113,7 +113,8 @@ namespace MarsServerProvider
         /// Reads the data file. Lines: "version V", "line BYTES_PER_SECOND",
         /// "sender PORT NAME MODEL_ID SN MAX_PACKAGE", "card PORT OUTPUT_PORT CARD_INDEX",
         /// "set sender|cards PORT ADDRESS LENGTH OFFSET=HEX… OFFSET=ascii:TEXT…" (seeds a block of
-        /// LENGTH zero bytes with the given bytes). '#' starts a comment.
+        /// LENGTH zero bytes with the given bytes), "set card PORT OUTPUT_PORT CARD_INDEX ADDRESS
+        /// LENGTH …" (the same for one card). '#' starts a comment.
         /// </summary>
         public static Device Load(string path)
         {
@@ -147,6 +148,13 @@ namespace MarsServerProvider
                         break;
                     case "card":
                         device.Senders.First(s => s.PortName == f[1]).ReceivingCards.Add(new ReceivingCard { PortIndex = (byte)Number(f[2]), CardIndex = (ushort)Number(f[3]) });
+                        break;
+                    case "set" when f[1] == "card":
+                        // One card only: "set card PORT OUTPUT_PORT CARD_INDEX ADDRESS LENGTH …".
+                        string[] g = f.Take(3).Concat(f.Skip(5)).ToArray();
+                        device.Senders.First(s => s.PortName == f[2]).ReceivingCards
+                            .First(c => c.PortIndex == Number(f[3]) && c.CardIndex == Number(f[4]))
+                            .Registers.Write(Number(g[3]), Block(g));
                         break;
                     case "set":
                         Sender owner = device.Senders.First(s => s.PortName == f[2]);

@@ -18,6 +18,7 @@ namespace Program.Tests
     /// The device path: the program's proxy against the device-service stand-in, started the way
     /// the main window starts MarsServerProvider\MarsServerProvider.exe, and stopped at the end.
     /// </summary>
+    [Collection("Device service")]
     public class DeviceTests
     {
         private const string Port = "COM3";
@@ -33,7 +34,7 @@ namespace Program.Tests
         }
 
         /// <summary>Starts the service, registers a proxy (retrying while the service starts) and runs body.</summary>
-        private static void WithService(Action<LCTServerMessageProxy> body)
+        internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             Process service = Process.Start(ServicePath());
             LCTServerMessageProxy proxy = new LCTServerMessageProxy();
