@@ -18,6 +18,7 @@ namespace Program.Tests
     /// The device path: the program's proxy against the device-service stand-in, started the way
     /// the main window starts MarsServerProvider\MarsServerProvider.exe, and stopped at the end.
     /// </summary>
+    [Collection("Device service")]
     public class DeviceTests
     {
         private const string Port = "COM3";

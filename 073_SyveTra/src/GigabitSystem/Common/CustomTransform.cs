@@ -131,5 +131,41 @@ namespace SyveTra.GigabitSystem.Common
         {
             return cardType.ToString();
         }
+
+        /// <summary>
+        /// The irregular cabinet a receiving card keeps at 0x03004000: the block holds the
+        /// cabinet as UTF-8 XML, padded with zero bytes. False (cabinet null) when the block is
+        /// empty, all zero or no cabinet.
+        /// </summary>
+        public static bool LoadIrCabinetPropFromData(byte[] data, out IrRegularCabinetProperty irCabinet)
+        {
+            irCabinet = null;
+            if (data == null)
+            {
+                return false;
+            }
+            int length = Array.IndexOf(data, (byte)0);
+            if (length < 0)
+            {
+                length = data.Length;
+            }
+            if (length == 0)
+            {
+                return false;
+            }
+            try
+            {
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, 0, length))
+                {
+                    irCabinet = (IrRegularCabinetProperty)new System.Xml.Serialization.XmlSerializer(typeof(IrRegularCabinetProperty)).Deserialize(ms);
+                }
+                return irCabinet != null;
+            }
+            catch (InvalidOperationException)
+            {
+                irCabinet = null;
+                return false;
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-namespace LCT.DataManager
+namespace LCT.DataManager.TGDataManager
 {
     /// <summary>
     /// Register addresses and lengths of the receiving (scan) card.
@@ -9,5 +9,8 @@ namespace LCT.DataManager
         public const uint ScannerFunctionTableAddr = 0x02000220;
 
         public const int ScannerFunctionLenth = 64;
+
+        /// <summary>Calibration paint thresholds (bytes 332-339 of 0x02000400): four 16-bit values.</summary>
+        public const int Scanner_CorrectPaintThresholdValueAddr_length = 8;
     }
 }

@@ -1,0 +1,12 @@
+namespace SyveTra.GigabitSystem.ChipDataClass.ChipInterface
+{
+    /// <summary>A driver chip with a special register group read from its own address.</summary>
+    public interface ISpecialGroupRegistor
+    {
+        int SpecialDataLen { get; }
+
+        uint SpecialRegisterAddr { get; }
+
+        void FromSpecialGroupBytes(byte[] data);
+    }
+}

@@ -1,0 +1,14 @@
+namespace SyveTra.GigabitSystem.Common
+{
+    /// <summary>Fixed facts of a driver chip known to the chip maker (ChipDataMaker.GetChipInfo).</summary>
+    public abstract class ChipInfoBase
+    {
+        public abstract ChipType ChipType { get; }
+
+        /// <summary>Driver function byte the receiving card needs for this chip.</summary>
+        public virtual byte DriverFunction
+        {
+            get { return 0; }
+        }
+    }
+}

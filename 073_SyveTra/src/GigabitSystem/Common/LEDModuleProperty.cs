@@ -1,0 +1,81 @@
+using System;
+
+namespace SyveTra.GigabitSystem.Common
+{
+    /// <summary>
+    /// One LED module as the receiving card drives it: driver chip, scanning, decoding, colour
+    /// order and the point table.
+    /// </summary>
+    [Serializable]
+    public class LEDModuleProperty
+    {
+        public ChipType DriverChipType { get; set; } = ChipType.Chip_CommonBase;
+
+        /// <summary>Scan lines (1/n scan).</summary>
+        public int ScanType { get; set; }
+
+        public DecodeType DecType { get; set; }
+
+        /// <summary>High nibble of byte 103: decode type extension.</summary>
+        public byte DecodeTypePro { get; set; }
+
+        /// <summary>Low nibble of byte 103: driver type extension.</summary>
+        public byte DriverTypePro { get; set; }
+
+        /// <summary>Points in the module's point table (two bytes a point).</summary>
+        public int TotalPointInTable { get; set; }
+
+        /// <summary>Point table, TotalPointInTable × 2 bytes. A field: callers replace it by ref.</summary>
+        public byte[] PointTableData = new byte[0];
+
+        /// <summary>Row address code of each scan line.</summary>
+        public byte[] ScanABCDCode { get; set; } = new byte[0];
+
+        /// <summary>Row address code of each scan line in the new (adjustable sequence) format.</summary>
+        public byte[] NewScanABCDCode { get; set; } = new byte[MaxValue.MAX_SCAN_NEW];
+
+        /// <summary>Colour of each of the four data lines (two bits each).</summary>
+        public byte[] RGBCode { get; set; } = new byte[4];
+
+        /// <summary>Colour order of serial data (two bits each).</summary>
+        public byte[] SerialRGBCode { get; set; } = new byte[4];
+
+        /// <summary>Bit 15 enables the channel count in bits 14-0 (little-endian, two bytes).</summary>
+        public byte[] ChannelEnableData { get; set; } = new byte[2];
+
+        /// <summary>One bit per channel.</summary>
+        public byte[] ChannelData { get; set; } = new byte[0];
+
+        public byte MainVersion { get; set; }
+
+        public byte BVersion { get; set; }
+
+        public byte CVersion { get; set; }
+
+        /// <summary>Copies every value into des; arrays are copied, not shared.</summary>
+        public void CopyTo(LEDModuleProperty des)
+        {
+            des.DriverChipType = DriverChipType == null ? null : new ChipType(DriverChipType.ChipCode, DriverChipType.IsCabinetToolChip);
+            des.ScanType = ScanType;
+            des.DecType = DecType;
+            des.DecodeTypePro = DecodeTypePro;
+            des.DriverTypePro = DriverTypePro;
+            des.TotalPointInTable = TotalPointInTable;
+            des.PointTableData = Copy(PointTableData);
+            des.ScanABCDCode = Copy(ScanABCDCode);
+            des.NewScanABCDCode = Copy(NewScanABCDCode);
+            des.RGBCode = Copy(RGBCode);
+            des.SerialRGBCode = Copy(SerialRGBCode);
+            des.ChannelEnableData = Copy(ChannelEnableData);
+            des.ChannelData = Copy(ChannelData);
+            des.MainVersion = MainVersion;
+            des.BVersion = BVersion;
+            des.CVersion = CVersion;
+        }
+
+        internal static byte[] Copy(byte[] data)
+        {
+            return data == null ? null : (byte[])data.Clone();
+        }
+    }
+}

@@ -1,0 +1,243 @@
+using System;
+using System.Linq;
+using System.Xml.Serialization;
+using SyveTra.GigabitSystem.ChipMaker;
+using SyveTra.GigabitSystem.DataClass;
+
+namespace SyveTra.GigabitSystem.Common
+{
+    /// <summary>
+    /// Every parameter of a receiving (scan) card: the standard module, the driver and decoder
+    /// chip parts, gamma and calibration tables, irregular cabinet, flash topology and cabinet
+    /// nameplate. FromArray decodes the card's 512-byte 0x02000000 block; the other blocks are
+    /// filled in by the reader (ScanBoardFormatPainter). Saved as XML with the chip classes of
+    /// ChipDataMaker.GetExtendPropertyTypeArr.
+    /// </summary>
+    [Serializable]
+    public class ScanBoardProperty : ICloneable
+    {
+        /// <summary>Length of the 0x02000000 block.</summary>
+        public const int STANDARD_BLOCK_LENGTH = 512;
+
+        public string ProgramVersion { get; set; } = string.Empty;
+
+        public LEDModuleProperty StandardLedModuleProp { get; set; } = new LEDModuleProperty();
+
+        /// <summary>Driver-chip part; null for chips without a [NeedReflect] chip class.</summary>
+        public ChipBaseExtendPropey ChipPropey { get; set; }
+
+        /// <summary>Decoder-chip part; null for decode types without a [NeedReflect] decoder class.</summary>
+        public DecodeChipParamBase DecodeChipParamExtendProp { get; set; }
+
+        /// <summary>Refresh-rate adaptation of the chip (an IChipAutoAdjustRefreshRateConfig when it has one).</summary>
+        [XmlIgnore]
+        public object ChipAutoAdjustRefreshRateParam { get; set; }
+
+        /// <summary>Driver function byte of the chip.</summary>
+        public byte DriverFucntion { get; set; }
+
+        /// <summary>Gamma of byte 0: 0xFF and 0xFE select a custom (TBS) gamma table.</summary>
+        public byte GammaValue { get; set; }
+
+        public byte[] RedGammaTable { get; set; } = new byte[512];
+        public byte[] GreenGammaTable { get; set; } = new byte[512];
+        public byte[] BlueGammaTable { get; set; } = new byte[512];
+
+        /// <summary>Custom (TBS) gamma table of the card's video source.</summary>
+        public byte[] NewGammaTable { get; set; } = new byte[0];
+
+        /// <summary>OE (blanking) block 0x06000000.</summary>
+        public byte[] OEData { get; set; } = new byte[0];
+
+        public byte LowGrayXbitClose { get; set; }
+        public byte LowGrayXbitOpen { get; set; }
+        public byte LowPayXbitClose { get; set; }
+        public byte LowPayXbitOpen { get; set; }
+
+        /// <summary>Driver chips on a data line.</summary>
+        public int ICNumber { get; set; }
+
+        /// <summary>Whether the card drives 64 data groups (swap info from index 32 comes from 0x28000000).</summary>
+        public bool Is64DataGroup { get; set; }
+
+        /// <summary>Output order of the data groups.</summary>
+        public byte[] GroupSwapInfo { get; set; } = new byte[64];
+
+        /// <summary>Whether the cabinet is irregular (bit 0 of byte 33).</summary>
+        public bool IsIrRegular { get; set; }
+
+        public CommonIrCabinetType CommonIrCabinetMode { get; set; }
+
+        public IrRegularCabinetProperty IrCabinetProp { get; set; }
+
+        /// <summary>Whether the scan sequence comes from the irregular cabinet's first module.</summary>
+        public bool ScanSequenceAdjustEn { get; set; }
+
+        public FlashTopology FlashPTopology { get; set; } = new FlashTopology();
+
+        public byte BlankOptimizationLevel { get; set; }
+
+        public ScanBoardCorrectParams ScanCorrectParams { get; set; } = new ScanBoardCorrectParams();
+
+        public bool AutoHotCorrectLightUpload { get; set; }
+
+        public byte WhiteBright { get; set; }
+
+        /// <summary>High nibble of byte 252 of 0x02000400.</summary>
+        public int WhiteBrightEx { get; set; }
+
+        public byte OpenEMCFunValue1 { get; set; }
+        public byte OpenEMCFunValue2 { get; set; }
+
+        public bool IsCloseLcdBacklight { get; set; }
+
+        public bool IsStartDoubleLock { get; set; }
+        public int CurrentPosition { get; set; }
+        public int CurrentPhase { get; set; }
+
+        public bool MonitorGroupSwapEnable { get; set; }
+        public byte[] MonitorGroupSwapInfo { get; set; } = new byte[0];
+
+        public CabinetInfomation CabinetInfo { get; set; } = new CabinetInfomation();
+
+        public LS9918Data LS9918Data { get; set; } = new LS9918Data();
+        public LS9960Data LS9960Data { get; set; } = new LS9960Data();
+
+        /// <summary>Frequency table header (0x02000800) of cabinet-tool chips.</summary>
+        public byte[] AutobyteFrequency21 { get; set; } = new byte[0];
+
+        /// <summary>Frequency parameters (0x37000000) of cabinet-tool chips.</summary>
+        public byte[] Frequency21Param { get; set; } = new byte[0];
+
+        /// <summary>
+        /// Whether the program can configure the card's driver chip: the common chip, a chip
+        /// named in ChipType, or one that a [NeedReflect] chip class serves.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsSupportIC
+        {
+            get
+            {
+                ChipType chip = StandardLedModuleProp == null ? null : StandardLedModuleProp.DriverChipType;
+                if (chip == null || !(chip < ChipType.Unknown))
+                {
+                    return false;
+                }
+                return ChipTypeHelper.ChipName(chip) != "Chip" + chip.ChipCode
+                    || GetChipPropeyByChipType(chip) != null
+                    || ChipDataMaker.GetChipInfo(chip) != null;
+            }
+        }
+
+        /// <summary>
+        /// A new chip property of the chip, from the [NeedReflect] chip classes; null when none
+        /// serves it.
+        /// </summary>
+        public static ChipBaseExtendPropey GetChipPropeyByChipType(ChipType chipType)
+        {
+            return ChipDataMaker.Create<ChipBaseExtendPropey>(p => p.ChipType == chipType);
+        }
+
+        /// <summary>A new decoder part of the decode type, from the [NeedReflect] decoder classes; null when none serves it.</summary>
+        public static DecodeChipParamBase GetDecodeChipParamByDecodeType(DecodeType decodeType)
+        {
+            return ChipDataMaker.Create<DecodeChipParamBase>(p => p.DecType == decodeType);
+        }
+
+        /// <summary>
+        /// Decodes the 0x02000000 block: byte 0 gamma, 12 driver chip (0xFF: 0xFF plus bytes
+        /// 503-504), 13 scan lines, 15 decode type, 29-30 points in the table, 33 bit 0 irregular
+        /// cabinet, 92 and 223 colour codes, 103 driver and decode extensions; then the chip and
+        /// decoder parts. False for a short block or an unknown decode type.
+        /// </summary>
+        public bool FromArray(byte[] data)
+        {
+            if (data == null || data.Length < STANDARD_BLOCK_LENGTH || !Enum.IsDefined(typeof(DecodeType), (int)data[15]))
+            {
+                return false;
+            }
+            LEDModuleProperty module = StandardLedModuleProp;
+            GammaValue = data[0];
+            int chipCode = data[12] < 0xFF ? data[12] : 0xFF + (data[503] | (data[504] << 8));
+            ChipType named = typeof(ChipType).GetFields().Where(f => f.FieldType == typeof(ChipType))
+                .Select(f => (ChipType)f.GetValue(null)).FirstOrDefault(c => c.ChipCode == chipCode);
+            module.DriverChipType = new ChipType(chipCode, named != null && named.IsCabinetToolChip);
+            module.ScanType = data[13];
+            module.DecType = (DecodeType)data[15];
+            module.TotalPointInTable = data[29] | (data[30] << 8);
+            IsIrRegular = (data[33] & 0x01) == 0x01;
+            for (int i = 0; i < 4; i++)
+            {
+                module.RGBCode[i] = (byte)((data[92] >> (i * 2)) & 0x03);
+                module.SerialRGBCode[i] = (byte)((data[223] >> (i * 2)) & 0x03);
+            }
+            module.DriverTypePro = (byte)(data[103] & 0x0F);
+            module.DecodeTypePro = (byte)((data[103] >> 4) & 0x0F);
+            // The standard row address code: line i is addressed with i.
+            module.ScanABCDCode = Enumerable.Range(0, Math.Min(module.ScanType, MaxValue.MAX_SCAN_NEW)).Select(i => (byte)i).ToArray();
+
+            ChipPropey = GetChipPropeyByChipType(module.DriverChipType);
+            DecodeChipParamExtendProp = GetDecodeChipParamByDecodeType(module.DecType);
+            return true;
+        }
+
+        /// <summary>Copies every value into des; arrays and parts are copied, not shared.</summary>
+        public void CopyTo(ScanBoardProperty des)
+        {
+            des.ProgramVersion = ProgramVersion;
+            des.StandardLedModuleProp = new LEDModuleProperty();
+            StandardLedModuleProp.CopyTo(des.StandardLedModuleProp);
+            des.ChipPropey = ChipPropey == null ? null : (ChipBaseExtendPropey)Activator.CreateInstance(ChipPropey.GetType());
+            if (ChipPropey != null)
+            {
+                ChipPropey.CopyTo(des.ChipPropey);
+            }
+            des.DecodeChipParamExtendProp = DecodeChipParamExtendProp;
+            des.ChipAutoAdjustRefreshRateParam = ChipAutoAdjustRefreshRateParam;
+            des.DriverFucntion = DriverFucntion;
+            des.GammaValue = GammaValue;
+            des.RedGammaTable = LEDModuleProperty.Copy(RedGammaTable);
+            des.GreenGammaTable = LEDModuleProperty.Copy(GreenGammaTable);
+            des.BlueGammaTable = LEDModuleProperty.Copy(BlueGammaTable);
+            des.NewGammaTable = LEDModuleProperty.Copy(NewGammaTable);
+            des.OEData = LEDModuleProperty.Copy(OEData);
+            des.LowGrayXbitClose = LowGrayXbitClose;
+            des.LowGrayXbitOpen = LowGrayXbitOpen;
+            des.LowPayXbitClose = LowPayXbitClose;
+            des.LowPayXbitOpen = LowPayXbitOpen;
+            des.ICNumber = ICNumber;
+            des.Is64DataGroup = Is64DataGroup;
+            des.GroupSwapInfo = LEDModuleProperty.Copy(GroupSwapInfo);
+            des.IsIrRegular = IsIrRegular;
+            des.CommonIrCabinetMode = CommonIrCabinetMode;
+            des.IrCabinetProp = IrCabinetProp;
+            des.ScanSequenceAdjustEn = ScanSequenceAdjustEn;
+            des.FlashPTopology = FlashPTopology;
+            des.BlankOptimizationLevel = BlankOptimizationLevel;
+            des.ScanCorrectParams = ScanCorrectParams;
+            des.AutoHotCorrectLightUpload = AutoHotCorrectLightUpload;
+            des.WhiteBright = WhiteBright;
+            des.WhiteBrightEx = WhiteBrightEx;
+            des.OpenEMCFunValue1 = OpenEMCFunValue1;
+            des.OpenEMCFunValue2 = OpenEMCFunValue2;
+            des.IsCloseLcdBacklight = IsCloseLcdBacklight;
+            des.IsStartDoubleLock = IsStartDoubleLock;
+            des.CurrentPosition = CurrentPosition;
+            des.CurrentPhase = CurrentPhase;
+            des.MonitorGroupSwapEnable = MonitorGroupSwapEnable;
+            des.MonitorGroupSwapInfo = LEDModuleProperty.Copy(MonitorGroupSwapInfo);
+            des.CabinetInfo = CabinetInfo;
+            des.LS9918Data = (LS9918Data)LS9918Data.Clone();
+            des.LS9960Data = (LS9960Data)LS9960Data.Clone();
+            des.AutobyteFrequency21 = LEDModuleProperty.Copy(AutobyteFrequency21);
+            des.Frequency21Param = LEDModuleProperty.Copy(Frequency21Param);
+        }
+
+        public object Clone()
+        {
+            ScanBoardProperty copy = new ScanBoardProperty();
+            CopyTo(copy);
+            return copy;
+        }
+    }
+}
