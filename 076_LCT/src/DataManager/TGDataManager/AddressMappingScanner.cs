@@ -10,6 +10,9 @@ namespace LCT.DataManager.TGDataManager
 
         public const int ScannerFunctionLenth = 64;
 
+        /// <summary>Calibration paint thresholds (bytes 332-339 of 0x02000400): four 16-bit values.</summary>
+        public const int Scanner_CorrectPaintThresholdValueAddr_length = 8;
+
         /// <summary>
         /// The card's brightness, one byte 0-255. The card's register map is not in the
         /// repository: this address is the program's own choice, the stand-in stores it like any
@@ -20,10 +23,10 @@ namespace LCT.DataManager.TGDataManager
         public const int Scanner_Brightness_length = 1;
 
         /// <summary>
-        /// The topology of the light planks (modules) that the card keeps in flash (layout: see
-        /// LCT.Utils.Models.FlashTopology). Address chosen here like Scanner_Brightness.
+        /// The light-plank (module) flash topology block (see SyveTra.GigabitSystem.Common.FlashTopology;
+        /// its common part: FlashPubTopology).
         /// </summary>
-        public const uint Scanner_LightPlankFlashTopologyAddr = 0x03000000;
+        public const uint Scanner_LightPlankFlashTopologyAddr = 0x03002000;
 
         public const int Scanner_LightPlankFlashTopologyAddr_length = 16;
     }
