@@ -151,7 +151,7 @@ namespace Nova.GigabitController
         /// <param name="selectPortName">通讯端口</param>
         /// <param name="scanBoardVersionInfo">扫描板卡版本信息</param>
         /// <param name="isAsynchronous">是否异步</param>
-        private void CreateQuickScreenConfigDialog(List<ILEDDisplayInfo> ledDisplayInfoList, List<Common.SenderRedundancyInfo> senderReduList, string selectPortName, ScanBoardCardVer scanBoardVersionInfo, bool isAsynchronous)
+        private void CreateQuickScreenConfigDialog(List<ILEDDisplayInfo> ledDisplayInfoList, List<SenderRedundancyInfo> senderReduList, string selectPortName, ScanBoardCardVer scanBoardVersionInfo, bool isAsynchronous)
         {
             // Runs first because the constructor below receives _scanBoardProp.
             EnsureScanBoardPropReady();

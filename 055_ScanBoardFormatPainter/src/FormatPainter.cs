@@ -1344,7 +1344,7 @@ namespace ScanBoardFormatPainter
                     byte[] realScanSequenceArray = new byte[128];
                     // Copies ScanType bytes starting at offset 256 into a 128-byte buffer.
                     // ScanType must not exceed 128 or the bytes left after offset 256.
-                    Array.Copy(sbStandardATag1.Data, 256, realScanSequenceArray, 0, scanProp.StandardLedModuleProp.ScanType);
+                    Array.Copy(sbStandardATag1.Data, 256, realScanSequenceArray, 0, (int)scanProp.StandardLedModuleProp.ScanType);
                     if (!SyveTra.GigabitSystem.Common.CommonCaculator.FirstPointPosInScanIsValid(realScanSequenceArray, (byte)scanProp.StandardLedModuleProp.ScanType))
                     {
                         scanProp.ScanSequenceAdjustEn = false;

@@ -94,7 +94,7 @@ namespace Program.Tests
                 FormatPainter source;
                 ScanBoardProperty read = Read(proxy, Card(0, 0), out source);
                 Assert.Equal(ChipType.Chip_ICN2065, read.StandardLedModuleProp.DriverChipType);
-                Assert.Equal(16, read.StandardLedModuleProp.ScanType);
+                Assert.Equal(16, (int)read.StandardLedModuleProp.ScanType);
                 Assert.Equal(points, read.StandardLedModuleProp.PointTableData);
                 Assert.Equal(gamma.Skip(512).Take(512), read.GreenGammaTable);
                 Assert.Equal(0x80, read.WhiteBright);

@@ -26,7 +26,7 @@ namespace SyveTra.GigabitSystem.Common
         {
             byte[] code = new byte[MaxValue.MAX_SCAN_NEW];
             byte[] old = module.ScanABCDCode ?? new byte[0];
-            for (int i = 0; i < module.ScanType && i < code.Length && i < scanSequence.Length; i++)
+            for (int i = 0; i < (int)module.ScanType && i < code.Length && i < scanSequence.Length; i++)
             {
                 int line = scanSequence[i];
                 code[i] = line < old.Length ? old[line] : (byte)line;

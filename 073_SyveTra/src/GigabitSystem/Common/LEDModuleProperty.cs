@@ -12,7 +12,7 @@ namespace SyveTra.GigabitSystem.Common
         public ChipType DriverChipType { get; set; } = ChipType.Chip_CommonBase;
 
         /// <summary>Scan lines (1/n scan).</summary>
-        public int ScanType { get; set; }
+        public ScanType ScanType { get; set; }
 
         public DecodeType DecType { get; set; }
 
@@ -26,10 +26,10 @@ namespace SyveTra.GigabitSystem.Common
         public int TotalPointInTable { get; set; }
 
         /// <summary>Point table, TotalPointInTable × 2 bytes. A field: callers replace it by ref.</summary>
-        public byte[] PointTableData = new byte[0];
+        public byte[] PointTableData = new byte[MaxValue.MAX_POINT_TABLE_LENGTH];
 
         /// <summary>Row address code of each scan line.</summary>
-        public byte[] ScanABCDCode { get; set; } = new byte[0];
+        public byte[] ScanABCDCode { get; set; } = new byte[MaxValue.MAX_SCAN_NEW];
 
         /// <summary>Row address code of each scan line in the new (adjustable sequence) format.</summary>
         public byte[] NewScanABCDCode { get; set; } = new byte[MaxValue.MAX_SCAN_NEW];
@@ -52,6 +52,23 @@ namespace SyveTra.GigabitSystem.Common
 
         public byte CVersion { get; set; }
 
+        public DataDirectionType DataDirectType { get; set; }
+
+        public int ModulePixelCols { get; set; }
+
+        public int ModulePixelRows { get; set; }
+
+        public OEPolarityType OEPolarity { get; set; }
+
+        /// <summary>Data groups of the module.</summary>
+        public int DataGroup { get; set; }
+
+        /// <summary>Order of the data groups.</summary>
+        public byte[] DataGroupSequence { get; set; } = new byte[MaxValue.MAX_SCANNER_DATAGROUP];
+
+        /// <summary>Rows each data group drives.</summary>
+        public byte[] RowsCtrlByDataGroup { get; set; } = new byte[MaxValue.MAX_SCANNER_DATAGROUP];
+
         /// <summary>Copies every value into des; arrays are copied, not shared.</summary>
         public void CopyTo(LEDModuleProperty des)
         {
@@ -71,6 +88,13 @@ namespace SyveTra.GigabitSystem.Common
             des.MainVersion = MainVersion;
             des.BVersion = BVersion;
             des.CVersion = CVersion;
+            des.DataDirectType = DataDirectType;
+            des.ModulePixelCols = ModulePixelCols;
+            des.ModulePixelRows = ModulePixelRows;
+            des.OEPolarity = OEPolarity;
+            des.DataGroup = DataGroup;
+            des.DataGroupSequence = Copy(DataGroupSequence);
+            des.RowsCtrlByDataGroup = Copy(RowsCtrlByDataGroup);
         }
 
         internal static byte[] Copy(byte[] data)

@@ -61,7 +61,7 @@ namespace SyveTra.GigabitSystem.Common
         public bool Is64DataGroup { get; set; }
 
         /// <summary>Output order of the data groups.</summary>
-        public byte[] GroupSwapInfo { get; set; } = new byte[64];
+        public byte[] GroupSwapInfo { get; set; } = new byte[MaxValue.MAX_SCANNER_DATAGROUP];
 
         /// <summary>Whether the cabinet is irregular (bit 0 of byte 33).</summary>
         public bool IsIrRegular { get; set; }
@@ -108,6 +108,123 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Frequency parameters (0x37000000) of cabinet-tool chips.</summary>
         public byte[] Frequency21Param { get; set; } = new byte[0];
+
+
+        // Display and timing settings of the card (the main window's defaults, the correction window).
+
+        public byte Brightness { get; set; }
+
+        public byte RedBright { get; set; }
+
+        public byte GreenBright { get; set; }
+
+        public byte BlueBright { get; set; }
+
+        public byte VRedBright { get; set; }
+
+        public byte CorrectionMode { get; set; }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public int ModuleCols { get; set; }
+
+        public int ModuleRows { get; set; }
+
+        public int X { get; set; }
+
+        public int Y { get; set; }
+
+        public int PhysicalDataGroupNum { get; set; }
+
+        public int LogicalDataGroupNum { get; set; }
+
+        public int PointNumberPerDriver { get; set; }
+
+        public int GrayDepth { get; set; }
+
+        public int RefNumPerVs { get; set; }
+
+        public int BlankUnitNumPerScan { get; set; }
+
+        public int RowChangePoint { get; set; }
+
+        public int GclkNumPerScan { get; set; }
+
+        public int LightTimeRatio { get; set; }
+
+        public int ShiftUnitNum { get; set; }
+
+        public int TotalUnitNum { get; set; }
+
+        public int LightTime { get; set; }
+
+        public int DclkUnitCycle { get; set; }
+
+        public int DclkPhase { get; set; }
+
+        public int DclkHigh { get; set; }
+
+        public int CtrlEndPoint { get; set; }
+
+        public int DclkHighRatio { get; set; }
+
+        public int GCLKRate { get; set; }
+
+        public int GCLKPhase { get; set; }
+
+        public int GCLKDuty { get; set; }
+
+        public int SubFields { get; set; }
+
+        public int TotalGclkUnitNumPerScan { get; set; }
+
+        public int LowGrayCompensation { get; set; }
+
+        public int AddrExtend { get; set; }
+
+        public bool IsLightFrom1stGray { get; set; }
+
+        public bool ABCDRollOver { get; set; }
+
+        public bool IsEnableCalibration { get; set; }
+
+        public bool TwentyDataGroupEnable { get; set; }
+
+        public bool GroupSwapEnable { get; set; }
+
+        public bool IsChromaCorrentionLowGray { get; set; }
+
+        public bool IsEnableBrightDarkLine { get; set; }
+
+        public bool IsEnableTotalGrayScale { get; set; }
+
+        public bool IsEnableBlueAndWhite { get; set; }
+
+        public bool AutoCorrectLightUpload { get; set; }
+
+        public ModuleCascadeDiretion ModCascadeType { get; set; }
+
+        public GrayModeType GrayMode { get; set; }
+
+        public GrayRealizeType GrayRealize { get; set; }
+
+        public GhostRemoveModeType GhostRemoveType { get; set; }
+
+        public CoefficientSourceType CoefSourceType { get; set; }
+
+        public ShowTypeWhenPortDisconnected OfflineFrame { get; set; }
+
+        public SmartSetMode SmartSetMode { get; set; }
+
+        public LowGrayQueryMode LowGrayQuery { get; set; }
+
+        /// <summary>Part of each sub-field.</summary>
+        public byte[] SubFieldPart { get; set; } = new byte[MaxValue.MAX_SUBFIELD];
+
+        /// <summary>Display colour matrix, 4 × 4 row by row.</summary>
+        public int[] ColorMatrix { get; set; } = new int[16];
 
         /// <summary>
         /// Whether the program can configure the card's driver chip: the common chip, a chip
@@ -162,7 +279,7 @@ namespace SyveTra.GigabitSystem.Common
             ChipType named = typeof(ChipType).GetFields().Where(f => f.FieldType == typeof(ChipType))
                 .Select(f => (ChipType)f.GetValue(null)).FirstOrDefault(c => c.ChipCode == chipCode);
             module.DriverChipType = new ChipType(chipCode, named != null && named.IsCabinetToolChip);
-            module.ScanType = data[13];
+            module.ScanType = (ScanType)data[13];
             module.DecType = (DecodeType)data[15];
             module.TotalPointInTable = data[29] | (data[30] << 8);
             IsIrRegular = (data[33] & 0x01) == 0x01;
@@ -174,7 +291,10 @@ namespace SyveTra.GigabitSystem.Common
             module.DriverTypePro = (byte)(data[103] & 0x0F);
             module.DecodeTypePro = (byte)((data[103] >> 4) & 0x0F);
             // The standard row address code: line i is addressed with i.
-            module.ScanABCDCode = Enumerable.Range(0, Math.Min(module.ScanType, MaxValue.MAX_SCAN_NEW)).Select(i => (byte)i).ToArray();
+            for (int i = 0; i < module.ScanABCDCode.Length; i++)
+            {
+                module.ScanABCDCode[i] = i < (int)module.ScanType ? (byte)i : (byte)0;
+            }
 
             ChipPropey = GetChipPropeyByChipType(module.DriverChipType);
             DecodeChipParamExtendProp = GetDecodeChipParamByDecodeType(module.DecType);
@@ -231,6 +351,62 @@ namespace SyveTra.GigabitSystem.Common
             des.LS9960Data = (LS9960Data)LS9960Data.Clone();
             des.AutobyteFrequency21 = LEDModuleProperty.Copy(AutobyteFrequency21);
             des.Frequency21Param = LEDModuleProperty.Copy(Frequency21Param);
+            des.Brightness = Brightness;
+            des.RedBright = RedBright;
+            des.GreenBright = GreenBright;
+            des.BlueBright = BlueBright;
+            des.VRedBright = VRedBright;
+            des.CorrectionMode = CorrectionMode;
+            des.Width = Width;
+            des.Height = Height;
+            des.ModuleCols = ModuleCols;
+            des.ModuleRows = ModuleRows;
+            des.X = X;
+            des.Y = Y;
+            des.PhysicalDataGroupNum = PhysicalDataGroupNum;
+            des.LogicalDataGroupNum = LogicalDataGroupNum;
+            des.PointNumberPerDriver = PointNumberPerDriver;
+            des.GrayDepth = GrayDepth;
+            des.RefNumPerVs = RefNumPerVs;
+            des.BlankUnitNumPerScan = BlankUnitNumPerScan;
+            des.RowChangePoint = RowChangePoint;
+            des.GclkNumPerScan = GclkNumPerScan;
+            des.LightTimeRatio = LightTimeRatio;
+            des.ShiftUnitNum = ShiftUnitNum;
+            des.TotalUnitNum = TotalUnitNum;
+            des.LightTime = LightTime;
+            des.DclkUnitCycle = DclkUnitCycle;
+            des.DclkPhase = DclkPhase;
+            des.DclkHigh = DclkHigh;
+            des.CtrlEndPoint = CtrlEndPoint;
+            des.DclkHighRatio = DclkHighRatio;
+            des.GCLKRate = GCLKRate;
+            des.GCLKPhase = GCLKPhase;
+            des.GCLKDuty = GCLKDuty;
+            des.SubFields = SubFields;
+            des.TotalGclkUnitNumPerScan = TotalGclkUnitNumPerScan;
+            des.LowGrayCompensation = LowGrayCompensation;
+            des.AddrExtend = AddrExtend;
+            des.IsLightFrom1stGray = IsLightFrom1stGray;
+            des.ABCDRollOver = ABCDRollOver;
+            des.IsEnableCalibration = IsEnableCalibration;
+            des.TwentyDataGroupEnable = TwentyDataGroupEnable;
+            des.GroupSwapEnable = GroupSwapEnable;
+            des.IsChromaCorrentionLowGray = IsChromaCorrentionLowGray;
+            des.IsEnableBrightDarkLine = IsEnableBrightDarkLine;
+            des.IsEnableTotalGrayScale = IsEnableTotalGrayScale;
+            des.IsEnableBlueAndWhite = IsEnableBlueAndWhite;
+            des.AutoCorrectLightUpload = AutoCorrectLightUpload;
+            des.ModCascadeType = ModCascadeType;
+            des.GrayMode = GrayMode;
+            des.GrayRealize = GrayRealize;
+            des.GhostRemoveType = GhostRemoveType;
+            des.CoefSourceType = CoefSourceType;
+            des.OfflineFrame = OfflineFrame;
+            des.SmartSetMode = SmartSetMode;
+            des.LowGrayQuery = LowGrayQuery;
+            des.SubFieldPart = LEDModuleProperty.Copy(SubFieldPart);
+            des.ColorMatrix = ColorMatrix == null ? null : (int[])ColorMatrix.Clone();
         }
 
         public object Clone()

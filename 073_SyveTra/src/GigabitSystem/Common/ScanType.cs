@@ -1,8 +1,8 @@
 namespace SyveTra.GigabitSystem.Common
 {
-    /// <summary>Scan mode of a LED module.</summary>
+    /// <summary>Scan mode of a LED module; the value is the number of scan lines.</summary>
     public enum ScanType
     {
-        ST_1_8ScanWith32PixelWidth = 0,
+        ST_1_8ScanWith32PixelWidth = 8,
     }
 }

@@ -1,0 +1,9 @@
+using System;
+
+namespace SyveTra.GigabitSystem.Common
+{
+    [Serializable]
+    public class SenderModulationInfo
+    {
+    }
+}
