@@ -10,5 +10,11 @@ namespace SyveTra.GigabitSystem.Common
         {
             get { return 0; }
         }
+
+        /// <summary>Whether the chip can report faulty LEDs (point detection).</summary>
+        public virtual bool IsSupportPointDetect
+        {
+            get { return false; }
+        }
     }
 }

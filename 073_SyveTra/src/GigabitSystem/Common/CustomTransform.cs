@@ -167,5 +167,47 @@ namespace SyveTra.GigabitSystem.Common
                 return false;
             }
         }
+
+        /// <summary>
+        /// Reads a receiving card's parameters from a file chosen by its suffix: ".xml" is the
+        /// XML the program saves (with the chip classes of ChipDataMaker). False, leaving
+        /// scanBoardProp as it was, when the file is missing, has another suffix or cannot be
+        /// read; the reason is logged in the language of langTable when it has one.
+        /// </summary>
+        public static bool LoadScanProFileBySuffix(string fileName, Hashtable langTable, ref ScanBoardProperty scanBoardProp)
+        {
+            string reason;
+            if (string.IsNullOrEmpty(fileName) || !System.IO.File.Exists(fileName))
+            {
+                reason = GetLanguageStringDefault("FileNotExist", langTable, "File does not exist");
+            }
+            else if (!string.Equals(System.IO.Path.GetExtension(fileName), ".xml", StringComparison.OrdinalIgnoreCase))
+            {
+                reason = GetLanguageStringDefault("FileTypeError", langTable, "Unsupported file type");
+            }
+            else
+            {
+                try
+                {
+                    using (System.IO.FileStream fs = System.IO.File.OpenRead(fileName))
+                    {
+                        ScanBoardProperty loaded = (ScanBoardProperty)new System.Xml.Serialization.XmlSerializer(typeof(ScanBoardProperty),
+                            SyveTra.GigabitSystem.ChipMaker.ChipDataMaker.GetExtendPropertyTypeArr()).Deserialize(fs);
+                        if (loaded != null && loaded.StandardLedModuleProp != null)
+                        {
+                            scanBoardProp = loaded;
+                            return true;
+                        }
+                    }
+                    reason = GetLanguageStringDefault("FileContentError", langTable, "File content error");
+                }
+                catch (InvalidOperationException ex)
+                {
+                    reason = ex.Message;
+                }
+            }
+            SyveTra.GigabitSystem.Log.SystemLogCtrl.Error("LoadScanProFileBySuffix " + fileName + " >> " + reason);
+            return false;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace SyveTra.GigabitSystem.Common
 {
@@ -12,7 +13,16 @@ namespace SyveTra.GigabitSystem.Common
         public ChipType DriverChipType { get; set; } = ChipType.Chip_CommonBase;
 
         /// <summary>Scan lines (1/n scan).</summary>
+        [XmlIgnore]
         public ScanType ScanType { get; set; }
+
+        /// <summary>ScanType in the XML file as its number: a card may report scan counts ScanType has no name for.</summary>
+        [XmlElement("ScanType")]
+        public int ScanLineCount
+        {
+            get { return (int)ScanType; }
+            set { ScanType = (ScanType)value; }
+        }
 
         public DecodeType DecType { get; set; }
 

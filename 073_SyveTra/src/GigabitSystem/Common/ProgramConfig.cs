@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using Nova.Xml.Serialization;
 using SyveTra.GigabitSystem.Log;
 
 namespace SyveTra.GigabitSystem.Common
@@ -80,5 +81,11 @@ namespace SyveTra.GigabitSystem.Common
                 return false;
             }
         }
+
+        /// <summary>Picture pre-store settings by screen key; null until the pre-store window first opens.</summary>
+        public SerializableDictionary<string, PicturePrestoreConfig> PicturePrestoreConfigDict { get; set; }
+
+        /// <summary>Point-detection settings by PointDetectConfig.GetKey; null until point detection first opens.</summary>
+        public SerializableDictionary<string, PointDetectConfig> PointDetectConfigDict { get; set; }
     }
 }

@@ -226,24 +226,11 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Display colour matrix, 4 × 4 row by row.</summary>
         public int[] ColorMatrix { get; set; } = new int[16];
 
-        /// <summary>
-        /// Whether the program can configure the card's driver chip: the common chip, a chip
-        /// named in ChipType, or one that a [NeedReflect] chip class serves.
-        /// </summary>
+        /// <summary>Whether the program can configure the card's driver chip (ChipInherentProperty.IsSupport).</summary>
         [XmlIgnore]
         public bool IsSupportIC
         {
-            get
-            {
-                ChipType chip = StandardLedModuleProp == null ? null : StandardLedModuleProp.DriverChipType;
-                if (chip == null || !(chip < ChipType.Unknown))
-                {
-                    return false;
-                }
-                return ChipTypeHelper.ChipName(chip) != "Chip" + chip.ChipCode
-                    || GetChipPropeyByChipType(chip) != null
-                    || ChipDataMaker.GetChipInfo(chip) != null;
-            }
+            get { return StandardLedModuleProp != null && ChipInherentProperty.IsSupport(StandardLedModuleProp.DriverChipType); }
         }
 
         /// <summary>
