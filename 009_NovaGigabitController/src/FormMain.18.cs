@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Nova.Imagequality.Engine;
 using SyveTra.GigabitSystem.AsyncDeviceSetting;
-using CommonFile = SyveTra.GigabitSystem.Common.CommonFile;
 using SyveTra.GigabitSystem.ConfigDisplay;
 using SyveTra.GigabitSystem.Files;
 using SyveTra.GigabitSystem.LEDConfigAccessor;

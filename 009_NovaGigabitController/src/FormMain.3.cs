@@ -11,7 +11,6 @@ using SyveTra.GigabitSystem.MessageCommunication;
 using SyveTra.GigabitSystem.DataSetCodeConvert;
 using Nova.GigabitController.ProgramInnerData;
 using SyveTra.GigabitSystem.Common;
-using SerialPortOperate = SyveTra.GigabitSystem.Common.SerialPortOperate;//20111222
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.SystemConfig;
 using Nova.Lct.Framework.Common;

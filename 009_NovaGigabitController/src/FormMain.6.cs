@@ -40,7 +40,6 @@ using Nova.GigabitController.ProgramInnerData;
 using System.Linq;
 using Nova.GigabitController;
 using SyveTra.GigabitSystem;
-using Position = SyveTra.GigabitSystem.Common.Position;
 using Nova.Windows.Forms;
 using Monitoring.Common.Enums;
 using Nova.Lct.Framework;
