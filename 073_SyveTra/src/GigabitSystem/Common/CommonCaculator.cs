@@ -33,5 +33,15 @@ namespace SyveTra.GigabitSystem.Common
             }
             return code;
         }
+
+        /// <summary>
+        /// Driver function byte the receiving card needs for the chip: the one its chip info class
+        /// gives, 0 (no special function) for other chips.
+        /// </summary>
+        public static byte GetHWDriverFunction(ChipType chipType)
+        {
+            ChipInfoBase info = SyveTra.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(chipType);
+            return info == null ? (byte)0 : info.DriverFunction;
+        }
     }
 }
