@@ -26,12 +26,22 @@ namespace SyveTra.GigabitSystem.Common
         {
             byte[] code = new byte[MaxValue.MAX_SCAN_NEW];
             byte[] old = module.ScanABCDCode ?? new byte[0];
-            for (int i = 0; i < module.ScanType && i < code.Length && i < scanSequence.Length; i++)
+            for (int i = 0; i < (int)module.ScanType && i < code.Length && i < scanSequence.Length; i++)
             {
                 int line = scanSequence[i];
                 code[i] = line < old.Length ? old[line] : (byte)line;
             }
             return code;
+        }
+
+        /// <summary>
+        /// Driver function byte the receiving card needs for the chip: the one its chip info class
+        /// gives, 0 (no special function) for other chips.
+        /// </summary>
+        public static byte GetHWDriverFunction(ChipType chipType)
+        {
+            ChipInfoBase info = SyveTra.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(chipType);
+            return info == null ? (byte)0 : info.DriverFunction;
         }
     }
 }
