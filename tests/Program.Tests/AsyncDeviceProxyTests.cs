@@ -16,7 +16,7 @@ namespace Program.Tests
     /// The asynchronous-device proxy against a device-service stand-in that holds one
     /// asynchronous device (TB60, model 14 in config\HardwareInfo.xml) and one synchronous one.
     /// </summary>
-    [Collection("DeviceService")]
+    [Collection("Device service")]
     public class AsyncDeviceProxyTests
     {
         private const int ServicePort = 9967;

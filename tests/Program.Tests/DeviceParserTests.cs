@@ -17,7 +17,7 @@ namespace Program.Tests
     /// TGProtocolParser's requests run through the proxy against the device-service stand-in
     /// (its data file seeds the sending card's and receiving cards' registers).
     /// </summary>
-    [Collection("DeviceService")]
+    [Collection("Device service")]
     public class DeviceParserTests
     {
         private const string Port = "COM3";

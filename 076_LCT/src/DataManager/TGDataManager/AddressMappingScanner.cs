@@ -1,10 +1,7 @@
-using Nova.Equipment.Protocol.TGProtocol;
-
 namespace LCT.DataManager.TGDataManager
 {
     /// <summary>
-    /// Register addresses and lengths of the receiving (scan) card. Callers name it
-    /// TGDataManager.AddressMappingScanner (018, 055), so it lives beside MarsDataSend.
+    /// Register addresses and lengths of the receiving (scan) card.
     /// </summary>
     public static class AddressMappingScanner
     {
@@ -13,17 +10,24 @@ namespace LCT.DataManager.TGDataManager
 
         public const int ScannerFunctionLenth = 64;
 
-        /// <summary>Global brightness of the card (one byte, 0-255), the register TGProtocolParser.SetGlobalBrightness writes.</summary>
-        public const uint Scanner_Brightness = AddressMapping.GlobalBrightnessAddr;
+        /// <summary>Calibration paint thresholds (bytes 332-339 of 0x02000400): four 16-bit values.</summary>
+        public const int Scanner_CorrectPaintThresholdValueAddr_length = 8;
+
+        /// <summary>
+        /// The card's brightness, one byte 0-255. The card's register map is not in the
+        /// repository: this address is the program's own choice, the stand-in stores it like any
+        /// other register.
+        /// </summary>
+        public const uint Scanner_Brightness = 0x020001F0;
 
         public const int Scanner_Brightness_length = 1;
 
-        /// <summary>Correction paint thresholds: bytes 332-347 of the card's correction parameter block.</summary>
-        public const int Scanner_CorrectPaintThresholdValueAddr_length = 16;
+        /// <summary>
+        /// The light-plank (module) flash topology block (see SyveTra.GigabitSystem.Common.FlashTopology;
+        /// its common part: FlashPubTopology).
+        /// </summary>
+        public const uint Scanner_LightPlankFlashTopologyAddr = 0x03002000;
 
-        /// <summary>Topology of the light planks (modules) as stored in the card's flash: 32 modules of 8 bytes.</summary>
-        public const uint Scanner_LightPlankFlashTopologyAddr = 0x1E000000;
-
-        public const int Scanner_LightPlankFlashTopologyAddr_length = 256;
+        public const int Scanner_LightPlankFlashTopologyAddr_length = 16;
     }
 }
