@@ -1,6 +1,6 @@
 // Stand-in for an Ethernet LED controller's web API (the controller itself can't be had here).
 // It serves HTTP on 127.0.0.1 and answers, like a controller, with JSON {code, msg, data}
-// (code 0 = success): protocol version, hardware, lock, the cabinet list, receiving-card register
+// (code 0 = success): protocol version, hardware, lock, the cabinet list and display parameters, receiving-card register
 // writes and reads (kept in CardMemory) and the receiving-card bin upload. It can announce itself
 // by UDP the way controllers do, so the program's scan finds it at 127.0.0.1.
 using Newtonsoft.Json;
@@ -152,6 +152,10 @@ namespace XController
                     return;
                 case "/api/v1/device/cabinet/baseinfo":
                     Reply(context, 0, "", Cabinets.Select(c => new { Id = c.Id, MacAddr = "00:00:00:00:00:" + (c.Id & 0xFF).ToString("X2"), ModelId = ModelId, UserVer = "1.0" }).ToList());
+                    return;
+                case "/api/v1/device/cabinet/displayparams":
+                    // One entry per cabinet; the program reads no field of it yet.
+                    Reply(context, 0, "", Cabinets.Select(c => new { ID = c.Id }).ToList());
                     return;
                 case "/api/v1/device/tool/write/rvcard/data":
                     WriteCards(context, json);

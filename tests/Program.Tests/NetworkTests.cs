@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using SI.ControllerMode.Equipment;
@@ -137,6 +138,25 @@ namespace Program.Tests
         {
             Assert.True(XxControllerHwController.Instance.GetHwVersion(XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip)));
             Assert.Equal(SI.ControllerMode.EquipmentConnectionMode.MX, XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip).ConnectionMode);
+        }
+
+        [Fact]
+        public void CabinetController_ReadsTheCabinetListAndBaseInfo()
+        {
+            List<JsonCabinetInfo> cabinets = XxControllerCabinetController.Instance.GetCabinet(ControllerFixture.Ip);
+            List<JsonCabinetBasicProp> baseInfo = XxControllerCabinetController.Instance.GetCabinetBaseinfo(ControllerFixture.Ip);
+
+            Assert.Equal(new ulong[] { 1, 2 }, cabinets.Select(c => c.ID));
+            Assert.Equal(1u, cabinets[1].Index);
+            Assert.Equal(new ulong[] { 1, 2 }, baseInfo.Select(c => c.Id));
+            Assert.Null(XxControllerCabinetController.Instance.GetCabinet("127.0.0.2"));
+        }
+
+        [Fact]
+        public void CabinetController_ReadsTheDisplayParams()
+        {
+            Assert.Equal(2, XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>(ControllerFixture.Ip, UrlsConstants.DisplayParams).Count);
+            Assert.Null(XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>("127.0.0.2", UrlsConstants.DisplayParams));
         }
 
         [Fact]

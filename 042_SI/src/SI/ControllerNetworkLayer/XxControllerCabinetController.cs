@@ -46,7 +46,7 @@ namespace SI.ControllerNetworkLayer
         {
             // The overload is looked up by the request's runtime type. If no Execute overload
             // accepts it, this throws instead of returning null.
-            MethodInfo executeMethod = restClient.GetType().GetMethod("Execute", new Type[] { restRequest.GetType() });
+            MethodInfo executeMethod = restClient.GetType().GetMethods().FirstOrDefault(m => m.Name == "Execute" && !m.IsGenericMethod && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(restRequest));
             if (executeMethod == null)
             {
                 throw new InvalidOperationException("RestClient.Execute not found.");
