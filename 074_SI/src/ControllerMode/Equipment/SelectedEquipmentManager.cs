@@ -1,5 +1,6 @@
 using Singleton;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SI.ControllerMode.Equipment
 {
@@ -36,6 +37,15 @@ namespace SI.ControllerMode.Equipment
         public bool IsMultiCard { get; set; }
 
         public int CardId { get; set; }
+
+        /// <summary>
+        /// IP address of the device the program is connected to: the equipment handed over by
+        /// another program when IsFromOther, else the first selected one; null when there is none.
+        /// </summary>
+        public string ConnectionDevice
+        {
+            get { return (IsFromOther ? SelectedEquipmentFromOther : SelectedEquipmentList?.FirstOrDefault())?.IpAddress; }
+        }
 
         /// <summary>The controller speaks the newer (multi-card) protocol.</summary>
         public bool IsXserverNewProtocol { get; set; }
