@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Common.Public.Enums;
+using GalaSoft.MvvmLight.Messaging;
 using SI.ControllerMode.Equipment;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
 using ThirdGenProtocolLib;
 using XController;
+using XCenterPush;
 using Xunit;
 
 namespace Program.Tests
@@ -157,6 +160,39 @@ namespace Program.Tests
         {
             Assert.Equal(2, XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>(ControllerFixture.Ip, UrlsConstants.DisplayParams).Count);
             Assert.Null(XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>("127.0.0.2", UrlsConstants.DisplayParams));
+        }
+
+        [Fact]
+        public void Listener_PassesThePushedFrameRateOn()
+        {
+            double? rate = null;
+            var received = new System.Threading.ManualResetEventSlim();
+            var owner = new object();
+            Messenger.Default.Register<double>(owner, MessengerToken.UpdateControllerFrameRateToken, value => { rate = value; received.Set(); });
+            // 19160: the listener's port outside the X-Center edition.
+            using (var push = new PushServer(NetworkLayerSettings.XCenterHost, 19160))
+            {
+                push.Start();
+                var listener = new XxControllerListener();
+                try
+                {
+                    listener.StartListener();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (push.ClientCount == 0 && watch.ElapsedMilliseconds < 10000)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+                    push.Push("{\"deviceKey\":\"127.0.0.1:1\",\"data\":{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":60}]}}}");
+
+                    Assert.True(received.Wait(10000));
+                    Assert.Equal(60.0, rate);
+                }
+                finally
+                {
+                    listener.ForceDisconnect();
+                    Messenger.Default.Unregister(owner);
+                }
+            }
         }
 
         [Fact]
