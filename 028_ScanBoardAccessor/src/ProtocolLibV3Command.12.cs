@@ -430,7 +430,7 @@ namespace ScanBoardAccessor
                     // This uses the same +2, capped at 16, rule as Set18BitV2GammaTable. It
                     // returns early, so the XBit choices below apply only when this branch does
                     // not.
-                    dataAccessor.SendData(GetPackage(new byte[] { (byte)((DriverChipType + 2) > 16 ? 16 : (DriverChipType + 2)) }, 0x02000025), isPublicD, listEquip, isBroad, isSync: false);
+                    dataAccessor.SendData(GetPackage(new byte[] { (byte)((DriverChipType + 2) > 16 ? 16 : (DriverChipType + 2)) }, 0x02000025), isPublicD, listEquip, isBroad, isPolling: false);
                     return;
                 }
                 if (Common.ImageQuality.CommonData.ON_OFF_State.Instance.IsXbitEN)
@@ -438,12 +438,12 @@ namespace ScanBoardAccessor
                     bool is24bitLink = Common.ImageQuality.Helper.ImageEngineHelper.Is24bitLink();
                     bool isMG20bitLink = Common.ImageQuality.Helper.ImageEngineHelper.IsMG20Link();
                     if (is24bitLink || isMG20bitLink)
-                        dataAccessor.SendData(GetPackage(new byte[] { (byte)(graydeptharr.Item2[0] & 0x7F) }, 0x02000025), isPublicD, listEquip, isBroad, isSync: false);
+                        dataAccessor.SendData(GetPackage(new byte[] { (byte)(graydeptharr.Item2[0] & 0x7F) }, 0x02000025), isPublicD, listEquip, isBroad, isPolling: false);
                     else
-                        dataAccessor.SendData(GetPackage(new byte[] { 18 }, 0x02000025), isPublicD, listEquip, isBroad, isSync: false);
+                        dataAccessor.SendData(GetPackage(new byte[] { 18 }, 0x02000025), isPublicD, listEquip, isBroad, isPolling: false);
                 }
                 else
-                    dataAccessor.SendData(GetPackage(new byte[] { DriverChipType }, 0x02000025), isPublicD, listEquip, isBroad, isSync: false);
+                    dataAccessor.SendData(GetPackage(new byte[] { DriverChipType }, 0x02000025), isPublicD, listEquip, isBroad, isPolling: false);
             }
         }
 
@@ -558,7 +558,7 @@ namespace ScanBoardAccessor
 
             package.DataThree = data;
             // In public mode only the first selected device is addressed.
-            return SendScanBoardParameters.Instance.Accessor.SendData(package, isPublicD, isPublicD ? new List<AbstractEquipment> { NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0] } : new List<AbstractEquipment> { equip }, false, isSync: false);
+            return SendScanBoardParameters.Instance.Accessor.SendData(package, isPublicD, isPublicD ? new List<AbstractEquipment> { NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0] } : new List<AbstractEquipment> { equip }, false, isPolling: false);
         }
 
         /// <summary>

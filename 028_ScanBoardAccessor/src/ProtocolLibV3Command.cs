@@ -28,13 +28,11 @@ namespace ScanBoardAccessor
         /// </summary>
         public float FixValue { get; set; }
 
-        public List<PackageRequestV3> binPackAge;
         /// <summary>
         /// 接收卡
         /// </summary>
         public Nova.DMLayer.Object.ScanBoard.ReceiverCard card { get { return Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance; } }
 
-        public bool isSaveFile;
         public bool IsSaveCMD
         {
             get

@@ -1,7 +1,6 @@
 using System;
 using SI.ControllerMode.Equipment;
 using Nova.SILayer;
-using Service.Interface;
 using Common.ImageQuality;
 
 namespace ProtocalLibComomon

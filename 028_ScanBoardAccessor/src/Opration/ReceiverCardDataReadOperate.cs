@@ -17,7 +17,7 @@ using Nova.SILayer.CommunicationProtocol;
 using static SyveTra.GigabitSystem.Common.CustomTransform;
 using Common.Log;
 using Nova.DMLayer.Object.RegValue;
-using static Common.Public.Enums;
+using Common.Public.Enums;
 using SelnoTor.LibManage.Provider;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
