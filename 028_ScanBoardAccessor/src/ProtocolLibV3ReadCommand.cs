@@ -1629,5 +1629,62 @@ namespace ScanBoardAccessor
                 AfterTimeout = afterTimeOut
             };
         }
+    
+
+        /// <summary>
+        /// 读取读卡模组内部cabId和batId
+        /// No code of the program names the register of the module's cabId and batId: null.
+        /// </summary>
+        public Tuple<string, string> ReadCabIdBatId()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 读取接收卡节目版本
+        /// The card's program version at 0x08000000, bytes 4-7 printed as ReadProgramVerInfo prints
+        /// them ("1.a.0.1f"); null when the read fails or is shorter than 8 bytes.
+        /// </summary>
+        public string ReadModuleProgramVersion()
+        {
+            PackageReadResult packageResult = dataAccessor.ReadData(new PackageRequestV3
+            {
+                ScanboardAddr = 0x08000000,
+                Length = 256
+            }, true);
+            if (packageResult.State != PackageResult.SuccessFul || packageResult.Data == null || packageResult.Data.Length < 8)
+            {
+                return null;
+            }
+            byte[] data = packageResult.Data;
+            return data[4].ToString("x") + "." + data[5].ToString("x") + "." + data[6].ToString("x") + "." + data[7].ToString("x");
+        }
+
+        /// <summary>
+        /// 读取接收卡内部编码
+        /// No code of the program names the register of the module's inner code: null.
+        /// </summary>
+        public string ReadModuleId()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 是否支持下拉
+        /// 0: the program holds no register that says the card takes a module flash or program.
+        /// </summary>
+        public byte IsSupportFlashOrProgram()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// 下拉回读检验
+        /// The flash write-back has no register in the program (SendFlashCheck): notSupport.
+        /// </summary>
+        public PackageReadResult ReadFlashCheck()
+        {
+            return new PackageReadResult { State = PackageResult.notSupport };
+        }
     }
 }
