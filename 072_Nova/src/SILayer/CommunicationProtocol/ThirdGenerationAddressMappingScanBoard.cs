@@ -1,0 +1,63 @@
+namespace Nova.SILayer.CommunicationProtocol
+{
+    /// <summary>
+    /// Register blocks of a third-generation receiving (scan) card: the address of each block and
+    /// the bytes it occupies. Each value is the one the program itself writes or reads at that
+    /// block elsewhere: 028's literal addresses, 034's ConstValueReceiverCardAddress and 055's
+    /// format-painter table (FormatPainter._registerAddrs and its length rules).
+    /// Blocks no code of the program places (gray-scale coefficients, temperature calibration,
+    /// PAM/PWM tables, colour adjustment, auto frequency, peak gamma, IR cabinet configuration,
+    /// the light-board flash topology, scanner info) are not in this table yet.
+    /// </summary>
+    public static class ThirdGenerationAddressMappingScanBoard
+    {
+        /// <summary>Capability block: 512 bytes at 0x02000000 (055; 028 copies the bin's 0x0200xxxx packages into 512 bytes).</summary>
+        public const uint ScannerCapabilityParamAddr = 0x02000000;
+
+        public const int ScannerCapabilityParamOccupancy = 512;
+
+        /// <summary>Software space: 034's SoftWareSpaceAddr, 512 bytes (055; 028 wants exactly 512).</summary>
+        public const uint SoftWareSpaceAddr = 0x06000200;
+
+        public const int SoftWareSpaceOccupancy = 512;
+
+        /// <summary>Chip register groups: 034's RegisterAddr (028 logs "读取1B000000寄存器").</summary>
+        public const uint Register5359Addres = 0x1B000000;
+
+        /// <summary>Module point table, two bytes a point (055: length = points × 2 at 0x03000000).</summary>
+        public const uint ModuleRunLineTableAddr = 0x03000000;
+
+        /// <summary>Scan-board run-line ("big") table (055: length from bytes 13, 31-32, 34 and 251 of 0x02000000).</summary>
+        public const uint ScanBoardRunLineTableAddr = 0x04000000;
+
+        /// <summary>Module scan sequence: bytes 256-383 of the 0x1C000000 block (028's file fallback).</summary>
+        public const uint Module_ScanSequenceInfoAddr = 0x1C000100;
+
+        public const int Module_ScanSequenceInfoOccupancy = 128;
+
+        /// <summary>The scan CBB mode table kept as Address3720ffset1280Data: 0x37201280, 1024 bytes (055).</summary>
+        public const uint ScanCbbModeAddr = 0x37201280;
+
+        public const int NewOEHighTableOccupancy = 1024;
+
+        /// <summary>Low-gray correction switch: byte 158 of the 0x02000400 block, written 0x05/0x00 (028).</summary>
+        public const uint LowGrayCorrectEnAddr = 0x0200049E;
+
+        public const int LowGrayCorrectEnOccupancy = 1;
+
+        /// <summary>The 2038S blank-optimisation block kept as Address0E00Data: 0x0E000000, 256 bytes (055).</summary>
+        public const uint Scanner_2038SBlankOptimizationLevelAddr1 = 0x0E000000;
+
+        public const int Scanner_2038SBlankOptimizationLevelOccupancy = 256;
+
+        /// <summary>Flash topology of modules without smart flash: 16-byte records written to 0x03005000 (028 SetFlashPackage), 2048 bytes (055).</summary>
+        public const uint NoSmartModuleLightPlankFlashTopologyAddr = 0x03005000;
+
+        public const int NoSmartModuleLightPlankFlashTopologyOccupancy = 2048;
+
+        /// <summary>Cabinet information (weight, power, width, height): 16 bytes at 0x16000000, readable after 0xA5 to 0x0100009D (055).</summary>
+        public const uint CabinetAddr = 0x16000000;
+
+        public const int CabinetOccupancy = 16;
+    }
+}
