@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Nova.DMLayer.Object.ModuleFlash
 {
     /// <summary>
@@ -24,5 +26,8 @@ namespace Nova.DMLayer.Object.ModuleFlash
         public int Height { get; set; }
 
         public byte GroupNum { get; set; }
+
+        /// <summary>The data groups this flash drives, in the order they are written (at most 12 per record of 0x03005000).</summary>
+        public List<int> AllDataGroups { get; set; } = new List<int>();
     }
 }

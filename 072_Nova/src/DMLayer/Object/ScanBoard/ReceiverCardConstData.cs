@@ -17,5 +17,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Row-decoder parameters of CBB (chip built-in) decoding.</summary>
         public DecodeParamCbb DecodeParamCBB { get; set; } = new DecodeParamCbb();
+
+        /// <summary>Light-board flash topology (module flashes), read from and written to the card by 028.</summary>
+        public ModuleFlash.ModuleFlashInfo ModuleFlashInfo { get; set; }
     }
 }
