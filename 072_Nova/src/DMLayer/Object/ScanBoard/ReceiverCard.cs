@@ -29,5 +29,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>A chip in the old (pre-plug-in) format, merged into ChipList once and then cleared.</summary>
         public object Chip { get; set; }
+
+        /// <summary>The card's software space (0x06000200) as read or to be written; null until read or set.</summary>
+        public Mode.NcPSoftSpaceMode NcpSpace { get; set; }
     }
 }
