@@ -5,7 +5,7 @@ namespace Nova.SILayer.CommunicationProtocol
     /// the bytes it occupies. Each value is the one the program itself writes or reads at that
     /// block elsewhere: 028's literal addresses, 034's ConstValueReceiverCardAddress and 055's
     /// format-painter table (FormatPainter._registerAddrs and its length rules).
-    /// Blocks no code of the program places (gray-scale coefficients, temperature calibration,
+    /// Blocks no code of the program places (temperature calibration,
     /// PAM/PWM tables, colour adjustment, auto frequency, peak gamma, IR cabinet configuration,
     /// the light-board flash topology, scanner info) are not in this table yet.
     /// </summary>
@@ -59,5 +59,31 @@ namespace Nova.SILayer.CommunicationProtocol
         public const uint CabinetAddr = 0x16000000;
 
         public const int CabinetOccupancy = 16;
+
+        /// <summary>
+        /// Precise gray-scale coefficients of each colour: the base table (2048 bytes, the
+        /// coefficients from byte 512 on) and its extension (the first 512 bytes), where 063's
+        /// ImageEngineHelper writes them; ReadScanBoardParamHelper.MergeGrayData puts the
+        /// extension first again.
+        /// </summary>
+        public const uint RGrayScaleCoefAddr = 0x21000000;
+
+        public const uint GGrayScaleCoefAddr = 0x22000000;
+
+        public const uint BGrayScaleCoefAddr = 0x23000000;
+
+        public const int RGrayScaleCoefOccupancy = 2048;
+
+        public const int GGrayScaleCoefOccupancy = 2048;
+
+        public const int BGrayScaleCoefOccupancy = 2048;
+
+        public const uint RGrayScaleCoefExtendAddr = 0x21000800;
+
+        public const uint GGrayScaleCoefExtendAddr = 0x22000800;
+
+        public const uint BGrayScaleCoefExtendAddr = 0x23000800;
+
+        public const int GrayScaleCoefOccupancyExtendLen = 512;
     }
 }
