@@ -5,7 +5,7 @@ namespace Nova.SILayer.CommunicationProtocol
     /// the bytes it occupies. Each value is the one the program itself writes or reads at that
     /// block elsewhere: 028's literal addresses, 034's ConstValueReceiverCardAddress and 055's
     /// format-painter table (FormatPainter._registerAddrs and its length rules).
-    /// Blocks no code of the program places (temperature calibration,
+    /// Blocks no code of the program places (the older temperature correction coefficients,
     /// PAM/PWM tables, colour adjustment, auto frequency, peak gamma, IR cabinet configuration,
     /// the light-board flash topology, scanner info) are not in this table yet.
     /// </summary>
@@ -85,5 +85,15 @@ namespace Nova.SILayer.CommunicationProtocol
         public const uint BGrayScaleCoefExtendAddr = 0x23000800;
 
         public const int GrayScaleCoefOccupancyExtendLen = 512;
+
+        /// <summary>Temperature calibration (cabinet data, 86 bytes as SendDataToTemp builds it) at 0x45000200 (028 writes it there).</summary>
+        public const uint TemperatureCalibrationInfoNewAddr = 0x45000200;
+
+        public const int TemperatureCalibrationInfoNewOccupancy = 86;
+
+        /// <summary>Its prediction (division) table: 256 16-bit entries at 0x45000000 (028 writes it there).</summary>
+        public const uint TemperatureCalibrationInfoNewRamAddr = 0x45000000;
+
+        public const int TemperatureCalibrationInfoNewRamOccupancy = 512;
     }
 }
