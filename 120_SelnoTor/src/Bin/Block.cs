@@ -13,8 +13,8 @@ namespace SelnoTor.Bin
 
         public int SleepTime { get; set; }
 
-        public int Timeout { get; set; }
+        public int OverTime { get; set; }
 
-        public int AfterTimeout { get; set; }
+        public int AfterOverTime { get; set; }
     }
 }

@@ -11,8 +11,8 @@ namespace SelnoTor.Bin
                 RegisterAddr = registerAddr,
                 Data = data,
                 SleepTime = sleepTime,
-                Timeout = timeout,
-                AfterTimeout = afterTimeout
+                OverTime = timeout,
+                AfterOverTime = afterTimeout
             };
         }
     }
