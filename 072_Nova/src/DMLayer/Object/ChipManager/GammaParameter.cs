@@ -31,9 +31,9 @@ namespace Nova.DMLayer.Object.ChipManager
 
         public int GammaAlgorithmMode { get; set; }
 
-        public int RefNumPerVs { get; set; }
+        public uint RefNumPerVs { get; set; }
 
-        public int SubFields { get; set; }
+        public uint SubFields { get; set; }
 
         public double lumRatio { get; set; }
 
