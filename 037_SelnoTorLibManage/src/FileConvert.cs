@@ -5,7 +5,6 @@ using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.CabinetPropertySet;
-using Nova.DMLayer.Object.CommonData;
 using Nova.DMLayer.Object.Module;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Utilities;

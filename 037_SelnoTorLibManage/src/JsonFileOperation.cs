@@ -6,7 +6,6 @@ using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.CabinetPropertySet;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Utilities;
-using SelnoTor.License;
 using SelnoTor.Security;
 using System;
 using System.Collections.Generic;
@@ -223,7 +222,7 @@ namespace SelnoTor.LibManage
 
             // Example: strings A, B, A, "" give ModuleTypeIds 0, 1, 0, and the third module's
             // string is blanked; the "" module keeps its existing id.
-            ModuleInfo[] moduleInfos = card.ConstData.CabinetConstructionInfo.ModuleInfos;
+            Nova.DMLayer.Object.CabinetConstruction.ModuleInfo[] moduleInfos = card.ConstData.CabinetConstructionInfo.ModuleInfos;
             if (moduleInfos == null || moduleInfos.Length == 0) return;
 
             var map = new Dictionary<string, int>(StringComparer.Ordinal);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Common.Log;
 using Common.Params;
-using Service.Security;
 
 namespace SelnoTor.LibManage
 {

@@ -13,9 +13,7 @@ using Nova.DMLayer.Object.Helper;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Utilities;
 using SelnoTor.LibManage.Models;
-using SelnoTor.LibManage.Plan;
 using SelnoTor.LibManage.ScanProvider;
-using SelnoTor.License;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -2274,7 +2272,7 @@ namespace SelnoTor.LibManage.Provider
                     break;
                 }
 
-                List<ModuleInfo> sameGes = libFile.ConstData.CabinetConstructionInfo.ModuleInfos.Where(r => r.ModuleGroupInfoArr[0].DataGroupInCabinet == item.ModuleGroupInfoArr[0].DataGroupInCabinet && r.ModuleGroupInfoArr[0].ConnectIndex != item.ModuleGroupInfoArr[0].ConnectIndex).ToList();
+                List<Nova.DMLayer.Object.CabinetConstruction.ModuleInfo> sameGes = libFile.ConstData.CabinetConstructionInfo.ModuleInfos.Where(r => r.ModuleGroupInfoArr[0].DataGroupInCabinet == item.ModuleGroupInfoArr[0].DataGroupInCabinet && r.ModuleGroupInfoArr[0].ConnectIndex != item.ModuleGroupInfoArr[0].ConnectIndex).ToList();
                 List<int> itemDG = item.ModuleGroupInfoArr.Select(r => r.DataGroupInCabinet).ToList();
                 if (sameGes.Exists(r => r.ModuleGroupInfoArr.Select(k => k.DataGroupInCabinet).Except(itemDG).Any()))
                 {

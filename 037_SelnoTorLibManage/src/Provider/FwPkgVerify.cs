@@ -3,6 +3,7 @@ using Commom.Helper;
 using Nova.DMLayer.Common;
 using SyveTra.GigabitSystem.HardwareUpdate;
 using Nova.SampleFrameWork.Utilities;
+using ApplicationConstants = Nova.SampleFrameWork.Utilities.Helper.ApplicationConstants;
 using SelnoTor.LibManage.Models;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Common.Public.MessageBox;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,6 +5,7 @@ using System.Windows;
 using SelnoTor.LibManage.Models;
 using ProgramInfo.Entity;
 using Nova.SampleFrameWork.Utilities;
+using ApplicationConstants = Nova.SampleFrameWork.Utilities.Helper.ApplicationConstants;
 using Common.Log;
 using Commom.Helper;
 using SyveTra.GigabitSystem.HardwareUpdate;

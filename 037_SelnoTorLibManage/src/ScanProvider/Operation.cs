@@ -11,6 +11,7 @@ using Common.Public.Models;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Utilities;
+using ApplicationConstants = Nova.SampleFrameWork.Utilities.Helper.ApplicationConstants;
 using LangStrResource;
 using NovaMessageBoxImage = Controls.MessageBox.NovaMessageBoxImage;
 using NovaMessageBox = Controls.MessageBox.NovaMessageBox;

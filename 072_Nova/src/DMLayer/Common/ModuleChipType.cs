@@ -84,5 +84,8 @@ namespace Nova.DMLayer.Common
         public override int GetHashCode() => ChipCode;
         public int CompareTo(ModuleChipType other) => ChipCode.CompareTo(other?.ChipCode ?? 0);
         public override string ToString() => ChipCode.ToString();
+    
+
+        public static explicit operator OldModuleChipType(ModuleChipType chipType) => (OldModuleChipType)(chipType?.ChipCode ?? 0);
     }
 }

@@ -22,5 +22,40 @@ namespace Nova.DMLayer.Common
             }
             return field.Name.StartsWith("Chip_") ? field.Name : "Chip_" + field.Name;
         }
+    
+
+        /// <summary>Display name of a decoding chip from the chip catalogue; the enum text when the catalogue lacks it.</summary>
+        public static string GetDecodeTypeNameStr(ModuleDecodeType decodeType, int decodeTypePro)
+        {
+            var info = ChipCommon.Model.ArrayChipMarker.Instance.GetAllDecodeChipInfo()?
+                .Find(p => p.ChipCode == (int)decodeType && p.DecodeTypePro == decodeTypePro);
+            return string.IsNullOrEmpty(info?.ChipConvertName) ? decodeType.ToString() : info.ChipConvertName;
+        }
+
+        /// <summary>
+        /// Label of a module's drive mode: serial drive by colours and dots per colour (three
+        /// colours with 1, 8, 12 or 16 dots; any other serial set is labelled as 1 dot), otherwise
+        /// parallel drive.
+        /// </summary>
+        public static string GetChipType(ModuleScreenDriverType screenDriverType, int serialColorNum, int serialDotsNumPerColor)
+        {
+            if (screenDriverType != ModuleScreenDriverType.SerialDrivers)
+            {
+                return LangStrResource.ModeBase.GetLangStrEx("并行驱动", "Module_ConcurrentDriver_Str");
+            }
+            if (serialColorNum == 3 && serialDotsNumPerColor == 8)
+            {
+                return LangStrResource.ModeBase.GetLangStrEx("三色8点串行", "Module_threeColor8Point_Str");
+            }
+            if (serialColorNum == 3 && serialDotsNumPerColor == 12)
+            {
+                return LangStrResource.ModeBase.GetLangStrEx("三色12点串行", "Module_threeColor12Point_Str");
+            }
+            if (serialColorNum == 3 && serialDotsNumPerColor == 16)
+            {
+                return LangStrResource.ModeBase.GetLangStrEx("三色16点串行", "Module_threeColor16Point_Str");
+            }
+            return LangStrResource.ModeBase.GetLangStrEx("三色1点串行", "Module_threeColor1Point_Str");
+        }
     }
 }

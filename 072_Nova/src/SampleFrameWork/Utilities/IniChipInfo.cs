@@ -12,5 +12,8 @@ namespace Nova.SampleFrameWork.Utilities
         public Dictionary<string, bool> FieldFreqAdaps { get; set; }
         /// <summary>0 for a driver chip entry.</summary>
         public int ChipType { get; set; }
+    
+
+        public string ChipName { get; set; }
     }
 }

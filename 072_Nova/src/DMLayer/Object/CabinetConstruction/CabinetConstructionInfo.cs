@@ -6,5 +6,52 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     public class CabinetConstructionInfo
     {
         public ModuleInfo[] ModuleInfos { get; set; }
+    
+
+        /// <summary>File information of the cabinet file (name, state, report, folder...).</summary>
+        public CabinetPropertySet.CabinetFilePropertySet FilePropertySet { get; set; } = new CabinetPropertySet.CabinetFilePropertySet();
+
+        /// <summary>Physical properties of the cabinet (pixels, pitch).</summary>
+        public CabinetPropertySet.CabinetPhysicalPropertySet PropertySet { get; set; } = new CabinetPropertySet.CabinetPhysicalPropertySet();
+
+        /// <summary>Cabinet size in pixels.</summary>
+        public int Width { get; set; }
+        public int Height { get; set; }
+
+        /// <summary>Brightness of the cabinet (nit).</summary>
+        public int Luminance { get; set; }
+
+        /// <summary>Highest frame rate the cabinet runs at.</summary>
+        public int VsFreMax { get; set; }
+
+        /// <summary>Driver chip of the cabinet's modules (chip code) and its sub-type.</summary>
+        public int ModuleDriverChipType { get; set; }
+        public byte ModuleDriverTypePro { get; set; }
+
+        /// <summary>
+        /// The cabinet's summary: file information, driver chip, the first module's decoding and
+        /// scan, and the pixel size.
+        /// </summary>
+        public CabinetPropertySet.CabinetBasePropertySet GetBasePropertySet()
+        {
+            var file = FilePropertySet ?? new CabinetPropertySet.CabinetFilePropertySet();
+            var first = ModuleInfos != null && ModuleInfos.Length > 0 ? ModuleInfos[0] : null;
+            return new CabinetPropertySet.CabinetBasePropertySet
+            {
+                Name = file.Name,
+                ModifiedTime = file.ModifiedTime,
+                Model = file.Model,
+                Status = file.Status,
+                NewState = file.NewState,
+                AmendmentNum = file.AmendmentNum,
+                DriverChipType = (Nova.DMLayer.Common.ModuleChipType)ModuleDriverChipType,
+                DriverTypePro = ModuleDriverTypePro,
+                DecType = first?.DecodeChipType ?? default(Nova.DMLayer.Common.ModuleDecodeType),
+                DecodeTypePro = first?.DecodeTypePro ?? 0,
+                ScanType = first?.ScanType ?? default(Nova.DMLayer.Common.ModuleScanType),
+                WidthPixel = PropertySet?.WidthPixel ?? Width,
+                HeightPixel = PropertySet?.HeightPixel ?? Height,
+            };
+        }
     }
 }

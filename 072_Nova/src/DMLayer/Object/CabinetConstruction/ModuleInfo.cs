@@ -7,5 +7,59 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     {
         public ushort DriverChipType { get; set; }
         public ModuleGroupInfo[] ModuleGroupInfoArr { get; set; }
+    
+
+        /// <summary>Driver-chip sub-type of the module.</summary>
+        public byte DriverTypePro { get; set; }
+
+        /// <summary>Data groups of the module.</summary>
+        public int DataGroupCount { get; set; }
+
+        public Nova.DMLayer.Common.ModuleScanType ScanType { get; set; }
+        public Nova.DMLayer.Common.ModuleDecodeType DecodeChipType { get; set; }
+        public int DecodeTypePro { get; set; }
+
+        /// <summary>Position of the module on the card's connectors (254 or -1 when not set).</summary>
+        public int JXIndex { get; set; }
+
+        /// <summary>5 for a channel-scan module.</summary>
+        public int IsChannelScan { get; set; }
+
+        /// <summary>
+        /// The module's point table as text. In a saved file, modules that share a table share a
+        /// <see cref="ModuleTypeId"/> and only the first of them keeps the text.
+        /// </summary>
+        public string ModulePointInfoStr { get; set; } = string.Empty;
+
+        public int ModuleTypeId { get; set; }
+
+        /// <summary>
+        /// Restores the point table of a module saved without it from the module (of <paramref name="modules"/>) of the same
+        /// <see cref="ModuleTypeId"/> that kept it.
+        /// </summary>
+        public void FromModulePointInfoStr(ModuleInfo[] modules = null)
+        {
+            if (!string.IsNullOrEmpty(ModulePointInfoStr) || modules == null)
+            {
+                return;
+            }
+            foreach (var module in modules)
+            {
+                if (module != null && module.ModuleTypeId == ModuleTypeId && !string.IsNullOrEmpty(module.ModulePointInfoStr))
+                {
+                    ModulePointInfoStr = module.ModulePointInfoStr;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The point table as text. The table is held only as text here, so this returns it as it
+        /// stands (channel-scan or not).
+        /// </summary>
+        public string ToModulePointInfoStr(bool isChannelScan)
+        {
+            return ModulePointInfoStr;
+        }
     }
 }

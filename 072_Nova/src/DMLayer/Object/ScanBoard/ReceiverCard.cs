@@ -29,5 +29,32 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>A chip in the old (pre-plug-in) format, merged into ChipList once and then cleared.</summary>
         public object Chip { get; set; }
+    
+
+        /// <summary>The firmware the cabinet is bound to.</summary>
+        public Program Program { get; set; }
+
+        /// <summary>The cabinet file's id (16 GUID bytes); its hex text names the file in the by-id library.</summary>
+        public byte[] CabinetConfigGuid { get; set; }
+
+        /// <summary>Whether the id is written to the card.</summary>
+        public bool GuidEnabled { get; set; }
+
+        /// <summary>Cabinet information of the card's 0x02 block.</summary>
+        public Scanboard02Info Scanboard02Info { get; set; } = new Scanboard02Info();
+
+        /// <summary>The NCP soft space written to the card (package release information).</summary>
+        public Mode.NcPSoftSpaceMode NcpSpace { get; set; } = new Mode.NcPSoftSpaceMode();
+
+        /// <summary>Image-quality (image engine) data per mode: key and value are the collection models or their JSON.</summary>
+        public Dictionary<object, object> ChipListImageQuality { get; set; } = new Dictionary<object, object>();
+
+        /// <summary>The cabinet's parameter bin as imported from a package (not saved in the cabinet file).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public byte[] Bin { get; set; }
+
+        /// <summary>Per-mode bins of an imported package's Mode.zip, by entry name (not saved in the cabinet file).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Dictionary<string, byte[]> dicModeBin { get; set; }
     }
 }

@@ -17,5 +17,12 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Row-decoder parameters of CBB (chip built-in) decoding.</summary>
         public DecodeParamCbb DecodeParamCBB { get; set; } = new DecodeParamCbb();
+    
+
+        /// <summary>Who made the cabinet and the library folder it is sorted into.</summary>
+        public FactoryInfo FactoryInfo { get; set; } = new FactoryInfo();
+
+        /// <summary>Version of the chip library the driver chip came from.</summary>
+        public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
     }
 }

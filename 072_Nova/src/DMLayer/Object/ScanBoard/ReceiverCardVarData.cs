@@ -8,5 +8,14 @@ namespace Nova.DMLayer.Object.ScanBoard
     public class ReceiverCardVarData
     {
         public List<HubMappingInfo> HubMappingInfos { get; set; } = new List<HubMappingInfo>();
+    
+
+        /// <summary>Cabinet size in pixels.</summary>
+        public ushort Width { get; set; }
+        public ushort Height { get; set; }
+
+        /// <summary>Modules across and down.</summary>
+        public ushort ModuleCols { get; set; }
+        public ushort ModuleRows { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+namespace Common.ImageQuality.CommonData
+{
+    /// <summary>
+    /// Key of a mode's image-quality (image engine) collection in ReceiverCard.ChipListImageQuality.
+    /// </summary>
+    public class CollectModelParent
+    {
+        /// <summary>Whether the collection of this mode is complete; null when not recorded.</summary>
+        public bool? IsComplete { get; set; }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+using Common.Log;
+
+namespace Nova.SampleFrameWork.Utilities
+{
+    /// <summary>
+    /// Reads a firmware package's ini (JSON <see cref="ScanCardIni"/>); an .image package carries
+    /// it as its .ini entry.
+    /// </summary>
+    public static class IniOperation
+    {
+        /// <summary>The ini of a file, or null when it is missing or cannot be parsed.</summary>
+        public static ScanCardIni GetIniInfo(string iniFilePath)
+        {
+            if (string.IsNullOrEmpty(iniFilePath) || !File.Exists(iniFilePath))
+            {
+                return null;
+            }
+            try
+            {
+                byte[] data = File.ReadAllBytes(iniFilePath);
+                if (!string.Equals(Path.GetExtension(iniFilePath), ".ini", StringComparison.OrdinalIgnoreCase))
+                {
+                    var entries = ZipUtils.DecompressionData(data, null, Encoding.UTF8);
+                    var ini = entries?.FirstOrDefault(e => string.Equals(Path.GetExtension(e.Key), ".ini", StringComparison.OrdinalIgnoreCase));
+                    if (ini?.Value == null)
+                    {
+                        return null;
+                    }
+                    data = ini.Value.Value;
+                }
+                string json = Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
+                return JsonConvert.DeserializeObject<ScanCardIni>(json);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("IniOperation.GetIniInfo", ex);
+                return null;
+            }
+        }
+    }
+}
