@@ -7,6 +7,7 @@ using SI.ControllerMode.Equipment;
 using SI.ControllerNetworkLayer;
 using Nova.SampleFrameWork.Common;
 using Nova.Base.SplashToWPF;
+using Singleton;
 
 namespace SelnoTor.Send
 {

@@ -2157,7 +2157,7 @@ namespace SelnoTor.LibManage.Provider
         {
             if (receiverCard != null && receiverCard.Program != null)
             {
-                ScanCardIni tmpCarInfo = Nova.DMLayer.Object.Helper.FileConvert.ToObject<ScanCardIni>(Nova.DMLayer.Object.Helper.JsonFileOperation.GetJsonFromFile(receiverCard.Program.ProgramIniFilePath));
+                ScanCardIni tmpCarInfo = FileConvert.ToObject<ScanCardIni>(JsonFileOperation.GetJsonFromFile(receiverCard.Program.ProgramIniFilePath));
                 if (tmpCarInfo != null)
                 {
                     cabinet.ReceiveCardType = tmpCarInfo.basicInfo.type;

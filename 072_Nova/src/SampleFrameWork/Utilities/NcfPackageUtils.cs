@@ -209,5 +209,24 @@ namespace Nova.SampleFrameWork.Utilities
             public int verticalLDMs { get; set; }
             public string PointInterval { get; set; }
         }
+    
+
+        /// <summary>Kind of an entry of a package (as listed in the manifest).</summary>
+        public enum NCPFileType
+        {
+            manifest,
+            manufacturer,
+            cabinetConfig,
+            ncfFirmware,
+            modeIni,
+        }
+
+        /// <summary>One entry of a package, typed.</summary>
+        public class NCPFileInfo
+        {
+            public NCPFileType FileType { get; set; }
+            public string FileName { get; set; }
+            public byte[] FileData { get; set; }
+        }
     }
 }

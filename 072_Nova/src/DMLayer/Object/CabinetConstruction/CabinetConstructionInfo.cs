@@ -9,6 +9,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     
 
         /// <summary>File information of the cabinet file (name, state, report, folder...).</summary>
+        [Newtonsoft.Json.JsonProperty("filePropertySet")]
         public CabinetPropertySet.CabinetFilePropertySet FilePropertySet { get; set; } = new CabinetPropertySet.CabinetFilePropertySet();
 
         /// <summary>Physical properties of the cabinet (pixels, pitch).</summary>

@@ -26,6 +26,7 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public string ClientOrderNo { get; set; }
         public string NCPPublishNum { get; set; }
         public string CabinetReportName { get; set; }
+        [Newtonsoft.Json.JsonProperty("folderId")]
         public string FolderId { get; set; }
     }
 }

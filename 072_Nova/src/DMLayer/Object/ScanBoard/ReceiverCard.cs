@@ -9,6 +9,7 @@ namespace Nova.DMLayer.Object.ScanBoard
     /// </summary>
     public class ReceiverCard
     {
+        [Newtonsoft.Json.JsonProperty("constData")]
         public ReceiverCardConstData ConstData { get; set; } = new ReceiverCardConstData();
         public ReceiverCardVarData VarData { get; set; } = new ReceiverCardVarData();
 

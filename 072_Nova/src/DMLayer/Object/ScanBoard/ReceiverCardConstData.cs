@@ -6,6 +6,7 @@ namespace Nova.DMLayer.Object.ScanBoard
 {
     public class ReceiverCardConstData
     {
+        [Newtonsoft.Json.JsonProperty("createCabinetInfo")]
         public CabinetConstructionInfo CabinetConstructionInfo { get; set; } = new CabinetConstructionInfo();
         public RegValueGroup[] ChipRegisterGroups { get; set; }
 
@@ -20,6 +21,7 @@ namespace Nova.DMLayer.Object.ScanBoard
     
 
         /// <summary>Who made the cabinet and the library folder it is sorted into.</summary>
+        [Newtonsoft.Json.JsonProperty("factoryInfo")]
         public FactoryInfo FactoryInfo { get; set; } = new FactoryInfo();
 
         /// <summary>Version of the chip library the driver chip came from.</summary>

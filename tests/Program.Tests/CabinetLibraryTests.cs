@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Xml.Serialization;
+using Common.Params;
+using Common.Public.Models;
+using Newtonsoft.Json;
+using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.Helper;
+using Nova.DMLayer.Object.ScanBoard;
+using SelnoTor.LibManage;
+using SelnoTor.LibManage.Models;
+using SelnoTor.LibManage.Provider;
+using SelnoTor.LibManage.ScanProvider;
+using SyveTra.GigabitSystem.HardwareUpdate;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The cabinet library (037) on a library folder made under a temporary directory: the
+    /// library's root follows the user's application-data folder, pointed here at the temp folder.
+    /// </summary>
+    public class CabinetLibraryTests
+    {
+        static readonly string Root;
+
+        static CabinetLibraryTests()
+        {
+            Root = Path.Combine(Path.GetTempPath(), "cablib" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Root);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
+            Directory.CreateDirectory(LibCommon.CabinetLibByIdPath);
+            Directory.CreateDirectory(LibCommon.DefaultCabinetLibpath);
+        }
+
+        static ReceiverCard NewCard(string name)
+        {
+            var card = new ReceiverCard { CabinetConfigGuid = FileIdHelper.GenerateFileIDBytes() };
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.Name = name;
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.FolderId = "folder-1";
+            card.ConstData.FactoryInfo.FolderId = "folder-1";
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[]
+            {
+                new ModuleInfo { DataGroupCount = 1, JXIndex = -1, ModuleGroupInfoArr = new[] { new ModuleGroupInfo { ConnectIndex = 1, DataGroupInCabinet = 0 } } },
+                new ModuleInfo { DataGroupCount = 1, JXIndex = -1, ModuleGroupInfoArr = new[] { new ModuleGroupInfo { ConnectIndex = 1, DataGroupInCabinet = 1 } } },
+            };
+            card.VarData.Width = 128;
+            card.VarData.Height = 64;
+            return card;
+        }
+
+        static CabinetLibInfo Save(ReceiverCard card)
+        {
+            var info = FileConvert.CabFileToCabinetLibInfo(card);
+            CabinetLibProvider.LoadFileConfig();
+            Assert.True(CabinetLibProvider.SaveLib(info, card));
+            return info;
+        }
+
+        [Fact]
+        public void Library_folder_is_indexed_and_unreadable_cabinet_files_are_dropped()
+        {
+            var info = Save(NewCard("Indexed"));
+            string broken = Path.Combine(LibCommon.CabinetLibByIdPath, "broken" + LibCommon.CabinetExtension);
+            File.WriteAllText(broken, "{ not json");
+
+            CabinetLibProvider.LoadFileConfigAddFileName();
+
+            Assert.Contains(CabinetLibProvider.CFileInfo.LibList, c => c.FileID == info.FileID && c.CabinetName == "Indexed");
+            Assert.False(File.Exists(broken));
+            Assert.True(File.Exists(LibCommon.CabinetLibByIdPath + LibCommon.DefaultCabinetLibFile));
+        }
+
+        [Fact]
+        public void Cabinet_is_saved_edited_moved_and_deleted()
+        {
+            var card = NewCard("Edited");
+            var info = Save(card);
+            Assert.True(File.Exists(CabinetLibProvider.GetFullFileNameByCabinetId(info.FileID)));
+
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo = "PO-7";
+            Assert.True(CabinetLibProvider.EditLib(info, info.FileID, card));
+            ReceiverCard read = null;
+            Assert.True(CabinetLibProvider.GetCabinetObject(info.FileID, ref read));
+            Assert.Equal("PO-7", read.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo);
+
+            Assert.True(CabinetLibProvider.TryPatchCabinetFolderIdInRcfgx2(info.FileID, "folder-2"));
+            read = null;
+            CabinetLibProvider.GetCabinetObject(info.FileID, ref read);
+            Assert.Equal("folder-2", read.ConstData.FactoryInfo.FolderId);
+
+            Assert.True(CabinetLibProvider.DeleteLib(new List<string> { info.FileID }));
+            Assert.False(File.Exists(CabinetLibProvider.GetFullFileNameByCabinetId(info.FileID)));
+            Assert.DoesNotContain(CabinetLibProvider.CFileInfo.LibList, c => c.FileID == info.FileID);
+        }
+
+        [Fact]
+        public void Folder_tree_is_restored_from_its_backup_when_the_file_is_broken()
+        {
+            string treeFile = LibCommon.DefaultCabinetLibpath + LibCommon.CabinetLibFolderConfigFile;
+            var tree = CabinetLibFolderTreeHelper.CreateDefaultTree("Saved folder");
+            Assert.True(CabinetLibFolderTreeHelper.SaveTree(treeFile, tree, "test", "Cabinet"));
+            LibCommon.BackupCabinetLibConfigOnStartup();
+            File.WriteAllText(treeFile, "broken");
+
+            bool builtDefault = CabinetLibFolderTreeHelper.LoadTree(treeFile, LibCommon.CabinetLibFolderConfigFile, "Cabinet", false, "New", out TreeViewModel loaded);
+
+            Assert.False(builtDefault);
+            Assert.Equal(tree.Children[0].Id, loaded.Children[0].Id);
+            Assert.Equal("Saved folder", loaded.Children[0].Name);
+        }
+
+        [Fact]
+        public void Hub_mapping_is_set_from_a_library_cabinet()
+        {
+            var card = NewCard("Hub");
+            bool irregular = ConstValue.Instance.IsIrRegularCabinet;
+            ConstValue.Instance.IsIrRegularCabinet = true;
+            try
+            {
+                CabinetLibProvider.SetHubMapping(ref card);
+            }
+            finally
+            {
+                ConstValue.Instance.IsIrRegularCabinet = irregular;
+            }
+            Assert.Equal(128, card.VarData.HubMappingInfos.Count);
+            Assert.Equal(new[] { 0, 1 }, card.ConstData.CabinetConstructionInfo.ModuleInfos.Select(m => m.JXIndex));
+        }
+
+        // ---------- firmware library ----------
+
+        static string FirmwarePackage(string name, bool declareMissing = false, bool extraFile = false)
+        {
+            string dir = Path.Combine(Root, "fwsrc", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string zip = Path.Combine(dir, name + ".zip");
+            var package = new DataPackage();
+            package.FileConfigInfoList.Add(new FileConfigInfo { FileName = "mcu.bin", FileLabel = "MCU", Version = "2.1", Remark = "main" });
+            if (declareMissing)
+            {
+                package.FileConfigInfoList.Add(new FileConfigInfo { FileName = "fpga.bin", FileLabel = "FPGA", Version = "1.0" });
+            }
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                using (var s = archive.CreateEntry("Config.xml").Open())
+                {
+                    new XmlSerializer(typeof(DataPackage)).Serialize(s, package);
+                }
+                using (var s = archive.CreateEntry("mcu.bin").Open())
+                {
+                    s.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                }
+                if (extraFile)
+                {
+                    using (var s = archive.CreateEntry("other.bin").Open())
+                    {
+                        s.WriteByte(9);
+                    }
+                }
+            }
+            File.WriteAllText(Path.Combine(dir, name + ".ini"),
+                JsonConvert.SerializeObject(new { type = "MX", time = "2026-01-02 03:04:05", basicInfo = new { type = "A10s" }, data = new { dataVersion = "V1.2.3.4" } }));
+            return zip;
+        }
+
+        [Fact]
+        public void FwPkgVerify_accepts_a_good_package_and_rejects_each_bad_case()
+        {
+            Assert.True(FwPkgVerify.Verify(FirmwarePackage("good"), VerifyScene.ImageLibImport).Success);
+
+            Assert.Equal(VerifyResult.NotFoundPhysicalFile, FwPkgVerify.Verify(FirmwarePackage("missing", declareMissing: true), VerifyScene.ImageLibImport).ErrorCode);
+            Assert.Equal(VerifyResult.NotFoundLogicFile, FwPkgVerify.Verify(FirmwarePackage("extra", extraFile: true), VerifyScene.ImageLibImport).ErrorCode);
+
+            string notZip = Path.Combine(Root, "notzip.zip");
+            File.WriteAllText(notZip, "plain text");
+            Assert.Equal(VerifyResult.NotZipFormat, FwPkgVerify.Verify(notZip, VerifyScene.ImageLibImport).ErrorCode);
+
+            string huge = Path.Combine(Root, "huge.zip");
+            using (var fs = new FileStream(huge, FileMode.Create))
+            {
+                fs.SetLength(1024L * 1024 * 1024 + 1);
+            }
+            var tooBig = FwPkgVerify.Verify(huge, VerifyScene.ImageLibImport);
+            File.Delete(huge);
+            Assert.Equal(VerifyResult.InvalidPackagePath, tooBig.ErrorCode);
+        }
+
+        [Fact]
+        public void Firmware_package_is_imported_and_found_by_a_library_scan()
+        {
+            var operation = Operation.GetInstance();
+            Assert.True(operation.Improt(new[] { FirmwarePackage("fwA") }, out string error), error);
+            Assert.False(operation.Improt(new[] { FirmwarePackage("fwBad", declareMissing: true) }, out error));
+
+            operation.fileOp.Load(null);
+            var file = operation.fileOp.ScanFiles.Single(f => f.FileName == "fwA");
+            Assert.Equal("A10s", file.FileModel);
+            Assert.Equal("2.1", file.MCUVersion);
+        }
+    }
+}
