@@ -15,6 +15,9 @@ using SelnoTor.LibManage;
 using SelnoTor.LibManage.Models;
 using SelnoTor.LibManage.Provider;
 using SelnoTor.LibManage.ScanProvider;
+using SelnoTor.NCF;
+using SelnoTor.Send;
+using SI.ControllerMode.Equipment;
 using SyveTra.GigabitSystem.HardwareUpdate;
 using Xunit;
 
@@ -201,6 +204,52 @@ namespace Program.Tests
             var file = operation.fileOp.ScanFiles.Single(f => f.FileName == "fwA");
             Assert.Equal("A10s", file.FileModel);
             Assert.Equal("2.1", file.MCUVersion);
+        }
+    
+
+        // ---------- 036: checks before a send, NCP soft space ----------
+
+        [Fact]
+        public void ValidataScanBd_refuses_an_empty_selection_and_passes_a_valid_one()
+        {
+            var selected = SelectedEquipmentManager.Instance.SelectedEquipmentList;
+            try
+            {
+                SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
+                Assert.False(ValidataScanBd.Instance.ValidataData(NewCard("Sel"), out ErrorCode code, out string error));
+                Assert.Equal(ErrorCode.errorEquipment, code);
+                Assert.False(ValidataScanBd.Instance.ValidEquipment(out code, out error));
+
+                SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { new MxControllerEquipment { Id = 1, IpAddress = "127.0.0.1" } };
+                Assert.True(ValidataScanBd.Instance.ValidataData(NewCard("Sel"), out code, out error));
+
+                var unplaced = NewCard("Unplaced");
+                unplaced.ConstData.CabinetConstructionInfo.ModuleInfos[1].ModuleGroupInfoArr[0].DataGroupInCabinet = -1;
+                Assert.False(ValidataScanBd.Instance.ValidataData(unplaced, out code, out error));
+                Assert.Equal(ErrorCode.errorCabinetDataGroup, code);
+            }
+            finally
+            {
+                SelectedEquipmentManager.Instance.SelectedEquipmentList = selected;
+            }
+        }
+
+        [Fact]
+        public void NCP_soft_space_is_filled_from_the_cabinet_and_its_package_information()
+        {
+            var card = NewCard("Soft");
+            card.Program = new Nova.DMLayer.Object.ScanBoard.Program { ProgramName = "fw", Version = "V4.6.1.0" };
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.AmendmentNum = 3;
+            var baseInfo = new Nova.SampleFrameWork.Utilities.NcfPackageUtils.BaseInfo { name = "Soft", cardModel = "A10s", frameDelay = 2, NewStatus = Nova.SampleFrameWork.Utilities.NcfPackageUtils.CabinetFileStatusNew.Completed };
+
+            new CnovertNCPsoft().SetNCPsoft(card, new Nova.SampleFrameWork.Utilities.NcfPackageUtils.Description { organization = "Maker" }, baseInfo);
+
+            Assert.True(card.NcpSpace.NcpValid);
+            Assert.Equal(new byte[] { 4, 6, 1, 0, 3 }, new[] { card.NcpSpace.NcpMajorVerSion, card.NcpSpace.NcpMinorVerSion, card.NcpSpace.NcpReviseVerSion, card.NcpSpace.NcpLastVersion, card.NcpSpace.NcpModifiedVerSion });
+            Assert.Equal(card.CabinetConfigGuid, card.NcpSpace.CabinetGUID);
+            Assert.Equal(2, card.NcpSpace.NCPStatus);
+            Assert.Equal("Maker", card.NcpSpace.ManufactureName);
+            Assert.Equal("A10s", card.NcpSpace.ReceiveCardName);
         }
     }
 }

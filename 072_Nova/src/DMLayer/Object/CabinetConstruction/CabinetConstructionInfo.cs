@@ -54,5 +54,38 @@ namespace Nova.DMLayer.Object.CabinetConstruction
                 HeightPixel = PropertySet?.HeightPixel ?? Height,
             };
         }
+    
+
+        /// <summary>
+        /// Whether the cabinet is set up enough to be checked on a card; <paramref name="codeindex"/>
+        /// says what is missing: 0 no modules, 1 a module without data groups, 2 a data group not
+        /// placed in the cabinet.
+        /// </summary>
+        public bool CheckIsExistCabinet(out int codeindex)
+        {
+            codeindex = 0;
+            if (ModuleInfos == null || ModuleInfos.Length == 0)
+            {
+                return false;
+            }
+            foreach (var module in ModuleInfos)
+            {
+                if (module?.ModuleGroupInfoArr == null || module.ModuleGroupInfoArr.Length == 0)
+                {
+                    codeindex = 1;
+                    return false;
+                }
+                foreach (var group in module.ModuleGroupInfoArr)
+                {
+                    if (group == null || group.DataGroupInCabinet < 0)
+                    {
+                        codeindex = 2;
+                        return false;
+                    }
+                }
+            }
+            codeindex = -1;
+            return true;
+        }
     }
 }

@@ -6,9 +6,13 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
     public enum CabinetFileStatus
     {
         Normal = 0,
-        TestState,
-        ReleaseInerState,
-        ReleaseState,
-        ProductionState,
+        已调试 = 0,
+        TestState = 1,
+        已验证 = 1,
+        ReleaseInerState = 2,
+        发布中 = 2,
+        ReleaseState = 3,
+        已发布 = 3,
+        ProductionState = 4,
     }
 }
