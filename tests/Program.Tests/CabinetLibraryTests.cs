@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.Helper;
 using Nova.DMLayer.Object.ScanBoard;
+using Nova.SampleFrameWork.Utilities;
 using SelnoTor.LibManage;
 using SelnoTor.LibManage.Models;
 using SelnoTor.LibManage.Provider;
@@ -250,6 +251,39 @@ namespace Program.Tests
             Assert.Equal(2, card.NcpSpace.NCPStatus);
             Assert.Equal("Maker", card.NcpSpace.ManufactureName);
             Assert.Equal("A10s", card.NcpSpace.ReceiveCardName);
+        }
+    
+
+        [Fact]
+        public void Package_import_reads_the_manifest_and_skips_a_cabinet_whose_chip_is_not_installed()
+        {
+            var card = NewCard("Packed");
+            var cfg = new Dictionary<string, byte[]>
+            {
+                { "config.json", Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new NcfPackageUtils.CfgRoot { baseInfo = new NcfPackageUtils.BaseInfo { name = "Packed", CabinetConfigGuid = card.CabinetConfigGuid } })) },
+                { "Packed" + LibCommon.CabinetExtension, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(card)) },
+                { "Packed.bin", new byte[] { 1, 2 } },
+            };
+            var root = new NcfPackageUtils.NcfPackageRoot
+            {
+                cabinetPackage = new NcfPackageUtils.CabinetPackage { files = new List<NcfPackageUtils.FilesItem> { new NcfPackageUtils.FilesItem { type = "cabinetConfig", file = "Packed.cfg" } } },
+            };
+            var package = new Dictionary<string, byte[]>
+            {
+                { "manifest.json", Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(root)) },
+                { "Packed.cfg", ZipUtils.CompressionData(cfg, null, ZipType.Zip, Encoding.UTF8) },
+            };
+            string ncp = Path.Combine(Root, "packed.ncp");
+            File.WriteAllBytes(ncp, NcfPackageUtils.CompressionData(package, true));
+            CabinetLibProvider.LoadFileConfig();
+            ImportType kind = ImportType.NoIrRegular;
+            bool sameKind = true;
+
+            var counts = CabinetLibProvider.ImportNcfFiles("folder-1", ncp, true, out var sameName, out var scans, ref kind, ref sameKind);
+
+            Assert.Equal(0, counts.Item1);
+            Assert.Equal(1, counts.Item3);
+            Assert.DoesNotContain(CabinetLibProvider.CFileInfo.LibList, c => c.CabinetName == "Packed");
         }
     }
 }

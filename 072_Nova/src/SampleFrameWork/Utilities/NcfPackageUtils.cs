@@ -75,7 +75,8 @@ namespace Nova.SampleFrameWork.Utilities
         /// <summary>manifest.json of a package.</summary>
         public class NcfPackageRoot
         {
-            public int formatVersion { get; set; } = 1;
+            /// <summary>2: entry names inside the .cfg zips are UTF-8 (as this writer makes them); older packages used GBK.</summary>
+            public int formatVersion { get; set; } = 2;
             public string CabineToolVersion { get; set; }
             public string ImportAuthor { get; set; }
             public string PhoneNumber { get; set; }
