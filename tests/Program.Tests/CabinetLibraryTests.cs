@@ -285,5 +285,23 @@ namespace Program.Tests
             Assert.Equal(1, counts.Item3);
             Assert.DoesNotContain(CabinetLibProvider.CFileInfo.LibList, c => c.CabinetName == "Packed");
         }
+    
+
+        [Fact]
+        public void Cabinets_of_the_library_are_exported_as_an_NCF_file()
+        {
+            CabinetLibProvider.LoadFileConfig();
+            File.WriteAllText(CabinetLibProvider.GetFullFileName("ByName"), JsonConvert.SerializeObject(NewCard("ByName")));
+            string ncf = Path.Combine(Root, "export.ncf");
+
+            Assert.True(CabinetLibProvider.ExportNcf(new List<string> { "ByName" }, ncf));
+            Assert.False(CabinetLibProvider.ExportNcf(new List<string> { "Missing" }, ncf + "2"));
+
+            using (var archive = ZipFile.OpenRead(ncf))
+            {
+                Assert.Contains(archive.Entries, e => e.Name == "ByName" + LibCommon.CabinetExtension);
+                Assert.Contains(archive.Entries, e => e.Name == "filelist.json");
+            }
+        }
     }
 }
