@@ -39,7 +39,7 @@ namespace SyveTra.GigabitSystem.UI
             _linkURL = new LinkLabel { Location = new Point(12, 215), AutoSize = true };
             _linkURL.LinkClicked += LinkURL_LinkClicked;
             _buttonOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(362, 250), Width = 90 };
-            Controls.AddRange(new Control[] { _picture, _labelVersion, _labelCopyRight, _labelCompany, _linkURL, _buttonOK });
+            Controls.AddRange(new System.Windows.Forms.Control[] { _picture, _labelVersion, _labelCopyRight, _labelCompany, _linkURL, _buttonOK });
             AcceptButton = _buttonOK;
             CancelButton = _buttonOK;
             Load += AboutBox_Load;

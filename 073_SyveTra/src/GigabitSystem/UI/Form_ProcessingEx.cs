@@ -23,7 +23,7 @@ namespace SyveTra.GigabitSystem.UI
             _labelText = new Label { Location = new Point(12, 12), Size = new Size(380, 40), TextAlign = ContentAlignment.MiddleLeft };
             ProgressBar progress = new ProgressBar { Location = new Point(12, 58), Size = new Size(380, 18), Style = ProgressBarStyle.Marquee, MarqueeAnimationSpeed = 30 };
             _buttonCancel = new Button { Name = "button_cancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(312, 84), Width = 80, Visible = false };
-            Controls.AddRange(new Control[] { _labelText, progress, _buttonCancel });
+            Controls.AddRange(new System.Windows.Forms.Control[] { _labelText, progress, _buttonCancel });
             CancelButton = _buttonCancel;
         }
 

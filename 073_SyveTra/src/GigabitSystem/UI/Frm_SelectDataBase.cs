@@ -41,7 +41,7 @@ namespace SyveTra.GigabitSystem.UI
             Button buttonCancel = new Button { Name = "button_cancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(350, 115), Width = 80 };
             buttonBrowse.Click += ButtonBrowse_Click;
             buttonOK.Click += ButtonOK_Click;
-            Controls.AddRange(new Control[] { _radioCreate, _radioOpen, _textFile, buttonBrowse, buttonOK, buttonCancel });
+            Controls.AddRange(new System.Windows.Forms.Control[] { _radioCreate, _radioOpen, _textFile, buttonBrowse, buttonOK, buttonCancel });
             AcceptButton = buttonOK;
             CancelButton = buttonCancel;
         }

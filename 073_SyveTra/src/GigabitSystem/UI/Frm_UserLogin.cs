@@ -32,7 +32,7 @@ namespace SyveTra.GigabitSystem.UI
             Button buttonOK = new Button { Name = "button_ok", Text = "OK", Location = new Point(140, 85), Width = 80 };
             Button buttonCancel = new Button { Name = "button_cancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(230, 85), Width = 80 };
             buttonOK.Click += ButtonOK_Click;
-            Controls.AddRange(new Control[] { labelPassword, _textPassword, _labelError, buttonOK, buttonCancel });
+            Controls.AddRange(new System.Windows.Forms.Control[] { labelPassword, _textPassword, _labelError, buttonOK, buttonCancel });
             AcceptButton = buttonOK;
             CancelButton = buttonCancel;
         }

@@ -37,7 +37,7 @@ namespace SyveTra.GigabitSystem.UI
             Button buttonOK = new Button { Name = "button_ok", Text = "OK", Location = new Point(160, 140), Width = 80 };
             Button buttonCancel = new Button { Name = "button_cancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(250, 140), Width = 80 };
             buttonOK.Click += ButtonOK_Click;
-            Controls.AddRange(new Control[]
+            Controls.AddRange(new System.Windows.Forms.Control[]
             {
                 new Label { Name = "label_old", Text = "Old password", Location = new Point(12, 18), AutoSize = true },
                 new Label { Name = "label_new", Text = "New password", Location = new Point(12, 48), AutoSize = true },

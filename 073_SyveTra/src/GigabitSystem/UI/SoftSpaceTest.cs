@@ -30,7 +30,7 @@ namespace SyveTra.GigabitSystem.UI
             _numericCard = new NumericUpDown { Name = "numericUpDown_card", Maximum = 65535, Width = 80 };
             Button buttonRead = new Button { Name = "button_read", Text = "Read", Width = 80 };
             buttonRead.Click += (s, e) => ReadSoftSpace();
-            top.Controls.AddRange(new Control[] { new Label { Text = "Address (hex)", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, _textAddress, new Label { Text = "Card", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, _numericCard, buttonRead });
+            top.Controls.AddRange(new System.Windows.Forms.Control[] { new Label { Text = "Address (hex)", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, _textAddress, new Label { Text = "Card", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, _numericCard, buttonRead });
             Controls.Add(top);
         }
 
