@@ -29,7 +29,6 @@ using Nova.Net.Mail.MailSender;
 using Nova.Lct.Framework;
 using Nova.Framework.Monitoring.Client;
 using Nova.Monitoring.Common;
-using Nova.Xml.XmlFile;
 using Nova.Control.ModuleCabinetControl;
 using Nova.FuncCard.UI;
 using BaseDataManager;

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Common;
-using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
+using Nova.Resource.Language;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI

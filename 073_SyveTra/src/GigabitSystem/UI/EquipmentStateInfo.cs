@@ -1,4 +1,4 @@
-namespace Nova.Message.Common
+namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// One output port of a sending card and the number of receiving cards found behind it, as
