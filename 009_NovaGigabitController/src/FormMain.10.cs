@@ -1,7 +1,4 @@
 using CloudBuryPointManager;
-using CloudBuryPointManager.Logic;
-using CloudBuryPointManager.Mode;
-using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.SystemConfig;

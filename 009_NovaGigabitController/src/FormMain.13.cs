@@ -10,45 +10,14 @@ using System.Xml;
 
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.Hardware;
-using SyveTra.GigabitSystem.ModuleCabinetDataBase;
-using SyveTra.GigabitSystem.Net.Handle;
-using SyveTra.GigabitSystem.Security;
-using SyveTra.GigabitSystem.Setting;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.Update;
-using SyveTra.GigabitSystem.BLL;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Message.Common;
-using Nova.Monitoring.Client.Interface;
-using SyveTra.GigabitSystem.Data;
-using Nova.TMessage.Recv;
-using SyveTra.GigabitSystem.Net.Message;
-using Nova.Monitoring.Common;
 using Nova.Windows.Forms;
-using Nova.FuncCard.Management;
-using Nova.FuncCard.Management.Entity;
 
-using DistributeLoadProgram;
-using SyveTra.GigabitSystem.Update.Common;
-using CommonBusinessController.Models;
-using NetNewUpgrade.CommonDefine;
-using NetNewUpgrade.SearchSenderCard;
-using NcpManager;
-using Nova.IO.Port;
 using Nova.Resource.Language;
-using SyveTra.GigabitSystem.BLL.Writer;
 using SyveTra.GigabitSystem.Log;
-using SyveTra.GigabitSystem.Demo;
-using SyveTra.DT.UI.MultiBatchControls.FourColorMultiBatch;
-using ImagequalityEngine;
-using Nova.GigabitController.ProgramInnerData;
-using MonitorClient;
 using Nova.Control;
-using SyveTra.GigabitSystem.BatchLoadProgram;
-using SyveTra.GigabitSystem.Transform;
-using Nova.Control.TreeViewEx;
-using SyveTra.License;
 using SyveTra.GigabitSystem.DisplayPointDetector;
 
 namespace Nova.GigabitController

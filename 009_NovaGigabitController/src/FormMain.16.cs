@@ -1,19 +1,9 @@
-using LCT.Utils.Global.Info;
 using Nova.Control;
 using Nova.Drawing;
-using Nova.GigabitController.Bll;
-using SyveTra.GigabitSystem.AccessDataOperate;
-using SyveTra.GigabitSystem.CommonInfoAccessor;
-using SyveTra.GigabitSystem.DataClass;
-using SyveTra.GigabitSystem.LEDConfigAccessor;
 using SyveTra.GigabitSystem.Log;
-using SyveTra.GigabitSystem.ModuleCabinetDataBase;
-using SyveTra.GigabitSystem.PulseControl;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.UI.src.helper;
 using SyveTra.Message.Client;
-using Nova.Net.Mail;
 using Nova.Windows.Forms;
 using Nova.Xml;
 using System;
@@ -26,24 +16,9 @@ using System.Text;
 using System.Windows.Forms;
 using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.MonitorClientManager;
-using SyveTra.Message;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
-using SyveTra.GigabitSystem.SerialPortMatch;
-using SyveTra.GigabitSystem.Refactoring;
-using SyveTra.GigabitSystem.Flash;
-using SyveTra.GigabitSystem.NDK.Constant;
-using SyveTra.GigabitSystem.NDK.Protocol;
-using SyveTra.GigabitSystem.NDK.ModeSkip;
-using SyveTra.GigabitSystem.NDK.ReceiveObject;
-using SyveTra.GigabitSystem.NDK.Event;
-using SyveTra.GigabitSystem.NDK.Interface;
-using SyveTra.GigabitSystem.CloudServerManager;
-using SyveTra.GigabitSystem.HWConfigAccessor;
-using ShopDisplayConfiguration;
-using SyveTra.GigabitSystem.NDK.SendReceive;
 
 namespace Nova.GigabitController
 {

@@ -2,17 +2,12 @@ using System;
 using System.Windows.Forms;
 
 using Nova.Drawing;
-using SyveTra.AbnormalReport.ClientBusiness;
 
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.AsyncDeviceSetting;
 using SyveTra.Message.Client;
 
-using SyveTra.GigabitSystem.LoadProgramsControl;
-using Nova.GigabitController.Bll;
 using Nova.LCTTest.Engine;
-using SyveTra.GigabitSystem.Methods;
 
 namespace Nova.GigabitController
 {

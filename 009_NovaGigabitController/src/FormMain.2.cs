@@ -12,38 +12,19 @@ using System.Diagnostics.Eventing.Reader;
 
 using Nova.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.DUPUI;
 
 using SyveTra.GigabitSystem.ChipMaker;
 using Nova.Diagnostics;
 using SyveTra.GigabitSystem.Control;
-using SyveTra.GigabitSystem.Helpers;
-using SyveTra.GigabitSystem.Investment;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.DesignControl;
-using SyveTra.GigabitSystem.XmlAndFileHelper;
-using SyveTra.GigabitSystem.FileParser;
 using SyveTra.GigabitSystem.Log;
-using SyveTra.Monitoring.Client;
 using System.Threading;
 using System.Configuration;
 using Microsoft.Win32;
-using SyveTra.GigabitSystem.Files;
 using System.Threading.Tasks;
-using SyveTra.GigabitSystem.SystemInfo;
 using SyveTra.Message.Client;
-using SyveTra.Monitoring.Client.SARequest;
-using SyveTra.ChipToolCore;
-using SyveTra.ChipToolCore.DataStructures;
-using LCT.PortOperation;
-using BaseDataManager;
-using BaseDataManager.Mode.ScanBorad;
-using LCT.FunctionalForm;
 using System.IO.Ports;
 using SyveTra.GigabitSystem.Control;
-using SyveTra.GigabitSystem.UI.JuLong.Analysis;
-using SyveTra.GigabitSystem.Common.GlobalHelper;
-using SyveTra.GigabitSystem.Common.Phoenix.Data.Types;
 
 
 

@@ -7,25 +7,17 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.IO;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.MessageCommunication;
-using SyveTra.GigabitSystem.DataSetCodeConvert;
-using Nova.GigabitController.ProgramInnerData;
 using SyveTra.GigabitSystem.Common;
 using SerialPortOperate = SyveTra.GigabitSystem.Common.SerialPortOperate;//20111222
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.SystemConfig;
 using Nova.Lct.Framework.Common;
 using SyveTra.Message.Client;
-using SyveTra.GigabitSystem.HardwareFiles;
 using SyveTra.GigabitSystem.Log;
 using System.Diagnostics;
-using SyveTra.GigabitSystem.Files;
 using P_200_Type = System.UInt16; //3.1.17 add
-using SyveTra.GigabitSystem.UI.UserInfoControl;
 using Nova.Lct.Framework.Global;
-using SyveTra.GigabitSystem.CloudServerManager;
 using Nova.LCTTest.Engine;
-using SyveTra.GigabitSystem.EDID;
 using MonitorClientManager = SyveTra.GigabitSystem.MonitorClientManager;
 using CustomMessageBox = Nova.Windows.Forms.CustomMessageBox;
 using MessageBoxIconType = Nova.Windows.Forms.MessageBoxIconType;

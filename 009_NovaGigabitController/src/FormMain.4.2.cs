@@ -7,13 +7,10 @@ using System.Collections;
 using System.Windows.Forms;
 using BaseDataManager.Mode.ScanBorad;
 using Nova.Equipment.Protocol.TGProtocol;
-using Nova.IO.Port;
 using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.CommunicationMessage;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.CloudServerManager;
 using Nova.Message.Common;
 using Nova.Windows.Forms;
 

@@ -1,32 +1,21 @@
 using CloudBuryPointManager;
-using CloudBuryPointManager.Mode;
 using CloudBuryPointManager.Command;
-using CloudBuryPointManager.Helper;
-using SyveTra.GigabitSystem;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;
-using SyveTra.Test;
-using SyveTra.Test.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using Nova.GigabitController.ProgramInnerData;
 using SyveTra.GigabitSystem.CombineDisplayFileWatcher;
 using System.Net.NetworkInformation;
-using SyveTra.GigabitSystem.Control.FlashRunInfoDisplay;
-using Nova.FuncCard.FuncType;
 using System.Configuration;
-using DistributeLoadProgram;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.Common.HardwareInfo;
-using LCT.Maintenance4G;
-using Nova.Diagnostic4G;
 
 namespace Nova.GigabitController
 {

@@ -1,14 +1,9 @@
 using Nova.Equipment.Protocol.TGProtocol;
-using Nova.IO.Port;
-using SyveTra.GigabitSystem;
 using SyveTra.GigabitSystem.ChipMaker;
-using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
-using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor.SI.MarsServiceCommunication;
-using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;

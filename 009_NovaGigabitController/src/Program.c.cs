@@ -9,10 +9,8 @@ using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 using Nova.GigabitController;
-using SyveTra.GigabitSystem;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Log;
-using Nova.Windows;
 using Nova.Windows.Forms;
 using Nova.Resource.Language;
 
