@@ -1,0 +1,52 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SyveTra.GigabitSystem.SystemConfig
+{
+    /// <summary>
+    /// Cloud (iCare) self-service configuration: shows the cloud server of
+    /// config\CloudServerConfig.xml. PiontHashtable holds the analytics of an operation done in
+    /// the window (operation_type_var, result_var); it stays null when none was done.
+    /// </summary>
+    public class FrmPingBossHWConfig : Form
+    {
+        private readonly Label _labelHost;
+
+        public FrmPingBossHWConfig()
+        {
+            Text = "Cloud configuration";
+            Size = new Size(420, 200);
+            _labelHost = new Label { Name = "label_host", Dock = DockStyle.Top, Height = 30 };
+            Controls.Add(_labelHost);
+            Load += (s, e) => OnLoadJob();
+        }
+
+        /// <summary>Analytics of the operation done (null: none).</summary>
+        public System.Collections.Hashtable PiontHashtable { get; private set; }
+
+        /// <summary>The cloud server configuration file beside the program.</summary>
+        private static string CloudConfigFile
+        {
+            get { return System.IO.Path.Combine(Application.StartupPath, "config", "CloudServerConfig.xml"); }
+        }
+
+        /// <summary>One element of the cloud configuration (empty when absent).</summary>
+        private static string ReadCloudSetting(string name)
+        {
+            if (!System.IO.File.Exists(CloudConfigFile))
+            {
+                return string.Empty;
+            }
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument { XmlResolver = null };
+            document.Load(CloudConfigFile);
+            System.Xml.XmlNode node = document.SelectSingleNode("/CloudServerConfig/" + name);
+            return node == null ? string.Empty : node.InnerText;
+        }
+
+        private void OnLoadJob()
+        {
+            _labelHost.Text = "Cloud server: " + ReadCloudSetting("ICareHost");
+        }
+    }
+}
