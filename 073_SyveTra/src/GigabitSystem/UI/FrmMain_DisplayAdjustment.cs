@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Nova.Lct.Framework.Common;
+using Nova.Resource.Language;
+using SyveTra.GigabitSystem.Common;
+using SyveTra.Message.Client;
+
+namespace SyveTra.GigabitSystem.UI
+{
+    /// <summary>
+    /// Brightness and display adjustment: lists the screens of the physical displays the main
+    /// window hands over; closing it tells the main window (ColseDisplayAdjustFormEvent). The
+    /// custom gamma page is hidden for plain users.
+    /// </summary>
+    public class FrmMain_DisplayAdjustment : Form
+    {
+        private readonly ILCTServerBaseProxy _proxy;
+        private readonly ScanBoardProperty _scanBoardProp;
+        private readonly SenderProperty _senderProp;
+        private readonly NSCardType _hwCardType;
+        private readonly List<PhysicalDisplayInfo> _physicalDisplayInfoList;
+        private readonly Dictionary<ChipType, ChipInfo> _chipInherentPropertyDict;
+        private readonly Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic;
+        private readonly Dictionary<string, SenderProperty> _senderPropDict;
+        private readonly ListView _listScreens;
+        private readonly CheckBox _checkCustomGamma;
+
+        public FrmMain_DisplayAdjustment(ILCTServerBaseProxy proxy, ScanBoardProperty scanBoardProp, SenderProperty senderProp, NSCardType hwCardType, List<PhysicalDisplayInfo> physicalDisplayInfoList, Dictionary<ChipType, ChipInfo> chipInherentPropertyDict, Dictionary<string, List<SenderRedundancyInfo>> senderRedundancyDic, Dictionary<string, SenderProperty> senderPropDict)
+        {
+            _proxy = proxy;
+            _scanBoardProp = scanBoardProp;
+            _senderProp = senderProp;
+            _hwCardType = hwCardType;
+            _physicalDisplayInfoList = physicalDisplayInfoList;
+            _chipInherentPropertyDict = chipInherentPropertyDict;
+            _senderRedundancyDic = senderRedundancyDic;
+            _senderPropDict = senderPropDict;
+            Text = "Display adjustment";
+            Size = new Size(640, 400);
+            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
+            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
+            {
+                _listScreens.Columns.Add(column, 110);
+            }
+            Controls.Add(_listScreens);
+
+            _checkCustomGamma = new CheckBox { Name = "checkBox_customGamma", Text = "Custom gamma", Dock = DockStyle.Bottom, Height = 24 };
+            Controls.Add(_checkCustomGamma);
+            FormClosed += (s, e) =>
+            {
+                EventHandler handler = ColseDisplayAdjustFormEvent;
+                if (handler != null)
+                {
+                    handler(this, EventArgs.Empty);
+                }
+            };
+            Load += (s, e) => OnLoadJob();
+        }
+
+        /// <summary>Raised when the window closed.</summary>
+        public event EventHandler ColseDisplayAdjustFormEvent;
+
+        public SystemType CurSystemType { get; set; }
+
+        /// <summary>True when a user above the plain one is logged in.</summary>
+        public bool IsLogin { get; set; }
+
+        /// <summary>What the main window saves to the hardware afterwards.</summary>
+        public SaveDataToHWInfo SaveDataToHW { get; set; }
+
+        public bool IsDemoMode { get; set; }
+
+        public bool IsEnableAutoAdjust { get; set; }
+
+        /// <summary>Hides (true) or shows the custom gamma setting.</summary>
+        public void HideCustomGamma(bool hide)
+        {
+            _checkCustomGamma.Visible = !hide;
+        }
+
+        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
+        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
+        {
+            _listScreens.Items.Clear();
+            if (displays == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
+            {
+                if (port.Value == null)
+                {
+                    continue;
+                }
+                for (int i = 0; i < port.Value.Count; i++)
+                {
+                    ILEDDisplayInfo info = port.Value[i];
+                    if (info == null)
+                    {
+                        continue;
+                    }
+                    Point position = info.GetScreenPosition();
+                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
+                }
+            }
+        }
+
+        /// <summary>The screens of every physical display, grouped by port.</summary>
+        private static Dictionary<string, List<ILEDDisplayInfo>> ScreensOf(List<PhysicalDisplayInfo> physicalDisplays)
+        {
+            Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
+            if (physicalDisplays == null)
+            {
+                return displays;
+            }
+            foreach (PhysicalDisplayInfo physical in physicalDisplays)
+            {
+                if (physical == null || physical.LedInfoDic == null)
+                {
+                    continue;
+                }
+                foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in physical.LedInfoDic)
+                {
+                    if (!displays.ContainsKey(port.Key))
+                    {
+                        displays.Add(port.Key, new List<ILEDDisplayInfo>());
+                    }
+                    if (port.Value != null)
+                    {
+                        displays[port.Key].AddRange(port.Value);
+                    }
+                }
+            }
+            return displays;
+        }
+
+        public void UpdateLanguage(string langFile, string protocolLangFile)
+        {
+            MultiLanguageUtils.UpdateLanguage(langFile, this);
+        }
+
+        public void UpdateFont(Font font)
+        {
+            if (font != null)
+            {
+                Font = font;
+            }
+        }
+
+        private void OnLoadJob()
+        {
+            FillScreenList(ScreensOf(_physicalDisplayInfoList));
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using SyveTra.GigabitSystem.Common;
+
+namespace SyveTra.GigabitSystem.UI
+{
+    /// <summary>
+    /// The combined (super) display file: an XML list of SupperDisplayInfo, each with the screens
+    /// (port, screen index, place and size) it joins.
+    /// </summary>
+    public static class SupperDisplayConfigFile
+    {
+        /// <summary>Reads every combined display of the file; an absent or unreadable file gives an empty list (false).</summary>
+        public static bool LoadAllSupperDisplayInfo(string fileName, out List<SupperDisplayInfo> supperDisplayInfoList)
+        {
+            supperDisplayInfoList = new List<SupperDisplayInfo>();
+            if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
+            {
+                return false;
+            }
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(List<SupperDisplayInfo>));
+                using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
+                {
+                    List<SupperDisplayInfo> list = serializer.Deserialize(reader) as List<SupperDisplayInfo>;
+                    if (list != null)
+                    {
+                        supperDisplayInfoList = list;
+                    }
+                }
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }
+    }
+}
