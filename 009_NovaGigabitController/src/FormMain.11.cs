@@ -20,7 +20,6 @@ using Thread = System.Threading.Thread;
 using Timer = System.Windows.Forms.Timer;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.UI.FourColorMultiBatch.AutoConfig;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;

@@ -5,7 +5,6 @@ using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CommonFile = SyveTra.GigabitSystem.Common.CommonFile;
 using Nova.Lct.Framework.Common;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.LEDScreenConfig;

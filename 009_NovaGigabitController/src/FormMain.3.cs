@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.IO;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
-using SerialPortOperate = SyveTra.GigabitSystem.Common.SerialPortOperate;//20111222
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.SystemConfig;
 using Nova.Lct.Framework.Common;

@@ -19,7 +19,6 @@ using SyveTra.GigabitSystem.Log;
 using Nova.Diagnostics;
 using System.Linq;
 using Nova.GigabitController;
-using Position = SyveTra.GigabitSystem.Common.Position;
 using Nova.Windows.Forms;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
 

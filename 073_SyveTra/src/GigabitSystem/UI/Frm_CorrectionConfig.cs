@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CorrectionConfig;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
