@@ -5,8 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Nova.Control.ExternalProgram;
 using Nova.Message.Common;
+using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.UI;
+using System.Xml.Serialization;
 using Xunit;
 
 namespace Program.Tests
@@ -160,6 +162,26 @@ namespace Program.Tests
             opened.Close();
             File.Delete(file);
             Assert.False(new ModuleCabinetDataBase(file, FileMode.Open).IsOpenDataBase);
+        }
+
+        [Fact]
+        public void CombinedDisplaysAreReadFromTheirFile()
+        {
+            string file = TempFile(".xml");
+            List<SupperDisplayInfo> written = new List<SupperDisplayInfo> { new SupperDisplayInfo() };
+            written[0].LedScreenInfoList.Add(new OneScreenInfoOfSupperDisplay { CommPortName = "COM3", ScreenIndex = 1, ScreenWidth = 128, ScreenHeight = 64 });
+            using (FileStream stream = File.Create(file))
+            {
+                new XmlSerializer(typeof(List<SupperDisplayInfo>)).Serialize(stream, written);
+            }
+            List<SupperDisplayInfo> read;
+            Assert.True(SupperDisplayConfigFile.LoadAllSupperDisplayInfo(file, out read));
+            Assert.Single(read);
+            Assert.Equal("COM3", read[0].LedScreenInfoList[0].CommPortName);
+            Assert.Equal(128, read[0].LedScreenInfoList[0].ScreenWidth);
+            File.Delete(file);
+            Assert.False(SupperDisplayConfigFile.LoadAllSupperDisplayInfo(file, out read));
+            Assert.Empty(read);
         }
     }
 }
