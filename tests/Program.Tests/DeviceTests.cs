@@ -8,6 +8,7 @@ using HardwareFunctionManager.Mode;
 using HardwareFunctionManager.Scanborad;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using SyveTra.Message.Client;
 using Xunit;
@@ -23,7 +24,7 @@ namespace Program.Tests
     {
         private const string Port = "COM3";
 
-        private static string ServicePath()
+        internal static string ServicePath()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
