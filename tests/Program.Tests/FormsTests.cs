@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Nova.Control.ExternalProgram;
-using Nova.Message.Common;
+using SyveTra.Message.Client;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.UI;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
