@@ -339,7 +339,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI
             this.listView_Screens.Size = new Size(384, 140);
             this.listView_Screens.TabIndex = 0;
             this.listView_Screens.UseCompatibleStateImageBehavior = false;
-            this.listView_Screens.View = View.Details;
+            this.listView_Screens.View = System.Windows.Forms.View.Details;
             // 
             // columnHeader_Name
             // 
