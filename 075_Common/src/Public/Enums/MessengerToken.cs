@@ -5,6 +5,9 @@ namespace Common.Public.Enums
     /// </summary>
     public static class MessengerToken
     {
+        /// <summary>A cabinet was saved to the library (payload: the library entry and the cabinet).</summary>
+        public const string SaveLibSuccess = "SaveLibSuccess";
+
         /// <summary>The controller's frame rate changed (payload: the new rate, a double).</summary>
         public const string UpdateControllerFrameRateToken = "UpdateControllerFrameRateToken";
     }
