@@ -12,7 +12,6 @@ namespace Chip_CFD325S_Pro.SupportFrequency
     using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
     using Common.Public.Enums;
     using ChipCommon.Model;
-    using Nova.SelnoTor.Plugins.ChipCommon.Model;
 
 
     [ChipPluginAttribute("CFD325S", "1", true, "1.0.0.1", "222222",

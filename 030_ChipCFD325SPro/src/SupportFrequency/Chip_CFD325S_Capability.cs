@@ -7,7 +7,6 @@ using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using ChipCommon.ViewModels.FrequencyViewModels;
 using Chip_CFD325S_Pro.SupportFrequency2_1;
 using Chip_CFD325S_Pro.Utils;
 using Common.Log;

@@ -6,10 +6,7 @@ namespace Chip_CFD325S_Pro.SupportFrequency2_1
     using ChipCommon.Helper;
     using Nova.DMLayer.Object.ScanBoard;
     using Common.Log;
-    using SmartSetting.Helper;
-    using SmartSetting.Models;
     using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-    using Nova.SelnoTor.Plugins.ChipCommon.Model;
     using ChipCommon.Interfaces;
 
     /// <summary>

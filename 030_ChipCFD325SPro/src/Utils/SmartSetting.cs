@@ -41,7 +41,7 @@ namespace Chip_CFD325S_Pro.Utils
             }
 
             Chip_CFD325S_Caculator caculator = new Chip_CFD325S_Caculator();
-            caculator.UpdateCapability(receiverCard, 20.0f, false);
+            caculator.UpdateCapability<ModuleChipType>(receiverCard, 20.0f, false);
             // This is set after UpdateCapability, so it replaces any AddrExtend value the
             // recomputation leaves.
             receiverCard.ConstData.CapabilityParam.AddrExtend = 5;
@@ -62,7 +62,7 @@ namespace Chip_CFD325S_Pro.Utils
 
             Chip_CFD325S_Caculator caculator = new Chip_CFD325S_Caculator();
             // This path passes 60.0f, whereas the other two callers pass 20.0f.
-            caculator.UpdateCapability(receiverCard, 60.0f, false);
+            caculator.UpdateCapability<ModuleChipType>(receiverCard, 60.0f, false);
             SaveScanCountToRegister(receiverCard);
             return true;
         }
@@ -82,7 +82,7 @@ namespace Chip_CFD325S_Pro.Utils
                 return;
 
             Chip_CFD325S_Caculator caculator = new Chip_CFD325S_Caculator();
-            caculator.UpdateCapability(receiverCard, 20.0f, false);
+            caculator.UpdateCapability<ModuleChipType>(receiverCard, 20.0f, false);
             SaveScanCountToRegister(receiverCard);
         }
 

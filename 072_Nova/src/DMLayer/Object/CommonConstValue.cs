@@ -37,5 +37,8 @@ namespace Nova.DMLayer.Object
 
         /// <summary>Whether a change of a driver-chip parameter is sent to the device at once.</summary>
         public bool IsDriverChipParamsSendRealTime { get; set; }
+
+        /// <summary>Whether parameters are being sent to the device now (capabilities don't mark errors meanwhile).</summary>
+        public bool IsSending { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Nova.DMLayer.Object
     {
         /// <summary>Row blanking time as sent to the card (ns).</summary>
         public int BlankTimeSend { get; set; }
+
+        /// <summary>Blanking time per scan, in base-clock units.</summary>
+        public int BlankTime { get; set; }
     }
 }

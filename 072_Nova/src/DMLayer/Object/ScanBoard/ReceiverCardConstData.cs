@@ -10,7 +10,7 @@ namespace Nova.DMLayer.Object.ScanBoard
         public RegValueGroup[] ChipRegisterGroups { get; set; }
 
         /// <summary>Driver-chip timing capability of the card (clock, refresh, gray depth).</summary>
-        public ChipCapabilityParam CapabilityParam { get; set; } = new ChipCapabilityParam();
+        public Nova.DMLayer.Object.CapabilityParam.CapabilityParam CapabilityParam { get; set; } = new Nova.DMLayer.Object.CapabilityParam.CapabilityParam();
 
         /// <summary>Row-decoder parameters.</summary>
         public DecodeParam DecodeParam { get; set; } = new DecodeParam();

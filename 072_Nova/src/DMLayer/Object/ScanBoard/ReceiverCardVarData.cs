@@ -8,5 +8,8 @@ namespace Nova.DMLayer.Object.ScanBoard
     public class ReceiverCardVarData
     {
         public List<HubMappingInfo> HubMappingInfos { get; set; } = new List<HubMappingInfo>();
+
+        /// <summary>Data groups the card drives logically (some driver types double them).</summary>
+        public int LogicalDataGroupCount { get; set; }
     }
 }

@@ -1,0 +1,19 @@
+using ChipCommon.Interfaces;
+using Nova.DMLayer.Object.Cabinet;
+using Nova.DMLayer.Object.ScanBoard;
+
+namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
+{
+    /// <summary>
+    /// Base of the V2.1 frame-rate plug-ins: a ChipAbstract whose chip data read back from the
+    /// card goes through the V2.1 layout (AnalysisChipRelatedDataV2_1).
+    /// </summary>
+    public abstract class ChipAbstract2<T> : ChipAbstract<T>
+        where T : ICapabilityBase, new()
+    {
+        /// <summary>Hook: chip data read back in the V2.1 layout.</summary>
+        public virtual void AnalysisChipRelatedDataV2_1(CabinetConvertHelper.RecviverCardReadParam readScanBoardParam, ref ReceiverCard card)
+        {
+        }
+    }
+}
