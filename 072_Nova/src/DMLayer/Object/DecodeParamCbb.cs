@@ -8,5 +8,9 @@ namespace Nova.DMLayer.Object
 
         /// <summary>Blanking time per scan, in base-clock units.</summary>
         public int BlankTime { get; set; }
+
+        /// <summary>End of the row control signal and of the row change point (CBB decode), in clock units.</summary>
+        public int RowCtrlEnd { get; set; }
+        public int RowChangPointEndLabCbb { get; set; }
     }
 }

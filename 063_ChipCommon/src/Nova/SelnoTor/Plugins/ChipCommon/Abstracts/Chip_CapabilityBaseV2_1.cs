@@ -1,10 +1,53 @@
 namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
 {
     /// <summary>
-    /// Base of the capabilities of the V2.1 frame-rate framework (ChipAbstract2 chips); the
-    /// steps are those of Chip_CapabilityBase.
+    /// Base of the capabilities of the V2.1 frame-rate framework (ChipAbstract2 chips): besides
+    /// the steps of Chip_CapabilityBase it shows the card's CBB decode timings (blank time, end
+    /// of the row control signal and of the row change point), read from and written to the card.
     /// </summary>
     public abstract class Chip_CapabilityBaseV2_1 : Chip_CapabilityBase
     {
+        public virtual int BlankTime
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.BlankTime ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.BlankTime == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.BlankTime = value;
+                RaisePropertyChanged(nameof(BlankTime));
+                UpdateCapability();
+            }
+        }
+
+        public virtual int RowCtrlEndCbb
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.RowCtrlEnd ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.RowCtrlEnd == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.RowCtrlEnd = value;
+                RaisePropertyChanged(nameof(RowCtrlEndCbb));
+            }
+        }
+
+        public virtual int RowChangPointEndLabCbb
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.RowChangPointEndLabCbb ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.RowChangPointEndLabCbb == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.RowChangPointEndLabCbb = value;
+                RaisePropertyChanged(nameof(RowChangPointEndLabCbb));
+            }
+        }
     }
 }
