@@ -11,7 +11,7 @@ namespace LCTDataContext
     using Nova.DMLayer.Object.ChipManager;
     using Nova.DMLayer.Object.ScanBoard;
     using Nova.SelnoTor.Plugins.ChipsLoader;
-    using Nova.SampleFrameWork.Common;
+    using Singleton;
     using Nova.SampleFrameWork.Utilities;
 
     /// <summary>
@@ -132,7 +132,7 @@ namespace LCTDataContext
                 CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleDriverTypePro = param.DriverTypePro;
                 for (int j = 0; j < CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos.Length; j++)
                 {
-                    CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[j].DriverChipType = (int)param.ChipType;
+                    CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[j].DriverChipType = (ushort)param.ChipType;
                     CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[j].DriverTypePro = param.DriverTypePro;
                     CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[j].DecodeChipType = param.DecodeType;
                     CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[j].DecodeTypePro = param.DecodeTypePro;

@@ -11,6 +11,7 @@ using ChipCommon.Model;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.ChipManager;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
@@ -212,6 +213,34 @@ namespace Program.Tests
         {
             string table = CodeChipAbstract.DecodeScanboardData(new byte[] { 0, 2, 3, 0 }, new List<Tuple<int, int, int>> { Tuple.Create(1, 2, 10), Tuple.Create(9, 1, 1) });
             Assert.Equal("0AA0", table);
+        }
+
+        private static ModuleChipType ChipWithScript(int code, string script)
+        {
+            Directory.CreateDirectory(ChipManager.ScriptFolder);
+            File.WriteAllText(Path.Combine(ChipManager.ScriptFolder, code + ".js"), script);
+            return (ModuleChipType)code;
+        }
+
+        [Fact]
+        public void Smart_setting_reads_the_chip_base_properties_from_the_chip_script()
+        {
+            ChipWithScript(4097, "function getBaseProp() { return { RegGroupCnt: 4 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
+            ChipWithScript(4098, "function getBaseProp() { return { RegGroupCnt: 4 }; }\nfunction getXBitData() { return { xBitHighValidEn: 1 }; }");
+            Assert.True(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4097).HighOrLowEffective);
+            Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4098).HighOrLowEffective);
+            // A chip without a script gets the default properties.
+            Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4099).HighOrLowEffective);
+        }
+
+        [Fact]
+        public void Chip_script_call_passes_arguments_and_answers_null_for_a_missing_function()
+        {
+            ModuleChipType chip = ChipWithScript(4100, "function scale(a, b) { return a * b; }\nfunction broken() { throw new Error('no'); }");
+            Assert.Equal("12", ChipManager.Instance.CallToJs(chip, "scale", 3, 4));
+            Assert.Null(ChipManager.Instance.CallToJs(chip, "getDclkRam"));
+            Assert.Null(ChipManager.Instance.CallToJs(chip, "broken"));
+            Assert.Null(ChipManager.Instance.GetChipBaseProp(chip));
         }
     }
 }

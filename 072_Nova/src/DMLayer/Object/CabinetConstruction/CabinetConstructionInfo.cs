@@ -12,5 +12,11 @@ namespace Nova.DMLayer.Object.CabinetConstruction
 
         /// <summary>Highest frame rate (Hz) of the chip's frame-rate presets.</summary>
         public float VsFreMax { get; set; }
+
+        /// <summary>Driver and decoder chip of the cabinet's modules (chip codes) and their group kinds.</summary>
+        public int ModuleDriverChipType { get; set; }
+        public byte ModuleDriverTypePro { get; set; }
+        public int ModuleDecodeChipType { get; set; }
+        public byte ModuleDecodeTypePro { get; set; }
     }
 }

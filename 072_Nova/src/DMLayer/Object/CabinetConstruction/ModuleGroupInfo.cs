@@ -8,5 +8,8 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     {
         public int ConnectIndex { get; set; }
         public int DataGroupInCabinet { get; set; } = -1;
+
+        /// <summary>The data group of the module this group is.</summary>
+        public int DataGroupInModule { get; set; }
     }
 }

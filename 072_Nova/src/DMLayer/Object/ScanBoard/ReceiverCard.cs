@@ -29,5 +29,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>A chip in the old (pre-plug-in) format, merged into ChipList once and then cleared.</summary>
         public object Chip { get; set; }
+
+        /// <summary>Whether the card was set up by the third-party (LCT smart setting) application.</summary>
+        public bool Is3thApp { get; set; }
     }
 }
