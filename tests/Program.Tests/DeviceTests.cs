@@ -8,6 +8,7 @@ using HardwareFunctionManager.Mode;
 using HardwareFunctionManager.Scanborad;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
+using Nova.IO.Port;
 using Nova.Message.Common;
 using SyveTra.Message.Client;
 using Xunit;
@@ -18,11 +19,12 @@ namespace Program.Tests
     /// The device path: the program's proxy against the device-service stand-in, started the way
     /// the main window starts MarsServerProvider\MarsServerProvider.exe, and stopped at the end.
     /// </summary>
+    [Collection("Device service")]
     public class DeviceTests
     {
         private const string Port = "COM3";
 
-        private static string ServicePath()
+        internal static string ServicePath()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
@@ -33,7 +35,7 @@ namespace Program.Tests
         }
 
         /// <summary>Starts the service, registers a proxy (retrying while the service starts) and runs body.</summary>
-        private static void WithService(Action<LCTServerMessageProxy> body)
+        internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             Process service = Process.Start(ServicePath());
             LCTServerMessageProxy proxy = new LCTServerMessageProxy();

@@ -131,5 +131,83 @@ namespace SyveTra.GigabitSystem.Common
         {
             return cardType.ToString();
         }
+
+        /// <summary>
+        /// The irregular cabinet a receiving card keeps at 0x03004000: the block holds the
+        /// cabinet as UTF-8 XML, padded with zero bytes. False (cabinet null) when the block is
+        /// empty, all zero or no cabinet.
+        /// </summary>
+        public static bool LoadIrCabinetPropFromData(byte[] data, out IrRegularCabinetProperty irCabinet)
+        {
+            irCabinet = null;
+            if (data == null)
+            {
+                return false;
+            }
+            int length = Array.IndexOf(data, (byte)0);
+            if (length < 0)
+            {
+                length = data.Length;
+            }
+            if (length == 0)
+            {
+                return false;
+            }
+            try
+            {
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, 0, length))
+                {
+                    irCabinet = (IrRegularCabinetProperty)new System.Xml.Serialization.XmlSerializer(typeof(IrRegularCabinetProperty)).Deserialize(ms);
+                }
+                return irCabinet != null;
+            }
+            catch (InvalidOperationException)
+            {
+                irCabinet = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Reads a receiving card's parameters from a file chosen by its suffix: ".xml" is the
+        /// XML the program saves (with the chip classes of ChipDataMaker). False, leaving
+        /// scanBoardProp as it was, when the file is missing, has another suffix or cannot be
+        /// read; the reason is logged in the language of langTable when it has one.
+        /// </summary>
+        public static bool LoadScanProFileBySuffix(string fileName, Hashtable langTable, ref ScanBoardProperty scanBoardProp)
+        {
+            string reason;
+            if (string.IsNullOrEmpty(fileName) || !System.IO.File.Exists(fileName))
+            {
+                reason = GetLanguageStringDefault("FileNotExist", langTable, "File does not exist");
+            }
+            else if (!string.Equals(System.IO.Path.GetExtension(fileName), ".xml", StringComparison.OrdinalIgnoreCase))
+            {
+                reason = GetLanguageStringDefault("FileTypeError", langTable, "Unsupported file type");
+            }
+            else
+            {
+                try
+                {
+                    using (System.IO.FileStream fs = System.IO.File.OpenRead(fileName))
+                    {
+                        ScanBoardProperty loaded = (ScanBoardProperty)new System.Xml.Serialization.XmlSerializer(typeof(ScanBoardProperty),
+                            SyveTra.GigabitSystem.ChipMaker.ChipDataMaker.GetExtendPropertyTypeArr()).Deserialize(fs);
+                        if (loaded != null && loaded.StandardLedModuleProp != null)
+                        {
+                            scanBoardProp = loaded;
+                            return true;
+                        }
+                    }
+                    reason = GetLanguageStringDefault("FileContentError", langTable, "File content error");
+                }
+                catch (InvalidOperationException ex)
+                {
+                    reason = ex.Message;
+                }
+            }
+            SyveTra.GigabitSystem.Log.SystemLogCtrl.Error("LoadScanProFileBySuffix " + fileName + " >> " + reason);
+            return false;
+        }
     }
 }
