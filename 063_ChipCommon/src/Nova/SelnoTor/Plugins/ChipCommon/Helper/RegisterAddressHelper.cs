@@ -89,5 +89,15 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
             }
             notify(new List<UCPropertyNotifyModel> { CreateNotify(address, rgbType, value) });
         }
+
+        /// <summary>Writes the field into the register list only.</summary>
+        public static void SaveRegisterValue(List<Register> registers, RegisterAddressModel address, RGBType rgbType, uint value)
+        {
+            if (address == null)
+            {
+                return;
+            }
+            WriteRegisterHelper.WriteRegister(registers, rgbType, (ushort)address.Address, (byte)address.StartBit, (byte)address.EndBit, value);
+        }
     }
 }
