@@ -227,20 +227,42 @@ namespace Program.Tests
         {
             ChipWithScript(4097, "function getBaseProp() { return { RegGroupCnt: 4 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
             ChipWithScript(4098, "function getBaseProp() { return { RegGroupCnt: 4 }; }\nfunction getXBitData() { return { xBitHighValidEn: 1 }; }");
-            Assert.True(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4097).HighOrLowEffective);
-            Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4098).HighOrLowEffective);
-            // A chip without a script gets the default properties.
-            Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4099).HighOrLowEffective);
+            try
+            {
+                Assert.True(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4097).HighOrLowEffective);
+                Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4098).HighOrLowEffective);
+                // A chip without a script gets the default properties.
+                Assert.False(LCTDataContext.SmartSetHelper.GetChipBaseProperty(4099).HighOrLowEffective);
+            }
+            finally
+            {
+                RemoveScripts(4097, 4098);
+            }
         }
 
         [Fact]
         public void Chip_script_call_passes_arguments_and_answers_null_for_a_missing_function()
         {
             ModuleChipType chip = ChipWithScript(4100, "function scale(a, b) { return a * b; }\nfunction broken() { throw new Error('no'); }");
-            Assert.Equal("12", ChipManager.Instance.CallToJs(chip, "scale", 3, 4));
-            Assert.Null(ChipManager.Instance.CallToJs(chip, "getDclkRam"));
-            Assert.Null(ChipManager.Instance.CallToJs(chip, "broken"));
-            Assert.Null(ChipManager.Instance.GetChipBaseProp(chip));
+            try
+            {
+                Assert.Equal("12", ChipManager.Instance.CallToJs(chip, "scale", 3, 4));
+                Assert.Null(ChipManager.Instance.CallToJs(chip, "getDclkRam"));
+                Assert.Null(ChipManager.Instance.CallToJs(chip, "broken"));
+                Assert.Null(ChipManager.Instance.GetChipBaseProp(chip));
+            }
+            finally
+            {
+                RemoveScripts(4100);
+            }
+        }
+
+        private static void RemoveScripts(params int[] codes)
+        {
+            foreach (int code in codes)
+            {
+                File.Delete(Path.Combine(ChipManager.ScriptFolder, code + ".js"));
+            }
         }
     }
 }
