@@ -87,5 +87,12 @@ namespace Nova.DMLayer.Object.CabinetConstruction
             codeindex = -1;
             return true;
         }
+
+        /// <summary>Scan lines of the cabinet's modules.</summary>
+        public int ModuleScanType { get; set; }
+
+        /// <summary>Decoder chip of the cabinet's modules and its group kind (smart setting).</summary>
+        public int ModuleDecodeChipType { get; set; }
+        public byte ModuleDecodeTypePro { get; set; }
     }
 }

@@ -61,5 +61,14 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         {
             return ModulePointInfoStr;
         }
+
+        /// <summary>Driver board kind of the module.</summary>
+        public Nova.DMLayer.Common.ModuleScreenDriverType ScreenDriverType { get; set; }
+
+        /// <summary>Points of the module's point table.</summary>
+        public int TotalPointInTable { get; set; }
+
+        /// <summary>Driver chips on each data group of the module.</summary>
+        public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
     }
 }

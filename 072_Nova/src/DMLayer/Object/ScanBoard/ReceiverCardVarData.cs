@@ -17,5 +17,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         /// <summary>Modules across and down.</summary>
         public ushort ModuleCols { get; set; }
         public ushort ModuleRows { get; set; }
+
+        /// <summary>Data groups the card drives logically (some driver types double them).</summary>
+        public int LogicalDataGroupCount { get; set; }
     }
 }
