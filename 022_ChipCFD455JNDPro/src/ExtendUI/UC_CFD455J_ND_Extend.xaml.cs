@@ -6,10 +6,6 @@ using Common.Log;
 using GalaSoft.MvvmLight;
 using Microsoft.Win32;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.DMLayer.Common.ImageProcessingService;
-using Nova.SelnoTor.Plugins.ChipCommon.Templates.FrequencyAdvancedPanel;
-using Nova.SelnoTor.Plugins.ChipCommon.Templates.ReadCapability;
-using LangResourceHelper;
 using Nova.SampleFrameWork.Common;
 using Nova.SampleFrameWork.UI.Wpf.Controls;
 

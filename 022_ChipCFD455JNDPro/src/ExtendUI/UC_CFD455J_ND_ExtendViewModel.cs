@@ -1,6 +1,4 @@
-using ChipCommon.ConstData;
 using ChipCommon.Interfaces;
-using Common.Classes;
 using Common.Log;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;

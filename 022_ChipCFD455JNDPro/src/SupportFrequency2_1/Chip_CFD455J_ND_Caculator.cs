@@ -9,7 +9,6 @@ using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
 using Nova.SampleFrameWork.Common;
-using ScanBoardAccessor;
 using System;
 
 namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
@@ -355,7 +354,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
                 filedRate = 60;
             }
             // The ×1000 puts the preset on the same scale as 10^9 / rate.
-            uint blankOptPreSet = receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000;
+            uint blankOptPreSet = receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000u;
             // Uses the shift count and scan count from the last SetPreNumer, not from
             // receiverCard.
             double frame = (Math.Pow(10.0, 9.0) / filedRate - blankOptPreSet) / (47 + _shiftNumPerSubField + 16 * _scanCount * _shiftNumPerSubField + _scanCount * 2 + 2);
@@ -398,7 +397,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
             _receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan = (ushort)GetTotalGclkUnitNumPerScan();
             _receiverCard.ConstData.CapabilityParam.BrightEfficiency = GetBrightEfficiency();
             _receiverCard.ConstData.CapabilityParam.GrayDepth = GetGrayDepth(_receiverCard);
-            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = _receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
+            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = (uint)_receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
             return true;
         }
 

@@ -609,7 +609,7 @@ namespace Chip_XM18160G_Pro.SupportFrequency2_1
             int refSelectDisplay = GetEffectiveRefNum();
             // Needs _refNumMax from GetRefNumPerVs above.
             ApplySelectedRefNum(refSelectDisplay);
-            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = _receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
+            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = (uint)_receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
             if(ConstFunctionList.Instance.IsSupportScanP615)
             {
                 // Must follow ApplySelectedRefNum, because GetT1 reads the

@@ -39,5 +39,7 @@ namespace ChipCommon.Interfaces
 		Reg = 22,
 		RrGgBb = 23,
 		SYNC = 24,
+		// Chinese spellings (039).
+		红色 = R, 绿色 = G, 蓝色 = B, 全部 = All,
 	}
 }

@@ -35,5 +35,9 @@ namespace Nova.DMLayer.Object.CapabilityParam
 
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
+
+        /// <summary>OE extension times of a P615 scan card (scan gradient and data), set by the chip calculators.</summary>
+        public ushort OeScanExternTime { get; set; }
+        public ushort OeRefExternTime { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Nova.DMLayer.Object.ScanBoard
     {
         /// <summary>Whether the cabinet is an irregular (5G) one.</summary>
         public bool IsIrRegularNew { get; set; }
+
+        /// <summary>Registers the chip is configured with first (four words), set by the plug-ins before a bad-point setting.</summary>
+        public short[] FirstConfigRegister { get; set; }
     }
 }
