@@ -1,0 +1,240 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ChipCommon.Interfaces;
+using Common.Params;
+using Nova.DMLayer.Common;
+using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.RegValue;
+using Nova.DMLayer.Object.ScanBoard;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Calculators of the chip plug-ins 022 (CFD455J_ND) and 039 (XM18160G), each loaded from its
+    /// own assembly in out/Resource/ChipLib/&lt;chip&gt;_Dic the way ChipFactoryHelper loads it.
+    /// </summary>
+    public class ChipPluginP2Tests
+    {
+        private static Assembly LoadPlugin(string chip)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
+            // The folder holds the chip's dll alone: the factory takes its first .dll.
+            string dll = Directory.GetFiles(folder, "*.dll").Single();
+            return Assembly.Load(File.ReadAllBytes(dll));
+        }
+
+        private static IUpdateCapability Caculator(string chip, string type)
+        {
+            return (IUpdateCapability)Activator.CreateInstance(LoadPlugin(chip).GetType(type), true);
+        }
+
+        /// <summary>A card as the reading code makes one: 16 scans, 8-tick DCLK, 320 shift units, 4 µs blank preset, 32 ns blank.</summary>
+        private static ReceiverCard Card(int registerGroups)
+        {
+            ReceiverCard card = new ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, registerGroups).Select(i => new RegValueGroup()).ToArray();
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
+            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
+            card.ConstData.DecodeParamCBB.BlankTime = 32;
+            return card;
+        }
+
+        private static void SetRgb(ReceiverCard card, int group, uint value)
+        {
+            RegValueGroup g = card.ConstData.ChipRegisterGroups[group];
+            g.Red = value;
+            g.Green = value;
+            g.Blue = value;
+        }
+
+        // ---------------------------------------------------------------- 022 CFD455J_ND
+
+        private const string Cfd455j = "Chip_CFD455J_ND_Pro.SupportFrequency2_1.Chip_CFD455J_ND_Caculator";
+
+        [Fact]
+        public void Cfd455j_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Caculator("CFD455J_ND", Cfd455j);
+            ReceiverCard card = Card(6);
+
+            // Worked by hand, all registers 0: M = N = 1, 2 sub-fields, no grey enhance, no low-grey optimize.
+            // Field ticks 125·(1000/60 − 0.1)·1000 = 2 070 833; DCLK units ⌊((that − (47+320+2)·8)/16 − 16)/128⌋ = 1009.
+            // GCLK units per scan ⌈520·N/M⌉ = 520; refreshes ⌊(125·(1000/60 − 0.004 − 0.1)·1000 − (16 + 40)·8)
+            // / ((520 + 32/8)·16·8 + 16)⌋ = ⌊30.85⌋ = 30; GCLK units ⌊((2 069 885/30 − 16)/16/8) − 4⌋ = 534;
+            // efficiency 512·16·30·8·8/(1000/60·10⁶) = 0.9437; grey max 30·512 − 1 = 15359 → 14 bits, 16383.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(320u, figures.ShiftUnitCount);
+            Assert.Equal(1009u, figures.TotalUnitCount);
+            Assert.Equal(520u, figures.GclkCountPerScan);
+            Assert.Equal(30u, figures.RefNumPerVs);
+            Assert.Equal(534, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9437, figures.BrightEfficiency, 3);
+            Assert.Equal(14u, figures.GrayDepth);
+            Assert.Equal(16383u, figures.MaxGamma);
+            Assert.Equal(8u, figures.GclkUnitCycle);
+
+            // At 120 Hz half the field: 500 DCLK units, ⌊15.33⌋ = 15 refreshes, 531 GCLK units,
+            // the same efficiency, 15·512 − 1 = 7679 → 13 bits, 8191.
+            caculator.UpdateCapability<ModuleChipType>(card, 120f);
+            Assert.Equal(500u, figures.TotalUnitCount);
+            Assert.Equal(15u, figures.RefNumPerVs);
+            Assert.Equal(531, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9437, figures.BrightEfficiency, 3);
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(8191u, figures.MaxGamma);
+        }
+
+        [Fact]
+        public void Cfd455j_pll_and_sub_field_registers_change_the_grey_clock_count()
+        {
+            ReceiverCard card = Card(6);
+            // Register 4: M (bits 3..0) = 1 → M = 2, N (bits 7..6) = 2 → N = 3; register 0 bits 13..12 = 1 → 4 sub-fields.
+            card.ConstData.ChipRegisterGroups[4].Red = 1u | (2u << 6);
+            card.ConstData.ChipRegisterGroups[0].Red = 1u << 12;
+            Caculator("CFD455J_ND", Cfd455j).UpdateCapability<ModuleChipType>(card, 60f);
+            var figures = card.ConstData.CapabilityParam;
+            // ⌈264·3/2⌉ = 396 GCLK units; MN40 ⌈40·3/2⌉ = 60, so refreshes ⌊(2 070 333 − (16 + 60)·8)
+            // / ((396 + 4)·128 + 16)⌋ = 40. Bit 0 of register 4 is also the low-grey optimize flag:
+            // the refreshes are kept even (40) and the grey max halved, (40·256 − 1)/2 = 5119 → 13 bits.
+            Assert.Equal(396u, figures.GclkCountPerScan);
+            Assert.Equal(40u, figures.RefNumPerVs);
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(8191u, figures.MaxGamma);
+        }
+
+        [Fact]
+        public void Cfd455j_calculator_refuses_a_call_without_frame_rate_and_reads_no_registers_from_a_short_group_list()
+        {
+            IUpdateCapability caculator = Caculator("CFD455J_ND", Cfd455j);
+            ReceiverCard card = Card(6);
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+
+            // Fewer than six register groups: the PLL and sub-field fields are not read (M = N = 1, 2 sub-fields),
+            // even where the groups present hold other values.
+            ReceiverCard shortCard = Card(2);
+            shortCard.ConstData.ChipRegisterGroups[0].Red = 3u << 12;
+            caculator.UpdateCapability<ModuleChipType>(shortCard, 60f);
+            Assert.Equal(520u, shortCard.ConstData.CapabilityParam.GclkCountPerScan);
+            Assert.Equal(30u, shortCard.ConstData.CapabilityParam.RefNumPerVs);
+        }
+
+        // ---------------------------------------------------------------- 039 XM18160G
+
+        private const string Xm18160g = "Chip_XM18160G_Pro.SupportFrequency2_1.Chip_XM18160G_Caculator";
+
+        /// <summary>GCLK p = n = 4 (ratio 1), line GCLK register 255 (256 GCLKs), selected refresh register 61.</summary>
+        private static ReceiverCard XmCard()
+        {
+            ReceiverCard card = Card(27);
+            SetRgb(card, 2, 4);    // GclkP, group 3 bits 4..0
+            SetRgb(card, 3, 4);    // GclkM (n), group 4 bits 6..0
+            SetRgb(card, 6, 255);  // Line GCLK low 8 bits, group 7 (high 2 bits in group 6 stay 0)
+            SetRgb(card, 9, 61);   // SelectedRefNumCount, group 10
+            return card;
+        }
+
+        [Fact]
+        public void Xm18160g_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Caculator("XM18160G", Xm18160g);
+            ReceiverCard card = XmCard();
+
+            // Worked by hand: field ticks 125·(1000/60 − 0.1)·1000 = 2 070 833; fixed part (110 + 320·5 + 2)·8 = 13 696;
+            // DCLK units ⌊((2 070 833 − 13 696)/16 − 16)/(16·8)⌋ = 1004.
+            // GCLK units per scan round((0 + 255 + 0)·4/4) = 255; refreshes (visible selection off)
+            // ⌊(125·(1000/60 − 0.004 − 0.1)·1000 − 13 696)/((255 + 4)·8·16 + 16)⌋ = ⌊62.007⌋ = 62;
+            // GCLK units ⌊(2 070 333 − 13 696 − 62·16 − 4·(16·62 + 1)·8)/((16·62 + 1)·8)⌋ = 254;
+            // efficiency 256·1·16·62·8·8/(1000/60·10⁶) = 0.9752; grey max (61 + 1)·(255 − 10)·1 − 1 = 15189 → 14 bits.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(1004u, figures.TotalUnitCount);
+            Assert.Equal(255u, figures.GclkCountPerScan);
+            Assert.Equal(62u, figures.RefNumPerVs);
+            Assert.Equal(254, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9752, figures.BrightEfficiency, 3);
+            Assert.Equal(15189u, figures.MaxGamma);
+            Assert.Equal(14u, figures.GrayDepth);
+            Assert.Equal(8u, figures.GclkUnitCycle);
+
+            // At 120 Hz: 495 DCLK units, ⌊30.60⌋ = 30 refreshes, 259 GCLK units, efficiency 0.9437;
+            // the grey maximum follows the registers, not the frame rate.
+            caculator.UpdateCapability<ModuleChipType>(card, 120f);
+            Assert.Equal(495u, figures.TotalUnitCount);
+            Assert.Equal(30u, figures.RefNumPerVs);
+            Assert.Equal(259, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9437, figures.BrightEfficiency, 3);
+            Assert.Equal(15189u, figures.MaxGamma);
+        }
+
+        [Fact]
+        public void Xm18160g_visible_refresh_selection_is_used_within_the_maximum_and_falls_back_beyond_it()
+        {
+            IUpdateCapability caculator = Caculator("XM18160G", Xm18160g);
+            ReceiverCard card = XmCard();
+            card.ConstData.ChipRegisterGroups[0].Red = 1u << 10; // VisualRefreshRateSelect on
+            SetRgb(card, 9, 39);                                  // 40 refreshes selected
+            caculator.UpdateCapability<ModuleChipType>(card, 60f);
+            var figures = card.ConstData.CapabilityParam;
+            // 40 of at most 62: GCLK units ⌊(2 070 333 − 13 696 − 640 − 4·641·8)/(641·8)⌋ = 396,
+            // efficiency 256·16·40·64/(1000/60·10⁶) = 0.6291, grey max 40·245 − 1 = 9799 → 14 bits.
+            Assert.Equal(40u, figures.RefNumPerVs);
+            Assert.Equal(396, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.6291, figures.BrightEfficiency, 3);
+            Assert.Equal(9799u, figures.MaxGamma);
+            Assert.Equal(14u, figures.GrayDepth);
+
+            // 100 selected is beyond the 62 that fit: the maximum is used.
+            SetRgb(card, 9, 99);
+            caculator.UpdateCapability<ModuleChipType>(card, 60f);
+            Assert.Equal(62u, figures.RefNumPerVs);
+        }
+
+        [Fact]
+        public void Xm18160g_p615_scan_card_gets_the_oe_extension_times()
+        {
+            bool before = ConstFunctionList.Instance.IsSupportScanP615;
+            try
+            {
+                ConstFunctionList.Instance.IsSupportScanP615 = true;
+                ReceiverCard card = XmCard();
+                Caculator("XM18160G", Xm18160g).UpdateCapability<ModuleChipType>(card, 60f);
+                // T1 = (2 070 833 − 21·8 − ((4 + 254)·8·16 + 16)·62)/(16·62·8) = 2.7955:
+                // scan extension ⌊T1⌋·8 = 16, data extension ⌊0.7955·16⌋·8 = 96.
+                Assert.Equal(16, card.ConstData.CapabilityParam.OeScanExternTime);
+                Assert.Equal(96, card.ConstData.CapabilityParam.OeRefExternTime);
+            }
+            finally
+            {
+                ConstFunctionList.Instance.IsSupportScanP615 = before;
+            }
+        }
+
+        [Fact]
+        public void Xm18160g_calculator_refuses_a_call_without_frame_rate_and_a_zero_gclk_divider_gives_no_grey_clocks_per_scan()
+        {
+            IUpdateCapability caculator = Caculator("XM18160G", Xm18160g);
+            ReceiverCard card = XmCard();
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+
+            // n = 0 in the registers: the GCLK units per scan are 0, so only the 4 blank units of
+            // each scan count and the refreshes reach the 128 cap.
+            SetRgb(card, 3, 0);
+            caculator.UpdateCapability<ModuleChipType>(card, 60f);
+            Assert.Equal(0u, card.ConstData.CapabilityParam.GclkCountPerScan);
+            Assert.Equal(128u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
+    }
+}
