@@ -1,5 +1,3 @@
-using Nova.SampleFrameWork.UI.Wpf.Services;
-
 namespace Chip_DP3365SCBB_Pro.SupportFrequency2_1
 {
     /// <summary>

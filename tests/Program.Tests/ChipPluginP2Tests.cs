@@ -13,8 +13,9 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Calculators of the chip plug-ins 022 (CFD455J_ND) and 039 (XM18160G), each loaded from its
-    /// own assembly in out/Resource/ChipLib/&lt;chip&gt;_Dic the way ChipFactoryHelper loads it.
+    /// Calculators of the chip plug-ins 022 (CFD455J_ND), 039 (XM18160G), 026 (DP3365SCBB) and
+    /// 025 (DP3375S), each loaded from its own assembly in out/Resource/ChipLib/&lt;chip&gt;_Dic the
+    /// way ChipFactoryHelper loads it.
     /// </summary>
     public class ChipPluginP2Tests
     {
@@ -235,6 +236,96 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 60f);
             Assert.Equal(0u, card.ConstData.CapabilityParam.GclkCountPerScan);
             Assert.Equal(128u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
+    
+        // ---------------------------------------------------------------- 026 DP3365SCBB, 025 DP3375S (Chip_DP_CaculatorBase)
+
+        private const string Dp3365scbb = "Chip_DP3365SCBB_Pro.SupportFrequency2_1.Chip_DP3365SCBB_Caculator";
+        private const string Dp3375s = "Chip_DP3375S_Pro.SupportFrequency2_1.Chip_DP3375S_Caculator";
+
+        [Fact]
+        public void Dp3365scbb_calculator_gives_the_figures_of_the_dp_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Caculator("DP3365SCBB", Dp3365scbb);
+            ReceiverCard card = Card(0);
+
+            // Worked by hand: 256 GCLKs per scan (the card names none), blank 32/8 = 4 DCLK cycles.
+            // DCLK units ⌊((125·(1000/60 − 0.1)·1000 − 322·8)/16 − 16)/128⌋ = 1009;
+            // useful ticks 125·(1000/60 − 0.004 − 0.1)·1000 − 320·8 = 2 067 773;
+            // refreshes ⌊2 067 773/((256 + 4)·16·8 + 16)⌋ = ⌊62.10⌋ = 62; GCLK units ⌊(2 067 773/62 − 16)/16/8 − 4⌋ = 256;
+            // efficiency 256·16·62·8·8/(1000/60·10⁶) = 0.9752; grey levels 62·256 = 15872 → 14 bits, max 15871.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f, false, null));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(1009u, figures.TotalUnitCount);
+            Assert.Equal(256u, figures.GclkCountPerScan);
+            Assert.Equal(62u, figures.RefNumPerVs);
+            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9752, figures.BrightEfficiency, 3);
+            Assert.Equal(14u, figures.GrayDepth);
+            Assert.Equal(15871u, figures.MaxGamma);
+
+            // At 120 Hz: 501 DCLK units, ⌊30.82⌋ = 30 refreshes, ⌊(1 026 107/30 − 16)/128 − 4⌋ = 263 GCLK units,
+            // efficiency 0.9437, 7680 levels → 13 bits, max 7679.
+            caculator.UpdateCapability<ModuleChipType>(card, 120f, false, null);
+            Assert.Equal(501u, figures.TotalUnitCount);
+            Assert.Equal(30u, figures.RefNumPerVs);
+            Assert.Equal(263, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9437, figures.BrightEfficiency, 3);
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(7679u, figures.MaxGamma);
+        }
+
+        [Fact]
+        public void Dp3375s_calculator_at_the_smart_setting_rates_20_as_the_plug_in_passes_it_and_60_Hz()
+        {
+            IUpdateCapability caculator = Caculator("DP3375S", Dp3375s);
+            ReceiverCard card = Card(0);
+
+            // Chip_DP3375S passes 20 as an int: ⌊(125·(50 − 0.104)·1000 − 2560)/33 296⌋ = ⌊187.24⌋ = 187 refreshes,
+            // ⌊(6 234 440/187 − 16)/128 − 4⌋ = 256 GCLK units, 256·16·187·64/(50·10⁶) = 0.9804, 47 872 levels → 16 bits.
+            Assert.Equal(true, caculator.UpdateCapability<bool>(card, 20, false, null));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(187u, figures.RefNumPerVs);
+            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0.9804, figures.BrightEfficiency, 3);
+            Assert.Equal(16u, figures.GrayDepth);
+            Assert.Equal(47871u, figures.MaxGamma);
+
+            // At 60 Hz the figures of the DP3365SCBB case: 62 refreshes, 256 GCLK units, 14 bits.
+            caculator.UpdateCapability<bool>(card, 60f, false, null);
+            Assert.Equal(62u, figures.RefNumPerVs);
+            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(14u, figures.GrayDepth);
+        }
+
+        [Fact]
+        public void Dp_calculator_refuses_a_frame_rate_out_of_range_or_a_card_without_modules()
+        {
+            IUpdateCapability caculator = Caculator("DP3365SCBB", Dp3365scbb);
+            ReceiverCard card = Card(0);
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(card));
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(card, 0f, false, null));
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(card, -60f, false, null));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+
+            ReceiverCard empty = Card(0);
+            empty.ConstData.CabinetConstructionInfo.ModuleInfos = new ModuleInfo[0];
+            Assert.Null(caculator.UpdateCapability<ModuleChipType>(empty, 60f, false, null));
+        }
+
+        [Fact]
+        public void Dp_calculator_takes_the_cards_gclk_count_and_caps_the_refreshes_at_256()
+        {
+            IUpdateCapability caculator = Caculator("DP3375S", Dp3375s);
+            ReceiverCard card = Card(0);
+            // 64 GCLKs per scan named by the card at 20 Hz: ⌊6 234 440/((64 + 4)·128 + 16)⌋ = 714, stored as 256;
+            // levels 256·64 = 16 384 → 14 bits.
+            card.ConstData.CapabilityParam.GclkCountPerScan = 64;
+            caculator.UpdateCapability<bool>(card, 20, false, null);
+            Assert.Equal(64u, card.ConstData.CapabilityParam.GclkCountPerScan);
+            Assert.Equal(256u, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(14u, card.ConstData.CapabilityParam.GrayDepth);
+            Assert.Equal(16383u, card.ConstData.CapabilityParam.MaxGamma);
         }
     }
 }
