@@ -79,7 +79,7 @@ namespace Program.Tests
             Assert.Equal(1009u, figures.TotalUnitCount);
             Assert.Equal(520u, figures.GclkCountPerScan);
             Assert.Equal(30u, figures.RefNumPerVs);
-            Assert.Equal(534, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(534u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(14u, figures.GrayDepth);
             Assert.Equal(16383u, figures.MaxGamma);
@@ -90,7 +90,7 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 120f);
             Assert.Equal(500u, figures.TotalUnitCount);
             Assert.Equal(15u, figures.RefNumPerVs);
-            Assert.Equal(531, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(531u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(13u, figures.GrayDepth);
             Assert.Equal(8191u, figures.MaxGamma);
@@ -163,7 +163,7 @@ namespace Program.Tests
             Assert.Equal(1004u, figures.TotalUnitCount);
             Assert.Equal(255u, figures.GclkCountPerScan);
             Assert.Equal(62u, figures.RefNumPerVs);
-            Assert.Equal(254, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(254u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9752, figures.BrightEfficiency, 3);
             Assert.Equal(15189u, figures.MaxGamma);
             Assert.Equal(14u, figures.GrayDepth);
@@ -174,7 +174,7 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 120f);
             Assert.Equal(495u, figures.TotalUnitCount);
             Assert.Equal(30u, figures.RefNumPerVs);
-            Assert.Equal(259, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(259u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(15189u, figures.MaxGamma);
         }
@@ -191,7 +191,7 @@ namespace Program.Tests
             // 40 of at most 62: GCLK units ⌊(2 070 333 − 13 696 − 640 − 4·641·8)/(641·8)⌋ = 396,
             // efficiency 256·16·40·64/(1000/60·10⁶) = 0.6291, grey max 40·245 − 1 = 9799 → 14 bits.
             Assert.Equal(40u, figures.RefNumPerVs);
-            Assert.Equal(396, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(396u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.6291, figures.BrightEfficiency, 3);
             Assert.Equal(9799u, figures.MaxGamma);
             Assert.Equal(14u, figures.GrayDepth);
@@ -213,8 +213,8 @@ namespace Program.Tests
                 Caculator("XM18160G", Xm18160g).UpdateCapability<ModuleChipType>(card, 60f);
                 // T1 = (2 070 833 − 21·8 − ((4 + 254)·8·16 + 16)·62)/(16·62·8) = 2.7955:
                 // scan extension ⌊T1⌋·8 = 16, data extension ⌊0.7955·16⌋·8 = 96.
-                Assert.Equal(16, card.ConstData.CapabilityParam.OeScanExternTime);
-                Assert.Equal(96, card.ConstData.CapabilityParam.OeRefExternTime);
+                Assert.Equal((ushort)16, card.ConstData.CapabilityParam.OeScanExternTime);
+                Assert.Equal((ushort)96, card.ConstData.CapabilityParam.OeRefExternTime);
             }
             finally
             {
@@ -259,7 +259,7 @@ namespace Program.Tests
             Assert.Equal(1009u, figures.TotalUnitCount);
             Assert.Equal(256u, figures.GclkCountPerScan);
             Assert.Equal(62u, figures.RefNumPerVs);
-            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(256u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9752, figures.BrightEfficiency, 3);
             Assert.Equal(14u, figures.GrayDepth);
             Assert.Equal(15871u, figures.MaxGamma);
@@ -269,7 +269,7 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 120f, false, null);
             Assert.Equal(501u, figures.TotalUnitCount);
             Assert.Equal(30u, figures.RefNumPerVs);
-            Assert.Equal(263, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(263u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(13u, figures.GrayDepth);
             Assert.Equal(7679u, figures.MaxGamma);
@@ -286,7 +286,7 @@ namespace Program.Tests
             Assert.Equal(true, caculator.UpdateCapability<bool>(card, 20, false, null));
             var figures = card.ConstData.CapabilityParam;
             Assert.Equal(187u, figures.RefNumPerVs);
-            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(256u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9804, figures.BrightEfficiency, 3);
             Assert.Equal(16u, figures.GrayDepth);
             Assert.Equal(47871u, figures.MaxGamma);
@@ -294,7 +294,7 @@ namespace Program.Tests
             // At 60 Hz the figures of the DP3365SCBB case: 62 refreshes, 256 GCLK units, 14 bits.
             caculator.UpdateCapability<bool>(card, 60f, false, null);
             Assert.Equal(62u, figures.RefNumPerVs);
-            Assert.Equal(256, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(256u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(14u, figures.GrayDepth);
         }
 
