@@ -238,6 +238,29 @@ namespace Program.Tests
             Assert.Equal(128u, card.ConstData.CapabilityParam.RefNumPerVs);
         }
     
+        [Fact]
+        public void Xm18160g_smart_setting_fills_the_module_figures_and_writes_the_scan_count_register()
+        {
+            Type smart = LoadPlugin("XM18160G").GetType("Chip_XM18160G_Pro.SmartSettings.Chip_XM18160G_AutoSetProperty");
+            MethodInfo fill = smart.GetMethod("FilledModuleInfoToScanBoardProperty");
+
+            ReceiverCard noModules = XmCard();
+            noModules.ConstData.CabinetConstructionInfo.ModuleInfos = new ModuleInfo[0];
+            Assert.False((bool)fill.Invoke(null, new object[] { noModules }));
+
+            ReceiverCard card = XmCard();
+            card.ConstData.CapabilityParam.ShiftUnitCount = 960;
+            Assert.True((bool)fill.Invoke(null, new object[] { card }));
+            Assert.Equal(16, card.VarData.LogicalDataGroupCount);
+            Assert.Equal(320u, card.ConstData.CapabilityParam.ShiftUnitCount);
+            Assert.Equal(5, card.ConstData.CapabilityParam.AddrExtend);
+            // At 20 Hz ⌊(125·(50 − 0.104)·1000 − 13 696)/33 168⌋ = 187 refreshes fit: capped at 128.
+            Assert.Equal(128u, card.ConstData.CapabilityParam.RefNumPerVs);
+            // Scan count 16 in bits 5..0 of group 9, every colour and V.
+            Assert.Equal(16u, card.ConstData.ChipRegisterGroups[8].Red);
+            Assert.Equal(16u, card.ConstData.ChipRegisterGroups[8].VRed);
+        }
+
         // ---------------------------------------------------------------- 026 DP3365SCBB, 025 DP3375S (Chip_DP_CaculatorBase)
 
         private const string Dp3365scbb = "Chip_DP3365SCBB_Pro.SupportFrequency2_1.Chip_DP3365SCBB_Caculator";
