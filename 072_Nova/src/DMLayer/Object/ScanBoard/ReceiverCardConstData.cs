@@ -29,8 +29,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Version of the chip library the driver chip came from.</summary>
         public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
-
-        /// <summary>Register groups of the chips' bad-point (point detect) setting, filled by the plug-ins' SetBadPointRegiser.</summary>
-        public RegValueGroup[] ChipRegisterBadPoint { get; set; }
+    
+        /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
+        public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
     }
 }

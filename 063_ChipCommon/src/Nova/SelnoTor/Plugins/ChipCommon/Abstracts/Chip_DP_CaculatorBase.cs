@@ -88,7 +88,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
             _receiverCard = card;
             _fieldPeriod = 1000f / vsFreq;
             _scanCount = (int)modules[0].ScanType;
-            _dclkUnitCycle = card.ConstData.CapabilityParam.DclkUnitCycle;
+            _dclkUnitCycle = (int)card.ConstData.CapabilityParam.DclkUnitCycle;
             _shiftNumPerSubField = ChipCaculatorHelper.GetShiftUnitCount(card);
             _blackingTime = (int)(card.ConstData.DecodeParamCBB.BlankTime / (long)_dclkUnitCycle);
             _blankOptPreSet = card.ConstData.CapabilityParam.BlankOptPreSet / 1000f;
