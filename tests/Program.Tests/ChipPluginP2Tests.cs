@@ -296,6 +296,11 @@ namespace Program.Tests
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(13u, figures.GrayDepth);
             Assert.Equal(7679u, figures.MaxGamma);
+
+            // Slowest DCLK for 60 Hz: 320 + 16·16·320 + 2·16 = 82 272 DCLKs in (1000/60 − 0.1)·10⁶ ns,
+            // 1000/201.4 = 4.97 MHz (what 013's capability compares its DCLK choice with).
+            MethodInfo dclkMin = caculator.GetType().GetMethod("GetDclkFreMin");
+            Assert.Equal(4.97, (double)dclkMin.Invoke(caculator, new object[] { card, 60f }));
         }
 
         [Fact]
