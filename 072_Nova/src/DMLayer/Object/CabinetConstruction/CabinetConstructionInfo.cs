@@ -6,8 +6,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     public class CabinetConstructionInfo
     {
         public ModuleInfo[] ModuleInfos { get; set; }
-<<<<<<< HEAD
-    
 
         /// <summary>File information of the cabinet file (name, state, report, folder...).</summary>
         [Newtonsoft.Json.JsonProperty("filePropertySet")]
@@ -24,7 +22,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int Luminance { get; set; }
 
         /// <summary>Highest frame rate the cabinet runs at.</summary>
-        public int VsFreMax { get; set; }
+        public float VsFreMax { get; set; }
 
         /// <summary>Driver chip of the cabinet's modules (chip code) and its sub-type.</summary>
         public int ModuleDriverChipType { get; set; }
@@ -88,19 +86,12 @@ namespace Nova.DMLayer.Object.CabinetConstruction
             codeindex = -1;
             return true;
         }
-=======
 
         /// <summary>Scan lines of the cabinet's modules.</summary>
         public int ModuleScanType { get; set; }
 
-        /// <summary>Highest frame rate (Hz) of the chip's frame-rate presets.</summary>
-        public float VsFreMax { get; set; }
-
-        /// <summary>Driver and decoder chip of the cabinet's modules (chip codes) and their group kinds.</summary>
-        public int ModuleDriverChipType { get; set; }
-        public byte ModuleDriverTypePro { get; set; }
+        /// <summary>Decoder chip of the cabinet's modules (chip code) and its group kind.</summary>
         public int ModuleDecodeChipType { get; set; }
         public byte ModuleDecodeTypePro { get; set; }
->>>>>>> h5b-chipbases
     }
 }

@@ -7,8 +7,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     {
         public ushort DriverChipType { get; set; }
         public ModuleGroupInfo[] ModuleGroupInfoArr { get; set; }
-<<<<<<< HEAD
-    
 
         /// <summary>Driver-chip sub-type of the module.</summary>
         public byte DriverTypePro { get; set; }
@@ -62,10 +60,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         {
             return ModulePointInfoStr;
         }
-=======
-
-        /// <summary>Scan lines of the module; (int)ScanType is the scan count.</summary>
-        public Nova.DMLayer.Common.ModuleScanType ScanType { get; set; }
 
         /// <summary>Driver board kind of the module.</summary>
         public Nova.DMLayer.Common.ModuleScreenDriverType ScreenDriverType { get; set; }
@@ -74,13 +68,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int TotalPointInTable { get; set; }
 
         /// <summary>Data groups of the module and the driver chips on each.</summary>
-        public int DataGroupCount { get; set; }
         public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
-
-        /// <summary>Group kind of the driver chip, decoder chip type and its group kind (smart setting).</summary>
-        public byte DriverTypePro { get; set; }
-        public Nova.DMLayer.Common.ModuleDecodeType DecodeChipType { get; set; }
-        public byte DecodeTypePro { get; set; }
->>>>>>> h5b-chipbases
     }
 }

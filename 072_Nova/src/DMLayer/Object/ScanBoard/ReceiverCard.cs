@@ -30,8 +30,6 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>A chip in the old (pre-plug-in) format, merged into ChipList once and then cleared.</summary>
         public object Chip { get; set; }
-<<<<<<< HEAD
-    
 
         /// <summary>The firmware the cabinet is bound to.</summary>
         public Program Program { get; set; }
@@ -58,10 +56,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         /// <summary>Per-mode bins of an imported package's Mode.zip, by entry name (not saved in the cabinet file).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public Dictionary<string, byte[]> dicModeBin { get; set; }
-=======
 
         /// <summary>Whether the card was set up by the third-party (LCT smart setting) application.</summary>
         public bool Is3thApp { get; set; }
->>>>>>> h5b-chipbases
     }
 }
