@@ -7,5 +7,8 @@ namespace Common.ImageQuality.CommonData
     {
         /// <summary>Whether the collection of this mode is complete; null when not recorded.</summary>
         public bool? IsComplete { get; set; }
+
+        public double CollectHz { get; set; }
+        public string ModeName { get; set; }
     }
 }

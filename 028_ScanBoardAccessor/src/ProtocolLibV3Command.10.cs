@@ -1,17 +1,14 @@
 using Common.ImageQuality.CommonData;
-using Common.ImageQuality.Helper;
 using Common.Log;
 using Newtonsoft.Json;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ChipManager;
 using Nova.DMLayer.Object.ModuleFlash;
-using Nova.DMLayer.Object.Public.Utils;
 using Nova.DMLayer.Object.ScanBoard;
-using SyveTra.GigabitSystem.ProtocolEnum;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.SILayer.CommunicationProtocol;
 using Nova.SILayer.HardwareWrapper;
-using Nova.SILayer.InternalCommonCommon;
 using SelnoTor.Bin;
 using ProtocalLibComomon;
 using ScanBoardAccessor.Opration;
@@ -21,16 +18,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdGenProtocolLib;
-using ThirdGenProtocolLib.Packages;
-using ThirdGenProtocolLib.Packages.Body;
-using SI.ControllerNetworkLayer.SQ3000.Data;
 using Common.SmartSetting;
-using ThirdGenProtocolLib.Packages.Body.Real_Power;
 using Common.Params;
-using ControllerLib;
 using ChipCommon.Interfaces;
 using Common.ConfigAPPSet;
-using Commom.Helper.ReceiverCard;
 
 namespace ScanBoardAccessor
 {

@@ -11,7 +11,6 @@ using Nova.DMLayer.Object.ScanBoard;
 using SyveTra.GigabitSystem.DataClass;
 using Nova.SampleFrameWork.Common;
 using Nova.SILayer.HardwareWrapper;
-using Nova.SILayer.InternalObject;
 using SelnoTor.Bin;
 using ProtocalLibComomon;
 using ScanBoardAccessor.CommonMode;

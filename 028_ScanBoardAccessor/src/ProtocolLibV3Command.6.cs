@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ChipCommon.Interfaces;
 using Common.ImageQuality.CommonData;
-using Common.ImageQuality.Helper;
 using Common.Log;
 using Common.Params;
 using Nova.DMLayer.Common;
@@ -11,8 +10,8 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ChipManager;
 using Nova.DMLayer.Object.DisplayParam;
 using Nova.DMLayer.Object.ScanBoard;
-using SyveTra.GigabitSystem.ApplicationLogic.AppInterface;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using ProtocalLibComomon;
 using ScanBoardAccessor.Opration;
 using SI.ControllerMode.Equipment;
@@ -146,8 +145,8 @@ namespace ScanBoardAccessor
                     var frequency = frequencyDefaults.FrequencyType == FrequencyTypeEnum.FixedValue ? frequencyDefaults.FixedValue : frequencyDefaults.RangeValueMax;
                     // grayDepth takes its extend bits by the 24-bit link flag, and PmDepth by the
                     // MG20 link flag.
-                    int grayDepth = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CapabilityParam.GrayDepth + GammaOperate.GetGrayExtendBit(is24bitGamma, ConstValue.Instance.CurrentFrame);
-                    int PmDepth = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CapabilityParam.GrayDepth + GammaOperate.GetGrayExtendBit(isMG20, ConstValue.Instance.CurrentFrame);
+                    int grayDepth = (int)CommonConstValue.Instance.ReceiverCardInstance.ConstData.CapabilityParam.GrayDepth + GammaOperate.GetGrayExtendBit(is24bitGamma, ConstValue.Instance.CurrentFrame);
+                    int PmDepth = (int)CommonConstValue.Instance.ReceiverCardInstance.ConstData.CapabilityParam.GrayDepth + GammaOperate.GetGrayExtendBit(isMG20, ConstValue.Instance.CurrentFrame);
                     NewGammaParam.is24bitGamma = is24bitGamma;
                     var collectInfo = ImageEngineHelper.FindImageCollectInfoByFrequecy(card, frequency);
                     if (isMG20)

@@ -1,9 +1,9 @@
 using ChipCommon;
 using ChipCommon.Interfaces;
-using Common.ImageQuality.Helper;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.SILayer.HardwareWrapper;
 using SelnoTor;
 using SelnoTor.Bin;

@@ -8,8 +8,6 @@ using Common.Params;
 using Common.Log;
 using Common.ConfigAPPSet;
 using ThirdGenProtocolLib;
-using Nova.SampleFrameWork.Common.FileUti;
-using SI.ControllerNetworkLayer.Control;
 using SI.ControllerMode.Equipment;
 using ThirdGenProtocolLib.Common;
 

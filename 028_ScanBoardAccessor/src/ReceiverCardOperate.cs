@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.DMLayer.Object.ScanBoard;
 using Common.Log;
 

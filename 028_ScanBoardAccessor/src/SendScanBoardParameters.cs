@@ -5,7 +5,6 @@ using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using ProtocalLibComomon;
-using Service.TBSGamma;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using SI.ControllerNetworkLayer;

@@ -6,12 +6,10 @@ using Nova.DMLayer.Object.ScanBoard.Mode;
 using Nova.DMLayer.Object;
 
 using System.Reflection;
-using Nova.SampleFrameWork.Utilities.Converter;
 using Common.Params;
 using Nova.SampleFrameWork.Common;
 using Nova.DMLayer.Object.ScanBoard;
 using Common.ImageQuality.CommonData;
-using Common.ImageQuality.ImageQualityDevelop.Model;
 using Common.Log;
 
 namespace ScanBoardAccessor.Opration

@@ -1,5 +1,4 @@
 using Common.ImageQuality.CommonData;
-using Common.ImageQuality.Helper;
 using Common.Log;
 using Common.Params;
 using ChipCommon.Interfaces;

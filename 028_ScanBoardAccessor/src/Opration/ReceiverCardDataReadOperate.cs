@@ -9,7 +9,7 @@ using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Common;
-using Nova.SILayer.InternalCommonCommon;
+using Singleton;
 using Common.Params;
 using SyveTra.GigabitSystem.Common;
 using Nova.DMLayer.Object.Cabinet;

@@ -400,5 +400,11 @@ namespace SI.ControllerNetworkLayer
             { IsBackground = true }.Start();       //设置后台线程，开始执行
             return tcs.Task;         //返回异步操作
         }
+
+        /// <summary>The same update with the type given unsigned (028 passes UInt32.Parse("2")).</summary>
+        public bool MxPutReceiverCardUpdate(string ip, List<UInt64> idList, uint type)
+        {
+            return MxPutReceiverCardUpdate(ip, idList, (int)type);
+        }
     }
 }

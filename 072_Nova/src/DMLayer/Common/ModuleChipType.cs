@@ -87,5 +87,8 @@ namespace Nova.DMLayer.Common
     
 
         public static explicit operator OldModuleChipType(ModuleChipType chipType) => (OldModuleChipType)(chipType?.ChipCode ?? 0);
+
+        /// <summary>A chip code held as a number (ModuleInfo.DriverChipType) stands for its chip type.</summary>
+        public static implicit operator ModuleChipType(ushort chipCode) => new ModuleChipType(chipCode);
     }
 }

@@ -40,5 +40,7 @@ namespace Nova.DMLayer.Object
 
         /// <summary>Whether parameters are being sent to the device now (capabilities don't mark errors meanwhile).</summary>
         public bool IsSending { get; set; }
+
+        public bool IsReadParamFromScan { get; set; }
     }
 }

@@ -12,5 +12,32 @@ namespace Nova.DMLayer.Object
         /// <summary>End of the row control signal and of the row change point (CBB decode), in clock units.</summary>
         public int RowCtrlEnd { get; set; }
         public int RowChangPointEndLabCbb { get; set; }
+
+        public byte ABCDCode { get; set; }
+        public int BadPointDecodeRepeateCount { get; set; }
+        public int BadPointRepeateDecodeEn { get; set; }
+        public int BalnkStartTimecbbSend { get; set; }
+        public byte DecodACfgPhase { get; set; }
+        public byte DecodeParallel { get; set; }
+        public uint FirstScanSwitchBaseAddr { get; set; }
+        public uint LoopEnd0 { get; set; }
+        public uint LoopEnd1 { get; set; }
+        public uint LoopEnd2 { get; set; }
+        public uint LoopEnd3 { get; set; }
+        public byte LoopNum0 { get; set; }
+        public byte LoopNum1 { get; set; }
+        public byte LoopNum2 { get; set; }
+        public byte LoopNum3 { get; set; }
+        public uint LoopStart0 { get; set; }
+        public uint LoopStart1 { get; set; }
+        public uint LoopStart2 { get; set; }
+        public uint LoopStart3 { get; set; }
+        public int RowChangPointEndLabCbbSend { get; set; }
+        public int RowCtrlEndSend { get; set; }
+        public uint ScanSwitchBaseAddr { get; set; }
+        public bool TimingComEn { get; set; }
+        public uint TimingConfigMode { get; set; }
+        public byte TimingTableMultiple { get; set; }
+        public byte TimingTableScanSwitchMultiple { get; set; }
     }
 }

@@ -16,5 +16,13 @@ namespace SI.ControllerMode.Equipment
         public JsonCabinetInfo CabinetInfo { get; set; } = new JsonCabinetInfo();
 
         public XxControllerInfo ControllerInfo { get; set; } = new XxControllerInfo();
+
+        public string FPGANote { get; set; }
+        public string FPGAVersion { get; set; }
+        public string MCUNote { get; set; }
+        public string MCUVersion { get; set; }
+
+        /// <summary>Program versions read from the card (ProtocolLibV3ReadCommand.ReadProgramVerInfo).</summary>
+        public ProgramVerInfo ProgramInfo { get; set; }
     }
 }

@@ -93,5 +93,12 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Decoder chip of the cabinet's modules (chip code) and its group kind.</summary>
         public int ModuleDecodeChipType { get; set; }
         public byte ModuleDecodeTypePro { get; set; }
+
+        public bool IsLargePayLoad { get; set; }
+        public int LogicalDataGroupCount { get; set; }
+        public byte ModuleOePolarity { get; set; }
+        public int ModuleScreenDriverType { get; set; }
+        public int PhysicalDataGroupCount { get; set; }
+        public byte RealDataGroupCount { get; set; }
     }
 }

@@ -11,5 +11,26 @@ namespace Nova.DMLayer.Object.CabinetConstruction
 
         /// <summary>The data group of the module this group is.</summary>
         public int DataGroupInModule { get; set; }
+
+        public int ConnectIndexOfRunLine { get; set; }
+
+        /// <summary>
+        /// The data group in the cabinet of a module's data group <paramref name="dataGroupInModule"/>
+        /// (the group itself when the module has no such group).
+        /// </summary>
+        public static int GetDataGroupInCabinet(ModuleGroupInfo[] groupInfoArr, int dataGroupInModule)
+        {
+            if (groupInfoArr != null)
+            {
+                foreach (var group in groupInfoArr)
+                {
+                    if (group != null && group.DataGroupInModule == dataGroupInModule)
+                    {
+                        return group.DataGroupInCabinet;
+                    }
+                }
+            }
+            return dataGroupInModule;
+        }
     }
 }

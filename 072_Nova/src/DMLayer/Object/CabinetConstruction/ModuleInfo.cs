@@ -22,7 +22,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int JXIndex { get; set; }
 
         /// <summary>5 for a channel-scan module.</summary>
-        public int IsChannelScan { get; set; }
+        public byte IsChannelScan { get; set; }
 
         /// <summary>
         /// The module's point table as text. In a saved file, modules that share a table share a
@@ -69,5 +69,27 @@ namespace Nova.DMLayer.Object.CabinetConstruction
 
         /// <summary>Data groups of the module and the driver chips on each.</summary>
         public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
+
+        public Nova.DMLayer.Common.ModuleDataDirectionType DataDirectionType { get; set; }
+        public byte[] DataGroupSequence { get; set; }
+        public Nova.DMLayer.Object.Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
+        public int IndexVirtualColor { get; set; }
+        public bool IsVirtualMode { get; set; }
+        public ModulePointInfo[] ModulePointInfos { get; set; }
+        public string Name { get; set; }
+        public Nova.DMLayer.Common.ModuleOEPolarityType OePolarity { get; set; }
+        public int OffsetX { get; set; }
+        public int OffsetY { get; set; }
+        public byte PixelCols { get; set; }
+        public byte PixelRows { get; set; }
+        public byte[] RgbCode { get; set; }
+        public byte[] RowsCtrlByDataGroup { get; set; }
+        public byte[] ScanABCDCode { get; set; }
+        public byte SerialColorNum { get; set; }
+        public byte SerialDotsNumPerColor { get; set; }
+        public byte[] SerialRGBCode { get; set; }
+        public byte[] StartPositionOfDataGroup { get; set; }
+        public byte VirtualMode { get; set; }
+        public byte[] VirtualModeRGB { get; set; }
     }
 }

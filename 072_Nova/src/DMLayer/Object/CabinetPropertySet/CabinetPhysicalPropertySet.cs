@@ -8,5 +8,13 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public int WidthPixel { get; set; }
         public int HeightPixel { get; set; }
         public double? PointSpacing { get; set; }
+
+        public CabinetFourthCorrectParameter FourthCorrectParameter { get; set; } = new CabinetFourthCorrectParameter();
+        public CabinetFunctionFlagPropertySet FunctionFlagPropertySet { get; set; } = new CabinetFunctionFlagPropertySet();
+        public float? HeightPhysicalSize { get; set; }
+        public double? RatedPower { get; set; }
+        public double? Weight { get; set; }
+        public float? WidthPhysicalSize { get; set; }
+        public byte devCtrAttribute { get; set; }
     }
 }

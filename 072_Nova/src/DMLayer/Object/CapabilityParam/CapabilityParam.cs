@@ -21,7 +21,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public uint ShiftUnitCount { get; set; }
         public uint GclkCountPerScan { get; set; }
         public uint RefNumPerVs { get; set; }
-        public ushort TotalGclkUintCountPerScan { get; set; }
+        public uint TotalGclkUintCountPerScan { get; set; }
         public uint TotalUnitCount { get; set; }
         public float BrightEfficiency { get; set; }
         public uint MaxGamma { get; set; }
@@ -31,9 +31,53 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public uint PointCountPerDriver { get; set; }
 
         /// <summary>Address extension setting of the scan card.</summary>
-        public int AddrExtend { get; set; }
+        public byte AddrExtend { get; set; }
 
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
+
+        public byte AddrExtendData { get; set; }
+        public byte AutoGclkUnitCycle { get; set; }
+        public ushort AutoLightTimePerSubFieldNew { get; set; }
+        public ushort AutoRefNumPerVs { get; set; }
+        public ushort AutoTotalGclkUnitNumPerScan { get; set; }
+        public ushort AutoTotalUnitCount { get; set; }
+        public byte BlankFinetuning { get; set; }
+        public byte BlankOptEn { get; set; }
+        public uint BlankUintNumPerScan { get; set; }
+        public int BrightEfficeEn { get; set; }
+        public uint CtrlEndPoint { get; set; }
+        public byte DataRGBCode { get; set; }
+        public byte DataTimeLatHighNum { get; set; }
+        public byte DataTimeLatStartPosit { get; set; }
+        public uint DclkHighRatio { get; set; }
+        public byte Driver24BitEn { get; set; }
+        public GrayModeType GrayModeType { get; set; }
+        public byte ICNumber { get; set; }
+        public bool IsHighValid { get; set; }
+        public bool IsOpenLowAshCompensation { get; set; }
+        public uint LightTime { get; set; }
+        public byte LightTimeRation { get; set; }
+        public uint LowAshCompensationOne { get; set; }
+        public uint LowAshCompensationTwo { get; set; }
+        public byte LowLatencyEn { get; set; }
+        public uint M1TranCount { get; set; }
+        public uint M2TranCount { get; set; }
+        public bool MBI515xResetEn { get; set; }
+        public uint Mbi515xDhT { get; set; }
+        public byte OeOptExternTimeUnit { get; set; }
+        public ushort OeRefExternTime { get; set; }
+        public ushort OeScanExternTime { get; set; }
+        public byte OeTimeRamStartSourceSel { get; set; }
+        public byte ParallelMode { get; set; }
+        public uint RowChangePoint { get; set; }
+        public bool ScanToggleFalg { get; set; }
+        public byte SdiRxSampleModeCtrl0 { get; set; }
+        public byte SdiRxSampleModeCtrl1 { get; set; }
+        public byte SdiRxSampleModeCtrl2 { get; set; }
+        public byte[] SubFieldPart { get; set; }
+        public byte SubFields { get; set; }
+        public byte TDclkFreMin { get; set; }
+        public int TargetGclk { get; set; }
     }
 }

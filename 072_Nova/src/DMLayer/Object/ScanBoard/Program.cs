@@ -23,5 +23,9 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Package file name with its extension, as stored in a package.</summary>
         public string ProgramNameWithExtension => ProgramName + (string.IsNullOrEmpty(ProgramFilePath) ? ".zip" : Path.GetExtension(ProgramFilePath));
+
+        public string FileTypeStr { get; set; }
+        public string Number { get; set; }
+        public string PrograTime { get; set; }
     }
 }

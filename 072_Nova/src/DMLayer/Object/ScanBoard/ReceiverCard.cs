@@ -59,5 +59,22 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Whether the card was set up by the third-party (LCT smart setting) application.</summary>
         public bool Is3thApp { get; set; }
+
+        public List<Mode.CabinetFileVersionInfo> CabinetFileVersionInfo { get; set; } = new List<Mode.CabinetFileVersionInfo>();
+        public Nova.SampleFrameWork.UI.Wpf.ChipMode ChipModlEnum { get; set; }
+        public Mode.ControlParam ControlParam { get; set; } = new Mode.ControlParam();
+        public DetectPointConfig.DetectPointConfig DetectPointConfig { get; set; } = new DetectPointConfig.DetectPointConfig();
+        public List<string> Modes { get; set; } = new List<string>();
+        public MutiModeBrightnessOverDive MutiModeBrightnessOverDive { get; set; } = new MutiModeBrightnessOverDive();
+        public MutiModeCalibrationInfo MutiModeCalibrationInfo { get; set; } = new MutiModeCalibrationInfo();
+        public TemperatureCalibration.TemperatureCalibrationInfo TempCalibrationInfo { get; set; } = new TemperatureCalibration.TemperatureCalibrationInfo();
+        public TemperatureCalibration.TemperatureCalibrationInfoNew TemperatureCalibrationInfoNew { get; set; } = new TemperatureCalibration.TemperatureCalibrationInfoNew();
+        public int Version { get; set; }
+
+        /// <summary>The card as JSON (the form the cabinet file and the X-Center service take).</summary>
+        public string ToJson()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
     }
 }

@@ -28,6 +28,10 @@ namespace Nova.DMLayer.Object.ScanBoard
         public FactoryInfo FactoryInfo { get; set; } = new FactoryInfo();
 
         /// <summary>Version of the chip library the driver chip came from.</summary>
-        public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
+        public ChipManager.DirverChipVersion DriverChipVersion { get; set; }
+
+        public uint[] ICVLED { get; set; }
+        public MG20Param MG20Param { get; set; } = new MG20Param();
+        public P615Info P615Info { get; set; } = new P615Info();
     }
 }

@@ -11,14 +11,18 @@ namespace Nova.DMLayer.Object.ScanBoard
 
 
         /// <summary>Cabinet size in pixels.</summary>
-        public ushort Width { get; set; }
-        public ushort Height { get; set; }
+        public uint Width { get; set; }
+        public uint Height { get; set; }
 
         /// <summary>Modules across and down.</summary>
-        public ushort ModuleCols { get; set; }
-        public ushort ModuleRows { get; set; }
+        public byte ModuleCols { get; set; }
+        public byte ModuleRows { get; set; }
 
         /// <summary>Data groups the card drives logically (some driver types double them).</summary>
         public int LogicalDataGroupCount { get; set; }
+
+        public DisplayParam.DisplayParam DisplayParam { get; set; } = new DisplayParam.DisplayParam();
+        public ModuleCascadeDirection ModCascadeType { get; set; }
+        public ushort PhysicalDataGroupCount { get; set; }
     }
 }

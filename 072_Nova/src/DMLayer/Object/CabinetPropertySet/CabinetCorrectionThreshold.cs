@@ -1,0 +1,25 @@
+namespace Nova.DMLayer.Object.CabinetPropertySet
+{
+    /// <summary>
+    /// Thresholds and coefficients of the cabinet's correction (per colour), written with the correction switches.
+    /// </summary>
+    public class CabinetCorrectionThreshold
+    {
+        public ushort TransitionR { get; set; }
+        public ushort TransitionG { get; set; }
+        public ushort TransitionB { get; set; }
+        public bool Enable { get; set; }
+        public ushort R { get; set; }
+        public ushort G { get; set; }
+        public ushort B { get; set; }
+        public byte V { get; set; }
+        public int RCoef { get; set; }
+        public int GCoef { get; set; }
+        public int BCoef { get; set; }
+        public int VCoef { get; set; }
+        public int XR { get; set; }
+        public int XG { get; set; }
+        public int XB { get; set; }
+        public int WashPaintCorrctionEn { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Nova.DMLayer.Object
+{
+    /// <summary>
+    /// Brightness overdrive of one mode.
+    /// </summary>
+    public class OneModeBrightnessOverDive
+    {
+        public BrightnessOverDive BrightnessOverDive { get; set; } = new BrightnessOverDive();
+    }
+}

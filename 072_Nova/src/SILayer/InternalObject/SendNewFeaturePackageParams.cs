@@ -1,0 +1,9 @@
+namespace Nova.SILayer.InternalObject
+{
+    /// <summary>
+    /// The parameters a new-feature send handler turns into packages.
+    /// </summary>
+    public class SendNewFeaturePackageParams
+    {
+    }
+}

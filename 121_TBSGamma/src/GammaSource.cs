@@ -1,0 +1,9 @@
+namespace TBSGamma
+{
+    /// <summary>
+    /// The colour a gamma table is for.
+    /// </summary>
+    public enum GammaSource
+    {
+    }
+}
