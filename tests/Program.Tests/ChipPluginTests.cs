@@ -74,7 +74,7 @@ namespace Program.Tests
             var figures = card.ConstData.CapabilityParam;
             Assert.Equal(1032u, figures.GclkCountPerScan);
             Assert.Equal(15u, figures.RefNumPerVs);
-            Assert.Equal(1074, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1074u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(1005u, figures.TotalUnitCount);
             Assert.Equal(0.9437, figures.BrightEfficiency, 3);
             Assert.Equal(16383u, figures.MaxGamma);
@@ -83,7 +83,7 @@ namespace Program.Tests
             // At 120 Hz half the field: 7 refreshes, 1143 GCLK units, 496 DCLK units, 0.8808, 8191, 13 bits.
             caculator.UpdateCapability<ModuleChipType>(card, 120f);
             Assert.Equal(7u, figures.RefNumPerVs);
-            Assert.Equal(1143, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1143u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(496u, figures.TotalUnitCount);
             Assert.Equal(0.8808, figures.BrightEfficiency, 3);
             Assert.Equal(8191u, figures.MaxGamma);
