@@ -11,6 +11,7 @@ using Nova.DMLayer.Object.ScanBoard;
 using Nova.SampleFrameWork.Common;
 using Singleton;
 using Common.Params;
+using ConstValue = Common.Params.ConstValue;
 using SyveTra.GigabitSystem.Common;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.SILayer.CommunicationProtocol;

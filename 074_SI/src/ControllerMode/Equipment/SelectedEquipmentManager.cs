@@ -39,5 +39,8 @@ namespace SI.ControllerMode.Equipment
 
         /// <summary>The controller speaks the newer (multi-card) protocol.</summary>
         public bool IsXserverNewProtocol { get; set; }
+
+        /// <summary>The device the program is connected to, as the connection names it (its address).</summary>
+        public string ConnectionDevice { get; set; } = string.Empty;
     }
 }

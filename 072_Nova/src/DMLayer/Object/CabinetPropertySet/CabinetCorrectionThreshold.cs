@@ -21,5 +21,18 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public int XG { get; set; }
         public int XB { get; set; }
         public int WashPaintCorrctionEn { get; set; }
+
+        public int GammaWashPaintHighB { get; set; }
+        public int GammaWashPaintHighG { get; set; }
+        public int GammaWashPaintHighR { get; set; }
+        public int GammaWashPaintLowB { get; set; }
+        public int GammaWashPaintLowG { get; set; }
+        public int GammaWashPaintLowR { get; set; }
+        public int GrayWashPaintHighB { get; set; }
+        public int GrayWashPaintHighG { get; set; }
+        public int GrayWashPaintHighR { get; set; }
+        public int GrayWashPaintLowB { get; set; }
+        public int GrayWashPaintLowG { get; set; }
+        public int GrayWashPaintLowR { get; set; }
     }
 }

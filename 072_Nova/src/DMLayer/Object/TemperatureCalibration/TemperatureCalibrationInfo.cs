@@ -33,5 +33,7 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
             IsThermaCalEn = data[0] == 0x51;
             IsSwitchEnable = data[0] == 0x51 || data[0] == 0x50;
         }
+
+        public byte ThermaCalBlendPara { get; set; }
     }
 }

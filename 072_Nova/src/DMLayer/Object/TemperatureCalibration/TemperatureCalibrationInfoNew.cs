@@ -37,5 +37,10 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
         public int InTempIncManualSet { get; set; }
         public bool IsSwitch { get; set; }
         public TemperatureCorrectionParam correctionParm { get; set; } = new TemperatureCorrectionParam();
+
+        public bool AutoMode { get; set; }
+        public byte[] Data { get; set; }
+        public bool IsPullRod { get; set; }
+        public byte ThermaCalBlendPara { get; set; }
     }
 }

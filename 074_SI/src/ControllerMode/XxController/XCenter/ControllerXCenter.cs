@@ -6,5 +6,7 @@ namespace SI.ControllerMode.XxController.XCenter
     /// </summary>
     public class ControllerXCenter
     {
+        /// <summary>The controller's IP address.</summary>
+        public string Ip { get; set; }
     }
 }

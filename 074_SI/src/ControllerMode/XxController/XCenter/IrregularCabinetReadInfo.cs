@@ -6,5 +6,8 @@ namespace SI.ControllerMode.XxController.XCenter
     /// </summary>
     public class IrregularCabinetReadInfo
     {
+        /// <summary>The cabinet's parameter bin and its rcfgx2 JSON, both Base64.</summary>
+        public string BinData { get; set; }
+        public string Rcfgx2Data { get; set; }
     }
 }
