@@ -6,6 +6,6 @@ namespace Nova.DMLayer.Object
 
         public byte CbbPublcDecodeParam { get; set; }
         public byte TinyAfterglowMoment { get; set; }
-        public byte TinyLineFeedMoment { get; set; }
+        public uint TinyLineFeedMoment { get; set; }
     }
 }

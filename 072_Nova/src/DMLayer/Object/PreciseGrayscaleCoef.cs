@@ -20,7 +20,7 @@ namespace Nova.DMLayer.Object
         public byte[] Pwm_LutB { get; set; }
         public byte[] Pwm_LutG { get; set; }
         public byte[] Pwm_LutR { get; set; }
-        public byte Quantilize_Model { get; set; }
+        public byte[] Quantilize_Model { get; set; }
         public byte[] RGray24bitCoefData { get; set; }
         public byte[] RGrayCoefData { get; set; }
         public float RangeValueMax { get; set; }

@@ -63,6 +63,9 @@ namespace Nova.SampleFrameWork.Utilities
             已发布 = 3,
             [Description("ContainsMode")]
             isContainsMode = 4,
+            /// <summary>Read back from a card: the file is the one in use there.</summary>
+            [Description("DownloadAndUse")]
+            DownloadAndUse = 5,
         }
 
         /// <summary>Where a cabinet file of the flat (by id) library lies.</summary>

@@ -26,5 +26,11 @@ namespace Nova.SampleFrameWork.Utilities
 
         /// <summary>The 64-byte function list of the firmware.</summary>
         public byte[] FunctionBytes { get; set; }
+
+        /// <summary>A deep copy (through JSON), so that a card's program holds its own list.</summary>
+        public object CloneObject()
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<ScanCardIni>(Newtonsoft.Json.JsonConvert.SerializeObject(this));
+        }
     }
 }

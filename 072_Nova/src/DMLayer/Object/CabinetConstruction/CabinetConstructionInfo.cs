@@ -99,6 +99,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public byte ModuleOePolarity { get; set; }
         public int ModuleScreenDriverType { get; set; }
         public int PhysicalDataGroupCount { get; set; }
-        public byte RealDataGroupCount { get; set; }
+        public int RealDataGroupCount { get; set; }
     }
 }

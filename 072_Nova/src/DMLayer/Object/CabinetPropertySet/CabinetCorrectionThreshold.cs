@@ -13,14 +13,14 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public ushort G { get; set; }
         public ushort B { get; set; }
         public byte V { get; set; }
-        public int RCoef { get; set; }
-        public int GCoef { get; set; }
-        public int BCoef { get; set; }
-        public int VCoef { get; set; }
+        public double RCoef { get; set; }
+        public double GCoef { get; set; }
+        public double BCoef { get; set; }
+        public double VCoef { get; set; }
         public int XR { get; set; }
         public int XG { get; set; }
         public int XB { get; set; }
-        public int WashPaintCorrctionEn { get; set; }
+        public bool WashPaintCorrctionEn { get; set; }
 
         public int GammaWashPaintHighB { get; set; }
         public int GammaWashPaintHighG { get; set; }

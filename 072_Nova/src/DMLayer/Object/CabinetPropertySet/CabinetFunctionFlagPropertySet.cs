@@ -22,14 +22,14 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public byte SwitchState { get; set; }
         public byte SpeedLevel { get; set; }
         public float StopFan { get; set; }
-        public int IsGalnoTix { get; set; }
+        public bool IsGalnoTix { get; set; }
         public bool SolidToFactory { get; set; }
-        public byte CabinetLCDSupport { get; set; }
+        public bool CabinetLCDSupport { get; set; }
         public bool ModuleTemperatureEnabled { get; set; }
         public bool ModuleVoltageEnabled { get; set; }
-        public int ScanCountEnable { get; set; }
+        public bool ScanCountEnable { get; set; }
         public int ScanCountInfo { get; set; }
-        public byte IsSupportVolDetection { get; set; }
+        public bool IsSupportVolDetection { get; set; }
 
         public bool CabinetDoorEnabled { get; set; }
         public int CabinetDoorMonitor { get; set; }

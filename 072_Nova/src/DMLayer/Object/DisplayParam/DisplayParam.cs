@@ -6,8 +6,8 @@ namespace Nova.DMLayer.Object.DisplayParam
     /// </summary>
     public class DisplayParam
     {
-        public uint Brightness { get; set; }
-        public uint BrightPercent { get; set; }
+        public long Brightness { get; set; }
+        public float BrightPercent { get; set; }
         public RGBBrightness RGBBrightness { get; set; } = new RGBBrightness();
         public Gamma Gamma { get; set; } = new Gamma();
         public float GammaLumRatio { get; set; }

@@ -10,8 +10,8 @@ namespace Nova.DMLayer.Object.DisplayParam
         public GammaInfo GGammaInfo { get; set; } = new GammaInfo();
         public GammaInfo BGammaInfo { get; set; } = new GammaInfo();
         public bool IsCustomGamma { get; set; }
-        public int StartValue { get; set; }
-        public int StepValue { get; set; }
+        public uint StartValue { get; set; }
+        public byte StepValue { get; set; }
         public int Length { get; set; }
     }
 }

@@ -21,11 +21,17 @@ namespace Nova.DMLayer.Object.ScanBoard
         public string FPGANote { get; set; }
         public ScanCardIni IniInfo { get; set; }
 
-        /// <summary>Package file name with its extension, as stored in a package.</summary>
-        public string ProgramNameWithExtension => ProgramName + (string.IsNullOrEmpty(ProgramFilePath) ? ".zip" : Path.GetExtension(ProgramFilePath));
+        /// <summary>Package file name with its extension, as stored in a package (unless set, as when
+        /// read from a card: the name of the firmware file).</summary>
+        public string ProgramNameWithExtension
+        {
+            get => _programNameWithExtension ?? ProgramName + (string.IsNullOrEmpty(ProgramFilePath) ? ".zip" : Path.GetExtension(ProgramFilePath));
+            set => _programNameWithExtension = value;
+        }
+        private string _programNameWithExtension;
 
         public string FileTypeStr { get; set; }
-        public string Number { get; set; }
+        public int Number { get; set; }
         public string PrograTime { get; set; }
     }
 }

@@ -293,5 +293,11 @@ namespace Nova.DMLayer.Object.ScanBoard.Mode
 
         /// <summary>the driver chip's version</summary>
         public DirverChipVersion DriverChipVersion { get; set; }
+
+        /// <summary>The soft space as JSON (for the read log).</summary>
+        public string ToJson()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
     }
 }
