@@ -16,6 +16,7 @@ using ProtocalLibComomon;
 using ScanBoardAccessor.CommonMode;
 using ScanBoardAccessor.Opration;
 using Singleton;
+using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using System;
 using System.Collections.Generic;

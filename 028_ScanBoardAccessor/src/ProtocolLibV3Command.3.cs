@@ -20,6 +20,7 @@ using Common.ImageQuality.CommonData;
 using Nova.DMLayer.Object.ChipManager;
 using System.Threading;
 using Nova.DMLayer.Object.TemperatureCalibration;
+using Nova.DMLayer.Object.CabinetPropertySet;
 using ChipCommon.Interfaces;
 
 namespace ScanBoardAccessor

@@ -14,6 +14,7 @@ using Nova.SampleFrameWork.Common;
 using Singleton;
 using ProtocalLibComomon;
 using ScanBoardAccessor.Opration;
+using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using TBSGamma;
 using ThirdGenProtocolLib;

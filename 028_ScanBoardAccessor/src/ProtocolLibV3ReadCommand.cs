@@ -26,6 +26,10 @@ using Singleton;
 using SI.ControllerMode.XxController;
 using System.Collections.Concurrent;
 using Log = Common.Log;
+using TemperatureCalibration = Nova.DMLayer.Object.TemperatureCalibration;
+using CabinetConstruction = Nova.DMLayer.Object.CabinetConstruction;
+using ModuleFlash = Nova.DMLayer.Object.ModuleFlash;
+using RegValue = Nova.DMLayer.Object.RegValue;
 
 namespace ScanBoardAccessor
 {

@@ -192,5 +192,14 @@ namespace ThirdGenProtocolLib
             List<AbstractEquipment> list = isPublicDevice ? SelectedEquipmentManager.Instance.SelectedEquipmentList : listEquipment;
             return list == null ? new List<AbstractEquipment>() : list.Where(c => c != null).ToList();
         }
+
+        /// <summary>
+        /// The requests a parameter bin (as SendBinData carries it, the records of ToBinPackage)
+        /// is made of, in order.
+        /// </summary>
+        public List<IPackage> ChangeBinToPackages(byte[] binData)
+        {
+            return new PackageRequestV3 { DataThree = binData }.FromBinPackage().Cast<IPackage>().ToList();
+        }
     }
 }

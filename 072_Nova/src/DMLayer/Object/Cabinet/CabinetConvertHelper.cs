@@ -187,6 +187,12 @@ namespace Nova.DMLayer.Object.Cabinet
 
             /// <summary>the driver chip's version</summary>
             public ChipManager.DirverChipVersion DriverChipVersion { get; set; }
+
+            /// <summary>How the card's modules are cascaded (byte 0x1C of the 0x02 block).</summary>
+            public SyveTra.GigabitSystem.Common.ModuleCascadeDiretion ModuleCasDiretion { get; set; }
         }
+
+        /// <summary>Outputs of the driver chip the conversions of the card being read work with.</summary>
+        public static int ChipChannelCount { get; set; }
     }
 }

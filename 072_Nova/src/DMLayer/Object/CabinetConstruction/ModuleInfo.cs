@@ -70,6 +70,9 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Data groups of the module and the driver chips on each.</summary>
         public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
 
+        /// <summary>Whether the module's pixels may be edited (not a channel-scan module).</summary>
+        public bool IsSupportPixEdit { get; set; }
+
         public Nova.DMLayer.Common.ModuleDataDirectionType DataDirectionType { get; set; }
         public byte[] DataGroupSequence { get; set; }
         public Nova.DMLayer.Object.Module.ModuleDriverChipVersion DriverChipVersion { get; set; }

@@ -34,5 +34,9 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public int GrayWashPaintLowB { get; set; }
         public int GrayWashPaintLowG { get; set; }
         public int GrayWashPaintLowR { get; set; }
+        public int YRHigh { get; set; }
+        public int YGHigh { get; set; }
+        public int YBHigh { get; set; }
+        public int YVHigh { get; set; }
     }
 }

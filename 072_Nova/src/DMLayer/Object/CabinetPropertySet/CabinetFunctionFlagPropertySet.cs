@@ -8,8 +8,8 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
         public int ShutterFitMode { get; set; }
         public bool DoublePowerBackup { get; set; }
         public bool ReceiverCardBackup { get; set; }
-        public int PictureStatus { get; set; }
-        public int NoDviPictureStatus { get; set; }
+        public PictureType PictureStatus { get; set; }
+        public PictureType NoDviPictureStatus { get; set; }
         public bool BrightnessSlowRiseSwitch { get; set; }
         public int EMCIndex { get; set; }
         public bool CaAfterglowSwitch { get; set; }

@@ -7,7 +7,7 @@ namespace Nova.DMLayer.Object.ScanBoard
     /// </summary>
     public class ReceiverCardVarData
     {
-        public List<HubMappingInfo> HubMappingInfos { get; set; } = new List<HubMappingInfo>();
+        public List<CabinetConstruction.HubMappingInfo> HubMappingInfos { get; set; } = new List<CabinetConstruction.HubMappingInfo>();
 
 
         /// <summary>Cabinet size in pixels.</summary>

@@ -7,7 +7,7 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
     {
         public bool IsCabinetCorrect { get; set; }
         public bool IsCabinetCorrect3_1FromFile { get; set; }
-        public byte[] InDivisionLutRdData { get; set; }
+        public int[] InDivisionLutRdData { get; set; }
         public string Version { get; set; }
         public int InStaWidthBit { get; set; }
         public int InStaHeightBit { get; set; }

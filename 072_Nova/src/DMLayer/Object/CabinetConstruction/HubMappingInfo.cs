@@ -1,4 +1,4 @@
-namespace Nova.DMLayer.Object.ScanBoard
+namespace Nova.DMLayer.Object.CabinetConstruction
 {
     /// <summary>
     /// One HUB address of a receiving card: its original and current (mapped) address.
