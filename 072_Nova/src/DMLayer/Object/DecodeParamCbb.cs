@@ -13,6 +13,7 @@ namespace Nova.DMLayer.Object
         public int RowCtrlEnd { get; set; }
         public int RowChangPointEndLabCbb { get; set; }
 
+        // CBB decode timings and loop tables of the 0x02 block (ReceiverCardOperate.ScanboardCbbData).
         public byte ABCDCode { get; set; }
         public int BadPointDecodeRepeateCount { get; set; }
         public int BadPointRepeateDecodeEn { get; set; }

@@ -73,6 +73,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Whether the module's pixels may be edited (not a channel-scan module).</summary>
         public bool IsSupportPixEdit { get; set; }
 
+        // Module geometry, codes and point table as the 0x02 block and the runline table use them.
         public Nova.DMLayer.Common.ModuleDataDirectionType DataDirectionType { get; set; }
         public byte[] DataGroupSequence { get; set; }
         public Nova.DMLayer.Object.Module.ModuleDriverChipVersion DriverChipVersion { get; set; }

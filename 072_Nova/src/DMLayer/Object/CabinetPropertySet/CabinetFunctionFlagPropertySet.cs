@@ -5,6 +5,7 @@ namespace Nova.DMLayer.Object.CabinetPropertySet
     /// </summary>
     public class CabinetFunctionFlagPropertySet
     {
+        // Monitoring thresholds and checks the soft space carries (CovertOperate copies them both ways).
         public int ShutterFitMode { get; set; }
         public bool DoublePowerBackup { get; set; }
         public bool ReceiverCardBackup { get; set; }

@@ -36,6 +36,8 @@ namespace Nova.DMLayer.Object.CapabilityParam
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
 
+        // The card-side timing fields ReceiverCardOperate packs into and reads from the 0x02 block
+        // (byte offsets there); the chip plug-ins fill them from their calculators.
         public byte AddrExtendData { get; set; }
         public byte AutoGclkUnitCycle { get; set; }
         public ushort AutoLightTimePerSubFieldNew { get; set; }

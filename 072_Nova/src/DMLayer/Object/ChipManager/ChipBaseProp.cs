@@ -8,6 +8,7 @@ namespace Nova.DMLayer.Object.ChipManager
         /// <summary>Whether the chip's X-bit data counts as valid when its high bit is 0 (xBitHighValidEn 0).</summary>
         public bool HighOrLowEffective { get; set; }
 
+        // Chip properties 028 writes into the card blocks and tests (register groups, CBB/MG2.0/P615 support).
         public byte CfgRegNum { get; set; }
         public int ChannelCnt { get; set; }
         public byte ChipFunction { get; set; }

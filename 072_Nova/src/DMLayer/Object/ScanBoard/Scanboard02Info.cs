@@ -8,6 +8,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         /// <summary>Whether the cabinet is an irregular (5G) one.</summary>
         public bool IsIrRegularNew { get; set; }
 
+        // Fields of the 0x02 block kept as read (register tables, switches, bad-point data) and the
+        // CBB display data; ReceiverCardOperate writes them back at the same offsets.
         public bool ABCDRollOver { get; set; }
         public byte[] BadPointData { get; set; }
         public ushort[] DataTimeClkOutNumReg { get; set; }

@@ -7,6 +7,7 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
     /// </summary>
     public class TemperatureCalibrationInfoNew
     {
+        // Fields of the 86-byte table (SendDataToTempFor3_0), its switches and the raw table as read.
         public int BlendMode { get; set; }
         public bool CalcSuccess { get; set; }
         public int InAplVarMin { get; set; }
