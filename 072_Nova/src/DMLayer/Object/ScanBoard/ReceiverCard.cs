@@ -71,6 +71,9 @@ namespace Nova.DMLayer.Object.ScanBoard
         public TemperatureCalibration.TemperatureCalibrationInfoNew TemperatureCalibrationInfoNew { get; set; } = new TemperatureCalibration.TemperatureCalibrationInfoNew();
         public int Version { get; set; }
 
+        /// <summary>Common image parameters per mode: Tuple&lt;mode name, ModelCommonParam&gt; (or their JSON when read from a file).</summary>
+        public List<object> ModelCommonParams { get; set; }
+
         /// <summary>The card as JSON (the form the cabinet file and the X-Center service take).</summary>
         public string ToJson()
         {
