@@ -65,9 +65,10 @@ namespace Nova.DMLayer.Object.ChipManager
         }
 
         /// <summary>The chip's X-bit data (its script's getXBitData, JSON); null when it has none.</summary>
-        public object GetChipXBitData(ModuleChipType chipType)
+        public ChipXBitData GetChipXBitData(ModuleChipType chipType)
         {
-            return CallToJs(chipType, "getXBitData");
+            object json = CallToJs(chipType, "getXBitData");
+            return json == null ? null : JsonConvert.DeserializeObject<ChipXBitData>(json.ToString());
         }
 
         private Engine GetEngine(string chipName)
