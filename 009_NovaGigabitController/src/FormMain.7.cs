@@ -19,6 +19,7 @@ using Nova.Windows.Forms;
 using Nova.Resource.Language;
 using Nova.Xml;
 using SyveTra.GigabitSystem.MonitorClientManager;
+using SyveTra.GigabitSystem.CommonInfoAccessor;
 using CommonGlobal = global::LCT.Global.Global.CommonGlobal;
 
 namespace Nova.GigabitController

@@ -23,6 +23,7 @@ using SyveTra.GigabitSystem.Control;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
 using SyveTra.GigabitSystem.ProtocolEnum;
+using SyveTra.GigabitSystem.UI.src.service;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;
 using LCT.Utils.Helpers;
 

@@ -1,0 +1,9 @@
+namespace LCT.DataManager
+{
+    /// <summary>How a screen send ended.</summary>
+    public enum CompeleteResult
+    {
+        WriteCompete,
+        WriteFailed
+    }
+}
