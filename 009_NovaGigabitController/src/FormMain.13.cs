@@ -13,6 +13,7 @@ using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 
 using Nova.Resource.Language;

@@ -154,6 +154,14 @@ namespace BaseDataManager.DataManager
             return ok;
         }
 
+        /// <summary>Whether the sending cards read last (ReadSenderFunction/ReadSendersFunction) have 10G network output.</summary>
+        public bool GetIsSupportTenGPort()
+        {
+            ComPortSenderInfo info = ComPortData.Instance.ScanBoardInfo.SenderInfo;
+            bool supported;
+            return info.SenderFunctionSuccess && info.SenderFunctionDic.TryGetValue(SendFunction.IsSupportTenGPort, out supported) && supported;
+        }
+
         /// <summary>Every flag of the enum, on where table says so (table is copied, not kept).</summary>
         private static Dictionary<T, bool> Merge<T>(Dictionary<T, bool> allOff, Dictionary<T, bool> table)
         {
