@@ -23,6 +23,7 @@ using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;
+using SyveTra.GigabitSystem.Log;
 
 namespace Nova.GigabitController
 {

@@ -19,6 +19,8 @@ using Nova.GigabitController;
 using System.Drawing;
 using Newtonsoft.Json.Linq;
 using SyveTra.GigabitSystem.UI;
+using SyveTra.GigabitSystem.MonitorClientManager;
+using Commom.Helper;
 
 namespace Nova.GigabitController
 {

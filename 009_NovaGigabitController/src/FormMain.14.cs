@@ -28,6 +28,7 @@ using Nova.Drawing;
 using LoginWithMonitorServer;
 using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
+using SyveTra.GigabitSystem.MonitorClientManager;
 #endregion
 
 namespace Nova.GigabitController

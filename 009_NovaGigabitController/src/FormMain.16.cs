@@ -2,6 +2,7 @@ using Nova.Control;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.SystemConfig;
+using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Windows.Forms;
@@ -19,6 +20,7 @@ using SyveTra.GigabitSystem.Common;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

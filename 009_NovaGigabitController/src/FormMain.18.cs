@@ -15,6 +15,7 @@ using SyveTra.Message.Client;
 using SyveTra.GigabitSystem.SystemConfig;
 using Assistant = SyveTra.GigabitSystem.Assistant;
 using HWConfigAccessor = SyveTra.GigabitSystem.HWConfigAccessor;
+using Common.Log;
 
 namespace Nova.GigabitController
 {

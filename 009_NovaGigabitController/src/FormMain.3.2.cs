@@ -8,6 +8,7 @@ using Nova.Lct.Framework.Common;
 using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Log;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

@@ -20,6 +20,7 @@ using Nova.LCTTest.Engine;
 using MonitorClientManager = SyveTra.GigabitSystem.MonitorClientManager;
 using CustomMessageBox = Nova.Windows.Forms.CustomMessageBox;
 using MessageBoxIconType = Nova.Windows.Forms.MessageBoxIconType;
+using Common.Log;
 namespace Nova.GigabitController
 {
 	public partial class FormMain : Form, ILCTFunctionForm

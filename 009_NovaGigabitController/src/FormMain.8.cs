@@ -24,6 +24,7 @@ using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.AsyncDeviceLogin;
 using SyveTra.GigabitSystem.CorrectionConfig;
 using SyveTra.GigabitSystem.UI.LoadProgramsControl;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

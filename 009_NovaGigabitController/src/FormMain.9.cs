@@ -18,6 +18,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SyveTra.GigabitSystem.MonitorClientManager;
  
 namespace Nova.GigabitController
 {

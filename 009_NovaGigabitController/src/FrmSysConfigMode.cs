@@ -23,6 +23,7 @@ using Nova.Resource.Language;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.ChipMaker;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
+using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.Log;
 using Nova.Lct.Framework.Common.Config;
 using SyveTra.GigabitSystem.SystemConfig;
