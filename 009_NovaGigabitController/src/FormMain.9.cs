@@ -8,6 +8,7 @@ using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 using System;
 using System.Collections;
@@ -17,6 +18,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SyveTra.GigabitSystem.MonitorClientManager;
  
 namespace Nova.GigabitController
 {
