@@ -1,5 +1,4 @@
 using ChipCommon;
-using ChipCommon.Caculator;
 using ChipCommon.Helper;
 using Common.Params;
 using Nova.DMLayer.Object.ScanBoard;
@@ -606,7 +605,7 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency2_1
                 }
                 // With filedRate in hertz, this is nanoseconds, and 1000 / f1 below is then MHz.
                 double fieldPeriod = (Math.Pow(10, 9) / filedRate);
-                uint preTime = receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000;
+                uint preTime = (uint)(receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000);
                 // Units one field needs: 116 fixed, 6 per shift unit, and per scan 16 per shift
                 // unit plus 2. Uses the cached _shiftNumPerSubField and _scanCount, so
                 // UpdateCapability must run first. Example with 16 shift units and 32 scans: 8468;
@@ -737,7 +736,7 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency2_1
             _receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan = (ushort)GetTotalGclkUnitNumPerScan();
             _receiverCard.ConstData.CapabilityParam.BrightEfficiency = GetBrightEfficiency();
             _receiverCard.ConstData.CapabilityParam.GrayDepth = GetGrayDepth(_receiverCard);
-            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = _receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
+            _receiverCard.ConstData.CapabilityParam.GclkUnitCycle = (uint)_receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
             // OE extension times are updated only when scan P615 is supported; otherwise the card
             // keeps its earlier values.
             if (ConstFunctionList.Instance.IsSupportScanP615)

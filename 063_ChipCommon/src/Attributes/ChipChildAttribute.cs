@@ -12,5 +12,10 @@ namespace ChipCommon.Attributes
 		{
 			DriveUCFullName = driveUCFullName;
 		}
+
+		/// <summary>047 names its drive user control by type: its full name is kept.</summary>
+		public ChipChildAttribute(Type driveUC) : this(driveUC?.FullName)
+		{
+		}
 	}
 }

@@ -35,5 +35,9 @@ namespace Nova.DMLayer.Object.CapabilityParam
 
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
+
+        /// <summary>OE extension per scan and per refresh (scan P615 cards), in GCLK units.</summary>
+        public ushort OeScanExternTime { get; set; }
+        public ushort OeRefExternTime { get; set; }
     }
 }
