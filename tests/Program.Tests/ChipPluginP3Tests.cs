@@ -79,7 +79,7 @@ namespace Program.Tests
             Assert.Equal(505u, figures.TotalUnitCount);
             Assert.Equal(264u, figures.GclkCountPerScan);
             Assert.Equal(30u, figures.RefNumPerVs);
-            Assert.Equal(266, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(266u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(94.37, figures.BrightEfficiency, 2);
             Assert.Equal(16383u, figures.MaxGamma);
             Assert.Equal(14u, figures.GrayDepth);
@@ -92,7 +92,7 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 120f);
             Assert.Equal(250u, figures.TotalUnitCount);
             Assert.Equal(15u, figures.RefNumPerVs);
-            Assert.Equal(264, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(264u, figures.TotalGclkUintCountPerScan);
             Assert.Equal(94.37, figures.BrightEfficiency, 2);
         }
 
