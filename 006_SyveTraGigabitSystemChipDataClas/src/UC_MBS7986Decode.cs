@@ -8,7 +8,6 @@ using System.ComponentModel.Composition;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.NewChip;
 using Nova.Message.Common;
-using Nova.IO.Port;
 using Nova.Windows.Forms;
 using Nova.Control;
 namespace SyveTra.GigabitSystem.ChipDataClass

@@ -191,7 +191,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             {
                 Tuple.Create(6, 5, level -1)
             };
-            var result = ChipDecodeParamBase.ProcessArray(program_string.ToCharArray(), shiftBitsList);
+            var result = DecodeChipParamBase.ProcessArray(program_string.ToCharArray(), shiftBitsList);
 
             // Kept as a separate array from result, which is merged into ldData below.
             scanBoard.DecodeParamCBB.DecodeRamTableC = result.Clone() as char[];
@@ -206,7 +206,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                                                                        ? result.Length + decodeTableALenth
                                                                        : result.Length + decodeTableALenth + 1);
 
-            ChipDecodeParamBase.CopyArrayMerge(result, scanBoard.DecodeParamCBB.DecodeRamTableA, scanBoard.DecodeParamCBB.DecodeRamTableB, ref ldData);
+            DecodeChipParamBase.CopyArrayMerge(result, scanBoard.DecodeParamCBB.DecodeRamTableA, scanBoard.DecodeParamCBB.DecodeRamTableB, ref ldData);
 
             return ldData;
         }

@@ -129,11 +129,11 @@ namespace SyveTra.GigabitSystem.UI.NewChip
         #endregion
 
         //界面组件定义
-        private Control.CrystalButton crystalButton_SewndData;
+        private Nova.Control.CrystalButton crystalButton_SewndData;
         private System.Windows.Forms.RadioButton radioButton_OpenPlusMoudle;
         private System.Windows.Forms.RadioButton radioButton_CommonMoudle;
         private System.Windows.Forms.Label label_BlankMoudle;
         private System.Windows.Forms.Label label_BlankVoltage;
-        private Control.ComboBoxWithTooltip cb_BlankVoltage;
+        private Nova.Control.ComboBoxWithTooltip cb_BlankVoltage;
     }
 }

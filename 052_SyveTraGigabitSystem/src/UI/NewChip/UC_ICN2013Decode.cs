@@ -242,7 +242,7 @@ namespace SyveTra.GigabitSystem.UI.NewChip
                 {
                     // Success needs a zero ack code and OK results from both the port and the
                     // package layer.
-                    if (0 == cpkea.Request.AckCode && cpkea.Request.CommResult == Nova.IO.Port.CommResults.OK && cpkea.Request.PackResult == PackageResults.OK)
+                    if (0 == cpkea.Request.AckCode && cpkea.Request.CommResult == CommResults.OK && cpkea.Request.PackResult == PackageResults.OK)
                         res = true;
                     else
                         res = false;

@@ -7,8 +7,6 @@ using Nova.Message.Common;
 using Nova.Windows.Forms;
 using System;
 using System.ComponentModel.Composition;
-using SyveTra.GigabitSystem.ProtocolEnum.Function;
-using static SyveTra.GigabitSystem.UI.NewChip.UC_DecodePublicParamIO;
 
 
 namespace SyveTra.GigabitSystem.UI.NewChip
@@ -147,7 +145,7 @@ namespace SyveTra.GigabitSystem.UI.NewChip
             {
                 // Success needs a zero ack code and successful transport and packet results. On
                 // success only the SendDecodeData tag shows a message, but any failure shows one.
-                if ((e.Request.AckCode == 0) && (e.Request.CommResult == Nova.IO.Port.CommResults.Success) &&
+                if ((e.Request.AckCode == 0) && (e.Request.CommResult == CommResults.Success) &&
                     (e.Request.PackResult == PackageResults.Success))
                 {
                     switch (e.Request.Tag)

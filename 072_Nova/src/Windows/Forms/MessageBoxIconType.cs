@@ -8,5 +8,6 @@ namespace Nova.Windows.Forms
         Warning = 2,
         Warn = Warning,
         Error = 3,
+        Inform = Information,
     }
 }

@@ -31,7 +31,7 @@ namespace SyveTra.GigabitSystem.ChipMaker
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
                 _reflectTypes = types
-                    .Where(t => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(NeedReflectAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+                    .Where(t => t.IsClass && !t.IsAbstract && (t.IsDefined(typeof(NeedReflectAttribute), false) || IsExportedChipData(t)) && t.GetConstructor(Type.EmptyTypes) != null)
                     .ToArray();
             }
             return _reflectTypes;
@@ -53,6 +53,14 @@ namespace SyveTra.GigabitSystem.ChipMaker
         public static ChipSpecialICDataBase GetChipSpecialICDataBase(ChipType chipType)
         {
             return Create<ChipSpecialICDataBase>(d => d.ChipType == chipType);
+        }
+
+        /// <summary>Chip data classes exported with MEF as ChipBaseExtendPropey or DecodeChipParamBase.</summary>
+        private static bool IsExportedChipData(Type type)
+        {
+            return type.GetCustomAttributes(typeof(System.ComponentModel.Composition.ExportAttribute), false)
+                .Cast<System.ComponentModel.Composition.ExportAttribute>()
+                .Any(e => e.ContractType == typeof(ChipBaseExtendPropey) || e.ContractType == typeof(DecodeChipParamBase));
         }
 
         internal static T Create<T>(Func<T, bool> match) where T : class

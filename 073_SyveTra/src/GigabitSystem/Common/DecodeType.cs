@@ -5,5 +5,16 @@ namespace SyveTra.GigabitSystem.Common
     {
         DT_Scan_4_4_2 = 0,
         DT_103 = 1,
+        // Decoder chips of the WinForms chip slices (their DecodeChipParamBase classes); the
+        // code is the decode type byte (byte 15 of 0x02000000) the program writes for them.
+        EnumDecTypeDP3202_ND = 40,
+        DecMBS7986 = 41,
+        MBS7986 = DecMBS7986,
+        CFD2138SPC = 42,
+        MBI5988ND = 43,
+        DP32019ND = 44,
+        ChipLS9716NDCommonT300 = 45,
+        ICN2013 = 46,
+        DECODE_TYPE_HX6016ND = 47,
     }
 }

@@ -245,7 +245,7 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>A new decoder part of the decode type, from the [NeedReflect] decoder classes; null when none serves it.</summary>
         public static DecodeChipParamBase GetDecodeChipParamByDecodeType(DecodeType decodeType)
         {
-            return ChipDataMaker.Create<DecodeChipParamBase>(p => p.DecType == decodeType);
+            return ChipDataMaker.Create<DecodeChipParamBase>(p => p.DecodeChipType == decodeType);
         }
 
         /// <summary>
@@ -402,5 +402,14 @@ namespace SyveTra.GigabitSystem.Common
             CopyTo(copy);
             return copy;
         }
+    
+        /// <summary>Timing and decode-RAM registers of the decoder chip (its GetDecodeRamTable fills them).</summary>
+        public DecodeParamCBBInfo DecodeParamCBB { get; set; } = new DecodeParamCBBInfo();
+    
+        /// <summary>Ghost-elimination mode of the decoder (0-3, bits 3..2 of byte 398).</summary>
+        public int EliminateMode { get; set; }
+
+        /// <summary>Ghost-elimination potential of the decoder (0-3, bits 1..0 of byte 398).</summary>
+        public int EliminatePotential { get; set; }
     }
 }
