@@ -5,6 +5,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI.NewChip;
 
 namespace SyveTra.GigabitSystem.ChipMaker
 {
@@ -19,13 +20,37 @@ namespace SyveTra.GigabitSystem.ChipMaker
         private static List<UserControl> _panels;
 
         /// <summary>
-        /// The exported panel whose type name ends with the decode type's name without its "DT_"
-        /// prefix (e.g. DT_103 → "...103"); null when none is exported.
+        /// The exported decoder panel (UC_DecodeMode_Base) of the decode type, else the exported
+        /// panel whose type name ends with the decode type's name without its "DT_" prefix
+        /// (e.g. DT_103 → "...103"); null when none is exported.
         /// </summary>
         public static UserControl GetDecodeTypeBaseControl(DecodeType decodeType)
         {
+            UserControl decodePanel = LoadPanels().OfType<UC_DecodeMode_Base>().FirstOrDefault(p => p.DecodeType == decodeType);
+            if (decodePanel != null)
+            {
+                return decodePanel;
+            }
             string suffix = decodeType.ToString().Replace("DT_", string.Empty);
             return LoadPanels().FirstOrDefault(p => p.GetType().Name.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The program's classes carrying [Export]: from the types that load (under Mono the WPF
+        /// types of the assembly do not, and an AssemblyCatalog would fail on them).
+        /// </summary>
+        private static IEnumerable<Type> ExportingTypes()
+        {
+            Type[] types;
+            try
+            {
+                types = typeof(ChipUIMaker).Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException ex)
+            {
+                types = ex.Types.Where(t => t != null).ToArray();
+            }
+            return types.Where(t => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(ExportAttribute), false)).ToList();
         }
 
         private static List<UserControl> LoadPanels()
@@ -34,10 +59,12 @@ namespace SyveTra.GigabitSystem.ChipMaker
             {
                 if (_panels == null)
                 {
-                    using (AssemblyCatalog catalog = new AssemblyCatalog(typeof(ChipUIMaker).Assembly))
+                    using (TypeCatalog catalog = new TypeCatalog(ExportingTypes()))
                     using (CompositionContainer container = new CompositionContainer(catalog))
                     {
-                        _panels = container.GetExportedValues<UserControl>().ToList();
+                        _panels = container.GetExportedValues<UserControl>()
+                            .Concat(container.GetExportedValues<UC_DecodeMode_Base>())
+                            .ToList();
                     }
                 }
                 return _panels;

@@ -1,0 +1,155 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
+using SyveTra.GigabitSystem.ChipDataClass;
+using SyveTra.GigabitSystem.ChipMaker;
+using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI.NewChip;
+using SyveTra.Message.Client;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The WinForms chip slices (family S): the loaders find their classes, their data turn to
+    /// the card's bytes and back, and their panels write to the device-service stand-in.
+    /// </summary>
+    [Collection("Device service")]
+    public class ChipPanelTests
+    {
+        private const string Port = "COM3";
+
+        [Theory]
+        [InlineData(DecodeType.EnumDecTypeDP3202_ND, typeof(ChipDP32020NDDecodeParam), typeof(UC_DP32020NDDecode))]
+        [InlineData(DecodeType.MBS7986, typeof(ChipMBS7986DecodeParam), typeof(UC_MBS7986Decode))]
+        [InlineData(DecodeType.CFD2138SPC, typeof(ChipCFD2138SPCDecodeParam), null)]
+        [InlineData(DecodeType.MBI5988ND, typeof(ChipMBI5988NDDecodeParam), null)]
+        [InlineData(DecodeType.DP32019ND, typeof(ChipDP32019NDDecodeParam), typeof(UC_DP32019NDDecode))]
+        [InlineData(DecodeType.ChipLS9716NDCommonT300, typeof(ChipLS9716NDCommonDecodeParam), typeof(UC_LS9716NDCommonDecode))]
+        [InlineData(DecodeType.ICN2013, typeof(ChipIcn2013DecodeParam), typeof(UC_ICN2013Decode))]
+        [InlineData(DecodeType.DECODE_TYPE_HX6016ND, typeof(ChipHX6016NDDecodeParam), typeof(UC_HX6016NDDecode))]
+        public void LoadersFindTheDecoderClassesAndPanels(DecodeType decodeType, Type paramType, Type panelType)
+        {
+            Assert.IsType(paramType, ScanBoardProperty.GetDecodeChipParamByDecodeType(decodeType));
+            UserControl panel = ChipUIMaker.GetDecodeTypeBaseControl(decodeType);
+            if (panelType != null)
+            {
+                Assert.IsType(panelType, panel);
+            }
+        }
+
+        [Fact]
+        public void DecoderParametersGoToTheCardsBlockAndBack()
+        {
+            ScanBoardProperty prop = new ScanBoardProperty();
+            byte[] block = new byte[512];
+
+            // DP3202-0ND: code 5 = 0b101 (bit 2 of the code to register bit 3, bits 1..0 stay), pattern bit 2.
+            ChipDP32020NDDecodeParam dp = new ChipDP32020NDDecodeParam { BlankVoltage = 5, BlankPattern = true };
+            Assert.True(dp.ToArray(prop, ref block));
+            Assert.Equal(0x0D, block[398]);
+            ChipDP32020NDDecodeParam dpRead = new ChipDP32020NDDecodeParam();
+            Assert.True(dpRead.FromArray(block, ref prop));
+            Assert.Equal(5, dpRead.BlankVoltage);
+            Assert.True(dpRead.BlankPattern);
+            Assert.Equal(0x0200018Eu, dp.GetDecodeParamSendList().Single().Address.Address);
+
+            // MBI5988ND: short-circuit elimination bit 6 and level 3 as 8-3 in bits 3..1 (0x4A),
+            // over-heat bit 7 of byte 96, IC count 4 enabled by 5 in the high nibble (0x54).
+            ChipMBI5988NDDecodeParam mbi = new ChipMBI5988NDDecodeParam { FirstRegValue = 0, SecondRegValue = 0, MY5988ICNumber = 0 };
+            mbi.EliminateShortCircuit = true;
+            mbi.EliminateShortCircuitLevel = 3;
+            mbi.Overheating = true;
+            mbi.ICNumber = 4;
+            mbi.ICNumberEn = true;
+            Assert.True(mbi.ToArray(prop, ref block));
+            Assert.Equal(new byte[] { 0x4A, 0x80, 0x54 }, new[] { block[398], block[96], block[217] });
+            ChipMBI5988NDDecodeParam mbiRead = new ChipMBI5988NDDecodeParam();
+            Assert.True(mbiRead.FromArray(block, ref prop));
+            Assert.Equal(3, mbiRead.EliminateShortCircuitLevel);
+            Assert.Equal(4, mbiRead.ICNumber);
+            Assert.True(mbiRead.ICNumberEn && mbiRead.Overheating && mbiRead.EliminateShortCircuit);
+
+            // HX6016ND: the register holds the level plus 7.
+            ChipHX6016NDDecodeParam hx = new ChipHX6016NDDecodeParam { ShadowEliminationLevel = 16 };
+            Assert.Equal(23, hx.Registor);
+            Assert.True(hx.ToArray(prop, ref block));
+            ChipHX6016NDDecodeParam hxRead = new ChipHX6016NDDecodeParam();
+            Assert.True(hxRead.FromArray(block, ref prop));
+            Assert.Equal(16, hxRead.ShadowEliminationLevel);
+        }
+
+        [Fact]
+        public void DecoderRamTableHoldsTheChipsTableBeforeTheRowTables()
+        {
+            ScanBoardProperty prop = new ScanBoardProperty();
+            prop.StandardLedModuleProp.ScanType = (ScanType)16;
+            byte[] ram = new ChipDP32020NDDecodeParam().GetDecodeRamTable(prop);
+            // Table C of 18 entries, table A (16 lines) from 18, table B from 34.
+            Assert.Equal(18u, prop.DecodeParamCBB.ScanSwitchBaseAddr);
+            Assert.Equal(34u, prop.DecodeParamCBB.FirstScanSwitchBaseAddr);
+            Assert.Equal(35, ram.Length);
+            Assert.Equal(0x8, ram[17]);
+        }
+
+        [Fact]
+        public void DecoderPanelSendReachesTheCards()
+        {
+            WithService(proxy =>
+            {
+                ScanBoardProperty prop = new ScanBoardProperty();
+                prop.DecodeChipParamExtendProp = new ChipDP32020NDDecodeParam { BlankVoltage = 5, BlankPattern = true };
+                using (UC_DP32020NDDecode panel = new UC_DP32020NDDecode())
+                {
+                    panel.ServerProxy = proxy;
+                    panel.SelectedPortName = Port;
+                    panel.ScanBdProp = prop;
+                    panel.CreateControl();
+                    Application.DoEvents();
+                    ManualResetEvent done = new ManualResetEvent(false);
+                    panel.SendCompleted += (s, e) => done.Set();
+                    typeof(UC_DP32020NDDecode).GetMethod("Bt_Send_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(panel, new object[] { panel, EventArgs.Empty });
+                    Assert.True(done.WaitOne(5000));
+                }
+                byte[] read = MarsDataSend.ReceiveCommandByScanner(proxy, new ScanBoardPositionNew { SelectedPortName = Port, PortIndex = 0, ScanBdIndex = 0 }, 0x0200018E, "read", 1);
+                Assert.Equal(new byte[] { 0x0D }, read);
+            });
+        }
+
+        internal static void WithService(Action<LCTServerMessageProxy> body)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            Process service = Process.Start(Path.Combine(dir, "out", "MarsServerProvider", "MarsServerProvider.exe"));
+            LCTServerMessageProxy proxy = new LCTServerMessageProxy();
+            try
+            {
+                proxy.Initalize();
+                string version;
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!proxy.Register("LCT", out version) && watch.ElapsedMilliseconds < 15000)
+                {
+                    Thread.Sleep(300);
+                }
+                Assert.True(proxy.IsRegisted);
+                body(proxy);
+            }
+            finally
+            {
+                proxy.Terminate();
+                service.Kill();
+                service.WaitForExit(5000);
+            }
+        }
+    }
+}
