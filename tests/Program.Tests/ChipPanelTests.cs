@@ -123,6 +123,51 @@ namespace Program.Tests
             });
         }
 
+        [Fact]
+        public void HX8065ChipIsFoundAndItsCapabilityFollowsTheFrameRate()
+        {
+            ChipType hx8065 = new ChipType(473, false);
+            Assert.IsType<ChipHX8065RGBVExtendProperty>(ScanBoardProperty.GetChipPropeyByChipType(hx8065));
+            ChipInfoBase info = ChipDataMaker.GetChipInfo(hx8065);
+            Assert.IsType<ChipHX8065Info>(info);
+            Assert.IsType<ChipHX8016HInfo>(ChipDataMaker.GetChipInfo(new ChipType(456, false)));
+
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 10, ShiftUnitNum = 0, SubFields = 4 };
+            prop.StandardLedModuleProp.ScanType = (ScanType)16;
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(hx8065);
+
+            // Units of a sub-field: (125 * (1000/f - 0.08) * 1000 / DCLK cycle - 49 - (shift + 8)) / (16 * scan).
+            // 60 Hz: (2073333.3 / 10 - 57) / 256 = 809.67 → 809.
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 60f));
+            Assert.Equal(809, info.ScanBdCap.TotalUnitNumPerSubField);
+            Assert.Equal(809, prop.TotalUnitNum);
+            // 120 Hz: (1031666.7 / 10 - 57) / 256 = 402.77 → 402.
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 120f));
+            Assert.Equal(402, info.ScanBdCap.TotalUnitNumPerSubField);
+            // Gray clocks of a scan: 1024 / sub-fields.
+            Assert.Equal(256, prop.GclkNumPerScan);
+        }
+
+        [Fact]
+        public void HX8065FirstGroupGoesToTheCardsBlockAndBack()
+        {
+            ScanBoardProperty prop = new ScanBoardProperty();
+            ChipHX8065RGBVExtendProperty chip = new ChipHX8065RGBVExtendProperty();
+            chip.RedProperty.FirstRegValue = 0x1234;
+            chip.GreenProperty.FirstRegValue = 0x0056;
+            chip.BlueProperty.FirstRegValue = 0x0708;
+            byte[] block = new byte[512];
+            Assert.True(chip.ToArray(prop, ref block));
+            // The first group at 0x8D: each channel's value, low byte first.
+            Assert.Equal(new byte[] { 0x34, 0x12, 0x56, 0x00, 0x08, 0x07 }, block.Skip(0x8D).Take(6).ToArray());
+            ChipHX8065RGBVExtendProperty read = new ChipHX8065RGBVExtendProperty();
+            Assert.True(read.FromArray(block, ref prop));
+            Assert.Equal(0x1234, read.RedProperty.FirstRegValue);
+            Assert.Equal(0x0708, read.BlueProperty.FirstRegValue);
+            ChipHX8065RGBVExtendProperty copy = (ChipHX8065RGBVExtendProperty)read.Clone();
+            Assert.Equal(0x0056, copy.GreenProperty.FirstRegValue);
+        }
+
         internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;

@@ -8,8 +8,9 @@ using SyveTra.GigabitSystem.Common.ChipCommon.Reflection;
 namespace SyveTra.GigabitSystem.ChipMaker
 {
     /// <summary>
-    /// Finds the chip data classes of the program's assembly that are marked [NeedReflect]:
-    /// chip properties (for the XML serializer of ScanBoardProperty), chip facts and glitch RAM.
+    /// Finds the chip data classes of the program's assembly that are marked [NeedReflect] or
+    /// exported with MEF: chip properties (for the XML serializer of ScanBoardProperty), chip facts
+    /// (every ChipInfoBase class) and glitch RAM.
     /// </summary>
     public static class ChipDataMaker
     {
@@ -31,7 +32,7 @@ namespace SyveTra.GigabitSystem.ChipMaker
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
                 _reflectTypes = types
-                    .Where(t => t.IsClass && !t.IsAbstract && (t.IsDefined(typeof(NeedReflectAttribute), false) || IsExportedChipData(t)) && t.GetConstructor(Type.EmptyTypes) != null)
+                    .Where(t => t.IsClass && !t.IsAbstract && (t.IsDefined(typeof(NeedReflectAttribute), false) || IsExportedChipData(t) || IsChipInfo(t)) && t.GetConstructor(Type.EmptyTypes) != null)
                     .ToArray();
             }
             return _reflectTypes;
@@ -53,6 +54,19 @@ namespace SyveTra.GigabitSystem.ChipMaker
         public static ChipSpecialICDataBase GetChipSpecialICDataBase(ChipType chipType)
         {
             return Create<ChipSpecialICDataBase>(d => d.ChipType == chipType);
+        }
+
+        /// <summary>A chip info class; types whose fields cannot load here (WPF under Mono) are none.</summary>
+        private static bool IsChipInfo(Type type)
+        {
+            try
+            {
+                return type.IsSubclassOf(typeof(ChipInfoBase));
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
 
         /// <summary>Chip data classes exported with MEF as ChipBaseExtendPropey or DecodeChipParamBase.</summary>

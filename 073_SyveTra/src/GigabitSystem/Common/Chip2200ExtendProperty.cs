@@ -15,14 +15,15 @@ namespace SyveTra.GigabitSystem.Common
 
         public byte[] RegisterList { get; set; } = new byte[130];
 
-        public override void CopyTo(ChipBaseExtendPropey des)
+        public override bool CopyTo(object des)
         {
-            base.CopyTo(des);
             Chip2200ExtendProperty chip = des as Chip2200ExtendProperty;
-            if (chip != null)
+            if (!base.CopyTo(des) || chip == null)
             {
-                chip.RegisterList = (byte[])RegisterList.Clone();
+                return false;
             }
+            chip.RegisterList = (byte[])RegisterList.Clone();
+            return true;
         }
     }
 }

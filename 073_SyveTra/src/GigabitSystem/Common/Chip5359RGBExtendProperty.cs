@@ -15,14 +15,15 @@ namespace SyveTra.GigabitSystem.Common
 
         public byte[] RegisterList { get; set; } = new byte[ChipMBI5359RegistorConfig.RegisterLength];
 
-        public override void CopyTo(ChipBaseExtendPropey des)
+        public override bool CopyTo(object des)
         {
-            base.CopyTo(des);
             Chip5359RGBExtendProperty chip = des as Chip5359RGBExtendProperty;
-            if (chip != null)
+            if (!base.CopyTo(des) || chip == null)
             {
-                chip.RegisterList = (byte[])RegisterList.Clone();
+                return false;
             }
+            chip.RegisterList = (byte[])RegisterList.Clone();
+            return true;
         }
     }
 }

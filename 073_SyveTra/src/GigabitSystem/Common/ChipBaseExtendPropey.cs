@@ -21,19 +21,45 @@ namespace SyveTra.GigabitSystem.Common
         public byte[] RegGoups { get; set; } = new byte[0];
 
         /// <summary>Reads the chip's values from the 0x02000000 block; the base class has none.</summary>
-        public virtual void FromArray(byte[] data, ref ScanBoardProperty scanProp)
+        public virtual bool FromArray(byte[] data, ref ScanBoardProperty scanProp)
         {
+            return true;
         }
 
-        /// <summary>Copies the values into des.</summary>
-        public virtual void CopyTo(ChipBaseExtendPropey des)
+        /// <summary>Copies the values into obj; false when obj is no chip property.</summary>
+        public virtual bool CopyTo(object obj)
         {
+            ChipBaseExtendPropey des = obj as ChipBaseExtendPropey;
             if (des == null)
             {
-                return;
+                return false;
             }
             des.ChipType = ChipType;
             des.RegGoups = RegGoups == null ? null : (byte[])RegGoups.Clone();
+            return true;
+        }
+
+        public virtual object Clone()
+        {
+            ChipBaseExtendPropey copy = (ChipBaseExtendPropey)Activator.CreateInstance(GetType());
+            return CopyTo(copy) ? copy : null;
+        }
+
+        /// <summary>Version of the chip's register library the card runs.</summary>
+        public virtual byte ChipLibVersion
+        {
+            get { return 0; }
+        }
+
+        /// <summary>Writes the chip's bytes into the 0x02000000 block; the base class writes none.</summary>
+        public virtual bool ToArray(ScanBoardProperty scanProperty, ref byte[] data)
+        {
+            return data != null;
+        }
+
+        /// <summary>Puts the chip's registers back to their defaults; the base class has none.</summary>
+        public virtual void SetChipRegisterDefaultValue()
+        {
         }
     }
 }

@@ -1,3 +1,5 @@
+using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
+
 namespace SyveTra.GigabitSystem.Common
 {
     /// <summary>Fixed facts of a driver chip known to the chip maker (ChipDataMaker.GetChipInfo).</summary>
@@ -15,6 +17,80 @@ namespace SyveTra.GigabitSystem.Common
         public virtual bool IsSupportPointDetect
         {
             get { return false; }
+        }
+    
+        /// <summary>Capability figures of the chip; null when the chip has none.</summary>
+        public virtual IScanBoardNewCapability ScanBdCap
+        {
+            get { return null; }
+        }
+
+        /// <summary>Gray-clock calculations of the chip; null when the chip has none.</summary>
+        public virtual ICommonCaculator CommonCaculator
+        {
+            get { return null; }
+        }
+
+        public virtual string ChipName
+        {
+            get { return ChipType.ToString(); }
+        }
+
+        public virtual string Discription { get; set; }
+
+        public virtual ChipHighOrLowEffectiveInfo HighOrLowEffective
+        {
+            get { return new ChipHighOrLowEffectiveInfo(); }
+        }
+
+        /// <summary>Whether the chip is a common (shift-register) chip without registers.</summary>
+        public virtual bool IsCommonChip
+        {
+            get { return true; }
+        }
+
+        public virtual bool IsPWMChip
+        {
+            get { return false; }
+        }
+
+        public virtual byte ChannelNumPerChip
+        {
+            get { return 16; }
+        }
+
+        public virtual bool IsSupportDriverInterDeghostEnable { get; set; }
+
+        public virtual bool IsPWMAndHavePartNum
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsSupport5042GrayEnhanced
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsNoCurrentGainButConfig
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsNeedConfigureRegister
+        {
+            get { return false; }
+        }
+
+        /// <summary>Whether the chip drives modules of the scan type.</summary>
+        public virtual bool IsSupportScanType(ScanType scanType)
+        {
+            return true;
+        }
+
+        /// <summary>Whether the refresh rate may be set by hand for the scan type.</summary>
+        public virtual bool CanManualAdjustRefreshRate(ScanType scanType)
+        {
+            return false;
         }
     }
 }

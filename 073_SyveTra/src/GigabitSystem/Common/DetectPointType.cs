@@ -8,5 +8,11 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Dark (never lit).</summary>
         Dark = 1,
+
+        /// <summary>Open and short circuits of the LEDs.</summary>
+        OpenShort = 2,
+
+        /// <summary>LEDs lit at low gray.</summary>
+        GrayLight = 3,
     }
 }

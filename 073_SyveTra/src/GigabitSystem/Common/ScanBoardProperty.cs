@@ -144,7 +144,8 @@ namespace SyveTra.GigabitSystem.Common
 
         public int GrayDepth { get; set; }
 
-        public int RefNumPerVs { get; set; }
+        /// <summary>Refreshes per frame (a field: the capability classes compute it in place by ref).</summary>
+        public int RefNumPerVs;
 
         public int BlankUnitNumPerScan { get; set; }
 
@@ -160,7 +161,7 @@ namespace SyveTra.GigabitSystem.Common
 
         public int LightTime { get; set; }
 
-        public int DclkUnitCycle { get; set; }
+        public byte DclkUnitCycle { get; set; }
 
         public int DclkPhase { get; set; }
 
@@ -411,5 +412,20 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Ghost-elimination potential of the decoder (0-3, bits 1..0 of byte 398).</summary>
         public int EliminatePotential { get; set; }
+    
+        /// <summary>Whether the card uses the transfer counts M1 and M2 of its PWM chip.</summary>
+        public bool IsEnableTranCntNum { get; set; }
+
+        public int M1TranCntNum { get; set; }
+
+        public int M2TranCntNum { get; set; }
+
+        /// <summary>Highest gamma value the chip's gray clocks allow (at most 16383).</summary>
+        public int MaxGammaValue { get; set; }
+
+        /// <summary>DCLK mode the driver chip needs, and whether it continues between scans.</summary>
+        public byte DrivedDclkMode { get; set; }
+
+        public byte DrivedDclkModeContinuation { get; set; }
     }
 }

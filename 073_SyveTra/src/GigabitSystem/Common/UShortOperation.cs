@@ -4,13 +4,13 @@ namespace SyveTra.GigabitSystem.Common
     public static class UShortOperation
     {
         /// <summary>Value of bits startBit..endBit of value, shifted down to bit 0.</summary>
-        public static ushort GetBitsValue(ushort value, int startBit, int endBit)
+        public static ushort GetBitsValue(this ushort value, int startBit, int endBit)
         {
             return Nova.SelnoTor.Plugins.ChipCommon.UShortOperation.GetBitsValue(value, startBit, endBit);
         }
 
         /// <summary>value with bits startBit..endBit replaced by the low bits of bitsValue.</summary>
-        public static ushort SetBitsValue(ushort value, int startBit, int endBit, ushort bitsValue)
+        public static ushort SetBitsValue(this ushort value, int startBit, int endBit, ushort bitsValue)
         {
             return Nova.SelnoTor.Plugins.ChipCommon.UShortOperation.SetBitsValue(value, startBit, endBit, bitsValue);
         }

@@ -7,6 +7,6 @@ namespace SyveTra.GigabitSystem.ChipDataClass.ChipInterface
 
         uint SpecialRegisterAddr { get; }
 
-        void FromSpecialGroupBytes(byte[] data);
+        bool FromSpecialGroupBytes(byte[] data);
     }
 }
