@@ -9,7 +9,6 @@ using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.NewChip;
 using Nova.Windows.Forms;
 using Nova.Control;
-using SyveTra.GigabitSystem.ProtocolEnum;
 using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
 
 namespace SyveTra.GigabitSystem.ChipDataClass
@@ -358,11 +357,11 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 _scanBdProperty.DclkPhase = (byte)this.cb_Phase.SelectedIndex;
                 // GCLKRate is kept equal to the DCLK divisor every time the shift clock is saved.
                 _scanBdProperty.GCLKRate = _scanBdProperty.DclkUnitCycle;
-                this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumDclock, this.cb_ShiftClock, true);
+                this.SetParametesValid(SBCapNameType.enumDclock, this.cb_ShiftClock, true);
             }
             catch (Exception ex)
             {
-                this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumDclock, this.cb_ShiftClock, false);
+                this.SetParametesValid(SBCapNameType.enumDclock, this.cb_ShiftClock, false);
                 CustomMessageBox.ShowCustomMessageBox(this.ParentForm, ex.Message);
             }
         }
@@ -456,11 +455,11 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 if (value > 75 || value < 25)
                 {
                     value = 75;
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumOccupy, this.cb_Occupy, false);
+                    this.SetParametesValid(SBCapNameType.enumOccupy, this.cb_Occupy, false);
                 }
                 else
                 {
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumOccupy, this.cb_Occupy, true);
+                    this.SetParametesValid(SBCapNameType.enumOccupy, this.cb_Occupy, true);
                 }
 
                 if (_scanBdProperty != null)
@@ -556,11 +555,11 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                     float value ;
                     value =(float)ClkAndPhase.Clock / _scanBdProperty.DclkUnitCycle ;
                     cb_ShiftClock.Text = value.ToString("f1");
-                    SetParametesValid(UC_Capability_Base.SBCapNameType.enumDclock, this.cb_ShiftClock, false);
+                    SetParametesValid(SBCapNameType.enumDclock, this.cb_ShiftClock, false);
                 }
                 else
                 {
-                    SetParametesValid(UC_Capability_Base.SBCapNameType.enumDclock, this.cb_ShiftClock, true);
+                    SetParametesValid(SBCapNameType.enumDclock, this.cb_ShiftClock, true);
                 }
             }
             this._bInitControl = false;
@@ -597,12 +596,12 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 // DclkUnitCycle−1.
                 if (_scanBdProperty.DclkPhase >= _scanBdProperty.DclkUnitCycle)
                 {
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumPhase,
+                    this.SetParametesValid(SBCapNameType.enumPhase,
                         this.cb_Phase, false);
                 }
                 else
                 {
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumPhase,
+                    this.SetParametesValid(SBCapNameType.enumPhase,
                         this.cb_Phase, true);
                 }
             }
@@ -625,12 +624,12 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 this.cb_Occupy.Text = temp.ToString();
                 if (temp > 75 || temp < 25)
                 {
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumOccupy,
+                    this.SetParametesValid(SBCapNameType.enumOccupy,
                         this.cb_Occupy, false);
                 }
                 else
                 {
-                    this.SetParametesValid(UC_Capability_Base.SBCapNameType.enumOccupy,
+                    this.SetParametesValid(SBCapNameType.enumOccupy,
                         this.cb_Occupy, true);
                 }
             }

@@ -149,6 +149,23 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void CapabilityPanelsAreFoundAndShowTheFigures()
+        {
+            Assert.IsType<UC_Capability_ChipHX8016H>(ChipUIMaker.GetCapabilityControl(new ChipType(456, false)));
+            UC_Capability_ChipHX8065 panel = Assert.IsType<UC_Capability_ChipHX8065>(ChipUIMaker.GetCapabilityControl(new ChipType(473, false)));
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 10, SubFields = 4 };
+            prop.StandardLedModuleProp.ScanType = (ScanType)16;
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(473, false));
+            panel.ScanBdProperty = prop;
+            panel.SenderProperty = new SenderProperty { FieldRate = 60f };
+            panel.UpdateCapability();
+            // The refresh rate shown is refreshes per frame times the frame rate.
+            Assert.Equal(809, prop.TotalUnitNum);
+            TextBox refreshRate = (TextBox)typeof(UC_Capability_ChipHX8065).GetField("TB_RefreshRate1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            Assert.Equal((prop.RefNumPerVs * 60).ToString(), refreshRate.Text);
+        }
+
+        [Fact]
         public void HX8065FirstGroupGoesToTheCardsBlockAndBack()
         {
             ScanBoardProperty prop = new ScanBoardProperty();

@@ -35,6 +35,12 @@ namespace SyveTra.GigabitSystem.ChipMaker
             return LoadPanels().FirstOrDefault(p => p.GetType().Name.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>The exported capability panel of the driver chip; null when none is exported.</summary>
+        public static UC_Capability_Base GetCapabilityControl(ChipType chipType)
+        {
+            return LoadPanels().OfType<UC_Capability_Base>().FirstOrDefault(p => p.ChipType == chipType);
+        }
+
         /// <summary>
         /// The program's classes carrying [Export]: from the types that load (under Mono the WPF
         /// types of the assembly do not, and an AssemblyCatalog would fail on them).
@@ -64,6 +70,7 @@ namespace SyveTra.GigabitSystem.ChipMaker
                     {
                         _panels = container.GetExportedValues<UserControl>()
                             .Concat(container.GetExportedValues<UC_DecodeMode_Base>())
+                            .Concat(container.GetExportedValues<UC_Capability_Base>())
                             .ToList();
                     }
                 }

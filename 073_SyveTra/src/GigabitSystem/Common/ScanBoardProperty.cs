@@ -142,7 +142,7 @@ namespace SyveTra.GigabitSystem.Common
 
         public int PointNumberPerDriver { get; set; }
 
-        public int GrayDepth { get; set; }
+        public byte GrayDepth { get; set; }
 
         /// <summary>Refreshes per frame (a field: the capability classes compute it in place by ref).</summary>
         public int RefNumPerVs;
@@ -427,5 +427,15 @@ namespace SyveTra.GigabitSystem.Common
         public byte DrivedDclkMode { get; set; }
 
         public byte DrivedDclkModeContinuation { get; set; }
+    
+        /// <summary>Whether the card shows 18-bit colour (two more gray bits).</summary>
+        public bool Enable18BitModel { get; set; }
+    
+        /// <summary>Gray-clock divider P, M, N of a PWM chip (gray clock = P / (M * N) of the base clock).</summary>
+        public byte GclkFreqP { get; set; }
+
+        public byte GclkFreqM { get; set; }
+
+        public byte GclkFreqN { get; set; }
     }
 }
