@@ -149,6 +149,26 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void SM16399CapabilityFollowsTheFrameRate()
+        {
+            ChipType sm16399 = new ChipType(407, false);
+            Assert.IsType<ChipSM16399RGBVExtendProperty>(ScanBoardProperty.GetChipPropeyByChipType(sm16399));
+            ChipInfoBase info = Assert.IsType<ChipSM16399Info>(ChipDataMaker.GetChipInfo(sm16399));
+
+            // An irregular card keeps its shift units (128); DCLK cycle 10 (M1 = 10), 1/16 scan, wait 0.1 ms.
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 10, ShiftUnitNum = 128, IsIrRegular = true, SubFields = 4 };
+            prop.StandardLedModuleProp.ScanType = (ScanType)16;
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(sm16399);
+            // (((125 * (T - 0.1) * 1000 - (10 * 11 + (29 + 7 * 136 + 1) * 10)) / 16 - 21) / 16 - 11) / 10:
+            // 60 Hz: ((2070833.3 - 9930) / 16 - 21) / 16 - 11 = 8038.09 → 803.
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 60f));
+            Assert.Equal(803, info.ScanBdCap.TotalUnitNumPerSubField);
+            // 120 Hz: ((1029166.7 - 9930) / 16 - 21) / 16 - 11 = 3969.08 → 396.
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 120f));
+            Assert.Equal(396, info.ScanBdCap.TotalUnitNumPerSubField);
+        }
+
+        [Fact]
         public void CapabilityPanelsAreFoundAndShowTheFigures()
         {
             Assert.IsType<UC_Capability_ChipHX8016H>(ChipUIMaker.GetCapabilityControl(new ChipType(456, false)));

@@ -6,7 +6,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
     /// <summary>
     /// 芯片信息
     /// </summary>
-    public class ChipSM16399Info : ChipCommonData.ChipInfoBase
+    public class ChipSM16399Info : ChipInfoBase
     {
         private readonly ChipInterface.IScanBoardNewCapability _scanBdCap = null;
         private readonly ChipInterface.ICommonCaculator _commonCaculator = null;

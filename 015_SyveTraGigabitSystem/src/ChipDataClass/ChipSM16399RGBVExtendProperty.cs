@@ -1,4 +1,5 @@
 //ChipSM16399RGBV
+using SyveTra.GigabitSystem.Common.ChipCommon.Reflection;
 using SyveTra.GigabitSystem.Common;
 using System;
 using System.Collections.Generic;

@@ -40,5 +40,23 @@ namespace SyveTra.GigabitSystem.Common
         public byte[] RBPointRAMB { get; set; }
         public byte[] RBPointICReg { get; set; }
         public byte[] RBPointParamReg { get; set; }
+    
+        /// <summary>Preset RAM A (PWM parameters) as hex text; empty when the chip has none.</summary>
+        public virtual string RamAStr
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>Preset RAM B as hex text.</summary>
+        public virtual string RamBStr
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>Preset RAM D (ghost removal) as hex text.</summary>
+        public virtual string RamDStr
+        {
+            get { return string.Empty; }
+        }
     }
 }

@@ -43,5 +43,15 @@ namespace SyveTra.GigabitSystem.Common
             ChipInfoBase info = SyveTra.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(chipType);
             return info == null ? (byte)0 : info.DriverFunction;
         }
+    
+        /// <summary>
+        /// Shift units of a sub-field: the modules along the data direction (cabinet width over
+        /// module width when data run column first, else height over height) times the points of a module.
+        /// </summary>
+        public static int CaculateShiftUnitNum(int modWidth, int modHeight, int modTotalPointInTable, DataDirectionType directionType, int cabinetRealWidth, int cabinetRealHeight)
+        {
+            int number = directionType == DataDirectionType.ColFirst ? cabinetRealWidth / modWidth : cabinetRealHeight / modHeight;
+            return number * modTotalPointInTable;
+        }
     }
 }

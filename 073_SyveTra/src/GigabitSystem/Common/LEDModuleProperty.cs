@@ -111,5 +111,11 @@ namespace SyveTra.GigabitSystem.Common
         {
             return data == null ? null : (byte[])data.Clone();
         }
+    
+        /// <summary>How the module's LEDs are driven.</summary>
+        public ScreenDriveType ScreenDriveType { get; set; }
+
+        /// <summary>Colours sent one after the other on a data line (serial RGB).</summary>
+        public int SerialColorNum { get; set; } = 1;
     }
 }

@@ -437,5 +437,11 @@ namespace SyveTra.GigabitSystem.Common
         public byte GclkFreqM { get; set; }
 
         public byte GclkFreqN { get; set; }
+    
+        /// <summary>Whether the card outputs the data symmetrically (the chain split in two halves).</summary>
+        public bool IsSymmetricalOutputMode { get; set; }
+
+        /// <summary>Whether blank-line clearing is on (shortens the wait at the frame's end).</summary>
+        public bool IsOpenClearBlankLine { get; set; }
     }
 }
