@@ -571,7 +571,7 @@ namespace SyveTra.GigabitSystem.UI
         {
             var regHigh = (ushort)(dataAddr >> 16);
             var regLow = (ushort)dataAddr;
-            Message.Common.PackageRequestWriteData request = new Message.Common.PackageRequestWriteData(SelectedPortName, 0xFE, 0xFF, 0x01, 0xFF, 0xFFFF,
+            Nova.Message.Common.PackageRequestWriteData request = new Nova.Message.Common.PackageRequestWriteData(SelectedPortName, 0xFE, 0xFF, 0x01, 0xFF, 0xFFFF,
                                                                                                                 regHigh,//寄存器地址
                                                                                                                 regLow,//寄存器地址
                                                                                                                 0,//数据格式  
@@ -586,19 +586,19 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>
         /// 发送数据
         /// </summary>
-        private void CompleteRequestSendExtendData(object sender, Message.Common.CompletePackageRequestEventArgs e)
+        private void CompleteRequestSendExtendData(object sender, Nova.Message.Common.CompletePackageRequestEventArgs e)
         {
 
             if (this.InvokeRequired)
             {
                 if (this.IsDisposed || this.Disposing || !this.IsHandleCreated) return;
-                Message.Common.CompletePackageRequestEventHandler eh = new Message.Common.CompletePackageRequestEventHandler(this.CompleteRequestSendExtendData);
+                Nova.Message.Common.CompletePackageRequestEventHandler eh = new Nova.Message.Common.CompletePackageRequestEventHandler(this.CompleteRequestSendExtendData);
                 this.Invoke(eh, new object[] { sender, e });
             }
             else
             {
                 string strMsgBoxContent = string.Empty;
-                if (e.Request.AckCode == 0 && e.Request.CommResult == IO.Port.CommResults.SUCCESS && e.Request.PackResult == Nova.Message.Common.PackageResults.SUCCESS && e.Request.Tag == "SetConfigRegisterFor1B")
+                if (e.Request.AckCode == 0 && e.Request.CommResult == Nova.Message.Common.CommResults.SUCCESS && e.Request.PackResult == Nova.Message.Common.PackageResults.SUCCESS && e.Request.Tag == "SetConfigRegisterFor1B")
                 {
                     
                     strMsgBoxContent = CustomTransform.GetLanguageStringDefault("SendExtendDataSuccessd", this.LanguageTable, "发送成功！");

@@ -10,7 +10,6 @@ using SyveTra.GigabitSystem.UI.NewChip;
 
 using SyveTra.GigabitSystem.ProtocolEnum;
 using Nova.Message.Common;
-using Nova.IO.Port;
 
 using SyveTra.GigabitSystem.HardwareCaculator;
 

@@ -212,7 +212,7 @@ namespace SyveTra.GigabitSystem.UI
             if (InvokeRequired == false)
             {
                 string msg = string.Empty;
-                if (e.Request.AckCode == 0 && e.Request.CommResult == Nova.IO.Port.CommResults.Success && e.Request.PackResult == PackageResults.OK && e.Request.Tag == "SetConfigRegisterFor1B")
+                if (e.Request.AckCode == 0 && e.Request.CommResult == CommResults.Success && e.Request.PackResult == PackageResults.OK && e.Request.Tag == "SetConfigRegisterFor1B")
                 {
                     msg = CustomTransform.GetLanguageStringDefault("SendExtendDataSuccessd", LanguageTable, "发送成功！");
                     CustomMessageBox.ShowCustomMessageBox(ParentForm, msg, "", MessageBoxButtons.OK, MessageBoxIconType.Infomation);

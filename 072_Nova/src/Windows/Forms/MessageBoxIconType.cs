@@ -5,9 +5,11 @@ namespace Nova.Windows.Forms
     {
         Information = 0,
         Question = 1,
+        Query = Question,
         Warning = 2,
         Warn = Warning,
         Error = 3,
         Inform = Information,
+        Others = Information,
     }
 }

@@ -54,10 +54,7 @@ namespace SyveTra.GigabitSystem.Common
             get { return false; }
         }
 
-        public virtual byte ChannelNumPerChip
-        {
-            get { return 16; }
-        }
+        public virtual byte ChannelNumPerChip { get; set; } = 16;
 
         public virtual bool IsSupportDriverInterDeghostEnable { get; set; }
 
