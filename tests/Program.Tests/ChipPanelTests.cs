@@ -205,6 +205,24 @@ namespace Program.Tests
             Assert.Equal(0x0056, copy.GreenProperty.FirstRegValue);
         }
 
+        [Theory]
+        [InlineData(573, typeof(ChipTA8028GRGBVExtendProperty))]
+        [InlineData(449, typeof(ChipMW1882RGBVExtendProperty))]
+        [InlineData(577, typeof(ChipKXRSL9838BRGBVExtendProperty))]
+        public void RZChipPropertiesAreFoundAndTheirGroupsGoToTheBlockAndBack(int chipCode, Type propertyType)
+        {
+            ChipBaseExtendPropey chip = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
+            Assert.IsType(propertyType, chip);
+            ScanBoardProperty prop = new ScanBoardProperty();
+            byte[] block = new byte[512];
+            Assert.True(chip.ToArray(prop, ref block));
+            ChipBaseExtendPropey read = (ChipBaseExtendPropey)Activator.CreateInstance(propertyType);
+            Assert.True(read.FromArray(block, ref prop));
+            byte[] again = new byte[512];
+            Assert.True(read.ToArray(prop, ref again));
+            Assert.Equal(block, again);
+        }
+
         internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
