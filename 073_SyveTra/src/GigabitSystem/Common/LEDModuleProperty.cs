@@ -101,6 +101,8 @@ namespace SyveTra.GigabitSystem.Common
             des.DataDirectType = DataDirectType;
             des.ModulePixelCols = ModulePixelCols;
             des.ModulePixelRows = ModulePixelRows;
+            des.ScreenDriveType = ScreenDriveType;
+            des.SerialColorNum = SerialColorNum;
             des.OEPolarity = OEPolarity;
             des.DataGroup = DataGroup;
             des.DataGroupSequence = Copy(DataGroupSequence);

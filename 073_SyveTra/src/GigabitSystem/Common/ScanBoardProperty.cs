@@ -300,7 +300,7 @@ namespace SyveTra.GigabitSystem.Common
             {
                 ChipPropey.CopyTo(des.ChipPropey);
             }
-            des.DecodeChipParamExtendProp = DecodeChipParamExtendProp;
+            des.DecodeChipParamExtendProp = DecodeChipParamExtendProp == null ? null : (DecodeChipParamBase)DecodeChipParamExtendProp.Clone();
             des.ChipAutoAdjustRefreshRateParam = ChipAutoAdjustRefreshRateParam;
             des.DriverFucntion = DriverFucntion;
             des.GammaValue = GammaValue;
@@ -395,6 +395,21 @@ namespace SyveTra.GigabitSystem.Common
             des.LowGrayQuery = LowGrayQuery;
             des.SubFieldPart = LEDModuleProperty.Copy(SubFieldPart);
             des.ColorMatrix = ColorMatrix == null ? null : (int[])ColorMatrix.Clone();
+            des.DecodeParamCBB = DecodeParamCBB;
+            des.EliminateMode = EliminateMode;
+            des.EliminatePotential = EliminatePotential;
+            des.IsEnableTranCntNum = IsEnableTranCntNum;
+            des.M1TranCntNum = M1TranCntNum;
+            des.M2TranCntNum = M2TranCntNum;
+            des.MaxGammaValue = MaxGammaValue;
+            des.DrivedDclkMode = DrivedDclkMode;
+            des.DrivedDclkModeContinuation = DrivedDclkModeContinuation;
+            des.Enable18BitModel = Enable18BitModel;
+            des.GclkFreqP = GclkFreqP;
+            des.GclkFreqM = GclkFreqM;
+            des.GclkFreqN = GclkFreqN;
+            des.IsSymmetricalOutputMode = IsSymmetricalOutputMode;
+            des.IsOpenClearBlankLine = IsOpenClearBlankLine;
         }
 
         public object Clone()
