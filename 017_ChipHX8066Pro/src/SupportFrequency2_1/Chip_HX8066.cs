@@ -19,7 +19,6 @@ using Common.SmartSetting.CommonData;
 using Nova.DMLayer.Object.ScanBoard;
 using Common.SmartSetting;
 using ChipCommon.Model;
-using Nova.DMLayer.Object.Comom;
 using ChipCommon.Helper;
 using Common.Params;
 using ChipCommon.Enums;

@@ -1,4 +1,3 @@
-using Chip_HX8066_Pro.GUI.GRM;
 using System.Windows.Controls;
 
 namespace Chip_HX8066_Pro.ViewModel

@@ -94,5 +94,39 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Decoder chip of the cabinet's modules and its group kind (smart setting).</summary>
         public int ModuleDecodeChipType { get; set; }
         public byte ModuleDecodeTypePro { get; set; }
+    
+        /// <summary>
+        /// Points shifted per scan line on the busiest data group of the cabinet: each module gives
+        /// every one of its data groups its point table shared over its groups
+        /// (TotalPointInTable / DataGroupCount); the modules placed on the same cabinet data group add up.
+        /// </summary>
+        public int GetMaxSumOfScanPointInGroup()
+        {
+            var sums = new System.Collections.Generic.Dictionary<int, int>();
+            foreach (var module in ModuleInfos ?? new ModuleInfo[0])
+            {
+                if (module?.ModuleGroupInfoArr == null)
+                {
+                    continue;
+                }
+                int groups = module.DataGroupCount > 0 ? module.DataGroupCount : System.Math.Max(1, module.ModuleGroupInfoArr.Length);
+                int points = module.TotalPointInTable / groups;
+                foreach (var group in module.ModuleGroupInfoArr)
+                {
+                    if (group == null || group.DataGroupInCabinet < 0)
+                    {
+                        continue;
+                    }
+                    sums.TryGetValue(group.DataGroupInCabinet, out int sum);
+                    sums[group.DataGroupInCabinet] = sum + points;
+                }
+            }
+            int max = 0;
+            foreach (int sum in sums.Values)
+            {
+                max = System.Math.Max(max, sum);
+            }
+            return max;
+        }
     }
 }

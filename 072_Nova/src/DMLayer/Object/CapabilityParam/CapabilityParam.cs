@@ -5,7 +5,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
     public class CapabilityParam
     {
         /// <summary>DCLK (data clock) period in units of the card's base clock.</summary>
-        public int DclkUnitCycle { get; set; }
+        public uint DclkUnitCycle { get; set; }
 
         /// <summary>DCLK high time and phase, in base-clock units.</summary>
         public uint DclkHigh { get; set; }

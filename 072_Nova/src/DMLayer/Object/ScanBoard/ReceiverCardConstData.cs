@@ -29,5 +29,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Version of the chip library the driver chip came from.</summary>
         public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
+    
+        /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
+        public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
     }
 }

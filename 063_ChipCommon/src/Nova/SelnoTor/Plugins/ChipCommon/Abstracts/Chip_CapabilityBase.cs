@@ -132,7 +132,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 return;
             }
             var capability = _receiverCard.ConstData.CapabilityParam;
-            capability.DclkUnitCycle = DclkClock.Key;
+            capability.DclkUnitCycle = (uint)DclkClock.Key;
             capability.DclkPhase = (uint)Math.Min(DclkPhase, Math.Max(0, DclkClock.Key - 1));
             capability.DclkHigh = (uint)(DclkClock.Key / 2);
         }
@@ -262,7 +262,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
         /// <summary>DCLK phases 0..unit cycle − 1 of the card's divider.</summary>
         public virtual void InitDclkPhaseItemList()
         {
-            int cycle = _receiverCard?.ConstData?.CapabilityParam?.DclkUnitCycle ?? 0;
+            int cycle = (int)(_receiverCard?.ConstData?.CapabilityParam?.DclkUnitCycle ?? 0);
             DclkPhase_ItemSourse = new ObservableCollection<int>(Enumerable.Range(0, Math.Max(cycle, 0)));
         }
 
