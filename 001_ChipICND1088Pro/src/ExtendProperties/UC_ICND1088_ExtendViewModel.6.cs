@@ -1,5 +1,4 @@
 using ChipCommon;
-using ChipCommon.Attribute;
 using ChipCommon.Helper;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;

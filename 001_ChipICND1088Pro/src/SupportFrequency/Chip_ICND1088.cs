@@ -32,7 +32,7 @@ using Chip_ICND1088_DataCaculator = Chip_ICND1088_Pro.SupportFrequency2_1.Chip_I
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Chip_ICND1088_Pro.SmartSettings;
 using Nova.SelnoTor.Plugins.ChipCommon.Tools;
-using static Chip_ICND1088_Pro.SupportFrequency2_1.Chip_ICND1088_Capability;
+using static Chip_ICND1088_Pro.SupportFrequency.Chip_ICND1088_Capability;
 using ChipCommon.Attributes;
 using ChipCommon.Tools.ChipPluginLoader;
 using Nova.SelnoTor.Plugins.ChipCommon.Property;

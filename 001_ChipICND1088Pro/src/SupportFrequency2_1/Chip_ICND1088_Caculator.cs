@@ -302,7 +302,7 @@ namespace Chip_ICND1088_Pro.SupportFrequency2_1
             }
             // 10^9/rate is the frame time in ns, for example 16,666,667 at 60 Hz. BlankOptPreSet
             // is scaled by 1000 to match.
-            uint vsAllowTime = this._receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000;
+            uint vsAllowTime = (uint)(this._receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000);
             int polarityCount = 16;
             int numOneChip = 31;
             int readCount = 2;
@@ -319,7 +319,7 @@ namespace Chip_ICND1088_Pro.SupportFrequency2_1
             {
                 filedRate = 60;
             }
-            uint vsAllowTime = receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000;
+            uint vsAllowTime = (uint)(receiverCard.ConstData.CapabilityParam.BlankOptPreSet * 1000);
             int grayCk = 8;
             // Same as the other overload except for the denominator constants. Only BlankOptPreSet
             // comes from the card passed in.
@@ -395,6 +395,18 @@ namespace Chip_ICND1088_Pro.SupportFrequency2_1
             }
             // Gives the same value as _r in SetPreNumer, without needing instance state.
             return ((float)nValue / (float)resultRInValue);
+        }
+    
+        /// <summary>M1 transfers of grey correction mode 1: the chip has no such mode (ICommonCaculator; as the V2.1 sibling 017).</summary>
+        public int GetM1TranCntNum()
+        {
+            return 0;
+        }
+
+        /// <summary>M2 transfers of grey correction mode 2: the chip has no such mode.</summary>
+        public int GetM2TranCntNum()
+        {
+            return 0;
         }
     }
 }

@@ -1,5 +1,4 @@
 using ChipCommon;
-using ChipCommon.Common;
 using Common.Controls;
 using Common.Log;
 using System.Windows;
