@@ -100,7 +100,7 @@ namespace Program.Tests
             Assert.Equal(1008u, figures.TotalUnitCount);
             Assert.Equal(83u, figures.GclkCountPerScan);
             Assert.Equal(190u, figures.RefNumPerVs);
-            Assert.Equal(81, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(81u, (uint)figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.7471, figures.BrightEfficiency, 3);
             Assert.Equal(24319u, figures.MaxGamma);
             Assert.Equal(15u, figures.GrayDepth);
@@ -112,7 +112,7 @@ namespace Program.Tests
             Assert.Equal(500u, figures.TotalUnitCount);
             Assert.Equal(83u, figures.GclkCountPerScan);
             Assert.Equal(94u, figures.RefNumPerVs);
-            Assert.Equal(81, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(81u, (uint)figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.7392, figures.BrightEfficiency, 3);
             Assert.Equal(12031u, figures.MaxGamma);
             Assert.Equal(14u, figures.GrayDepth);
@@ -191,7 +191,7 @@ namespace Program.Tests
             Assert.Equal(1009u, figures.TotalUnitCount);
             Assert.Equal(220u, figures.GclkCountPerScan);
             Assert.Equal(73u, figures.RefNumPerVs);
-            Assert.Equal(217, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(217u, (uint)figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9186, figures.BrightEfficiency, 3);
             Assert.Equal(37375u, figures.MaxGamma);
             Assert.Equal(16u, figures.GrayDepth);
@@ -201,7 +201,7 @@ namespace Program.Tests
             caculator.UpdateCapability<ModuleChipType>(card, 120f);
             Assert.Equal(501u, figures.TotalUnitCount);
             Assert.Equal(36u, figures.RefNumPerVs);
-            Assert.Equal(218, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(218u, (uint)figures.TotalGclkUintCountPerScan);
             Assert.Equal(0.9060, figures.BrightEfficiency, 3);
             Assert.Equal(18431u, figures.MaxGamma);
             Assert.Equal(15u, figures.GrayDepth);
@@ -243,7 +243,7 @@ namespace Program.Tests
             Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 5000f));
             var figures = card.ConstData.CapabilityParam;
             Assert.Equal(0u, figures.RefNumPerVs);
-            Assert.Equal(0, figures.TotalGclkUintCountPerScan);
+            Assert.Equal(0u, (uint)figures.TotalGclkUintCountPerScan);
             Assert.Equal(0f, figures.BrightEfficiency);
             Assert.Equal(0u, figures.MaxGamma);
         }

@@ -72,9 +72,9 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
     
         /// <summary>Colours shifted in series on one output of the driver board (0 when not serial).</summary>
-        public int SerialColorNum { get; set; }
+        public byte SerialColorNum { get; set; }
     
         /// <summary>Colour code of each driver output of the module (R, G, B, V order; 2 bits each in the chip blocks).</summary>
-        public byte[] RgbCode { get; set; } = new byte[4];
+        public byte[] RgbCode { get; set; }
     }
 }
