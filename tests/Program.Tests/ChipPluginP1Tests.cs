@@ -247,5 +247,117 @@ namespace Program.Tests
             Assert.Equal(0f, figures.BrightEfficiency);
             Assert.Equal(0u, figures.MaxGamma);
         }
+    
+        private static void Invoke(object target, Type type, string method, params object[] args)
+        {
+            type.GetMethod(method, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        [Fact]
+        public void Icnd1088_cbb_block_takes_the_calculated_figures_and_a_short_block_is_left_alone()
+        {
+            Assembly plugin = LoadPlugin("ICND1088");
+            ReceiverCard card = Icnd1088Card();
+            ((IUpdateCapability)Activator.CreateInstance(plugin.GetType(Icnd1088Caculator, true), true)).UpdateCapability<ModuleChipType>(card, 60f);
+            Type helper = plugin.GetType("Chip_ICND1088_Pro.ChipHelper", true);
+
+            byte[] block = new byte[1016];
+            Invoke(null, helper, "IReplacecbbData", block, card);
+            // Shift units 96 (offsets 62, 76), blank units ⌈32/8⌉ = 4 (64, 117), GCLK units 81 (91, 111),
+            // line-open units max(4 − (3 + 4/2), 2) = 2 (93, 105), DCG offset ⌈1/1·40⌉ = 40 (95),
+            // data delay 8 − 0 = 8 (138), indicator width 96·5 + 54 = 534 = 0x216 with bit 15 set (179, 180).
+            Assert.Equal(new byte[] { 96, 0, 4, 0 }, block.Skip(62).Take(4).ToArray());
+            Assert.Equal(96, block[76]);
+            Assert.Equal(new byte[] { 81, 0, 2, 0, 40, 0 }, block.Skip(91).Take(6).ToArray());
+            Assert.Equal(2, block[105]);
+            Assert.Equal(81, block[111]);
+            Assert.Equal(4, block[117]);
+            Assert.Equal(8, block[138]);
+            Assert.Equal(new byte[] { 0x16, 0x82 }, block.Skip(179).Take(2).ToArray());
+            Assert.Equal(1, block[217]);
+
+            byte[] shortBlock = new byte[1015];
+            Invoke(null, helper, "IReplacecbbData", shortBlock, card);
+            Assert.All(shortBlock, b => Assert.Equal(0, b));
+        }
+
+        [Fact]
+        public void Hx8066_cbb_block_takes_the_calculated_figures_and_a_short_block_is_left_alone()
+        {
+            Assembly plugin = LoadPlugin("HX8066");
+            ReceiverCard card = Hx8066Card();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos[0].RgbCode = new byte[] { 0, 1, 2, 3 };
+            ((IUpdateCapability)Activator.CreateInstance(plugin.GetType(Hx8066Caculator, true), true)).UpdateCapability<ModuleChipType>(card, 60f);
+            Type builder = plugin.GetType("Chip_HX8066_Pro.Utils.PackageBuilder", true);
+
+            byte[] block = new byte[1016];
+            Invoke(null, builder, "IReplacecbbData", block, card);
+            // Shift units 240 (62, 76), blank units 4 (64, 78, 93, 105), GCLK units 217 (91, 111),
+            // refreshes 73 (141: register 11 holds no valid count), colour codes 0|1<<2|2<<4|3<<6 = 0xE4 (174).
+            Assert.Equal(new byte[] { 240, 0, 4, 0 }, block.Skip(62).Take(4).ToArray());
+            Assert.Equal(new byte[] { 240, 0, 4, 0 }, block.Skip(76).Take(4).ToArray());
+            Assert.Equal(new byte[] { 217, 0, 4, 0 }, block.Skip(91).Take(4).ToArray());
+            Assert.Equal(4, block[105]);
+            Assert.Equal(217, block[111]);
+            Assert.Equal(73, block[141]);
+            Assert.Equal(0xE4, block[174]);
+
+            // A valid count stored in register 11 goes to the block instead.
+            card.ConstData.ChipRegisterGroups[11].Red = 50;
+            Invoke(null, builder, "IReplacecbbData", block, card);
+            Assert.Equal(50, block[141]);
+
+            byte[] shortBlock = new byte[1015];
+            Invoke(null, builder, "IReplacecbbData", shortBlock, card);
+            Assert.All(shortBlock, b => Assert.Equal(0, b));
+        }
+
+        [Fact]
+        public void Hx8066_bad_point_registers_take_the_gains_of_groups_2_to_4_or_the_default()
+        {
+            Type builder = LoadPlugin("HX8066").GetType("Chip_HX8066_Pro.Utils.PackageBuilder", true);
+            MethodInfo rewrite = builder.GetMethod("ApplyBadPointRegisterRewrite");
+
+            RegValueGroup[] normal = Enumerable.Range(0, 16).Select(i => new RegValueGroup()).ToArray();
+            normal[2].VRed = 0x1A5;
+            normal[3].VRed = 7;
+            normal[4].VRed = 63;
+            var rows = (RegValueGroup[])rewrite.Invoke(null, new object[] { normal });
+            // Enable bit 9 with the low 6 bits of each gain: 512|0x25, 512|7, 512|63; then the two fixed rows.
+            Assert.Equal(new uint[] { 549, 519, 575, 0 }, new[] { rows[0].Red, rows[0].Green, rows[0].Blue, rows[0].VRed });
+            Assert.Equal(3076u, rows[1].Red);
+            Assert.Equal(3074u, rows[2].Blue);
+
+            // Fewer than 5 groups: gain 19 (0x213 = 531); none: no table.
+            rows = (RegValueGroup[])rewrite.Invoke(null, new object[] { normal.Take(4).ToArray() });
+            Assert.Equal(531u, rows[0].Red);
+            Assert.Null(rewrite.Invoke(null, new object[] { new RegValueGroup[0] }));
+        }
+
+        [Fact]
+        public void Hx8066_smart_setting_fills_the_driver_defaults_recalculates_at_20_Hz_and_saves_the_scan_count()
+        {
+            Type smart = LoadPlugin("HX8066").GetType("Chip_HX8066_Pro.Utils.SmartSetting", true);
+            MethodInfo fill = smart.GetMethod("FilledModuleInfoToScanBoardProperty");
+
+            Assert.False((bool)fill.Invoke(null, new object[] { new ReceiverCard() }));
+
+            ReceiverCard card = Hx8066Card();
+            Assert.True((bool)fill.Invoke(null, new object[] { card }));
+            Assert.Equal(16, card.VarData.LogicalDataGroupCount);
+            Assert.Equal(5, card.ConstData.CapabilityParam.AddrExtend);
+            // The calculation at 20 Hz replaces the 320 default by the module's 240 shift units and
+            // fits ⌊(125·49896 − 1904)/28176⌋ = 221 refreshes.
+            Assert.Equal(240u, card.ConstData.CapabilityParam.ShiftUnitCount);
+            Assert.Equal(221u, card.ConstData.CapabilityParam.RefNumPerVs);
+            // ScanType − 1 = 15 in bits 5..0 of register 0, every colour.
+            Assert.Equal(15u, card.ConstData.ChipRegisterGroups[0].Red & 0x3F);
+            Assert.Equal(15u, card.ConstData.ChipRegisterGroups[0].VRed & 0x3F);
+
+            ReceiverCard serial = Hx8066Card();
+            serial.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScreenDriverType = ModuleScreenDriverType.SeriseDriver_DataScan;
+            fill.Invoke(null, new object[] { serial });
+            Assert.Equal(32, serial.VarData.LogicalDataGroupCount);
+        }
     }
 }
