@@ -1,6 +1,4 @@
-using ChipCommon.ChipClass;
 using ChipCommon.Interfaces;
-using ChipCommon.QuoteData;
 using Common.Log;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object.ScanBoard;
