@@ -10,7 +10,6 @@ using Common.Params;
 using Common.Public.Enums;
 using GalaSoft.MvvmLight.Messaging;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.Common.Data;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ArrayOfDPChipsSetting;
 using Nova.DMLayer.Object.Cabinet;

@@ -13,7 +13,6 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.SelnoTor.Plugins.ChipCommon.Interfaces;
 using Nova.SampleFrameWork.UI.Wpf.Controls;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ChipCommon.Attributes;
-using ChipCommon.ConstDefine;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
 using Common.Params;

@@ -87,7 +87,7 @@ namespace Chip_SM16380SK_Pro.SupportFrequency2_1
             _receiverCard.ConstData.CapabilityParam.GrayDepth = (UInt32)GetGrayDepth(_receiverCard);
             // The UInt16 cast keeps only the low 16 bits, so a negative result such as -1 is
             // stored as 65535.
-            _receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan = (UInt32)(UInt16)GetTotalGclkUnitNumPerScan();
+            _receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan = (UInt16)GetTotalGclkUnitNumPerScan();
             _receiverCard.ConstData.CapabilityParam.TotalUnitCount = (UInt32)GetTotalUnitNumPerSubfield();
             _receiverCard.ConstData.CapabilityParam.BrightEfficiency = GetBrightEfficiency();
             return true;

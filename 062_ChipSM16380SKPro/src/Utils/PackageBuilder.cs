@@ -1,15 +1,10 @@
 using ChipCommon.Helper;
 using ChipCommon.Interfaces;
-using Common.Params.Object;
 using GalaSoft.MvvmLight.Ioc;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
-using Nova.SelnoTor.Plugins.ChipCommon.BusinessProcess.IF;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.SelnoTor.Plugins.ChipCommon.PluginManager;
-using Nova.SelnoTor.Plugins.ChipCommonUI.BusinessProcess;
-using Nova.SILayer.HardwareWrapper.SI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -18,7 +18,6 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.SelnoTor.Plugins.ChipCommon.ModuleConstructions;
 using Nova.SampleFrameWork.UI.Wpf.Controls;
 
 using Chip_MBI5253_ND_Pro.SupportFrequency2_1;

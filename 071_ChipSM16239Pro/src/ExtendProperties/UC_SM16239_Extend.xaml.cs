@@ -6,11 +6,8 @@ using Nova.SampleFrameWork.Utilities;
 using Nova.SelnoTor.Plugins;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
-using Nova.SampleFrameWork.UI.Wpf.Helper;
 using Microsoft.Win32;
-using Nova.SelnoTor.Plugins.ChipsLoader.BIN;
 using Chip_SM16239_Pro.ExtendProperties.Model;
-using NovaLogManager;
 using LangStrResource;
 
 namespace Chip_SM16239_Pro.ExtendProperties

@@ -10,11 +10,9 @@ using Nova.SILayer.HardwareWrapper;
 using Chip_SM16239_Pro.Utils;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;
-using Nova.SelnoTor.Plugins.ChipCommon.Interface;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SampleFrameWork.Common;
 using Common.Log;
-using Nova.DMLayer.Common.Device.Constant;
 using ChipCommon.Interfaces;
 
 namespace Chip_SM16239_Pro.SupportFrequency

@@ -1,4 +1,3 @@
-using Chip_SM16239_Pro.Utils;
 using ChipCommon.Interfaces;
 using Common.Log;
 using Nova.DMLayer.Object.RegValue;
@@ -337,7 +336,7 @@ namespace Chip_SM16239_Pro.SupportFrequency2_1
                 filedRate = 60f;
             }
             // 10^9 / rate is the field period in ns; the preset is scaled by 1000 to match.
-            uint tblankmin = (receiverCard.ConstData.CapabilityParam.BlankOptPreSet) * 1000;
+            uint tblankmin = (uint)(receiverCard.ConstData.CapabilityParam.BlankOptPreSet) * 1000;
             Int32 definedNumberOne = 4;
             Int32 definedNumberTwo = 16;
             Int32 definedNumberThree = 2;

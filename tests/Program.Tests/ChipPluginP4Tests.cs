@@ -1,0 +1,200 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ChipCommon.Interfaces;
+using Nova.DMLayer.Common;
+using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.RegValue;
+using Nova.DMLayer.Object.ScanBoard;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Chip plug-ins of P4 (058 062 067 068 069 071), each built as its own assembly in
+    /// out/Resource/ChipLib/&lt;chip&gt;_Dic and loaded from there the way ChipFactoryHelper loads it.
+    /// </summary>
+    public class ChipPluginP4Tests
+    {
+        private static Assembly LoadPlugin(string chip)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
+            // The folder holds the chip's dll alone: the factory takes its first .dll.
+            string dll = Directory.GetFiles(folder, "*.dll").Single();
+            return Assembly.Load(File.ReadAllBytes(dll));
+        }
+
+        private static IUpdateCapability Caculator(string chip, string typeName)
+        {
+            Type type = LoadPlugin(chip).GetType(typeName);
+            return (IUpdateCapability)Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>
+        /// A card as the reading code makes one: 16 scans, 8-cycle DCLK units, 320 shift units,
+        /// blank preset 4 µs, blank time 32 (4 DCLK units), and <paramref name="groups"/> register groups.
+        /// </summary>
+        private static ReceiverCard Card(int groups = 32)
+        {
+            ReceiverCard card = new ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, groups).Select(i => new RegValueGroup()).ToArray();
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.GclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
+            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
+            card.ConstData.DecodeParamCBB.BlankTime = 32;
+            return card;
+        }
+
+        // ---- 062 SM16380SK ----
+
+        private static IUpdateCapability Sm16380sk() => Caculator("SM16380SK", "Chip_SM16380SK_Pro.SupportFrequency2_1.Chip_SM16380SK_Caculator");
+
+        /// <summary>FreqDivFactorP 1 (÷2), GclkUnitCalcLow 2, CouplingOptimize2 1, GclkNumLines 64, RefreshNum 0 (64), LowGrayHighRef 2.</summary>
+        private static ReceiverCard Sm16380skCard()
+        {
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[0x05].Red = (1u << 5) | 2u;
+            card.ConstData.ChipRegisterGroups[0x19].Red = 1u;
+            card.ConstData.ChipRegisterGroups[0x1A].Red = 64u;
+            card.ConstData.ChipRegisterGroups[0x1F].Red = 2u;
+            return card;
+        }
+
+        [Fact]
+        public void Sm16380sk_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Sm16380sk();
+            ReceiverCard card = Sm16380skCard();
+
+            // Worked by hand: GCLK units per scan ⌈(23·2/2 + 6 + 2)/2⌉ − 1 + 64·4/2 = 15 + 128 = 143;
+            // RefreshNum 0 → 64 refreshes; max gamma 64·256/2 − 1 = 8191 → 13 bits;
+            // per scan ⌊((125·(1000/60 − 0.004 − 0.1)·1000 − 40·8)/64 − 2·8)/16/8 − 4⌋ = ⌊248.56⌋;
+            // per subfield ⌊((125·(1000/60 − 0.1)·1000 − (22 + 320·6)·8)/16 − 16)/128⌋ = ⌊1003.44⌋;
+            // efficiency (256/2)·16·64·8·8/(1000/60·10⁶) = 0.50332.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(320u, figures.ShiftUnitCount);
+            Assert.Equal(143u, figures.GclkCountPerScan);
+            Assert.Equal(64u, figures.RefNumPerVs);
+            Assert.Equal(8191u, figures.MaxGamma);
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(248, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1003u, figures.TotalUnitCount);
+            Assert.Equal(0.50332, figures.BrightEfficiency, 4);
+
+            // At 120 Hz the register figures stay; per scan ⌊121.41⌋, per subfield ⌊494.81⌋, efficiency doubles.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 120f));
+            Assert.Equal(143u, figures.GclkCountPerScan);
+            Assert.Equal(8191u, figures.MaxGamma);
+            Assert.Equal(121, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(494u, figures.TotalUnitCount);
+            Assert.Equal(1.00663, figures.BrightEfficiency, 4);
+        }
+
+        [Fact]
+        public void Sm16380sk_refresh_code_2_gives_32_refreshes_and_half_the_gamma()
+        {
+            ReceiverCard card = Sm16380skCard();
+            card.ConstData.ChipRegisterGroups[0x1E].Red = 2u << 6;
+            Sm16380sk().UpdateCapability<ModuleChipType>(card, 60f);
+            // 32·256/2 − 1 = 4095 → 12 bits.
+            Assert.Equal(32u, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(4095u, card.ConstData.CapabilityParam.MaxGamma);
+            Assert.Equal(12u, card.ConstData.CapabilityParam.GrayDepth);
+        }
+
+        [Fact]
+        public void Sm16380sk_calculator_refuses_a_missing_or_non_positive_frame_rate()
+        {
+            ReceiverCard card = Sm16380skCard();
+            Assert.Equal(false, Sm16380sk().UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(false, Sm16380sk().UpdateCapability<ModuleChipType>(card, 0f));
+            Assert.Equal(false, Sm16380sk().UpdateCapability<ModuleChipType>(card, -60f));
+            Assert.Equal(false, Sm16380sk().UpdateCapability<ModuleChipType>("not a card", 60f));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
+
+        [Fact]
+        public void Sm16380sk_registers_missing_from_the_card_read_as_zero_and_the_gamma_division_is_caught()
+        {
+            // Only 4 register groups: every field the calculator reads (0x05…0x1F) is 0, so
+            // LowGrayHighRef 0 divides by zero: max gamma 0, 12 bits; GCLK units ⌈23·1/2 + 6⌉ − 0 + 0 = 18.
+            ReceiverCard card = Card(4);
+            Assert.Equal(true, Sm16380sk().UpdateCapability<ModuleChipType>(card, 60f));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.MaxGamma);
+            Assert.Equal(12u, card.ConstData.CapabilityParam.GrayDepth);
+            Assert.Equal(18u, card.ConstData.CapabilityParam.GclkCountPerScan);
+        }
+
+        // ---- 071 SM16239 ----
+
+        private static IUpdateCapability Sm16239() => Caculator("SM16239", "Chip_SM16239_Pro.SupportFrequency2_1.Chip_SM16239_Caculator");
+
+        /// <summary>WREG5: ratio code 1 (÷2), gray level 1 (256); WREG6 red n 3, m 2; WREG14 49 (50 refreshes); WREG31 divider 2.</summary>
+        private static ReceiverCard Sm16239Card()
+        {
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[5].Red = (1u << 5) | (1u << 3);
+            card.ConstData.ChipRegisterGroups[6].Red = 0x32;
+            card.ConstData.ChipRegisterGroups[14].Red = 49;
+            card.ConstData.ChipRegisterGroups[31].Red = 2;
+            return card;
+        }
+
+        [Fact]
+        public void Sm16239_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Sm16239();
+            ReceiverCard card = Sm16239Card();
+
+            // Worked by hand: GCLK units per scan = slowest channel ⌈(3 + 2 + 2)/2 + 256/2 + 4⌉ = 136
+            // (green, blue ⌈1 + 128 + 4⌉ = 133); refreshes 49 + 1 = 50; max gamma 50·256/2 − 1 = 6399 → 13 bits;
+            // per scan ⌊((125·(1000/60 − 0.004 − 0.1)·1000 − 40·8)/50 − 16)/16/8 − 4⌋ = ⌊319.31⌋;
+            // per subfield ⌊((125·(1000/60 − 0.1)·1000 − (22 + 320·6)·8)/16 − 16)/128⌋ = ⌊1003.44⌋;
+            // efficiency (256/2)·16·50·8·8/(1000/60·10⁶) = 0.393216.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(136u, figures.GclkCountPerScan);
+            Assert.Equal(50u, figures.RefNumPerVs);
+            Assert.Equal(6399u, figures.MaxGamma);
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(319, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1003u, figures.TotalUnitCount);
+            Assert.Equal(0.393216, figures.BrightEfficiency, 4);
+
+            // At 120 Hz: per scan ⌊156.55⌋, per subfield ⌊494.81⌋, efficiency 0.786432.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 120f));
+            Assert.Equal(136u, figures.GclkCountPerScan);
+            Assert.Equal(156, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(494u, figures.TotalUnitCount);
+            Assert.Equal(0.786432, figures.BrightEfficiency, 4);
+        }
+
+        [Fact]
+        public void Sm16239_calculator_refuses_a_call_without_frame_rate()
+        {
+            ReceiverCard card = Sm16239Card();
+            Assert.Null(Sm16239().UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
+
+        [Fact]
+        public void Sm16239_divider_codes_other_than_2_and_4_divide_by_one()
+        {
+            ReceiverCard card = Sm16239Card();
+            card.ConstData.ChipRegisterGroups[31].Red = 3;
+            Sm16239().UpdateCapability<ModuleChipType>(card, 60f);
+            // 50·256 − 1 = 12799 → 14 bits.
+            Assert.Equal(12799u, card.ConstData.CapabilityParam.MaxGamma);
+            Assert.Equal(14u, card.ConstData.CapabilityParam.GrayDepth);
+        }
+    }
+}
