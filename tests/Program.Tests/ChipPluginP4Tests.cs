@@ -196,5 +196,61 @@ namespace Program.Tests
             Assert.Equal(12799u, card.ConstData.CapabilityParam.MaxGamma);
             Assert.Equal(14u, card.ConstData.CapabilityParam.GrayDepth);
         }
+
+        // ---- 067 MBI5253_ND (calculator written for the part after 062/071) ----
+
+        private static IUpdateCapability Mbi5253nd() => Caculator("MBI5253_ND", "Chip_MBI5253_ND_Pro.SupportFrequency2_1.Chip_MBI5253_ND_Caculator");
+
+        [Fact]
+        public void Mbi5253nd_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Mbi5253nd();
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[0].Red = 1u << 7; // GrayDepth code 1: 13 bit
+
+            // Worked by hand: 256 GCLKs + 4 blank units = 260 per scan; 2^(13−8) = 32 refreshes;
+            // max gamma 2^13 − 1 = 8191; per scan ⌊((125·(1000/60 − 0.004 − 0.1)·1000 − 320)/32 − 16)/128 − 4⌋ = ⌊501.25⌋;
+            // per subfield ⌊1003.44⌋ (as 062); efficiency 256·16·32·8·8/(1000/60·10⁶) = 0.503316.
+            // The capability's third argument (a flag) is passed as it passes it.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f, false));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(13u, figures.GrayDepth);
+            Assert.Equal(260u, figures.GclkCountPerScan);
+            Assert.Equal(32u, figures.RefNumPerVs);
+            Assert.Equal(8191u, figures.MaxGamma);
+            Assert.Equal(501, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1003u, figures.TotalUnitCount);
+            Assert.Equal(0.503316, figures.BrightEfficiency, 4);
+
+            // At 120 Hz: per scan ⌊(1028346.7/32 − 16)/128 − 4⌋ = ⌊246.94⌋, per subfield ⌊494.81⌋, efficiency doubles.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 120f, false));
+            Assert.Equal(260u, figures.GclkCountPerScan);
+            Assert.Equal(246, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(494u, figures.TotalUnitCount);
+            Assert.Equal(1.006633, figures.BrightEfficiency, 4);
+        }
+
+        [Fact]
+        public void Mbi5253nd_refresh_multipliers_and_gclk_multiplier_come_from_the_registers()
+        {
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[0].Red = 1u << 6;   // GclkMultiplier: 512 GCLKs; GrayDepth code 0: 14 bit
+            card.ConstData.ChipRegisterGroups[1].Red = 1u << 10;  // RefershMult code 1: ×2
+            card.ConstData.ChipRegisterGroups[1].Blue = 1u << 7;  // NTimesRefreshFun 1 + 1: ×2
+            Mbi5253nd().UpdateCapability<ModuleChipType>(card, 60f);
+            // 2^(14−8)·2·2 = 256 refreshes; 512 + 4 = 516 GCLK units; 16383.
+            Assert.Equal(256u, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(516u, card.ConstData.CapabilityParam.GclkCountPerScan);
+            Assert.Equal(16383u, card.ConstData.CapabilityParam.MaxGamma);
+        }
+
+        [Fact]
+        public void Mbi5253nd_calculator_refuses_a_missing_or_non_positive_frame_rate()
+        {
+            ReceiverCard card = Card();
+            Assert.Equal(false, Mbi5253nd().UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(false, Mbi5253nd().UpdateCapability<ModuleChipType>(card, 0f, false));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
     }
 }

@@ -35,5 +35,11 @@ namespace Nova.DMLayer.Object.CapabilityParam
 
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
+
+        /// <summary>Chip timing extras some drivers keep on the card (MBI5253: TMBI515xDhT, and the
+        /// GCLK extend cycle count / sequence as the gradual-transition optimisation high/low).</summary>
+        public uint LowAshCompensationOne { get; set; }
+        public uint GradualTransitionOptimizationH { get; set; }
+        public uint GradualTransitionOptimizationL { get; set; }
     }
 }

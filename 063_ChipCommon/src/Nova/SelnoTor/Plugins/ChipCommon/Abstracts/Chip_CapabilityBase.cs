@@ -285,5 +285,27 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
         public virtual void UpdateGrayDepthWith18BitCallBack(string realGrayDepth, string grayDepthWith18Bit)
         {
         }
+
+        /// <summary>The card's chip register groups copied into this capability's registers
+        /// (red, green, blue, virtual red), for a card whose register set is shared with the chip.</summary>
+        public virtual void SyncRegisterData()
+        {
+            var groups = _receiverCard?.ConstData?.ChipRegisterGroups;
+            if (groups == null || Registers == null)
+            {
+                return;
+            }
+            for (int i = 0; i < Registers.Count && i < groups.Length; i++)
+            {
+                if (Registers[i] == null || groups[i] == null)
+                {
+                    continue;
+                }
+                Registers[i].R = groups[i].Red;
+                Registers[i].G = groups[i].Green;
+                Registers[i].B = groups[i].Blue;
+                Registers[i].V = groups[i].VRed;
+            }
+        }
     }
 }
