@@ -252,5 +252,22 @@ namespace Program.Tests
             Assert.Equal(false, Mbi5253nd().UpdateCapability<ModuleChipType>(card, 0f, false));
             Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
         }
+
+        // ---- Loading, as the program loads the plug-ins ----
+
+        [Fact]
+        public void P4_plugin_folders_are_found_by_the_factory_and_067_offers_its_V2_1_class()
+        {
+            Assert.True(ChipCommon.Factory.ChipFactoryHelper.IsChipExists("SM16380SK", 0, false));
+            Assert.True(ChipCommon.Factory.ChipFactoryHelper.IsChipExists("SM16239", 0, false));
+            Assert.True(ChipCommon.Factory.ChipFactoryHelper.IsChipExists("MBI5253_ND", 0, false));
+
+            // The factory picks the class by its [ChipPlugin] version: 067's plug-in answers V2.1 only.
+            Assembly mbi5253 = LoadPlugin("MBI5253_ND");
+            Type chip = ChipCommon.Factory.ChipFactoryHelper.RetrunFrequency(mbi5253, Common.Public.Enums.FreVerionEnum.Ver_V2_1, null);
+            Assert.Equal("Chip_MBI5253_ND_Pro.SupportFrequency.Chip_MBI5253_ND", chip?.FullName);
+            Assert.True(typeof(ChipCommon.Interfaces.IChipCommon).IsAssignableFrom(chip));
+            Assert.Null(ChipCommon.Factory.ChipFactoryHelper.RetrunFrequency(mbi5253, Common.Public.Enums.FreVerionEnum.Ver_V3_1, null));
+        }
     }
 }
