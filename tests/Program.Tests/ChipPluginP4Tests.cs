@@ -268,6 +268,76 @@ namespace Program.Tests
             Assert.Equal("Chip_MBI5253_ND_Pro.SupportFrequency.Chip_MBI5253_ND", chip?.FullName);
             Assert.True(typeof(ChipCommon.Interfaces.IChipCommon).IsAssignableFrom(chip));
             Assert.Null(ChipCommon.Factory.ChipFactoryHelper.RetrunFrequency(mbi5253, Common.Public.Enums.FreVerionEnum.Ver_V3_1, null));
+
+            // 069's folder: its 2.1 class for V2.1.
+            Assert.True(ChipCommon.Factory.ChipFactoryHelper.IsChipExists("MBI5264_ND", 0, false));
+            Type mbi5264 = ChipCommon.Factory.ChipFactoryHelper.RetrunFrequency(LoadPlugin("MBI5264_ND"), Common.Public.Enums.FreVerionEnum.Ver_V2_1, null);
+            Assert.Equal("Chip_MBI5264_Pro.SupportFrequency2_1.Chip_MBI5264_ND", mbi5264?.FullName);
+        }
+
+        // ---- 069 MBI5264_ND (calculator written for the part's capability) ----
+
+        private static IUpdateCapability Mbi5264nd() => Caculator("MBI5264_ND", "Chip_MBI5264_Pro.SupportFrequency2_1.Chip_MBI5264_ND_Caculator");
+
+        /// <summary>Grey depth 16 − 2·(group 1 bit 14) = 14; PLL M 24, N 4, DIV code 3 (÷1): GCLK (125/8)·24/4 = 93.75 MHz.</summary>
+        private static ReceiverCard Mbi5264ndCard()
+        {
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[1].Red = 1u << 14;
+            card.ConstData.ChipRegisterGroups[12].Red = (24u << 7) | (4u << 2) | 3u;
+            return card;
+        }
+
+        [Fact]
+        public void Mbi5264nd_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
+        {
+            IUpdateCapability caculator = Mbi5264nd();
+            ReceiverCard card = Mbi5264ndCard();
+
+            // Worked by hand: 2^(14−6) = 256 GCLKs per scan; refreshes ⌊(1000/60 − 0.004 − 0.1)·10⁶ ns · 93.75/1000
+            // / (16·256)⌋ = ⌊379.09⌋; max gamma 2^14 − 1; per scan ⌊((2070333.3 − 320)/379 − 16)/128 − 4⌋ = ⌊38.55⌋;
+            // per subfield ⌊1003.44⌋ (as 062); efficiency 379·16·256/(16666.67·93.75) = 0.993526.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f, false));
+            var figures = card.ConstData.CapabilityParam;
+            Assert.Equal(14u, figures.GrayDepth);
+            Assert.Equal(256u, figures.GclkCountPerScan);
+            Assert.Equal(379u, figures.RefNumPerVs);
+            Assert.Equal(16383u, figures.MaxGamma);
+            Assert.Equal(38, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1003u, figures.TotalUnitCount);
+            Assert.Equal(0.993526, figures.BrightEfficiency, 4);
+
+            // At 120 Hz: ⌊8.229333·10⁶·0.09375/4096⌋ = ⌊188.35⌋ refreshes; per scan ⌊(1028346.7/188 − 16)/128 − 4⌋ = ⌊38.61⌋;
+            // per subfield ⌊494.81⌋; efficiency 188·4096/(8333.33·93.75) = 0.985661.
+            Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 120f, false));
+            Assert.Equal(188u, figures.RefNumPerVs);
+            Assert.Equal(38, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(494u, figures.TotalUnitCount);
+            Assert.Equal(0.985661, figures.BrightEfficiency, 4);
+        }
+
+        [Fact]
+        public void Mbi5264nd_extreme_pixel_mode_adds_a_grey_bit_and_the_divider_slows_the_gclk()
+        {
+            ReceiverCard card = Mbi5264ndCard();
+            card.ConstData.ChipRegisterGroups[7].Red = 1u << 15;  // extreme pixels: 14 bit shows as 15
+            card.ConstData.ChipRegisterGroups[7].Blue = 4u;       // 4 added GCLKs
+            card.ConstData.ChipRegisterGroups[12].Red = (24u << 7) | (4u << 2) | 2u; // DIV 2: 46.875 MHz
+            Mbi5264nd().UpdateCapability<ModuleChipType>(card, 60f);
+            // 2^(15−6) + 4 = 516 GCLKs; ⌊16562666.7·0.046875/(16·516)⌋ = ⌊94.04⌋ refreshes; 2^15 − 1.
+            Assert.Equal(15u, card.ConstData.CapabilityParam.GrayDepth);
+            Assert.Equal(516u, card.ConstData.CapabilityParam.GclkCountPerScan);
+            Assert.Equal(94u, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(32767u, card.ConstData.CapabilityParam.MaxGamma);
+        }
+
+        [Fact]
+        public void Mbi5264nd_calculator_refuses_a_missing_or_non_positive_frame_rate()
+        {
+            ReceiverCard card = Mbi5264ndCard();
+            Assert.Equal(false, Mbi5264nd().UpdateCapability<ModuleChipType>(card));
+            Assert.Equal(false, Mbi5264nd().UpdateCapability<ModuleChipType>(card, -1f, false));
+            Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
         }
     }
 }

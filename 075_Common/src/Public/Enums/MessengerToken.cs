@@ -10,5 +10,8 @@ namespace Common.Public.Enums
 
         /// <summary>The controller's frame rate changed (payload: the new rate, a double).</summary>
         public const string UpdateControllerFrameRateToken = "UpdateControllerFrameRateToken";
+
+        /// <summary>A capability parameter that moves the refresh end (the DCLK clock) changed (payload: the ReceiverParamEnum).</summary>
+        public const string RefreshEndChanged = "RefreshEndChanged";
     }
 }

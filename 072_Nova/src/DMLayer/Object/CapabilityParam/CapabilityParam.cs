@@ -41,5 +41,14 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public uint LowAshCompensationOne { get; set; }
         public uint GradualTransitionOptimizationH { get; set; }
         public uint GradualTransitionOptimizationL { get; set; }
+
+        /// <summary>MBI5264 (069): subfields per refresh, DCLK high-time ratio (%), GCLK PLL M, N and
+        /// divider, and the GCLK frequency they give (MHz).</summary>
+        public uint SubFields { get; set; }
+        public uint DclkHighRatio { get; set; }
+        public byte GclkFreqM { get; set; }
+        public byte GclkFreqN { get; set; }
+        public byte GclkFreqDIV { get; set; }
+        public float TargetGclk { get; set; }
     }
 }

@@ -4,7 +4,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
     /// A row of a chip's PLL table: the clock ratio R it gives and the register values P, M, N
     /// that produce it (a capability looks the chosen ratio up to set P, M, N).
     /// </summary>
-    public struct PMNRStruct
+    public class PMNRStruct
     {
         public float R { get; set; }
 
@@ -13,5 +13,8 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         public byte M { get; set; }
 
         public byte N { get; set; }
+
+        /// <summary>Output divider of the PLL row (069: GCLK = DCLK·M/(N·DIV)).</summary>
+        public int DIV { get; set; }
     }
 }

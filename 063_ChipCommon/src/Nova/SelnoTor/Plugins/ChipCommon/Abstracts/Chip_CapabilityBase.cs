@@ -307,5 +307,38 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 Registers[i].V = groups[i].VRed;
             }
         }
+
+        /// <summary>
+        /// A capability parameter finished changing: the parameter is sent to whoever listens on
+        /// the token (MvvmLight Messenger; no token: the parameter's own listeners).
+        /// </summary>
+        protected virtual void CapParamChangeComplete(global::ChipCommon.Enums.ReceiverParamEnum param = default, string token = null)
+        {
+            if (token == null)
+            {
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(param);
+            }
+            else
+            {
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(param, token);
+            }
+        }
+
+        /// <summary>
+        /// DCLK phases for a DCLK item (its key is the divider of the base clock): 0 .. min(key − 1,
+        /// maxPhase). The phase is clamped into the list, and its property is raised when that moves it.
+        /// </summary>
+        protected ObservableCollection<int> BuildDclkPhaseItems(KeyAndValue dclk, int maxPhase, ref int phase, string phasePropertyName)
+        {
+            int last = Math.Min((dclk?.Key ?? 1) - 1, maxPhase);
+            var items = new ObservableCollection<int>(Enumerable.Range(0, Math.Max(last, 0) + 1));
+            int clamped = Math.Max(0, Math.Min(phase, items[items.Count - 1]));
+            if (clamped != phase)
+            {
+                phase = clamped;
+                RaisePropertyChanged(phasePropertyName);
+            }
+            return items;
+        }
     }
 }
