@@ -2939,6 +2939,15 @@ namespace Chip_SM16239_Pro.ExtendProperties
             }
         }
 
+        /// <summary>
+        /// IUCPropertyNotify: the view's values come from the registers (SetAllRegisterToNormalMode)
+        /// when the card's parameters are loaded, so a card read needs nothing more here (as the
+        /// sibling view models of 030, 062 and 067).
+        /// </summary>
+        public void UpdateDataFromRecvcard()
+        {
+        }
+
         public void SetAllRegisterToNormalMode(List<Register>? registers)
         {
             if (!(registers?.Count > 0))
