@@ -17,7 +17,23 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginP4Tests
     {
+        private static readonly System.Collections.Generic.Dictionary<string, Assembly> Loaded = new System.Collections.Generic.Dictionary<string, Assembly>();
+
+        /// <summary>The chip's plug-in assembly, loaded once (as the factory keeps what it loaded).</summary>
         private static Assembly LoadPlugin(string chip)
+        {
+            lock (Loaded)
+            {
+                if (!Loaded.TryGetValue(chip, out Assembly assembly))
+                {
+                    assembly = LoadPluginFromFolder(chip);
+                    Loaded[chip] = assembly;
+                }
+                return assembly;
+            }
+        }
+
+        private static Assembly LoadPluginFromFolder(string chip)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
