@@ -39,5 +39,20 @@ namespace Nova.DMLayer.Object.CapabilityParam
         /// <summary>OE extension per scan and per refresh (scan P615 cards), in GCLK units.</summary>
         public ushort OeScanExternTime { get; set; }
         public ushort OeRefExternTime { get; set; }
+
+        /// <summary>Chip timing extras some drivers keep on the card (MBI5253: TMBI515xDhT, and the
+        /// GCLK extend cycle count / sequence as the gradual-transition optimisation high/low).</summary>
+        public uint LowAshCompensationOne { get; set; }
+        public uint GradualTransitionOptimizationH { get; set; }
+        public uint GradualTransitionOptimizationL { get; set; }
+
+        /// <summary>MBI5264 (069): subfields per refresh, DCLK high-time ratio (%), GCLK PLL M, N and
+        /// divider, and the GCLK frequency they give (MHz).</summary>
+        public uint SubFields { get; set; }
+        public uint DclkHighRatio { get; set; }
+        public byte GclkFreqM { get; set; }
+        public byte GclkFreqN { get; set; }
+        public byte GclkFreqDIV { get; set; }
+        public float TargetGclk { get; set; }
     }
 }
