@@ -600,7 +600,7 @@ namespace Chip_MBI5264_Pro.SupportFrequency2_1
             if (receiver.ConstData == null || DclkClock == null || Registers == null || Registers.Count <= 0)
                 return;
 
-            receiver.ConstData.CapabilityParam.DclkUnitCycle = DclkClock?.Key ?? 0;
+            receiver.ConstData.CapabilityParam.DclkUnitCycle = (uint)(DclkClock?.Key ?? 0);
             // The DCLK key is the divisor of 125 MHz and goes into the 8-bit field 14..7 of group
             // 0.
             WriteRegisterHelper.WriteReceiverRegister(receiver, RGBType.Green, 0, 14, 7, (uint)(DclkClock?.Key ?? 0));
@@ -777,7 +777,7 @@ namespace Chip_MBI5264_Pro.SupportFrequency2_1
             GclkClock = GetGclkRate();
             // This copy runs after the calculator, so GclkUnitCycle always ends equal to
             // DclkUnitCycle.
-            receiverConstData.CapabilityParam.GclkUnitCycle = (uint)receiverConstData.CapabilityParam.DclkUnitCycle;
+            receiverConstData.CapabilityParam.GclkUnitCycle = receiverConstData.CapabilityParam.DclkUnitCycle;
 
             ParamsValidation();
             UpdateGrayDepthWith18Bit("GrayDepth", "GrayDepth18Bit");
@@ -1379,7 +1379,7 @@ namespace Chip_MBI5264_Pro.SupportFrequency2_1
             }
             try
             {
-                UInt32 fDclk = (UInt32)receiverConstData.CapabilityParam.DclkUnitCycle;
+                UInt32 fDclk = receiverConstData.CapabilityParam.DclkUnitCycle;
                 // This reads the receiver card's group 12 Red values, not Registers, so it
                 // reflects what was last written to the card.
                 byte GclkM = (byte)UIntOperation.GetBitsValue(receiverConstData.ChipRegisterGroups[12].Red, 13, 7);

@@ -938,7 +938,7 @@ public class Chip_MBI5253_ND_Capability : Chip_CapabilityBase
             return;
         }
 
-        this._receiverCard.ConstData.CapabilityParam.DclkUnitCycle = this.DclkClock.Key;
+        this._receiverCard.ConstData.CapabilityParam.DclkUnitCycle = (uint)this.DclkClock.Key;
     }
 
     private void SaveDclkPhase()

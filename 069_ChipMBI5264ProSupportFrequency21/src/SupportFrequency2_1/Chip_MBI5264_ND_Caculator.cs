@@ -61,7 +61,7 @@ namespace Chip_MBI5264_Pro.SupportFrequency2_1
             _fieldWaitTime = 100 * 0.001F; // 100 µs, in ms
             _fieldPeriod = 1000 / vsFreq;   // ms
             _scanCount = (int)receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType;
-            _dclkUnitCycle = receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
+            _dclkUnitCycle = (int)receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
             _blackingTime = (int)Math.Ceiling((double)receiverCard.ConstData.DecodeParamCBB.BlankTime / _dclkUnitCycle);
         }
 
