@@ -10,35 +10,17 @@ using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
-using Nova.Net.Mail.MailSender;
 using Nova.Lct.Framework.Common;
 using Nova.Windows.Forms;
 using System.Collections;
-using Nova.Monitoring.Common;
-using Nova.Monitoring.Common.ShenceData;
-using SyveTra.GigabitSystem.CloudServerManager;
-using SyveTra.GigabitSystem.MonitorClientManager;
-using SyveTra.GigabitSystem.Common.MonitorClientManager;
-using SyveTra.GigabitSystem.ModuleCabinetControl;
 using Newtonsoft.Json;
-using SyveTra.GigabitSystem.SupperDisplayConstruct;
-using SyveTra.GigabitSystem.ConfigDisplay;
-using SyveTra.GigabitSystem.SystemConfig;
-using SyveTra.GigabitSystem.ProtocolEnum;
-using Nova.GigabitController.NovaLcConstruct;
 using Nova.FuncCard.UI;
-using SyveTra.GigabitSystem.FlashRunInfoDisplay;
-using Nova.Lct.Common;
-using NcpManager;
 using Nova.GigabitController;
-using SyveTra.FloorTileScreen.Common;
 using System.Drawing;
-using SyveTra.GigabitSystem.DisplayAdjustment;
-using SyveTra.GigabitSystem.DHCPServer;
-using SyveTra.GigabitSystem.LoadProgramsControl;
-using SyveTra.GigabitSystem.CommunicationMessageForm;
 using Newtonsoft.Json.Linq;
 using SyveTra.GigabitSystem.UI;
+using SyveTra.GigabitSystem.MonitorClientManager;
+using Commom.Helper;
 
 namespace Nova.GigabitController
 {

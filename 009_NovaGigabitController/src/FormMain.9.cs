@@ -1,18 +1,14 @@
 using Nova.Equipment.Protocol.TGProtocol;
-using Nova.IO.Port;
-using SyveTra.GigabitSystem;
 using SyveTra.GigabitSystem.ChipMaker;
-using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
-using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor.SI.MarsServiceCommunication;
-using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 using System;
 using System.Collections;
@@ -22,6 +18,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SyveTra.GigabitSystem.MonitorClientManager;
  
 namespace Nova.GigabitController
 {

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Common.Public.Enums;
+using GalaSoft.MvvmLight.Messaging;
 using SI.ControllerMode.Equipment;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
 using ThirdGenProtocolLib;
 using XController;
+using XCenterPush;
 using Xunit;
 
 namespace Program.Tests
@@ -137,6 +141,58 @@ namespace Program.Tests
         {
             Assert.True(XxControllerHwController.Instance.GetHwVersion(XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip)));
             Assert.Equal(SI.ControllerMode.EquipmentConnectionMode.MX, XxDeviceInfoManagerService.Instance.GetDeviceInfo(ControllerFixture.Ip).ConnectionMode);
+        }
+
+        [Fact]
+        public void CabinetController_ReadsTheCabinetListAndBaseInfo()
+        {
+            List<JsonCabinetInfo> cabinets = XxControllerCabinetController.Instance.GetCabinet(ControllerFixture.Ip);
+            List<JsonCabinetBasicProp> baseInfo = XxControllerCabinetController.Instance.GetCabinetBaseinfo(ControllerFixture.Ip);
+
+            Assert.Equal(new ulong[] { 1, 2 }, cabinets.Select(c => c.ID));
+            Assert.Equal(1u, cabinets[1].Index);
+            Assert.Equal(new ulong[] { 1, 2 }, baseInfo.Select(c => c.Id));
+            Assert.Null(XxControllerCabinetController.Instance.GetCabinet("127.0.0.2"));
+        }
+
+        [Fact]
+        public void CabinetController_ReadsTheDisplayParams()
+        {
+            Assert.Equal(2, XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>(ControllerFixture.Ip, UrlsConstants.DisplayParams).Count);
+            Assert.Null(XxControllerCabinetController.Instance.RequestGet<List<XServerDisplayParams>>("127.0.0.2", UrlsConstants.DisplayParams));
+        }
+
+        [Fact]
+        public void Listener_PassesThePushedFrameRateOn()
+        {
+            double? rate = null;
+            var received = new System.Threading.ManualResetEventSlim();
+            var owner = new object();
+            Messenger.Default.Register<double>(owner, MessengerToken.UpdateControllerFrameRateToken, value => { rate = value; received.Set(); });
+            // 19160: the listener's port outside the X-Center edition.
+            using (var push = new PushServer(NetworkLayerSettings.XCenterHost, 19160))
+            {
+                push.Start();
+                var listener = new XxControllerListener();
+                try
+                {
+                    listener.StartListener();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (push.ClientCount == 0 && watch.ElapsedMilliseconds < 10000)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+                    push.Push("{\"deviceKey\":\"127.0.0.1:1\",\"data\":{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":60}]}}}");
+
+                    Assert.True(received.Wait(10000));
+                    Assert.Equal(60.0, rate);
+                }
+                finally
+                {
+                    listener.ForceDisconnect();
+                    Messenger.Default.Unregister(owner);
+                }
+            }
         }
 
         [Fact]

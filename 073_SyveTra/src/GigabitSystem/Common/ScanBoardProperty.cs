@@ -142,9 +142,10 @@ namespace SyveTra.GigabitSystem.Common
 
         public int PointNumberPerDriver { get; set; }
 
-        public int GrayDepth { get; set; }
+        public byte GrayDepth { get; set; }
 
-        public int RefNumPerVs { get; set; }
+        /// <summary>Refreshes per frame (a field: the capability classes compute it in place by ref).</summary>
+        public int RefNumPerVs;
 
         public int BlankUnitNumPerScan { get; set; }
 
@@ -160,7 +161,7 @@ namespace SyveTra.GigabitSystem.Common
 
         public int LightTime { get; set; }
 
-        public int DclkUnitCycle { get; set; }
+        public byte DclkUnitCycle { get; set; }
 
         public int DclkPhase { get; set; }
 
@@ -245,7 +246,7 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>A new decoder part of the decode type, from the [NeedReflect] decoder classes; null when none serves it.</summary>
         public static DecodeChipParamBase GetDecodeChipParamByDecodeType(DecodeType decodeType)
         {
-            return ChipDataMaker.Create<DecodeChipParamBase>(p => p.DecType == decodeType);
+            return ChipDataMaker.Create<DecodeChipParamBase>(p => p.DecodeChipType == decodeType);
         }
 
         /// <summary>
@@ -299,7 +300,7 @@ namespace SyveTra.GigabitSystem.Common
             {
                 ChipPropey.CopyTo(des.ChipPropey);
             }
-            des.DecodeChipParamExtendProp = DecodeChipParamExtendProp;
+            des.DecodeChipParamExtendProp = DecodeChipParamExtendProp == null ? null : (DecodeChipParamBase)DecodeChipParamExtendProp.Clone();
             des.ChipAutoAdjustRefreshRateParam = ChipAutoAdjustRefreshRateParam;
             des.DriverFucntion = DriverFucntion;
             des.GammaValue = GammaValue;
@@ -394,6 +395,21 @@ namespace SyveTra.GigabitSystem.Common
             des.LowGrayQuery = LowGrayQuery;
             des.SubFieldPart = LEDModuleProperty.Copy(SubFieldPart);
             des.ColorMatrix = ColorMatrix == null ? null : (int[])ColorMatrix.Clone();
+            des.DecodeParamCBB = DecodeParamCBB;
+            des.EliminateMode = EliminateMode;
+            des.EliminatePotential = EliminatePotential;
+            des.IsEnableTranCntNum = IsEnableTranCntNum;
+            des.M1TranCntNum = M1TranCntNum;
+            des.M2TranCntNum = M2TranCntNum;
+            des.MaxGammaValue = MaxGammaValue;
+            des.DrivedDclkMode = DrivedDclkMode;
+            des.DrivedDclkModeContinuation = DrivedDclkModeContinuation;
+            des.Enable18BitModel = Enable18BitModel;
+            des.GclkFreqP = GclkFreqP;
+            des.GclkFreqM = GclkFreqM;
+            des.GclkFreqN = GclkFreqN;
+            des.IsSymmetricalOutputMode = IsSymmetricalOutputMode;
+            des.IsOpenClearBlankLine = IsOpenClearBlankLine;
         }
 
         public object Clone()
@@ -402,5 +418,45 @@ namespace SyveTra.GigabitSystem.Common
             CopyTo(copy);
             return copy;
         }
+    
+        /// <summary>Timing and decode-RAM registers of the decoder chip (its GetDecodeRamTable fills them).</summary>
+        public DecodeParamCBBInfo DecodeParamCBB { get; set; } = new DecodeParamCBBInfo();
+    
+        /// <summary>Ghost-elimination mode of the decoder (0-3, bits 3..2 of byte 398).</summary>
+        public int EliminateMode { get; set; }
+
+        /// <summary>Ghost-elimination potential of the decoder (0-3, bits 1..0 of byte 398).</summary>
+        public int EliminatePotential { get; set; }
+    
+        /// <summary>Whether the card uses the transfer counts M1 and M2 of its PWM chip.</summary>
+        public bool IsEnableTranCntNum { get; set; }
+
+        public int M1TranCntNum { get; set; }
+
+        public int M2TranCntNum { get; set; }
+
+        /// <summary>Highest gamma value the chip's gray clocks allow (at most 16383).</summary>
+        public int MaxGammaValue { get; set; }
+
+        /// <summary>DCLK mode the driver chip needs, and whether it continues between scans.</summary>
+        public byte DrivedDclkMode { get; set; }
+
+        public byte DrivedDclkModeContinuation { get; set; }
+    
+        /// <summary>Whether the card shows 18-bit colour (two more gray bits).</summary>
+        public bool Enable18BitModel { get; set; }
+    
+        /// <summary>Gray-clock divider P, M, N of a PWM chip (gray clock = P / (M * N) of the base clock).</summary>
+        public byte GclkFreqP { get; set; }
+
+        public byte GclkFreqM { get; set; }
+
+        public byte GclkFreqN { get; set; }
+    
+        /// <summary>Whether the card outputs the data symmetrically (the chain split in two halves).</summary>
+        public bool IsSymmetricalOutputMode { get; set; }
+
+        /// <summary>Whether blank-line clearing is on (shortens the wait at the frame's end).</summary>
+        public bool IsOpenClearBlankLine { get; set; }
     }
 }

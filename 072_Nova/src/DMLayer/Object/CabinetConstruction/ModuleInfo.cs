@@ -86,14 +86,18 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int OffsetY { get; set; }
         public byte PixelCols { get; set; }
         public byte PixelRows { get; set; }
-        public byte[] RgbCode { get; set; }
         public byte[] RowsCtrlByDataGroup { get; set; }
         public byte[] ScanABCDCode { get; set; }
-        public byte SerialColorNum { get; set; }
         public byte SerialDotsNumPerColor { get; set; }
         public byte[] SerialRGBCode { get; set; }
         public byte[] StartPositionOfDataGroup { get; set; }
         public byte VirtualMode { get; set; }
         public byte[] VirtualModeRGB { get; set; }
+
+        /// <summary>Colours shifted in series on one output of the driver board (0 when not serial).</summary>
+        public byte SerialColorNum { get; set; }
+
+        /// <summary>Colour code of each driver output of the module (R, G, B, V order; 2 bits each in the chip blocks).</summary>
+        public byte[] RgbCode { get; set; }
     }
 }

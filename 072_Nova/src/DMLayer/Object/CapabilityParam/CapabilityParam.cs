@@ -5,7 +5,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
     public class CapabilityParam
     {
         /// <summary>DCLK (data clock) period in units of the card's base clock.</summary>
-        public int DclkUnitCycle { get; set; }
+        public uint DclkUnitCycle { get; set; }
 
         /// <summary>DCLK high time and phase, in base-clock units.</summary>
         public uint DclkHigh { get; set; }
@@ -36,6 +36,25 @@ namespace Nova.DMLayer.Object.CapabilityParam
         /// <summary>Blanking preset before each frame, in µs.</summary>
         public ushort BlankOptPreSet { get; set; }
 
+        /// <summary>OE extension per scan and per refresh (scan P615 cards), in GCLK units.</summary>
+        public ushort OeScanExternTime { get; set; }
+        public ushort OeRefExternTime { get; set; }
+
+        /// <summary>Chip timing extras some drivers keep on the card (MBI5253: TMBI515xDhT, and the
+        /// GCLK extend cycle count / sequence as the gradual-transition optimisation high/low).</summary>
+        public uint LowAshCompensationOne { get; set; }
+        public uint GradualTransitionOptimizationH { get; set; }
+        public uint GradualTransitionOptimizationL { get; set; }
+
+        /// <summary>MBI5264 (069): subfields per refresh, DCLK high-time ratio (%), GCLK PLL M, N and
+        /// divider, and the GCLK frequency they give (MHz).</summary>
+        public uint SubFields { get; set; }
+        public uint DclkHighRatio { get; set; }
+        public byte GclkFreqM { get; set; }
+        public byte GclkFreqN { get; set; }
+        public byte GclkFreqDIV { get; set; }
+        public float TargetGclk { get; set; }
+
         // The card-side timing fields ReceiverCardOperate packs into and reads from the 0x02 block
         // (byte offsets there); the chip plug-ins fill them from their calculators.
         public byte AddrExtendData { get; set; }
@@ -52,7 +71,6 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public byte DataRGBCode { get; set; }
         public byte DataTimeLatHighNum { get; set; }
         public byte DataTimeLatStartPosit { get; set; }
-        public uint DclkHighRatio { get; set; }
         public byte Driver24BitEn { get; set; }
         public GrayModeType GrayModeType { get; set; }
         public byte ICNumber { get; set; }
@@ -60,7 +78,6 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public bool IsOpenLowAshCompensation { get; set; }
         public uint LightTime { get; set; }
         public byte LightTimeRation { get; set; }
-        public uint LowAshCompensationOne { get; set; }
         public uint LowAshCompensationTwo { get; set; }
         public byte LowLatencyEn { get; set; }
         public uint M1TranCount { get; set; }
@@ -68,8 +85,6 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public bool MBI515xResetEn { get; set; }
         public uint Mbi515xDhT { get; set; }
         public byte OeOptExternTimeUnit { get; set; }
-        public ushort OeRefExternTime { get; set; }
-        public ushort OeScanExternTime { get; set; }
         public byte OeTimeRamStartSourceSel { get; set; }
         public byte ParallelMode { get; set; }
         public uint RowChangePoint { get; set; }
@@ -78,8 +93,6 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public byte SdiRxSampleModeCtrl1 { get; set; }
         public byte SdiRxSampleModeCtrl2 { get; set; }
         public byte[] SubFieldPart { get; set; }
-        public byte SubFields { get; set; }
         public byte TDclkFreMin { get; set; }
-        public int TargetGclk { get; set; }
     }
 }
