@@ -1,0 +1,4 @@
+namespace SyveTra.GigabitSystem.UI
+{
+    public delegate void EnterAdvancedConfigModeEventHandler(object sender, EnterAdvancedConfigModeEventArgs args);
+}
