@@ -18,7 +18,6 @@ using Nova.Windows.Forms;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Log;
 using Nova.Control;
-using SyveTra.GigabitSystem.DisplayPointDetector;
 
 namespace Nova.GigabitController
 {

@@ -25,7 +25,6 @@ using SyveTra.GigabitSystem.Log;
 using static SyveTra.GigabitSystem.UI.FrmCloudKey;
 using static SyveTra.GigabitSystem.UI.FrmShowAIScreenData;
 using Nova.Drawing;
-using LoginWithMonitorServer;
 using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
 #endregion

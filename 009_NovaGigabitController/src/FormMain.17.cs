@@ -7,7 +7,6 @@ using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.Message.Client;
 
-using Nova.LCTTest.Engine;
 
 namespace Nova.GigabitController
 {

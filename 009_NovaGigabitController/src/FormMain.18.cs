@@ -9,7 +9,6 @@ using Nova.Lct.Framework.Common;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.LEDScreenConfig;
 using SyveTra.GigabitSystem.UI;
-using QuicklyAdjustLines = SyveTra.GigabitSystem.UI.QuicklyAdjustLines;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.Message.Client;
 using SyveTra.GigabitSystem.SystemConfig;

@@ -11,6 +11,7 @@ using System.Timers;
 using System.Diagnostics.Eventing.Reader;
 
 using Nova.Windows.Forms;
+using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;
 
 using SyveTra.GigabitSystem.ChipMaker;

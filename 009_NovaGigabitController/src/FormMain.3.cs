@@ -16,7 +16,6 @@ using SyveTra.GigabitSystem.Log;
 using System.Diagnostics;
 using P_200_Type = System.UInt16; //3.1.17 add
 using Nova.Lct.Framework.Global;
-using Nova.LCTTest.Engine;
 using MonitorClientManager = SyveTra.GigabitSystem.MonitorClientManager;
 using CustomMessageBox = Nova.Windows.Forms.CustomMessageBox;
 using MessageBoxIconType = Nova.Windows.Forms.MessageBoxIconType;

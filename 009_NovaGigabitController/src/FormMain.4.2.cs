@@ -12,6 +12,7 @@ using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 
 namespace Nova.GigabitController

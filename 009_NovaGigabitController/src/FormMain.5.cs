@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using SyveTra.GigabitSystem.CombineDisplayFileWatcher;
 using System.Net.NetworkInformation;
 using System.Configuration;
 using SyveTra.GigabitSystem.Log;

@@ -18,6 +18,7 @@ using Nova.Lct.Framework.Global;
 using Nova.Windows.Forms;
 using Nova.Resource.Language;
 using Nova.Xml;
+using Nova.Monitoring.Common;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using CommonGlobal = global::LCT.Global.Global.CommonGlobal;
 

@@ -1,6 +1,5 @@
 using LCT.DataManager.XcenterBusiness;
 using Nova.Drawing;
-using SyveTra.ChipToolCore;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Control;
 using SyveTra.GigabitSystem.UI;
@@ -20,9 +19,8 @@ using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Nova.Control;
-using Nova.GigabitController.Properties;
-using SyveTra.GigabitSystem.AsyncDeviceLogin;
 using SyveTra.GigabitSystem.CorrectionConfig;
+using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.UI.LoadProgramsControl;
 
 namespace Nova.GigabitController

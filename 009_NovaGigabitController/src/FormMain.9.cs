@@ -8,6 +8,7 @@ using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 using System;
 using System.Collections;

@@ -14,7 +14,6 @@ using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
 using LCT.Utils.Helpers;
 using SyveTra.GigabitSystem.UI;
-using ScreenLineManager;
 using HardwareFunctionManager.Mode;
 using SyveTra.Message.Client;
 using Nova.Message.Common;

@@ -1,4 +1,5 @@
 using BaseDataManager.Mode.ScanBorad;
+using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
 
 namespace SyveTra.GigabitSystem.UI
