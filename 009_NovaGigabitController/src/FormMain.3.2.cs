@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Nova.Lct.Framework.Common;
 using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.Log;
 
 namespace Nova.GigabitController

@@ -1,6 +1,7 @@
 using LCT.DataManager.XcenterBusiness;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.Control;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;

@@ -1,6 +1,7 @@
 using Nova.Equipment.Protocol.TGProtocol;
 using SyveTra.GigabitSystem.ChipMaker;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor.SI.MarsServiceCommunication;
