@@ -1,5 +1,6 @@
 using CloudBuryPointManager;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.UI;

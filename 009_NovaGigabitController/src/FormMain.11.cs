@@ -18,6 +18,7 @@ using Thread = System.Threading.Thread;
 using Timer = System.Windows.Forms.Timer;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
+using CloudServerManager = SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.Log;

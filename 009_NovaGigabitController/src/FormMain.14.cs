@@ -8,6 +8,7 @@ using System.IO.Ports;
 using Microsoft.Win32;
 using System.Drawing.Drawing2D;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using System.Threading;
 using System.Reflection;

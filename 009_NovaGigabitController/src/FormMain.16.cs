@@ -16,6 +16,7 @@ using System.Text;
 using System.Windows.Forms;
 using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using System.Diagnostics;
 using System.Threading;

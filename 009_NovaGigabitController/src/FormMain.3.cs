@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.SystemConfig;
 using Nova.Lct.Framework.Common;

@@ -9,6 +9,7 @@ using BaseDataManager.Mode.ScanBorad;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
 using Nova.Message.Common;

@@ -4,6 +4,7 @@ using Nova.Control;
 using Nova.Control;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Ncp.Manager;
 using BaseDataManager;

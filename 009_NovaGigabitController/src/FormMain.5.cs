@@ -1,6 +1,7 @@
 using CloudBuryPointManager;
 using CloudBuryPointManager.Command;
 using SyveTra.GigabitSystem.Common;
+using CloudServerManager = SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;

@@ -1,6 +1,7 @@
 using Nova.Equipment.Protocol.TGProtocol;
 using SyveTra.GigabitSystem.ChipMaker;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using SyveTra.GigabitSystem.Log;
 
-namespace SyveTra.GigabitSystem.Common
+namespace SyveTra.GigabitSystem.CloudServerManager
 {
     /// <summary>
     /// The hand-over of usage events ("bury points") from every window to the main window, which
