@@ -11,6 +11,7 @@ namespace Program.Tests
     /// The main window's monitoring panel, fed with the JSON the monitor program sends, as
     /// FormMain.12 parses it.
     /// </summary>
+    [Collection("Controls and watchers")]
     public class MonitorPanelTests
     {
         private const string MonitorJson = @"{

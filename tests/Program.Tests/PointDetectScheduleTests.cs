@@ -11,6 +11,7 @@ namespace Program.Tests
     /// settings, and the notification log kept whether or not the mail goes out (no mail server
     /// can be had here), and the combined-display file watcher.
     /// </summary>
+    [Collection("Controls and watchers")]
     public class PointDetectScheduleTests
     {
         private static string TempDir()
