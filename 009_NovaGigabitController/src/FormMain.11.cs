@@ -22,6 +22,7 @@ using CloudServerManager = SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;
+using SyveTra.GigabitSystem.Log;
 
 namespace Nova.GigabitController
 {

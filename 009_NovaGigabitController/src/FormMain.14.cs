@@ -29,6 +29,7 @@ using static SyveTra.GigabitSystem.UI.FrmShowAIScreenData;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
+using SyveTra.GigabitSystem.MonitorClientManager;
 #endregion
 
 namespace Nova.GigabitController

@@ -9,6 +9,7 @@ using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.Log;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

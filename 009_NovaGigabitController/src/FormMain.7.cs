@@ -20,6 +20,7 @@ using Nova.Resource.Language;
 using Nova.Xml;
 using Nova.Monitoring.Common;
 using SyveTra.GigabitSystem.MonitorClientManager;
+using SyveTra.GigabitSystem.CommonInfoAccessor;
 using CommonGlobal = global::LCT.Global.Global.CommonGlobal;
 
 namespace Nova.GigabitController

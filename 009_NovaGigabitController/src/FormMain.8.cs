@@ -23,6 +23,7 @@ using Nova.Control;
 using SyveTra.GigabitSystem.CorrectionConfig;
 using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.UI.LoadProgramsControl;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using SyveTra.GigabitSystem.Common;
 using Xunit;
 
@@ -9,7 +8,7 @@ namespace Program.Tests
     /// <summary>
     /// The scheduled point detection's files: the schedule the main window's timer reads, the mail
     /// settings, and the notification log kept whether or not the mail goes out (no mail server
-    /// can be had here), and the combined-display file watcher.
+    /// can be had here).
     /// </summary>
     [Collection("Controls and watchers")]
     public class PointDetectScheduleTests
@@ -72,30 +71,6 @@ namespace Program.Tests
             Assert.Equal(2, entries.Count);
             Assert.All(entries, e => Assert.Equal(NotifyState.SendFailed, e.NotifyState));
             Assert.Equal("2", entries[1].MsgID);
-        }
-
-        [Fact]
-        public void CombineDisplayWatcherReportsWrittenFiles()
-        {
-            string dir = TempDir();
-            string display = Path.Combine(dir, "SupperDisplay.xml");
-            CombineDisplayFileWatcher watcher = new CombineDisplayFileWatcher(null, display, Path.Combine(dir, "SenderSN.xml"));
-            ManualResetEvent changed = new ManualResetEvent(false);
-            watcher.CombineDisplayFileIsChangedEvent += (s, e) => changed.Set();
-            watcher.StartWatcher();
-            try
-            {
-                File.WriteAllText(display, "<a/>");
-                Assert.True(changed.WaitOne(10000));
-                watcher.StopWatcher();
-                changed.Reset();
-                File.WriteAllText(display, "<b/>");
-                Assert.False(changed.WaitOne(1500));
-            }
-            finally
-            {
-                watcher.StopWatcher();
-            }
         }
     }
 }

@@ -11,6 +11,7 @@ namespace Program.Tests
     /// Usage events: windows hand them to the main window through ShenceDataTransfer, which sends
     /// them as JSON reports; no analytics service is set here, so nothing leaves the machine.
     /// </summary>
+    [Collection("Controls and watchers")]
     public class UsageReportTests
     {
         [Fact]

@@ -101,6 +101,8 @@ namespace SyveTra.GigabitSystem.Common
             des.DataDirectType = DataDirectType;
             des.ModulePixelCols = ModulePixelCols;
             des.ModulePixelRows = ModulePixelRows;
+            des.ScreenDriveType = ScreenDriveType;
+            des.SerialColorNum = SerialColorNum;
             des.OEPolarity = OEPolarity;
             des.DataGroup = DataGroup;
             des.DataGroupSequence = Copy(DataGroupSequence);
@@ -111,5 +113,11 @@ namespace SyveTra.GigabitSystem.Common
         {
             return data == null ? null : (byte[])data.Clone();
         }
+    
+        /// <summary>How the module's LEDs are driven.</summary>
+        public ScreenDriveType ScreenDriveType { get; set; }
+
+        /// <summary>Colours sent one after the other on a data line (serial RGB).</summary>
+        public int SerialColorNum { get; set; } = 1;
     }
 }

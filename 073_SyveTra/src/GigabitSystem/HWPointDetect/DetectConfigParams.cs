@@ -2,32 +2,40 @@ using SyveTra.GigabitSystem.Common;
 
 namespace SyveTra.GigabitSystem.HWPointDetect
 {
-    /// <summary>Parameters of one hardware point detection of a screen.</summary>
+    /// <summary>Settings of one hardware point detection: the driver chip, mode, threshold and the gains used while detecting.</summary>
     public class DetectConfigParams
     {
         public DetectConfigParams(ChipType chipType, bool isBlackMode, int detectThreshold, HWDetectPointType detectType, bool isUseGain,
-            byte redGainStep, byte greenGainStep, byte blueGainStep, byte vRedGainStep)
+            byte blueGainStep, byte greenGainStep, byte redGainStep, byte vRedGainStep)
         {
             ChipType = chipType;
             IsBlackMode = isBlackMode;
             DetectThreshold = detectThreshold;
             DetectType = detectType;
             IsUseGain = isUseGain;
-            RedGainStep = redGainStep;
-            GreenGainStep = greenGainStep;
             BlueGainStep = blueGainStep;
+            GreenGainStep = greenGainStep;
+            RedGainStep = redGainStep;
             VRedGainStep = vRedGainStep;
         }
 
         public ChipType ChipType { get; }
-        /// <summary>The HUB75 Rank32 virtual modes detect with the screen black.</summary>
+
+        /// <summary>The screen's virtual mode needs the black-field variant of the detection.</summary>
         public bool IsBlackMode { get; }
+
         public int DetectThreshold { get; }
+
         public HWDetectPointType DetectType { get; }
+
         public bool IsUseGain { get; }
-        public byte RedGainStep { get; }
-        public byte GreenGainStep { get; }
+
         public byte BlueGainStep { get; }
+
+        public byte GreenGainStep { get; }
+
+        public byte RedGainStep { get; }
+
         public byte VRedGainStep { get; }
     }
 }

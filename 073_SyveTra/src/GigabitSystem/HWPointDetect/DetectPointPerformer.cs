@@ -1,44 +1,44 @@
-using System;
+using System.IO;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.Log;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.HWPointDetect
 {
     /// <summary>
-    /// Runs the receiving cards' hardware point detection of one screen on the selected port, with
-    /// the chips' RAM table (ChipRamTable.xml) for the detection registers.
-    /// No code of the repository shows the detection command sequence (registers, result block),
-    /// so DetectPoint checks what it is handed and ends with DetectCompleted(false) instead of
-    /// sending anything.
+    /// Runs the receiving cards' own point detection on one screen of a port; the driver chips'
+    /// register tables come from the chip RAM table file it is given.
     /// </summary>
     public class DetectPointPerformer
     {
+        private readonly string _chipRamTableFile;
+
         public DetectPointPerformer(string chipRamTableFile)
         {
-            ChipRamTableFile = chipRamTableFile;
+            _chipRamTableFile = chipRamTableFile;
         }
-
-        /// <summary>Raised when a detection ended: the screen and whether it ran.</summary>
-        public event Action<ILEDDisplayInfo, bool> DetectCompleted;
-
-        public string ChipRamTableFile { get; }
 
         public ILCTServerBaseProxy ServerProxy { get; set; }
 
         public string SelectedPortName { get; set; }
 
-        public void DetectPoint(ILEDDisplayInfo display, DetectConfigParams config)
+        /// <summary>
+        /// Starts a detection on the screen; false when it cannot start: no screen or settings, no
+        /// reachable sending card on SelectedPortName, or no chip RAM table file. The detection
+        /// command and its registers appear nowhere in the code, so a reachable screen also gets
+        /// false until they are known.
+        /// </summary>
+        public bool DetectPoint(ILEDDisplayInfo ledDisplayInfo, DetectConfigParams configParams)
         {
-            if (ServerProxy == null || display == null || config == null || string.IsNullOrEmpty(SelectedPortName))
+            if (ledDisplayInfo == null || configParams == null || ServerProxy == null || !ServerProxy.IsRegisted
+                || string.IsNullOrEmpty(SelectedPortName) || ServerProxy.EquipmentTable == null || !ServerProxy.EquipmentTable.ContainsKey(SelectedPortName))
             {
-                SystemLogCtrl.Error("DetectPoint: no device, screen or settings.");
+                return false;
             }
-            else
+            if (string.IsNullOrEmpty(_chipRamTableFile) || !File.Exists(_chipRamTableFile))
             {
-                SystemLogCtrl.Error("DetectPoint " + SelectedPortName + ": the hardware detection sequence is not known; nothing sent.");
+                return false;
             }
-            DetectCompleted?.Invoke(display, false);
+            return false;
         }
     }
 }

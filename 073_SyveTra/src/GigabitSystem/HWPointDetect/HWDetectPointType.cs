@@ -1,9 +1,11 @@
 namespace SyveTra.GigabitSystem.HWPointDetect
 {
-    /// <summary>What the receiving cards' hardware point detection looks for: stuck-on (jam) or dark points.</summary>
+    /// <summary>What the receiving cards' own point detection looks for.</summary>
     public enum HWDetectPointType
     {
-        HWDetectPointType_Jam = 0,
-        HWDetectPointType_Black = 1
+        /// <summary>Pixels stuck on.</summary>
+        HWDetectPointType_Jam,
+        /// <summary>Pixels that stay dark.</summary>
+        HWDetectPointType_Black
     }
 }

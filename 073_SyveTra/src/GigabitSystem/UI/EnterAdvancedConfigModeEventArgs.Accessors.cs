@@ -2,7 +2,7 @@ using BaseDataManager.Mode.ScanBorad;
 
 namespace SyveTra.GigabitSystem.UI
 {
-    // Takes the data-side ScanBoardCardVer (H4c); in the build with it (see 009's project).
+    // The member typed by the data side (ScanBoardCardVer).
     public partial class EnterAdvancedConfigModeEventArgs
     {
         public ScanBoardCardVer ScanBoardVersionInfo { get; set; }

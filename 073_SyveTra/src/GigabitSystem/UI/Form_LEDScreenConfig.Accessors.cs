@@ -5,8 +5,7 @@ using SyveTra.GigabitSystem.CommonInfoAccessor;
 namespace SyveTra.GigabitSystem.UI
 {
     // The members of Form_LEDScreenConfig that take the data-side types (ScanBoardCardVer, the
-    // CommonInfoAccessor events), written by the data helper (H4c); this file comes into the build
-    // with them (see the Compile Remove line in 009's project).
+    // CommonInfoAccessor events), kept apart from the window itself.
     public partial class Form_LEDScreenConfig
     {
         /// <summary>Versions of the receiving cards read by FrmSysConfigMode.</summary>

@@ -18,7 +18,7 @@ namespace SyveTra.GigabitSystem.UI
     /// The screen-configuration window (advanced mode): shows the sending card, the receiving-card
     /// parameters and the screens connected to the selected port, and saves what it was handed to the
     /// hardware. The main window opens it after FrmSysConfigMode has read the device.
-    /// Members that take the data-side types (ScanBoardInfo, the screen and modulation events) are
+    /// Members typed by the data side (ScanBoardInfo, the screen and modulation events) are
     /// in Form_LEDScreenConfig.Accessors.cs.
     /// </summary>
     public partial class Form_LEDScreenConfig : Form

@@ -61,5 +61,20 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         {
             return ModulePointInfoStr;
         }
+
+        /// <summary>Driver board kind of the module.</summary>
+        public Nova.DMLayer.Common.ModuleScreenDriverType ScreenDriverType { get; set; }
+
+        /// <summary>Points of the module's point table.</summary>
+        public int TotalPointInTable { get; set; }
+
+        /// <summary>Driver chips on each data group of the module.</summary>
+        public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
+    
+        /// <summary>Colours shifted in series on one output of the driver board (0 when not serial).</summary>
+        public byte SerialColorNum { get; set; }
+    
+        /// <summary>Colour code of each driver output of the module (R, G, B, V order; 2 bits each in the chip blocks).</summary>
+        public byte[] RgbCode { get; set; }
     }
 }

@@ -57,5 +57,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         /// <summary>Per-mode bins of an imported package's Mode.zip, by entry name (not saved in the cabinet file).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public Dictionary<string, byte[]> dicModeBin { get; set; }
+
+        /// <summary>Whether the card was set up by the third-party (LCT smart setting) application.</summary>
+        public bool Is3thApp { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Nova.DMLayer.Object.ScanBoard
         public RegValueGroup[] ChipRegisterGroups { get; set; }
 
         /// <summary>Driver-chip timing capability of the card (clock, refresh, gray depth).</summary>
-        public ChipCapabilityParam CapabilityParam { get; set; } = new ChipCapabilityParam();
+        public Nova.DMLayer.Object.CapabilityParam.CapabilityParam CapabilityParam { get; set; } = new Nova.DMLayer.Object.CapabilityParam.CapabilityParam();
 
         /// <summary>Row-decoder parameters.</summary>
         public DecodeParam DecodeParam { get; set; } = new DecodeParam();
@@ -29,5 +29,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Version of the chip library the driver chip came from.</summary>
         public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
+    
+        /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
+        public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
     }
 }
