@@ -17,6 +17,8 @@ using System.Text;
 using System.Windows.Forms;
 using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.SystemConfig;
 using Nova.Lct.Framework.Common;
@@ -16,7 +17,6 @@ using SyveTra.GigabitSystem.Log;
 using System.Diagnostics;
 using P_200_Type = System.UInt16; //3.1.17 add
 using Nova.Lct.Framework.Global;
-using Nova.LCTTest.Engine;
 using MonitorClientManager = SyveTra.GigabitSystem.MonitorClientManager;
 using CustomMessageBox = Nova.Windows.Forms.CustomMessageBox;
 using MessageBoxIconType = Nova.Windows.Forms.MessageBoxIconType;

@@ -1,6 +1,7 @@
 using CloudBuryPointManager;
 using CloudBuryPointManager.Command;
 using SyveTra.GigabitSystem.Common;
+using CloudServerManager = SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.SystemConfig;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
@@ -11,7 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using SyveTra.GigabitSystem.CombineDisplayFileWatcher;
 using System.Net.NetworkInformation;
 using System.Configuration;
 using SyveTra.GigabitSystem.Log;
