@@ -2,7 +2,6 @@ using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using Common.Log;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.Common.Data;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.ScanBoard;

@@ -6,7 +6,6 @@ using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using Nova.DMLayer.Common.Data;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.ScanBoard;

@@ -211,8 +211,9 @@ namespace Program.Tests
         [Fact]
         public void Decoder_ram_table_takes_the_changes_as_hex_digits()
         {
-            string table = CodeChipAbstract.DecodeScanboardData(new byte[] { 0, 2, 3, 0 }, new List<Tuple<int, int, int>> { Tuple.Create(1, 2, 10), Tuple.Create(9, 1, 1) });
-            Assert.Equal("0AA0", table);
+            // Each change (entry, bit, value) sets or clears one bit of an entry, as the decoder slices do.
+            string table = CodeChipAbstract.DecodeScanboardData(new byte[] { 0, 2, 3, 0 }, new List<Tuple<int, int, int>> { Tuple.Create(1, 0, 1), Tuple.Create(2, 1, 0), Tuple.Create(9, 1, 1) });
+            Assert.Equal("0310", table);
         }
 
         private static ModuleChipType ChipWithScript(int code, string script)

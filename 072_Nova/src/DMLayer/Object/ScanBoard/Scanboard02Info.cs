@@ -7,5 +7,7 @@ namespace Nova.DMLayer.Object.ScanBoard
     {
         /// <summary>Whether the cabinet is an irregular (5G) one.</summary>
         public bool IsIrRegularNew { get; set; }
+
+        public byte[] SendDataDisplay { get; set; }
     }
 }

@@ -17,5 +17,31 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
         public virtual void UpdateDecodeRamTable()
         {
         }
+
+        private int repeateDecodeEn;
+
+        /// <summary>Repeat decoding of bad points on (1) or off (0).</summary>
+        public int RepeateDecodeEn
+        {
+            get { return repeateDecodeEn; }
+            set
+            {
+                repeateDecodeEn = value;
+                RaisePropertyChanged(nameof(RepeateDecodeEn));
+            }
+        }
+
+        private int icSerialNumber = 4;
+
+        /// <summary>Decoder chips in series (8 channels each); 4 as DP32020ND starts.</summary>
+        public int ICSerialNumber
+        {
+            get { return icSerialNumber; }
+            set
+            {
+                icSerialNumber = value;
+                RaisePropertyChanged(nameof(ICSerialNumber));
+            }
+        }
     }
 }

@@ -1,6 +1,12 @@
-namespace SelnoTor.Bin
+using SelnoTor.Bin;
+
+namespace Nova.DMLayer.Object
 {
-    /// <summary>Builds the bin-form blocks the chip plug-ins hand to the packet layer.</summary>
+    /// <summary>
+    /// Builds the bin-form blocks the chip plug-ins hand to the packet layer. In this namespace
+    /// because every caller imports it (010 names SendPackage without SelnoTor.Bin, and Block as
+    /// SelnoTor.Bin.Block).
+    /// </summary>
     public static class SendPackage
     {
         /// <summary>A block writing data at the register address, with its timings in milliseconds.</summary>
