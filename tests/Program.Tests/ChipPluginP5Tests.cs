@@ -332,5 +332,75 @@ namespace Program.Tests
             Assert.Equal(5, ((KeyAndValue)Get(chip, "BlankVoltage")).Key);
             Assert.Equal(37, Get(chip, "ICSerialNumber"));
         }
+
+        // ---- 013 DP3378S (its Utils only: plug-in class, capability and view model wait, see README) ----
+
+        private static MethodInfo Dp3378sHelper(string name)
+        {
+            string dll = Directory.GetFiles(Path.Combine(Root, "out", "Resource", "ChipLib", "DP3378S_Dic"), "*.dll").Single();
+            Assembly assembly;
+            lock (Loaded)
+            {
+                if (!Loaded.TryGetValue("DP3378S", out assembly))
+                {
+                    assembly = Assembly.Load(File.ReadAllBytes(dll));
+                    Loaded["DP3378S"] = assembly;
+                }
+            }
+            return assembly.GetType("Chip_DP3378S_Pro.Utils.Helper").GetMethod(name);
+        }
+
+        private static ReceiverCard Dp3378sCard(uint group24Red, uint group11VRed)
+        {
+            ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 100).Select(i => new Nova.DMLayer.Object.RegValue.RegValueGroup()).ToArray();
+            card.ConstData.ChipRegisterGroups[24].Red = group24Red;
+            card.ConstData.ChipRegisterGroups[11].VRed = group11VRed;
+            card.ConstData.CapabilityParam.ShiftUnitCount = 300;
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.DclkPhase = 4;
+            card.ConstData.CapabilityParam.TotalGclkUintCountPerScan = 1074;
+            card.ConstData.DecodeParamCBB.BlankTime = 2000;
+            return card;
+        }
+
+        [Fact]
+        public void Dp3378s_cbb_patch_for_two_register_settings()
+        {
+            MethodInfo patch = Dp3378sHelper("IReplacecbbData");
+
+            // Group 24 Red bit 6 clear: 0x5D | K_ROW_EDGE 2 = 0x5F at 56 and 123; shift units 300 = 0x012C;
+            // blank 2000 / DCLK cycle 8 = 250; group 11 VRed bits 15-14 zero: 0x08; 1074 = 0x0432; 8 - 4 = 4.
+            byte[] data = new byte[1016];
+            patch.Invoke(null, new object[] { data, Dp3378sCard(0, 0), 2 });
+            Assert.Equal(new byte[] { 0x5F, 0x2C, 0x01, 0xFA, 0x00, 0x08, 0x32, 0x04, 0x5F, 0x04 },
+                new[] { data[56], data[62], data[63], data[64], data[65], data[84], data[91], data[92], data[123], data[138] });
+
+            // Bit 6 set: 0x1F, whose low nibble K_ROW_EDGE cannot change; bits 15-14 non-zero: 0x04.
+            data = new byte[1016];
+            patch.Invoke(null, new object[] { data, Dp3378sCard(0x40, 0xC000), 2 });
+            Assert.Equal(new byte[] { 0x1F, 0x04, 0x1F }, new[] { data[56], data[84], data[123] });
+
+            // A block shorter than 1016 bytes is left as it is.
+            data = new byte[1015];
+            patch.Invoke(null, new object[] { data, Dp3378sCard(0, 0), 2 });
+            Assert.All(data, b => Assert.Equal(0, b));
+        }
+
+        [Fact]
+        public void Dp3378s_channel_mode_sync_writes_group_3_and_refuses_without_a_setting()
+        {
+            MethodInfo sync = Dp3378sHelper("SyncChannelModeAfterSmartSet");
+            ReceiverCard card = Dp3378sCard(0, 0);
+            card.ConstData.ChipRegisterGroups[3].VRed = 0xABCD0000;
+            var setting = new Nova.DMLayer.Object.ArrayOfDPChipsSetting.DPChipsSetting();
+            // A given mode keeps its low 16 bits (65537 writes 1) in bits 15-0 of group 3 VRed.
+            Assert.Equal(true, sync.Invoke(null, new object[] { card, setting, 65537 }));
+            Assert.Equal(0xABCD0001u, card.ConstData.ChipRegisterGroups[3].VRed);
+            Assert.Equal(false, sync.Invoke(null, new object[] { card, null, 1 }));
+            // Too few register groups: the error is logged and false returned.
+            card.ConstData.ChipRegisterGroups = new Nova.DMLayer.Object.RegValue.RegValueGroup[2];
+            Assert.Equal(false, sync.Invoke(null, new object[] { card, setting, 1 }));
+        }
     }
 }

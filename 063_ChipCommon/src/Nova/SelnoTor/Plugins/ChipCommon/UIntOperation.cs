@@ -12,7 +12,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         private const int Width = sizeof(uint) * 8;
 
         /// <summary>Value of bits startBit..endBit of <paramref name="value"/>, shifted down to bit 0.</summary>
-        public static uint GetBitsValue(uint value, int startBit, int endBit)
+        public static uint GetBitsValue(this uint value, int startBit, int endBit)
         {
             int high = Math.Max(startBit, endBit);
             int low = Math.Min(startBit, endBit);
@@ -22,7 +22,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         }
 
         /// <summary><paramref name="value"/> with bits startBit..endBit replaced by the low bits of <paramref name="bitsValue"/>.</summary>
-        public static uint SetBitsValue(uint value, int startBit, int endBit, uint bitsValue)
+        public static uint SetBitsValue(this uint value, int startBit, int endBit, uint bitsValue)
         {
             int high = Math.Max(startBit, endBit);
             int low = Math.Min(startBit, endBit);

@@ -1,0 +1,12 @@
+namespace Nova.DMLayer.Object.ArrayOfDPChipsSetting
+{
+    /// <summary>
+    /// The DP chips' settings (CommonConstValue.Instance.DPChipsSetting in the plug-in classes of
+    /// 013, 025 and 058), handed to their helpers and calculators.
+    /// </summary>
+    public class DPChipsSetting
+    {
+        /// <summary>Row-edge setting the DP plug-ins patch into the CBB block (IReplacecbbData).</summary>
+        public int K_ROW_EDGE { get; set; }
+    }
+}
