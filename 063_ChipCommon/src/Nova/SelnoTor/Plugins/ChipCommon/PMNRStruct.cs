@@ -13,5 +13,8 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         public byte M { get; set; }
 
         public byte N { get; set; }
+
+        /// <summary>Output divider of the PLL row (069: GCLK = DCLK·M/(N·DIV)).</summary>
+        public int DIV { get; set; }
     }
 }
