@@ -101,6 +101,21 @@ namespace Program.Tests
             return chip.GetType().GetProperty(property).GetValue(chip);
         }
 
+        [Fact]
+        public void Decoder_plug_ins_load_through_the_factory_from_their_folders()
+        {
+            // The program's folder is out/, where the plug-ins are built (Resource\CodeChipLib\<chip>_Dic).
+            IDecodeChipCommon sm5368 = ChipCommon.Factory.CodeChipFactoryHelper.GetDecodeChip("Chip_SM5368ND");
+            Assert.Equal("DecodeChip_SM5368ND.SM5368ND", sm5368.GetType().FullName);
+            Assert.Equal("SM5368ND", sm5368.ChipPlugin.ChipName);
+            IDecodeChipCommon dp32020 = ChipCommon.Factory.CodeChipFactoryHelper.GetDecodeChip("DP32020ND");
+            Assert.IsAssignableFrom<IDecodeCbbInterface>(dp32020);
+            // A decoder chip read back from its saved settings (the host keeps them as JSON).
+            IDecodeChipCommon saved = ChipCommon.Factory.CodeChipFactoryHelper.GetChipByJson("{\"EliminatePotential\":7,\"ICSerialNumber\":3}", "SM5368ND");
+            Assert.Equal(7, Get(saved, "EliminatePotential"));
+            Assert.Equal(3, Get(saved, "ICSerialNumber"));
+        }
+
         // ---- 010 SM5368ND ----
 
         private static CodeChipAbstract Sm5368(ReceiverCard card, int level, int enhance, int repeat, int chips)
