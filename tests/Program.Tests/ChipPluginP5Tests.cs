@@ -25,16 +25,6 @@ namespace Program.Tests
     {
         private static readonly string Root = FindRoot();
 
-        static ChipPluginP5Tests()
-        {
-            // The plug-ins reference Common.Controls (051's count field), which sits in the app folder out/.
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
-            {
-                string path = Path.Combine(Root, "out", new AssemblyName(args.Name).Name + ".dll");
-                return File.Exists(path) ? Assembly.LoadFrom(path) : null;
-            };
-        }
-
         private static string FindRoot()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
