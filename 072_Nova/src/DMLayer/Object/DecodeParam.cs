@@ -5,5 +5,7 @@ namespace Nova.DMLayer.Object
     {
 
         public byte CbbPublcDecodeParam { get; set; }
+        public byte TinyAfterglowMoment { get; set; }
+        public uint TinyLineFeedMoment { get; set; }
     }
 }
