@@ -3,6 +3,15 @@ namespace Nova.DMLayer.Object
     /// <summary>Row-decoder parameters when the driver chip decodes rows itself (CBB).</summary>
     public class DecodeParamCbb
     {
+        /// <summary>Decode RAM tables, one hex digit an entry: C the decoder chip's own, A and B the rows'.</summary>
+        public char[] DecodeRamTableA { get; set; }
+        public char[] DecodeRamTableB { get; set; }
+        public char[] DecodeRamTableC { get; set; }
+
+        /// <summary>Repeat decoding on (1) and the decoder chips in series, as the card holds them.</summary>
+        public int RepeateDecodeEn { get; set; }
+        public int ICSerialNumber { get; set; }
+
         /// <summary>Row blanking time as sent to the card (ns).</summary>
         public int BlankTimeSend { get; set; }
 
