@@ -11,18 +11,18 @@ using System.Xml;
 using Nova.Control;
 using Nova.Control;
 using Nova.Drawing;
-using SyveTra.GigabitSystem.UI.LedScreenConfigForm;
 using Nova.Lct.Framework.Common;
-using Nova.MesConfig;
 using Nova.Windows.Forms;
 using Button = System.Windows.Forms.Button;
 using Thread = System.Threading.Thread;
 using Timer = System.Windows.Forms.Timer;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.Common;
+using CloudServerManager = SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.Models;
 using SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI;
+using SyveTra.GigabitSystem.Log;
 
 namespace Nova.GigabitController
 {

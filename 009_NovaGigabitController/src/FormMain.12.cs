@@ -6,6 +6,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.DataBase;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
@@ -19,6 +21,8 @@ using Nova.GigabitController;
 using System.Drawing;
 using Newtonsoft.Json.Linq;
 using SyveTra.GigabitSystem.UI;
+using SyveTra.GigabitSystem.MonitorClientManager;
+using Commom.Helper;
 
 namespace Nova.GigabitController
 {

@@ -13,12 +13,12 @@ using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Log;
 using Nova.Control;
-using SyveTra.GigabitSystem.DisplayPointDetector;
 
 namespace Nova.GigabitController
 {

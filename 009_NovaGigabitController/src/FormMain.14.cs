@@ -8,6 +8,8 @@ using System.IO.Ports;
 using Microsoft.Win32;
 using System.Drawing.Drawing2D;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using System.Threading;
 using System.Reflection;
 using SyveTra.GigabitSystem.UI;
@@ -25,9 +27,9 @@ using SyveTra.GigabitSystem.Log;
 using static SyveTra.GigabitSystem.UI.FrmCloudKey;
 using static SyveTra.GigabitSystem.UI.FrmShowAIScreenData;
 using Nova.Drawing;
-using LoginWithMonitorServer;
 using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
+using SyveTra.GigabitSystem.MonitorClientManager;
 #endregion
 
 namespace Nova.GigabitController

@@ -2,6 +2,7 @@ using Nova.Control;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.SystemConfig;
+using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Windows.Forms;
@@ -16,9 +17,12 @@ using System.Text;
 using System.Windows.Forms;
 using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

@@ -9,12 +9,12 @@ using Nova.Lct.Framework.Common;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.LEDScreenConfig;
 using SyveTra.GigabitSystem.UI;
-using QuicklyAdjustLines = SyveTra.GigabitSystem.UI.QuicklyAdjustLines;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.Message.Client;
 using SyveTra.GigabitSystem.SystemConfig;
 using Assistant = SyveTra.GigabitSystem.Assistant;
 using HWConfigAccessor = SyveTra.GigabitSystem.HWConfigAccessor;
+using Common.Log;
 
 namespace Nova.GigabitController
 {

@@ -9,9 +9,11 @@ using BaseDataManager.Mode.ScanBorad;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Lct.Framework.Global;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
 using SyveTra.GigabitSystem.Log;
 using SyveTra.GigabitSystem.UI;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 
 namespace Nova.GigabitController

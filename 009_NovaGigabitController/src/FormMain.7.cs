@@ -18,7 +18,9 @@ using Nova.Lct.Framework.Global;
 using Nova.Windows.Forms;
 using Nova.Resource.Language;
 using Nova.Xml;
+using Nova.Monitoring.Common;
 using SyveTra.GigabitSystem.MonitorClientManager;
+using SyveTra.GigabitSystem.CommonInfoAccessor;
 using CommonGlobal = global::LCT.Global.Global.CommonGlobal;
 
 namespace Nova.GigabitController

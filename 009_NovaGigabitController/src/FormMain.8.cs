@@ -1,7 +1,7 @@
 using LCT.DataManager.XcenterBusiness;
 using Nova.Drawing;
-using SyveTra.ChipToolCore;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.Control;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.UI.BitErrorRateDetection;
@@ -20,10 +20,10 @@ using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Nova.Control;
-using Nova.GigabitController.Properties;
-using SyveTra.GigabitSystem.AsyncDeviceLogin;
 using SyveTra.GigabitSystem.CorrectionConfig;
+using Nova.GigabitController.Properties;
 using SyveTra.GigabitSystem.UI.LoadProgramsControl;
+using SyveTra.GigabitSystem.MonitorClientManager;
 
 namespace Nova.GigabitController
 {

@@ -1,6 +1,8 @@
 using Nova.Equipment.Protocol.TGProtocol;
 using SyveTra.GigabitSystem.ChipMaker;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CloudServerManager;
+using SyveTra.GigabitSystem.MonitorClientManager;
 using SyveTra.GigabitSystem.CommonInfoAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor;
 using SyveTra.GigabitSystem.HWConfigAccessor.SI.MarsServiceCommunication;
@@ -8,6 +10,7 @@ using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
+using Nova.IO.Port;
 using Nova.Windows.Forms;
 using System;
 using System.Collections;
@@ -17,6 +20,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SyveTra.GigabitSystem.MonitorClientManager;
  
 namespace Nova.GigabitController
 {

@@ -11,17 +11,16 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SILayer.HardwareWrapper;
 using ThirdGenProtocolLib;
-using Nova.SILayer.InternalObject;
-using Nova.DMLayer.Object.CabinetConstructionInfo;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Commom.Helper;
 using Common.Params;
 using SI.ControllerMode.Equipment;
 using Common.ImageQuality.CommonData;
 using Nova.DMLayer.Object.ChipManager;
-using Nova.SILayer.InternalObject.Mobile;
 using System.Threading;
 using Nova.DMLayer.Object.TemperatureCalibration;
+using Nova.DMLayer.Object.CabinetPropertySet;
 using ChipCommon.Interfaces;
 
 namespace ScanBoardAccessor

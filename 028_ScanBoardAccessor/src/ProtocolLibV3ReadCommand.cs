@@ -5,15 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Nova.DMLayer.Object.ScanBoard;
-using ThirdGenProtocol;
 using Nova.DMLayer.Object.Cabinet;
 using SelnoTor;
 using SelnoTor.LibManage;
 using Common.Public.Models;
 using Common.Public.Enums;
-using Common.Public.Helper;
-using Nova.SampleFrameWork.HardwareDebugWrapper;
-using ControllerLib;
 using System.Threading;
 using ThirdGenProtocolLib;
 using ScanBoardAccessor.Opration;
@@ -24,13 +20,16 @@ using Nova.SILayer.CommunicationProtocol;
 using Newtonsoft.Json;
 using SI.ControllerMode.XxController.XCenter;
 using SI.ControllerNetworkLayer.XCenter;
-using Common.SmartSetting.CommonISmart.BusinessSmartData;
 using System.Threading.Tasks;
 using Nova.SampleFrameWork.Common;
-using ControllerLib.ControllerOperation;
+using Singleton;
 using SI.ControllerMode.XxController;
 using System.Collections.Concurrent;
 using Log = Common.Log;
+using TemperatureCalibration = Nova.DMLayer.Object.TemperatureCalibration;
+using CabinetConstruction = Nova.DMLayer.Object.CabinetConstruction;
+using ModuleFlash = Nova.DMLayer.Object.ModuleFlash;
+using RegValue = Nova.DMLayer.Object.RegValue;
 
 namespace ScanBoardAccessor
 {

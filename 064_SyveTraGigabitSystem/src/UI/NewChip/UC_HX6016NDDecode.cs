@@ -7,8 +7,6 @@ using Nova.Message.Common;
 using Nova.Windows.Forms;
 using System;
 using System.ComponentModel.Composition;
-using SyveTra.GigabitSystem.ProtocolEnum.Function;
-using static SyveTra.GigabitSystem.UI.NewChip.UC_DecodePublicParamIO;
 
 
 namespace SyveTra.GigabitSystem.UI.NewChip

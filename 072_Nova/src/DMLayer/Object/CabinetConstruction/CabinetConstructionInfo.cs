@@ -6,7 +6,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     public class CabinetConstructionInfo
     {
         public ModuleInfo[] ModuleInfos { get; set; }
-    
 
         /// <summary>File information of the cabinet file (name, state, report, folder...).</summary>
         [Newtonsoft.Json.JsonProperty("filePropertySet")]
@@ -23,7 +22,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int Luminance { get; set; }
 
         /// <summary>Highest frame rate the cabinet runs at.</summary>
-        public int VsFreMax { get; set; }
+        public float VsFreMax { get; set; }
 
         /// <summary>Driver chip of the cabinet's modules (chip code) and its sub-type.</summary>
         public int ModuleDriverChipType { get; set; }
@@ -91,8 +90,49 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Scan lines of the cabinet's modules.</summary>
         public int ModuleScanType { get; set; }
 
-        /// <summary>Decoder chip of the cabinet's modules and its group kind (smart setting).</summary>
+        /// <summary>Decoder chip of the cabinet's modules (chip code) and its group kind.</summary>
         public int ModuleDecodeChipType { get; set; }
         public byte ModuleDecodeTypePro { get; set; }
+
+        public bool IsLargePayLoad { get; set; }
+        public int LogicalDataGroupCount { get; set; }
+        public byte ModuleOePolarity { get; set; }
+        public int ModuleScreenDriverType { get; set; }
+        public int PhysicalDataGroupCount { get; set; }
+        public int RealDataGroupCount { get; set; }
+
+        /// <summary>
+        /// Points shifted per scan line on the busiest data group of the cabinet: each module gives
+        /// every one of its data groups its point table shared over its groups
+        /// (TotalPointInTable / DataGroupCount); the modules placed on the same cabinet data group add up.
+        /// </summary>
+        public int GetMaxSumOfScanPointInGroup()
+        {
+            var sums = new System.Collections.Generic.Dictionary<int, int>();
+            foreach (var module in ModuleInfos ?? new ModuleInfo[0])
+            {
+                if (module?.ModuleGroupInfoArr == null)
+                {
+                    continue;
+                }
+                int groups = module.DataGroupCount > 0 ? module.DataGroupCount : System.Math.Max(1, module.ModuleGroupInfoArr.Length);
+                int points = module.TotalPointInTable / groups;
+                foreach (var group in module.ModuleGroupInfoArr)
+                {
+                    if (group == null || group.DataGroupInCabinet < 0)
+                    {
+                        continue;
+                    }
+                    sums.TryGetValue(group.DataGroupInCabinet, out int sum);
+                    sums[group.DataGroupInCabinet] = sum + points;
+                }
+            }
+            int max = 0;
+            foreach (int sum in sums.Values)
+            {
+                max = System.Math.Max(max, sum);
+            }
+            return max;
+        }
     }
 }

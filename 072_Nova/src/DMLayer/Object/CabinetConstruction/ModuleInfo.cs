@@ -7,7 +7,6 @@ namespace Nova.DMLayer.Object.CabinetConstruction
     {
         public ushort DriverChipType { get; set; }
         public ModuleGroupInfo[] ModuleGroupInfoArr { get; set; }
-    
 
         /// <summary>Driver-chip sub-type of the module.</summary>
         public byte DriverTypePro { get; set; }
@@ -23,7 +22,7 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public int JXIndex { get; set; }
 
         /// <summary>5 for a channel-scan module.</summary>
-        public int IsChannelScan { get; set; }
+        public byte IsChannelScan { get; set; }
 
         /// <summary>
         /// The module's point table as text. In a saved file, modules that share a table share a
@@ -68,7 +67,37 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         /// <summary>Points of the module's point table.</summary>
         public int TotalPointInTable { get; set; }
 
-        /// <summary>Driver chips on each data group of the module.</summary>
+        /// <summary>Data groups of the module and the driver chips on each.</summary>
         public DataGroupDriverChipNumPair[] DataGroupDriverChipNumPairArray { get; set; }
+
+        /// <summary>Whether the module's pixels may be edited (not a channel-scan module).</summary>
+        public bool IsSupportPixEdit { get; set; }
+
+        // Module geometry, codes and point table as the 0x02 block and the runline table use them.
+        public Nova.DMLayer.Common.ModuleDataDirectionType DataDirectionType { get; set; }
+        public byte[] DataGroupSequence { get; set; }
+        public Nova.DMLayer.Object.Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
+        public int IndexVirtualColor { get; set; }
+        public bool IsVirtualMode { get; set; }
+        public ModulePointInfo[] ModulePointInfos { get; set; }
+        public string Name { get; set; }
+        public Nova.DMLayer.Common.ModuleOEPolarityType OePolarity { get; set; }
+        public int OffsetX { get; set; }
+        public int OffsetY { get; set; }
+        public byte PixelCols { get; set; }
+        public byte PixelRows { get; set; }
+        public byte[] RowsCtrlByDataGroup { get; set; }
+        public byte[] ScanABCDCode { get; set; }
+        public byte SerialDotsNumPerColor { get; set; }
+        public byte[] SerialRGBCode { get; set; }
+        public byte[] StartPositionOfDataGroup { get; set; }
+        public byte VirtualMode { get; set; }
+        public byte[] VirtualModeRGB { get; set; }
+
+        /// <summary>Colours shifted in series on one output of the driver board (0 when not serial).</summary>
+        public byte SerialColorNum { get; set; }
+
+        /// <summary>Colour code of each driver output of the module (R, G, B, V order; 2 bits each in the chip blocks).</summary>
+        public byte[] RgbCode { get; set; }
     }
 }

@@ -28,9 +28,13 @@ namespace Nova.DMLayer.Object.ScanBoard
         public FactoryInfo FactoryInfo { get; set; } = new FactoryInfo();
 
         /// <summary>Version of the chip library the driver chip came from.</summary>
-        public Module.ModuleDriverChipVersion DriverChipVersion { get; set; }
-    
+        public ChipManager.DirverChipVersion DriverChipVersion { get; set; }
+
         /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
         public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
+
+        public uint[] ICVLED { get; set; }
+        public MG20Param MG20Param { get; set; } = new MG20Param();
+        public P615Info P615Info { get; set; } = new P615Info();
     }
 }
