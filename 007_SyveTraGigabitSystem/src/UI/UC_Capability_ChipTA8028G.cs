@@ -279,7 +279,7 @@ namespace SyveTra.GigabitSystem.UI
         /// </summary>
         /// <param name="ctrl">需要设置数值的控件，只处理NumericUpDown，超出最大最小值范围时取边界值。</param>
         /// <param name="realValue">数值</param>
-        public void SetNumericUpDownControlValue(Control ctrl, int realValue)
+        public void SetNumericUpDownControlValue(System.Windows.Forms.Control ctrl, int realValue)
         {
             // Controls other than NumericUpDown are ignored.
             if (!(ctrl is NumericUpDown))

@@ -316,7 +316,7 @@ namespace SyveTra.GigabitSystem.UI
                 if (value < 0 || value > 0xff)
                 {
                     dataGridView_RegistorList.Rows[rowIndex].Cells[columnIndex].Value = (0).ToString("X2");
-                    CustomMessageBox.ShowCustomMessageBox(this.ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Warning);
+                    CustomMessageBox.ShowCustomMessageBox(this.ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Warning);
                 }
                 else
                 {
@@ -327,7 +327,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 Log.SystemLogCtrl.Error("UC_TA8028GExtend >> DataGridView_RegistorList_CellEndEdit >> " + ex.ToString());
                 dataGridView_RegistorList.Rows[rowIndex].Cells[columnIndex].Value = (0).ToString("X2");
-                CustomMessageBox.ShowCustomMessageBox(this.ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Warning);
+                CustomMessageBox.ShowCustomMessageBox(this.ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Warning);
             }
 
             // 寄存器表 -> 参数面板（反向链动）
@@ -598,18 +598,18 @@ namespace SyveTra.GigabitSystem.UI
             else
             {
                 string strMsgBoxContent = string.Empty;
-                if (e.Request.AckCode == 0 && e.Request.CommResult == IO.Port.CommResults.SUCCESS && e.Request.PackResult == Nova.Message.Common.PackageResults.SUCCESS && e.Request.Tag == "SetConfigRegisterFor1B")
+                if (e.Request.AckCode == 0 && e.Request.CommResult == Nova.IO.Port.CommResults.SUCCESS && e.Request.PackResult == Nova.Message.Common.PackageResults.SUCCESS && e.Request.Tag == "SetConfigRegisterFor1B")
                 {
                     
                     strMsgBoxContent = CustomTransform.GetLanguageStringDefault("SendExtendDataSuccessd", this.LanguageTable, "发送成功！");
-                    CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Success);
+                    CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Success);
                 }
                 else
                 {
                     if (e.Request.Tag != "")
                     { 
                         strMsgBoxContent = CustomTransform.GetLanguageStringDefault("SendExtendDataFault", this.LanguageTable, "发送失败！");
-                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Warning);
+                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Warning);
                     }
                 }
             }
@@ -1337,12 +1337,12 @@ namespace SyveTra.GigabitSystem.UI
                     if (!LoadConfigFromFile(openFileDialog.FileName))
                     {
                         strMsgBoxContent = CustomTransform.GetLanguageStringDefault("ImportFail", this.LanguageTable, "导入失败！");
-                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Warning);
+                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Warning);
                     }
                     else
                     {
                         strMsgBoxContent = CustomTransform.GetLanguageStringDefault("ImportSuccess", this.LanguageTable, "导入成功！");
-                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Success);
+                        CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Success);
                     }
 
                 }
@@ -1368,7 +1368,7 @@ namespace SyveTra.GigabitSystem.UI
                     SaveConfigToFile(saveFileDialog.FileName);
 
                     string strMsgBoxContent = CustomTransform.GetLanguageStringDefault("ExportSuccess", this.LanguageTable, "导出成功！");
-                    CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Windows.Forms.MessageBoxIconType.Success);
+                    CustomMessageBox.ShowCustomMessageBox(ParentForm, strMsgBoxContent, "", System.Windows.Forms.MessageBoxButtons.OK, Nova.Windows.Forms.MessageBoxIconType.Success);
                 }
             }
 

@@ -11,5 +11,7 @@ namespace Nova.Windows.Forms
         Error = 3,
         Inform = Information,
         Others = Information,
+        Infomation = Information,
+        Success = Information,
     }
 }

@@ -103,6 +103,7 @@ namespace SyveTra.GigabitSystem.Common
             des.ModulePixelRows = ModulePixelRows;
             des.ScreenDriveType = ScreenDriveType;
             des.SerialColorNum = SerialColorNum;
+            des.SerialDotsNumPerColor = SerialDotsNumPerColor;
             des.OEPolarity = OEPolarity;
             des.DataGroup = DataGroup;
             des.DataGroupSequence = Copy(DataGroupSequence);
@@ -119,5 +120,8 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Colours sent one after the other on a data line (serial RGB).</summary>
         public int SerialColorNum { get; set; } = 1;
+
+        /// <summary>LEDs of one colour sent one after the other (serial RGB).</summary>
+        public byte SerialDotsNumPerColor { get; set; } = 1;
     }
 }

@@ -163,6 +163,15 @@ namespace SyveTra.GigabitSystem.Common
 
         public byte DclkUnitCycle { get; set; }
 
+        /// <summary>Current-gain steps of red, green, blue and virtual red (chips with current gain).</summary>
+        public int RedGain { get; set; }
+
+        public int GreenGain { get; set; }
+
+        public int BlueGain { get; set; }
+
+        public int VRedGain { get; set; }
+
         public int DclkPhase { get; set; }
 
         public int DclkHigh { get; set; }
@@ -364,6 +373,10 @@ namespace SyveTra.GigabitSystem.Common
             des.TotalUnitNum = TotalUnitNum;
             des.LightTime = LightTime;
             des.DclkUnitCycle = DclkUnitCycle;
+            des.RedGain = RedGain;
+            des.GreenGain = GreenGain;
+            des.BlueGain = BlueGain;
+            des.VRedGain = VRedGain;
             des.DclkPhase = DclkPhase;
             des.DclkHigh = DclkHigh;
             des.CtrlEndPoint = CtrlEndPoint;

@@ -29,13 +29,20 @@ namespace SyveTra.GigabitSystem.UI.NewChip
                 _steps[i] = new NumericUpDown { Name = "numericUpDown_" + names[i], Location = new Point(70, 20 + i * 28), Width = 70, Maximum = 255 };
                 _gains[i] = new Label { Location = new Point(150, 22 + i * 28), AutoSize = true };
                 int index = i;
-                _steps[i].ValueChanged += (s, e) => ShowGain(index);
+                _steps[i].ValueChanged += (s, e) =>
+                {
+                    ShowGain(index);
+                    CurrentGainChanged?.Invoke((int)_steps[0].Value, (int)_steps[1].Value, (int)_steps[2].Value);
+                };
                 _group.Controls.Add(_steps[i]);
                 _group.Controls.Add(_gains[i]);
             }
             Controls.Add(_group);
             Size = new Size(260, 110);
         }
+
+        /// <summary>A step box changed: the red, green and blue steps.</summary>
+        public event Action<int, int, int> CurrentGainChanged;
 
         /// <summary>Adjusts the fonts of the control to the language.</summary>
         public FontAdjuster FontAdjuster { get; set; }

@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
+using SyveTra.GigabitSystem.ChipDataClass;
+using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
+using SyveTra.GigabitSystem.ChipMaker;
+using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI;
+using SyveTra.GigabitSystem.UI.NewChip;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The family S slices of the RZ single-wire chips (007, 016, 065): their chip facts and
+    /// capability, their wizard pages and their extend panels writing to the device-service stand-in.
+    /// </summary>
+    [Collection("Device service")]
+    public class ChipPanel2Tests
+    {
+        private const string Port = "COM3";
+
+        [Theory]
+        [InlineData(573, typeof(ChipTA8028GInfo))]
+        [InlineData(449, typeof(ChipMW1882Info))]
+        [InlineData(577, typeof(ChipKXRSL9838BInfo))]
+        public void RZChipInfoIsFoundAndItsCapabilityTakesTheCalculatorsGrayClocks(int chipCode, Type infoType)
+        {
+            ChipType chipType = new ChipType(chipCode, false);
+            ChipInfoBase info = ChipDataMaker.GetChipInfo(chipType);
+            Assert.IsType(infoType, info);
+            ScanBoardProperty prop = new ScanBoardProperty();
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(chipType);
+            // No formula of the rate in the slices: the calculator's 257 clocks a scan, 256 valid
+            // and lit, at 60 Hz as at 120 Hz; lit share 256 / 257.
+            foreach (float rate in new[] { 60f, 120f })
+            {
+                Assert.True(info.ScanBdCap.UpdateParameters(prop, rate));
+                Assert.Equal(256, info.ScanBdCap.GclkNumPerRef);
+                Assert.Equal(257, info.ScanBdCap.TotalGclkUnitNumPerScan);
+                Assert.Equal(256f / 257f, info.ScanBdCap.BrightEfficiency, 5);
+            }
+            // Gray depth of 256 clocks: 10 bits; of 5000: 13.
+            Assert.Equal(10, info.CommonCaculator.GetGrayScaleByGclkNumPerRef(prop, 256));
+            Assert.Equal(13, info.CommonCaculator.GetGrayScaleByGclkNumPerRef(prop, 5000));
+        }
+
+        [Fact]
+        public void TA8028GCapabilityPanelShowsTheRZTiming()
+        {
+            // 78 clock cycles a bit: 1600 Kbps.
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 78 };
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(573, false));
+            using (UC_Capability_ChipTA8028G panel = new UC_Capability_ChipTA8028G())
+            {
+                int changed = 0;
+                panel.CapValueChanged += (s, e) => changed++;
+                panel.ScanBdProperty = prop;
+                panel.SenderProperty = new SenderProperty { FieldRate = 60f };
+                Assert.True(changed > 0);
+                Assert.Equal(256, panel.ScanBdCapability.GclkNumPerRef);
+            }
+        }
+
+        [Theory]
+        [InlineData(typeof(UC_TA8028GAutoSetStepHome), 573, 52, 52)]
+        [InlineData(typeof(UC_KXRSL9838BAutoSetStepHome), 577, 67, 37)]
+        public void RZWizardPagesPutTheirTimingIntoTheChipPart(Type pageType, int chipCode, int t1h, int t0l)
+        {
+            using (UC_AutoSetStepHomeBase page = (UC_AutoSetStepHomeBase)Activator.CreateInstance(pageType))
+            {
+                Assert.Equal(chipCode, page.SelectChipType.ChipCode);
+                Assert.True(page.IsPWMChip);
+                ScanBoardProperty prop = new ScanBoardProperty();
+                page.ExtendUIInitToHG2248(false, prop);
+                page.ExtendParam(prop);
+                Type chipPart = prop.ChipPropey.GetType();
+                Assert.Equal((ushort)t1h, chipPart.GetProperty("RZ_T1H").GetValue(prop.ChipPropey));
+                Assert.Equal((ushort)t0l, chipPart.GetProperty("RZ_T0L").GetValue(prop.ChipPropey));
+            }
+        }
+
+        [Theory]
+        [InlineData(typeof(UC_TA8028GExtend), 573, "crystalButton_SendData_Click")]
+        [InlineData(typeof(UC_MW1882Extend), 449, "crystalButton_SewndData_Click")]
+        [InlineData(typeof(UC_KXRSL9838BExtend), 577, "crystalButton_SendData_Click")]
+        public void RZExtendPanelSendWritesTheSecondGroupToTheCards(Type panelType, int chipCode, string sendHandler)
+        {
+            ChipPanelTests.WithService(proxy =>
+            {
+                ScanBoardProperty prop = new ScanBoardProperty();
+                prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
+                prop.ChipPropey.SetChipRegisterDefaultValue();
+                using (Form form = new Form())
+                using (UC_ChipExtendBase panel = (UC_ChipExtendBase)Activator.CreateInstance(panelType))
+                using (Timer closer = new Timer { Interval = 100 })
+                {
+                    // The panels tell the result in a modal box: close it.
+                    closer.Tick += (s, e) =>
+                    {
+                        foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f is Nova.Windows.Forms.CustomMessageBox).ToList())
+                        {
+                            open.Close();
+                        }
+                    };
+                    closer.Start();
+                    panel.ServerProxy = proxy;
+                    panel.SelectedPortName = Port;
+                    panel.ScanBdProp = prop;
+                    form.Controls.Add(panel);
+                    form.Show();
+                    Application.DoEvents();
+                    panelType.GetMethod(sendHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { panel, EventArgs.Empty });
+                    byte[] expected = ((ISecondGroupRegistor)panel.ScanBdProp.ChipPropey).GetSecondGroupBytes();
+                    Assert.Contains(expected, b => b != 0);
+                    // The panels tell each result on the UI thread (Invoke): read from another
+                    // thread and keep this one pumping.
+                    byte[] read = null;
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 8000 && (read == null || !read.SequenceEqual(expected)))
+                    {
+                        System.Threading.Tasks.Task<byte[]> reading = System.Threading.Tasks.Task.Run(() =>
+                            MarsDataSend.ReceiveCommandByScanner(proxy, new ScanBoardPositionNew { SelectedPortName = Port, PortIndex = 0, ScanBdIndex = 0 }, 0x020000EA, "read", expected.Length));
+                        while (!reading.IsCompleted)
+                        {
+                            Application.DoEvents();
+                            System.Threading.Thread.Sleep(10);
+                        }
+                        read = reading.Result;
+                    }
+                    Assert.Equal(expected, read);
+                }
+            });
+        }
+    }
+}
