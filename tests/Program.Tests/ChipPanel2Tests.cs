@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using LCT.DataManager.TGDataManager;
 using LCT.Utils.Models;
 using SyveTra.GigabitSystem.ChipDataClass;
+using SyveTra.GigabitSystem.ChipDataClass.ExtendProperties;
 using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
 using SyveTra.GigabitSystem.ChipMaker;
 using SyveTra.GigabitSystem.Common;
@@ -135,6 +136,49 @@ namespace Program.Tests
                     Assert.Equal(expected, read);
                 }
             });
+        }
+            [Fact]
+        public void GS6112CapabilityFollowsTheFrameRate()
+        {
+            ChipType gs6112 = new ChipType(566, false);
+            ChipInfoBase info = Assert.IsType<ChipGS6112Info>(ChipDataMaker.GetChipInfo(gs6112));
+            // An irregular card keeps its 128 shift units; DCLK cycle 8.
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 8, ShiftUnitNum = 128, IsIrRegular = true };
+            ChipGS6112RGBVExtendProperty chip = new ChipGS6112RGBVExtendProperty();
+            prop.ChipPropey = chip;
+            ChipGS6112ScannerCapability cap = Assert.IsType<ChipGS6112ScannerCapability>(info.ScanBdCap);
+            // Pixels: (int)((125 * (1000/f - 0.1) * 1000 / 8 - 512) / 56) * 3.
+            // 60 Hz: (258854.2 - 512) / 56 = 4613.25 → 4613 * 3 = 13839.
+            Assert.True(cap.UpdateParameters(prop, 60f));
+            Assert.Equal(13839, cap.MaxLoadedPixels);
+            // 120 Hz: (128645.8 - 512) / 56 = 2288.10 → 2288 * 3 = 6864.
+            Assert.True(cap.UpdateParameters(prop, 120f));
+            Assert.Equal(6864, cap.MaxLoadedPixels);
+            // Units of a sub-field: shift + shift / 2 / 3 = 128 + 21, kept in the chip part.
+            Assert.Equal(149, cap.TotalUnitNumPerSubField);
+            Assert.Equal(149, chip.ShifNum);
+        }
+
+        [Fact]
+        public void GS6112VoltagesGoToTheCardsBlockAndBack()
+        {
+            ScanBoardProperty prop = new ScanBoardProperty();
+            ChipGS6112RGBVExtendProperty chip = new ChipGS6112RGBVExtendProperty { ShifNum = 0x0123 };
+            chip.RedProperty.TurningPointVoltage = 9;
+            chip.GreenProperty.TurningPointVoltage = 5;
+            chip.BlueProperty.TurningPointVoltage = 3;
+            byte[] block = new byte[MaxValueInfo.MAX_PARAMETER_TABLE_LEN];
+            Assert.True(chip.ToArray(prop, ref block));
+            // Red, green, blue nibbles: word 0x0953, four times at 0x8D; shift units at 50.
+            Assert.Equal(new byte[] { 0x53, 0x09, 0x53, 0x09, 0x53, 0x09, 0x53, 0x09 }, block.Skip(0x8D).Take(8).ToArray());
+            Assert.Equal(new byte[] { 0x23, 0x01 }, block.Skip(50).Take(2).ToArray());
+            ChipGS6112RGBVExtendProperty read = new ChipGS6112RGBVExtendProperty();
+            Assert.True(read.FromArray(block, ref prop));
+            Assert.Same(read, prop.ChipPropey);
+            Assert.Equal(9, read.RedProperty.TurningPointVoltage);
+            Assert.Equal(5, read.GreenProperty.TurningPointVoltage);
+            Assert.Equal(3, read.BlueProperty.TurningPointVoltage);
+            Assert.Equal(0x0123, read.ShifNum);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace SyveTra.GigabitSystem.Common
 {
@@ -7,8 +8,17 @@ namespace SyveTra.GigabitSystem.Common
     /// class derives from it, is marked [NeedReflect] and is found by its ChipType.
     /// </summary>
     [Serializable]
-    public class ChipBaseExtendPropey
+    public class ChipBaseExtendPropey : INotifyPropertyChanged
     {
+        /// <summary>A value of the chip changed.</summary>
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void NotifyPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
         public ChipType ChipType { get; set; } = ChipType.Chip_CommonBase;
 
         /// <summary>Whether the chip's registers are decoded from the 0x02000000 block (FromArray).</summary>
@@ -55,6 +65,12 @@ namespace SyveTra.GigabitSystem.Common
         public virtual bool ToArray(ScanBoardProperty scanProperty, ref byte[] data)
         {
             return data != null;
+        }
+
+        /// <summary>Takes the card settings the chip's registers depend on; the base chip has none.</summary>
+        public virtual bool UpdateParamer(ScanBoardProperty scanBoardProperty)
+        {
+            return true;
         }
 
         /// <summary>Puts the chip's registers back to their defaults; the base class has none.</summary>

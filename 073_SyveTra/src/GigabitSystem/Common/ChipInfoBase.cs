@@ -20,16 +20,10 @@ namespace SyveTra.GigabitSystem.Common
         }
     
         /// <summary>Capability figures of the chip; null when the chip has none.</summary>
-        public virtual IScanBoardNewCapability ScanBdCap
-        {
-            get { return null; }
-        }
+        public virtual IScanBoardNewCapability ScanBdCap { get; set; }
 
         /// <summary>Gray-clock calculations of the chip; null when the chip has none.</summary>
-        public virtual ICommonCaculator CommonCaculator
-        {
-            get { return null; }
-        }
+        public virtual ICommonCaculator CommonCaculator { get; set; }
 
         public virtual string ChipName
         {
@@ -44,9 +38,12 @@ namespace SyveTra.GigabitSystem.Common
         }
 
         /// <summary>Whether the chip is a common (shift-register) chip without registers.</summary>
-        public virtual bool IsCommonChip
+        public virtual bool IsCommonChip { get; set; } = true;
+
+        /// <summary>Version of the chip's register library the card runs.</summary>
+        public virtual byte ChipLibVersion
         {
-            get { return true; }
+            get { return 0; }
         }
 
         public virtual bool IsPWMChip

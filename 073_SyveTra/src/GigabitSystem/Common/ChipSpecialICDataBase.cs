@@ -53,6 +53,12 @@ namespace SyveTra.GigabitSystem.Common
             get { return string.Empty; }
         }
 
+        /// <summary>Preset RAM C as hex text.</summary>
+        public virtual string RamCStr
+        {
+            get { return string.Empty; }
+        }
+
         /// <summary>Preset RAM D (ghost removal) as hex text.</summary>
         public virtual string RamDStr
         {

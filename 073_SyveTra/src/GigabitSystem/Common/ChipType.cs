@@ -123,6 +123,12 @@ namespace SyveTra.GigabitSystem.Common
             return ReferenceEquals(other, null) ? 1 : ChipCode.CompareTo(other.ChipCode);
         }
 
+        /// <summary>Low byte of the code: the chip byte of a register block.</summary>
+        public static explicit operator byte(ChipType chipType)
+        {
+            return (byte)chipType.ChipCode;
+        }
+
         public static bool operator ==(ChipType a, ChipType b)
         {
             return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b);

@@ -26,6 +26,9 @@ namespace SyveTra.GigabitSystem.Common
         public static readonly string EMAIL_NOTIFY_LOG_PATH = CONFIG_FOLDER + "EMailNotifyLog\\";
         public static readonly string COMMONDATA_PATH = CONFIG_FOLDER + "CommonData\\";
         public static readonly string TEMP_FOLDER = Path.GetTempPath().TrimEnd('\\', '/') + "\\SyveTra\\";
+
+        /// <summary>OE table file of the smart setting (as Common.Params.ConstPathValue.TEMP_OE_FILE).</summary>
+        public static string TEMP_OE_FILE => TEMP_FOLDER + "TempOEFile.tmp";
         public static readonly string MYDOCUMENT_PATH =
             Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).TrimEnd('\\', '/') + "\\SyveTra\\";
         /// <summary>User-defined command files of the user-command menu.</summary>

@@ -13,6 +13,12 @@ namespace SyveTra.GigabitSystem.Common
     /// </summary>
     public static class CustomTransform
     {
+        /// <summary>Shift units of a sub-field for the module and card size (as CommonCaculator.CaculateShiftUnitNum).</summary>
+        public static int CaculateShiftUnitNum(int modWidth, int modHeight, int modTotalPointInTable, DataDirectionType directionType, int cabinetRealWidth, int cabinetRealHeight)
+        {
+            return CommonCaculator.CaculateShiftUnitNum(modWidth, modHeight, modTotalPointInTable, directionType, cabinetRealWidth, cabinetRealHeight);
+        }
+
         /// <summary>
         /// Looks a text up in a language table. True only when the table holds the key with a
         /// string value; otherwise value is empty and the caller uses its own default text.

@@ -66,6 +66,12 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Whether the cabinet is irregular (bit 0 of byte 33).</summary>
         public bool IsIrRegular { get; set; }
 
+        /// <summary>Whether the scan starts at a swapped point (chip registers follow it).</summary>
+        public bool IsStarSwipPoint { get; set; }
+
+        /// <summary>Whether ghosting is cleared (chip registers follow it).</summary>
+        public bool IsClearGhost { get; set; }
+
         public CommonIrCabinetType CommonIrCabinetMode { get; set; }
 
         public IrRegularCabinetProperty IrCabinetProp { get; set; }
@@ -326,6 +332,8 @@ namespace SyveTra.GigabitSystem.Common
             des.Is64DataGroup = Is64DataGroup;
             des.GroupSwapInfo = LEDModuleProperty.Copy(GroupSwapInfo);
             des.IsIrRegular = IsIrRegular;
+            des.IsStarSwipPoint = IsStarSwipPoint;
+            des.IsClearGhost = IsClearGhost;
             des.CommonIrCabinetMode = CommonIrCabinetMode;
             des.IrCabinetProp = IrCabinetProp;
             des.ScanSequenceAdjustEn = ScanSequenceAdjustEn;
