@@ -91,11 +91,29 @@ namespace Program.Tests
         [InlineData(typeof(UC_KXRSL9838BExtend), 577, "crystalButton_SendData_Click")]
         public void RZExtendPanelSendWritesTheSecondGroupToTheCards(Type panelType, int chipCode, string sendHandler)
         {
+            ChipBaseExtendPropey chip = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
+            chip.SetChipRegisterDefaultValue();
+            SendAndRead(panelType, chip, sendHandler, 0x020000EA, sent => ((ISecondGroupRegistor)sent).GetSecondGroupBytes());
+        }
+
+        [Fact]
+        public void GS6112ExtendPanelSendWritesTheVoltagesToTheCards()
+        {
+            ChipGS6112RGBVExtendProperty chip = new ChipGS6112RGBVExtendProperty();
+            chip.RedProperty.TurningPointVoltage = 9;
+            chip.GreenProperty.TurningPointVoltage = 5;
+            chip.BlueProperty.TurningPointVoltage = 3;
+            // After the configuration register, the first group (the voltage word four times) at 0x0200008D.
+            SendAndRead(typeof(UC_GS6112ExtendNew), chip, "crystalButton_Send_Click", 0x0200008D, sent => ((ChipGS6112RGBVExtendProperty)sent).GetFirstGroupBytes());
+        }
+
+        /// <summary>Shows the panel for a card with chip, clicks its send and reads the group back from the stand-in.</summary>
+        private static void SendAndRead(Type panelType, ChipBaseExtendPropey chip, string sendHandler, uint address, Func<ChipBaseExtendPropey, byte[]> group)
+        {
             ChipPanelTests.WithService(proxy =>
             {
                 ScanBoardProperty prop = new ScanBoardProperty();
-                prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
-                prop.ChipPropey.SetChipRegisterDefaultValue();
+                prop.ChipPropey = chip;
                 using (Form form = new Form())
                 using (UC_ChipExtendBase panel = (UC_ChipExtendBase)Activator.CreateInstance(panelType))
                 using (Timer closer = new Timer { Interval = 100 })
@@ -116,7 +134,7 @@ namespace Program.Tests
                     form.Show();
                     Application.DoEvents();
                     panelType.GetMethod(sendHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { panel, EventArgs.Empty });
-                    byte[] expected = ((ISecondGroupRegistor)panel.ScanBdProp.ChipPropey).GetSecondGroupBytes();
+                    byte[] expected = group(panel.ScanBdProp.ChipPropey);
                     Assert.Contains(expected, b => b != 0);
                     // The panels tell each result on the UI thread (Invoke): read from another
                     // thread and keep this one pumping.
@@ -125,7 +143,7 @@ namespace Program.Tests
                     while (watch.ElapsedMilliseconds < 8000 && (read == null || !read.SequenceEqual(expected)))
                     {
                         System.Threading.Tasks.Task<byte[]> reading = System.Threading.Tasks.Task.Run(() =>
-                            MarsDataSend.ReceiveCommandByScanner(proxy, new ScanBoardPositionNew { SelectedPortName = Port, PortIndex = 0, ScanBdIndex = 0 }, 0x020000EA, "read", expected.Length));
+                            MarsDataSend.ReceiveCommandByScanner(proxy, new ScanBoardPositionNew { SelectedPortName = Port, PortIndex = 0, ScanBdIndex = 0 }, address, "read", expected.Length));
                         while (!reading.IsCompleted)
                         {
                             Application.DoEvents();
@@ -137,7 +155,8 @@ namespace Program.Tests
                 }
             });
         }
-            [Fact]
+
+        [Fact]
         public void GS6112CapabilityFollowsTheFrameRate()
         {
             ChipType gs6112 = new ChipType(566, false);

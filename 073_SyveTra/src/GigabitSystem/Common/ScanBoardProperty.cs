@@ -72,6 +72,9 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Whether ghosting is cleared (chip registers follow it).</summary>
         public bool IsClearGhost { get; set; }
 
+        /// <summary>MBI515x dead time (DhT).</summary>
+        public int MBI515xDhT { get; set; }
+
         public CommonIrCabinetType CommonIrCabinetMode { get; set; }
 
         public IrRegularCabinetProperty IrCabinetProp { get; set; }
@@ -334,6 +337,7 @@ namespace SyveTra.GigabitSystem.Common
             des.IsIrRegular = IsIrRegular;
             des.IsStarSwipPoint = IsStarSwipPoint;
             des.IsClearGhost = IsClearGhost;
+            des.MBI515xDhT = MBI515xDhT;
             des.CommonIrCabinetMode = CommonIrCabinetMode;
             des.IrCabinetProp = IrCabinetProp;
             des.ScanSequenceAdjustEn = ScanSequenceAdjustEn;

@@ -86,6 +86,17 @@ namespace SyveTra.GigabitSystem.UI
         {
         }
 
+        /// <summary>Takes channels off the module; the base page leaves the channels to its chip's page.</summary>
+        public virtual void RemoveChannel()
+        {
+        }
+
+        /// <summary>Bases the module's smart setting on the chip's facts (ModuleAutoSetParam.ChipInfo).</summary>
+        protected void GetMinimumLaw(ChipInfoBase chipInfo)
+        {
+            _moduleAutoSetParam.ChipInfo = chipInfo;
+        }
+
         private void ShowModuleParam()
         {
             numericUpDown_driverNumPerColor.Value = Clamp(numericUpDown_driverNumPerColor, _moduleAutoSetParam.DriverNumPerColor);

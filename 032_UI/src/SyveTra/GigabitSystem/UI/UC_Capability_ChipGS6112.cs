@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.ChipDataClass;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.Language;
 using SyveTra.GigabitSystem.UI.NewChip;
 using SyveTra.GigabitSystem.Log;
 using Nova.Windows.Forms;

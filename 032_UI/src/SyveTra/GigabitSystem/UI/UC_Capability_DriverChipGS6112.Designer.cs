@@ -620,11 +620,11 @@ namespace SyveTra.GigabitSystem.UI
         private System.Windows.Forms.NumericUpDown numericUpDown_lineOccation;
         private System.Windows.Forms.NumericUpDown numericUpDown_lightTime;
         private System.Windows.Forms.Label label_lightTimePercent50;
-        private NumTextBox numTextBox_GrayScale;
+        private Nova.Control.ModuleCabinetControl.NumTextBox numTextBox_GrayScale;
         private System.Windows.Forms.Label label_GCLKMHZ50;
         private Nova.Control.ComboBoxWithTooltip comboBox_gclkFreq;
         private System.Windows.Forms.Label label_gclkFreq50;
-        private NumTextBox numTextBox_RefreshRate;
+        private Nova.Control.ModuleCabinetControl.NumTextBox numTextBox_RefreshRate;
         private System.Windows.Forms.NumericUpDown numericUpDown_ctrlEndPoint;
         private System.Windows.Forms.Label label_ctrlEndPointMax;
         private System.Windows.Forms.Label label_ctrlEndPoint;

@@ -8,9 +8,7 @@ namespace SyveTra.GigabitSystem.UI
 
     using SyveTra.GigabitSystem.ChipDataClass;
     using SyveTra.GigabitSystem.Common;
-    using SyveTra.GigabitSystem.Common.BoxCommand;
     using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
-    using SyveTra.GigabitSystem.Communication;
     using Nova.Windows.Forms;
     using SyveTra.GigabitSystem.UI.NewChip;
     using SyveTra.GigabitSystem.Log;
@@ -129,7 +127,7 @@ namespace SyveTra.GigabitSystem.UI
 
         #region ICapabilityUserControl 成员
 
-        public ChipInterface.IScanBoardNewCapability ScanBdCapability
+        public ChipDataClass.ChipInterface.IScanBoardNewCapability ScanBdCapability
         {
             get { return _chipInfo.ScanBdCap; }
         }

@@ -226,10 +226,10 @@ namespace SyveTra.GigabitSystem.UI
             panel_Advance.PerformLayout();
             ResumeLayout(false);
         }
-        private Control.CrystalButton crystalButton_Send;
+        private Nova.Control.CrystalButton crystalButton_Send;
         private NewChip.UC_ChipCurrentGain uC_ChipTurningPointGain;
         private System.Windows.Forms.Panel panel_Advance;
-        private Control.CrystalButton crystalButton_Advance;
+        private Nova.Control.CrystalButton crystalButton_Advance;
         private System.Windows.Forms.TextBox textBox_RHigh;
         private System.Windows.Forms.Label label_R;
         private System.Windows.Forms.Label label_L;

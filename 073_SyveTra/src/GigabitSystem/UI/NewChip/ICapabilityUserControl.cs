@@ -6,9 +6,9 @@ namespace SyveTra.GigabitSystem.UI.NewChip
     /// <summary>A chip's capability panel: edits a card's timing and shows the figures its chip gives.</summary>
     public interface ICapabilityUserControl
     {
-        ScanBoardProperty ScanBdProperty { get; set; }
+        ScanBoardProperty ScanBdProperty { set; }
 
-        SenderProperty SenderProperty { get; set; }
+        SenderProperty SenderProperty { set; }
 
         bool IsParametersValidate { get; }
 

@@ -31,6 +31,16 @@ namespace SyveTra.GigabitSystem.UI.NewChip
                 int index = i;
                 _steps[i].ValueChanged += (s, e) =>
                 {
+                    if (IsSupportGainSynchronous && !_synchronizing)
+                    {
+                        // One step for the three colours: the others follow the changed box.
+                        _synchronizing = true;
+                        foreach (NumericUpDown other in _steps)
+                        {
+                            other.Value = _steps[index].Value;
+                        }
+                        _synchronizing = false;
+                    }
                     ShowGain(index);
                     CurrentGainChanged?.Invoke((int)_steps[0].Value, (int)_steps[1].Value, (int)_steps[2].Value);
                 };
@@ -40,6 +50,11 @@ namespace SyveTra.GigabitSystem.UI.NewChip
             Controls.Add(_group);
             Size = new Size(260, 110);
         }
+
+        private bool _synchronizing;
+
+        /// <summary>Whether the three colours share one step (a change of one box sets the others).</summary>
+        public bool IsSupportGainSynchronous { get; set; }
 
         /// <summary>A step box changed: the red, green and blue steps.</summary>
         public event Action<int, int, int> CurrentGainChanged;

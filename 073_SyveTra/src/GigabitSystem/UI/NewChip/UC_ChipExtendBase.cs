@@ -30,6 +30,14 @@ namespace SyveTra.GigabitSystem.UI.NewChip
         /// <summary>Texts of the current language.</summary>
         public Hashtable LanguageTable { get; set; } = new Hashtable();
 
+        /// <summary>Language file the panel's texts come from.</summary>
+        public string LanguageFileName { get; set; }
+
+        public string ProxyLangName { get; set; }
+
+        /// <summary>Adjusts the fonts of the panel to the language.</summary>
+        public Nova.Drawing.FontAdjuster FontAdjuster { get; set; }
+
         /// <summary>Result of every write the panel makes, once it is complete.</summary>
         public event CompletePackageRequestEventHandler SendCompleted;
 
@@ -41,6 +49,11 @@ namespace SyveTra.GigabitSystem.UI.NewChip
 
         /// <summary>Takes the values of the panel's controls into the chip part.</summary>
         public virtual void SaveDataParam()
+        {
+        }
+
+        /// <summary>Shows the chip part's values on the panel; the base panel has none.</summary>
+        public virtual void UpdateDataParam()
         {
         }
 
