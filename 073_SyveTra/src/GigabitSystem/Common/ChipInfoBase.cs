@@ -75,6 +75,18 @@ namespace SyveTra.GigabitSystem.Common
             get { return false; }
         }
 
+        /// <summary>How the chip's gamma table is worked out.</summary>
+        public virtual GammaModel GammaAlgorithmModel
+        {
+            get { return GammaModel.Normal; }
+        }
+
+        /// <summary>Whether the chip is an LS chip (configured through the native LS library).</summary>
+        public virtual bool IsLSChip
+        {
+            get { return false; }
+        }
+
         /// <summary>Whether the chip drives modules of the scan type.</summary>
         public virtual bool IsSupportScanType(ScanType scanType)
         {

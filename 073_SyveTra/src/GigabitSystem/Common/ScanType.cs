@@ -5,6 +5,7 @@ namespace SyveTra.GigabitSystem.Common
     {
         S1 = 1,
         ST_1_8ScanWith32PixelWidth = 8,
+        ScanType16 = 16,
         S32 = 32,
     }
 }
