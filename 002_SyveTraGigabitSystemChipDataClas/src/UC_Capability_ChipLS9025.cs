@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
-using SyveTra.GigabitSystem.ChipDataClass.Chip;
 using SyveTra.GigabitSystem.UI.NewChip;
 
 namespace SyveTra.GigabitSystem.ChipDataClass

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.ChipDataClass.Chip;
 namespace SyveTra.GigabitSystem.ChipDataClass
 {
     public partial class UC_LS9025AutoSetStepHome :UC_LSAutoSetStepHome

@@ -126,6 +126,10 @@ namespace Program.Tests
             Assert.True(cap.UpdateParameters(prop, 120f));
             Assert.Equal(387, cap.TotalUnitNumPerSubField);
             Assert.Equal(117, cap.MinimumOE);
+            using (UC_LS9025AutoSetStepHome page = new UC_LS9025AutoSetStepHome())
+            {
+                Assert.Equal((int)ChipType.ChipLS9025, page.SelectChipType.ChipCode);
+            }
         }
 
         /// <summary>Shows the panel for a card with chip, clicks its send and reads the group back from the stand-in.</summary>
