@@ -1,3 +1,4 @@
+using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.ChipDataClass.ChipCommonData;
 
 namespace SyveTra.GigabitSystem.ChipDataClass

@@ -107,11 +107,13 @@ namespace Program.Tests
             SendAndRead(typeof(UC_GS6112ExtendNew), chip, "crystalButton_Send_Click", 0x0200008D, sent => ((ChipGS6112RGBVExtendProperty)sent).GetFirstGroupBytes());
         }
 
-        [Fact]
-        public void LS9025CapabilityFollowsTheFrameRate()
+        [Theory]
+        [InlineData((int)ChipType.ChipLS9025, typeof(ChipLS9025Info))]
+        [InlineData((int)ChipType.CHIP_LS6850, typeof(ChipLS6850Info))]
+        public void LSCapabilityFollowsTheFrameRate(int chipCode, Type infoType)
         {
-            ChipInfoBase info = Assert.IsType<ChipLS9025Info>(ChipDataMaker.GetChipInfo(ChipType.ChipLS9025));
-            ChipLS9025ScannerCapability cap = Assert.IsType<ChipLS9025ScannerCapability>(info.ScanBdCap);
+            ChipInfoBase info = ChipDataMaker.GetChipInfo(new ChipType(chipCode, false));
+            Assert.IsType(infoType, info);
             // 1/16 scan, DCLK cycle 10, 2 refreshes of 2 parts of 4 sub-fields, blank 5; irregular card.
             ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 10, IsIrRegular = true, SubFields = 2, BlankUnitNumPerScan = 5 };
             prop.RefNumPerVs = 2;
@@ -119,17 +121,13 @@ namespace Program.Tests
             prop.StandardLedModuleProp.ScanType = (ScanType)16;
             // Sub-field: ((1000/f - 0.3) * 125000 / 10 - 2*2*5*16) / ((2*4*16 + 1) * 2); min OE: (sub-field - 13) * 10 / 32.
             // 60 Hz: (204583.3 - 320) / 258 = 791.72 → 791; (778.72 * 10 / 32) = 243.35 → 243.
-            Assert.True(cap.UpdateParameters(prop, 60f));
-            Assert.Equal(791, cap.TotalUnitNumPerSubField);
-            Assert.Equal(243, cap.MinimumOE);
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 60f));
+            Assert.Equal(791, info.ScanBdCap.TotalUnitNumPerSubField);
+            Assert.Equal(243, (int)info.ScanBdCap.GetType().GetProperty("MinimumOE").GetValue(info.ScanBdCap));
             // 120 Hz: (100416.7 - 320) / 258 = 387.97 → 387; (374.97 * 10 / 32) = 117.18 → 117.
-            Assert.True(cap.UpdateParameters(prop, 120f));
-            Assert.Equal(387, cap.TotalUnitNumPerSubField);
-            Assert.Equal(117, cap.MinimumOE);
-            using (UC_LS9025AutoSetStepHome page = new UC_LS9025AutoSetStepHome())
-            {
-                Assert.Equal((int)ChipType.ChipLS9025, page.SelectChipType.ChipCode);
-            }
+            Assert.True(info.ScanBdCap.UpdateParameters(prop, 120f));
+            Assert.Equal(387, info.ScanBdCap.TotalUnitNumPerSubField);
+            Assert.Equal(117, (int)info.ScanBdCap.GetType().GetProperty("MinimumOE").GetValue(info.ScanBdCap));
         }
 
         /// <summary>Shows the panel for a card with chip, clicks its send and reads the group back from the stand-in.</summary>

@@ -9,5 +9,7 @@ namespace SyveTra.GigabitSystem.Common
         ThroughMind = 3,
         LUMINOUSTUBE = 4,
         Other = 5,
+        /// <summary>Serial colours shifted one after the other (LS6850's capability); no code names its number: the next free one.</summary>
+        Dc2 = 6,
     }
 }
