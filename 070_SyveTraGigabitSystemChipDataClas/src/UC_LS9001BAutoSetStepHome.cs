@@ -1,7 +1,5 @@
-using SyveTra.GigabitSystem.Chip;
 using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
 using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.Services;
 using SyveTra.GigabitSystem.UI;
 
 namespace SyveTra.GigabitSystem.ChipDataClass

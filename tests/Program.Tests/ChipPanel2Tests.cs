@@ -110,6 +110,7 @@ namespace Program.Tests
         [Theory]
         [InlineData((int)ChipType.ChipLS9025, typeof(ChipLS9025Info))]
         [InlineData((int)ChipType.CHIP_LS6850, typeof(ChipLS6850Info))]
+        [InlineData(508, typeof(ChipLS9001BInfo))]
         public void LSCapabilityFollowsTheFrameRate(int chipCode, Type infoType)
         {
             ChipInfoBase info = ChipDataMaker.GetChipInfo(new ChipType(chipCode, false));
