@@ -66,6 +66,15 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Whether the cabinet is irregular (bit 0 of byte 33).</summary>
         public bool IsIrRegular { get; set; }
 
+        /// <summary>Whether the scan starts at a swapped point (chip registers follow it).</summary>
+        public bool IsStarSwipPoint { get; set; }
+
+        /// <summary>Whether ghosting is cleared (chip registers follow it).</summary>
+        public bool IsClearGhost { get; set; }
+
+        /// <summary>MBI515x dead time (DhT).</summary>
+        public int MBI515xDhT { get; set; }
+
         public CommonIrCabinetType CommonIrCabinetMode { get; set; }
 
         public IrRegularCabinetProperty IrCabinetProp { get; set; }
@@ -162,6 +171,15 @@ namespace SyveTra.GigabitSystem.Common
         public int LightTime { get; set; }
 
         public byte DclkUnitCycle { get; set; }
+
+        /// <summary>Current-gain steps of red, green, blue and virtual red (chips with current gain).</summary>
+        public int RedGain { get; set; }
+
+        public int GreenGain { get; set; }
+
+        public int BlueGain { get; set; }
+
+        public int VRedGain { get; set; }
 
         public int DclkPhase { get; set; }
 
@@ -317,6 +335,9 @@ namespace SyveTra.GigabitSystem.Common
             des.Is64DataGroup = Is64DataGroup;
             des.GroupSwapInfo = LEDModuleProperty.Copy(GroupSwapInfo);
             des.IsIrRegular = IsIrRegular;
+            des.IsStarSwipPoint = IsStarSwipPoint;
+            des.IsClearGhost = IsClearGhost;
+            des.MBI515xDhT = MBI515xDhT;
             des.CommonIrCabinetMode = CommonIrCabinetMode;
             des.IrCabinetProp = IrCabinetProp;
             des.ScanSequenceAdjustEn = ScanSequenceAdjustEn;
@@ -364,6 +385,10 @@ namespace SyveTra.GigabitSystem.Common
             des.TotalUnitNum = TotalUnitNum;
             des.LightTime = LightTime;
             des.DclkUnitCycle = DclkUnitCycle;
+            des.RedGain = RedGain;
+            des.GreenGain = GreenGain;
+            des.BlueGain = BlueGain;
+            des.VRedGain = VRedGain;
             des.DclkPhase = DclkPhase;
             des.DclkHigh = DclkHigh;
             des.CtrlEndPoint = CtrlEndPoint;
