@@ -20,5 +20,11 @@ namespace Commom.Helper
             // Other strings are returned untrimmed.
             return str;
         }
+
+        /// <summary>A copy of the string (a new instance with the same characters); null stays null.</summary>
+        public static string DeepCopy(this string str)
+        {
+            return str == null ? null : new string(str.ToCharArray());
+        }
     }
 }

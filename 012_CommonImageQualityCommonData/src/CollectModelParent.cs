@@ -10,5 +10,9 @@ namespace Common.ImageQuality.CommonData
 
         public double CollectHz { get; set; }
         public string ModeName { get; set; }
+
+        /// <summary>The spelling ReadScanBoardParamHelper sets: the same flag as IsComplete.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool? isComplete { get => IsComplete; set => IsComplete = value; }
     }
 }

@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading;
 using Newtonsoft.Json;
 using Commom.Helper;
+using SelnoTor.Bin;
 
 namespace ChipCommon.Factory
 {
@@ -689,6 +690,95 @@ namespace ChipCommon.Factory
             return info;
         }
         #endregion
-         
+
+        #region 当前卡的画质引擎信息 (the card in CommonConstValue.ReceiverCardInstance)
+
+        /// <summary>
+        /// The image-engine data stored on the current card (ChipListImageQuality, typed), in
+        /// the dictionary's order; empty when there is no card or no data.
+        /// </summary>
+        public static List<ImageEngineCollectInfo> GetImageEngineCollectInfosFromCard()
+        {
+            var card = CommonConstValue.Instance?.ReceiverCardInstance;
+            if (card?.ChipListImageQuality == null || card.ChipListImageQuality.Count == 0)
+            {
+                return new List<ImageEngineCollectInfo>();
+            }
+            return GetConfigByJson(card).Values.Where(v => v != null).ToList();
+        }
+
+        /// <summary>The first image-engine entry of the current card, or null.</summary>
+        public static ImageEngineCollectInfo GetFirstImageInfoFromCard()
+        {
+            return GetImageEngineCollectInfosFromCard().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The image link the current card's calibration was collected for, as an ImageLink
+        /// value; 0 (off) when the card has none. Fine-grey data gives its CollectLink, MG2.0
+        /// data alone gives Magic20.
+        /// </summary>
+        public static int GetCurrentImageLinkFromCard()
+        {
+            var info = GetFirstImageInfoFromCard();
+            if (info?.FineGrayInfo != null && info.FineGrayInfo.CollectLink != Common.ImageQuality.Enum.ImageLink.NoImageLink)
+            {
+                return (int)info.FineGrayInfo.CollectLink;
+            }
+            if (info?.MagicGrayInfo?.IsCollectedMG20 == true)
+            {
+                return (int)Common.ImageQuality.Enum.ImageLink.Magic20;
+            }
+            return 0;
+        }
+
+        /// <summary>Whether the current card's fine-grey calibration is of a 24-bit link.</summary>
+        public static bool Is24bitLink()
+        {
+            return GetFirstImageInfoFromCard()?.FineGrayInfo?.Is24BitLink == true;
+        }
+
+        /// <summary>Whether MG2.0 was collected for the current card (any entry, as CheckMG20Collected tests one).</summary>
+        public static bool IsMG20Link()
+        {
+            return GetImageEngineCollectInfosFromCard().Any(i => i.MagicGrayInfo?.IsCollectedMG20 == true);
+        }
+
+        /// <summary>
+        /// The image-engine entry of the card's selected mode collected at exactly this frame
+        /// rate (compared to two decimals), or null; unlike FindClosestImageCollectInfoByFrequecy
+        /// it does not move the rate to the chip's nearest preset.
+        /// </summary>
+        public static ImageEngineCollectInfo FindImageCollectInfoByFrequecy(ReceiverCard card, double frequency)
+        {
+            if (card?.ChipListImageQuality == null || card.ChipListImageQuality.Count == 0)
+            {
+                return null;
+            }
+            string modeName = card.Modes != null && card.SelectChipModelIndex >= 0 && card.SelectChipModelIndex < card.Modes.Count
+                ? card.Modes[card.SelectChipModelIndex] : null;
+            ImageEngineCollectInfo found = null;
+            foreach (var item in GetConfigByJson(card))
+            {
+                if (item.Key != null && (int)(item.Key.CollectHz * 100) == (int)(frequency * 100)
+                    && (modeName == null || item.Key.ModeName == modeName))
+                {
+                    found = item.Value;
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The highest grey depth the extended (X-bit) grey may reach: the bit depth selected in
+        /// the current card's image-quality settings, else 18 (the depth of the default 24-bit
+        /// calibration, whose GammaBitMax ends at 18).
+        /// </summary>
+        public static int GetMaxExtendGrayLimit()
+        {
+            int depth = GetFirstImageInfoFromCard()?.ImageQualityConfig?.SelectBitDepth ?? 0;
+            return depth > 0 ? depth : 18;
+        }
+        #endregion
     }
 }

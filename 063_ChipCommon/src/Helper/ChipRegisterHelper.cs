@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdGenProtocolLib;
+using SI.ControllerMode;
+using SI.ControllerMode.Equipment;
 
 namespace ChipCommon.Helper
 {

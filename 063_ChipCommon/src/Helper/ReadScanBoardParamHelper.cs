@@ -9,6 +9,7 @@ using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.ProductPlatform.Common.Helper;
+using Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

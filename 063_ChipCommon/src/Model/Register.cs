@@ -40,5 +40,11 @@ namespace ChipCommon.Model
         {
             ActionValue?.Invoke(this);
         }
+
+        /// <summary>
+        /// Whether a change of the register's value is a user edit to pass on; ChipRegisterHelper
+        /// sets it false while it copies values read from the card in, then restores it.
+        /// </summary>
+        public bool IsUpdate { get; set; } = true;
     }
 }

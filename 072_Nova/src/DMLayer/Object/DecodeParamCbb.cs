@@ -40,5 +40,8 @@ namespace Nova.DMLayer.Object
         public uint TimingConfigMode { get; set; }
         public byte TimingTableMultiple { get; set; }
         public byte TimingTableScanSwitchMultiple { get; set; }
+
+        /// <summary>Blanking start time in base-clock units (BalnkStartTimecbbSend / 8, as ReadScanBoardParamHelper reads it back).</summary>
+        public int BalnkStartTimecbb { get; set; }
     }
 }

@@ -99,5 +99,8 @@ namespace Nova.DMLayer.Object.CabinetConstruction
 
         /// <summary>Colour code of each driver output of the module (R, G, B, V order; 2 bits each in the chip blocks).</summary>
         public byte[] RgbCode { get; set; }
+
+        /// <summary>Scan count of the module's TBS5312 row decoder (the module library's Tbs5312ScanNum).</summary>
+        public int Tbs5312ScanNum { get; set; }
     }
 }

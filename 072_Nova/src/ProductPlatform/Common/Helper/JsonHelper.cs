@@ -22,5 +22,14 @@ namespace Nova.ProductPlatform.Common.Helper
                 MissingMemberHandling = MissingMemberHandling.Ignore
             });
         }
+
+        /// <summary>
+        /// JSON text of the object (the keys and values of ReceiverCard.ChipListImageQuality);
+        /// indented when asked.
+        /// </summary>
+        public static string ToJson(object obj, bool isIndented = false)
+        {
+            return JsonConvert.SerializeObject(obj, isIndented ? Formatting.Indented : Formatting.None);
+        }
     }
 }

@@ -18,6 +18,8 @@ using Controls.MessageBox;
 using Common.Log;
 using Common.Params;
 using ProtocalLibComomon;
+using ChipCommon.Interfaces;
+using Nova.SampleFrameWork.Utilities.Helper;
 
 namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
 {
@@ -692,7 +694,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
             Stream unZipFileStream = File.OpenRead(fileToUnZip);
             // This is a global SharpZipLib setting: entry names are decoded as UTF-8 for every
             // later zip read in the process, not only this one.
-            ZipConstants.DefaultCodePage = System.Text.Encoding.UTF8.CodePage;
+            ZipStrings.CodePage = System.Text.Encoding.UTF8.CodePage; // SharpZipLib 1.4 names the setting ZipStrings.CodePage (ZipConstants.DefaultCodePage before)
             using (ZipInputStream unZipStream = new ZipInputStream(unZipFileStream))
             {
                 ZipEntry zipEntry;

@@ -1,0 +1,15 @@
+namespace Common.ImageQuality.CommonData
+{
+    /// <summary>
+    /// Brightness of the LED board (.bright file JSON, or read back from the card's NCP space):
+    /// maximum and peak brightness, the brightness gain (register value / 4096) and the maximum
+    /// brightness gain (percent / 100).
+    /// </summary>
+    public class LEDBrightInfo
+    {
+        public double MaxBrightness { get; set; }
+        public double PeakBrightness { get; set; }
+        public double BrightnessGain { get; set; }
+        public double MaxBrightGain { get; set; }
+    }
+}
