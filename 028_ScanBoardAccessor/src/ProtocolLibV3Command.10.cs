@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using Common.ImageQuality.CommonData;
 using Common.Log;
 using Newtonsoft.Json;

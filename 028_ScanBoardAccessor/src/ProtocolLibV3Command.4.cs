@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using Common.Log;
 using Commom.Helper;
 using ProtocalLibComomon;

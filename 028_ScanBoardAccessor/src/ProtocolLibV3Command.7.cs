@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Common;
 using System;

@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using ChipCommon;
 using ChipCommon.Interfaces;
 using Nova.DMLayer.Common;

@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
