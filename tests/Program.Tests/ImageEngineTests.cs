@@ -66,15 +66,16 @@ namespace Program.Tests
         [Fact]
         public void ReadBackFrequencyHeaderIsParsed()
         {
-            // Auto frequency header 3: mode 1 (fixed), clock counts 125000 (1000 Hz) and 2500000 (50 Hz).
+            // Auto frequency header 3: mode 1 (fixed), clock counts 2500000 (50 Hz, the lower
+            // bound) and 125000 (1000 Hz, the upper bound and the fixed value).
             var head = new byte[32];
             head[0] = 3; head[1] = 1;
-            head[2] = 0x48; head[3] = 0xE8; head[4] = 0x01;
-            head[5] = 0xA0; head[6] = 0x25; head[7] = 0x26;
+            head[2] = 0xA0; head[3] = 0x25; head[4] = 0x26;
+            head[5] = 0x48; head[6] = 0xE8; head[7] = 0x01;
             Assert.True(ReadScanBoardParamHelper.VertifyAutoFre3Head(head, out AddFrequencyModel model));
             Assert.Equal(FrequencyTypeEnum.Fixed, model.FrequencyType);
-            Assert.Equal(50f, model.FixedValue);
-            Assert.Equal(1000f, model.RangeValueMin);
+            Assert.Equal(1000f, model.FixedValue);
+            Assert.Equal(50f, model.RangeValueMin);
 
             var bad = (byte[])head.Clone();
             bad[0] = 2;
