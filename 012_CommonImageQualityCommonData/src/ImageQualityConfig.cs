@@ -22,5 +22,8 @@ namespace Common.ImageQuality.CommonData
         public bool IsColorTemperatureSpeedUp { get; set; }
         /// <summary>18-bit output on (low nibble of byte 412 of the 0x200 block = 5).</summary>
         public bool Is18Bit { get; set; }
+
+        /// <summary>Index of the selected target gamut (0: none); the card keeps it at byte 487 of the 0x200 block (0x020000E7).</summary>
+        public int? Colorindex { get; set; }
     }
 }

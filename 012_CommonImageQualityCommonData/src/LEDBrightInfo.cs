@@ -11,5 +11,8 @@ namespace Common.ImageQuality.CommonData
         public double PeakBrightness { get; set; }
         public double BrightnessGain { get; set; }
         public double MaxBrightGain { get; set; }
+
+        /// <summary>Brightness after correction, the peak brightness the card's NCP space takes.</summary>
+        public double AfterCorrectBrightness { get; set; }
     }
 }

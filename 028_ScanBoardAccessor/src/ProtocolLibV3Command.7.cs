@@ -1,3 +1,4 @@
+using Nova.SelnoTor.Plugins.ChipCommon.Helper.ImageQuality;
 using Common.ImageQuality.Helper;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Common;

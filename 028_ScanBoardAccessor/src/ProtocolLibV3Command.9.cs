@@ -432,7 +432,7 @@ namespace ScanBoardAccessor
                     }
                     if (preciseGrayscaleCoef == null)
                     {
-                        Nova.SelnoTor.Plugins.ChipCommon.Helper.ImageQualityHelper.GetDefaulePreciseGrayCoef(ref preciseGrayscaleCoef);
+                        Nova.SelnoTor.Plugins.ChipCommon.Helper.ImageQualityHelper.GetDefaulePreciseGrayCoef(out preciseGrayscaleCoef);
                     }
 
                     linkMode = _preciseGrayscaleCoefList == null

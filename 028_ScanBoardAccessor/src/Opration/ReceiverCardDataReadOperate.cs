@@ -513,7 +513,7 @@ namespace ScanBoardAccessor.Opration
                 receiverCard.MutiModeCalibrationInfo.PreciseGrayscaleCoefsList.Clear();
                 var preciseCoefsList = new List<PreciseGrayscaleCoef>();
                 ImageLink imageLink = default(ImageLink);
-                ReadScanBoardParamHelper.HandleImageLinkData(cardReadParam, ref imageLink);
+                ReadScanBoardParamHelper.HandleImageLinkData(cardReadParam, out imageLink);
                 var preciseGrayscaleCoef = ReadScanBoardParamHelper.ConvertImageEngineData(((IChipCommon)receiverCard.ChipList[0]).FrequencyDefaults[0], cardReadParam.RPreciseGrayCoefData, cardReadParam.GPreciseGrayCoefData, cardReadParam.BPreciseGrayCoefData, cardReadParam.Magnitude ,cardReadParam.ColorGamutData, (int)imageLink);
                 
                 //16.4压缩系数变为了12个
@@ -787,7 +787,7 @@ namespace ScanBoardAccessor.Opration
                 if (!ReadScanBoardParamHelper.VerifyHead(header, card.FreqVersion))
                     continue;
 
-                ReadScanBoardParamHelper.HandleImageDataV2_1(readScanBoardParam, k, ref rPreciseGrayCoef, ref gPreciseGrayCoef, ref bPreciseGrayCoef, ref imageLink);
+                ReadScanBoardParamHelper.HandleImageDataV2_1(readScanBoardParam, k, ref rPreciseGrayCoef, ref gPreciseGrayCoef, ref bPreciseGrayCoef, out imageLink);
                 var preciseGrayscaleCoef = ReadScanBoardParamHelper.ConvertImageEngineData(((IChipCommon)card.ChipList[0]).FrequencyDefaults[k], rPreciseGrayCoef, gPreciseGrayCoef, bPreciseGrayCoef, colorGamutData, readScanBoardParam.ColorGamutData, imageLink); //不能用压缩系数部分数据，用了大载荷会导致寄存器过定义
 
                 if (preciseGrayscaleCoef != null)
@@ -881,7 +881,7 @@ namespace ScanBoardAccessor.Opration
                 if (!ReadScanBoardParamHelper.VertifyAutoFre2Head(header))
                     continue;
 
-                ReadScanBoardParamHelper.HandleImageDataV2_1(readScanBoardParam, k, ref rPreciseGrayCoef, ref gPreciseGrayCoef, ref bPreciseGrayCoef, ref imageLink);
+                ReadScanBoardParamHelper.HandleImageDataV2_1(readScanBoardParam, k, ref rPreciseGrayCoef, ref gPreciseGrayCoef, ref bPreciseGrayCoef, out imageLink);
 
                 //20160322 扫描板新增快速抓取图像芯片用户的精准灰度
                 var preciseGrayscaleCoef = ReadScanBoardParamHelper.ConvertImageEngineData(((IChipCommon)card.ChipList[0]).FrequencyDefaults[preciseCount], rPreciseGrayCoef, gPreciseGrayCoef, bPreciseGrayCoef, colorGamutData, readScanBoardParam.ColorGamutData, imageLink);
@@ -984,7 +984,7 @@ namespace ScanBoardAccessor.Opration
                     // block and go on.
                     break;
                 }
-                if (!ReadScanBoardParamHelper.VertifyAutoFre3Head(splitData.Item1, ref headFrequencyModel))
+                if (!ReadScanBoardParamHelper.VertifyAutoFre3Head(splitData.Item1, out headFrequencyModel))
                 {
                     break;
                 }

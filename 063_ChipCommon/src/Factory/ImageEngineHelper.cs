@@ -749,9 +749,9 @@ namespace ChipCommon.Factory
         /// rate (compared to two decimals), or null; unlike FindClosestImageCollectInfoByFrequecy
         /// it does not move the rate to the chip's nearest preset.
         /// </summary>
-        public static ImageEngineCollectInfo FindImageCollectInfoByFrequecy(ReceiverCard card, double frequency)
+        public static ImageEngineCollectInfo FindImageCollectInfoByFrequecy(ReceiverCard card, double? frequency)
         {
-            if (card?.ChipListImageQuality == null || card.ChipListImageQuality.Count == 0)
+            if (frequency == null || card?.ChipListImageQuality == null || card.ChipListImageQuality.Count == 0)
             {
                 return null;
             }
@@ -760,7 +760,7 @@ namespace ChipCommon.Factory
             ImageEngineCollectInfo found = null;
             foreach (var item in GetConfigByJson(card))
             {
-                if (item.Key != null && (int)(item.Key.CollectHz * 100) == (int)(frequency * 100)
+                if (item.Key != null && (int)(item.Key.CollectHz * 100) == (int)(frequency.Value * 100)
                     && (modeName == null || item.Key.ModeName == modeName))
                 {
                     found = item.Value;
