@@ -173,8 +173,11 @@ namespace Program.Tests
             Assert.True(ReadScanBoardParamHelper.GetColorGamutFromCoefficient(coef.ColorManageData, out ColorGamut led, out _));
             Assert.Equal(0.68, led.RedPoint.X, 3);
 
-            // Not an image-quality package: refused.
+            // Not an image-quality package, or not a zip: refused.
             Assert.False(ImageQualityHelper.LoadImageQualityFile(Path.Combine(dir, "panel.zip"), out _, out _));
+            string broken = Path.Combine(dir, "broken.nrf");
+            File.WriteAllText(broken, "not a zip");
+            Assert.False(ImageQualityHelper.LoadImageQualityFile(broken, out _, out _));
             Directory.Delete(dir, true);
         }
 
