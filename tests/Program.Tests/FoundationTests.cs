@@ -34,7 +34,9 @@ namespace Program.Tests
             LogHelper.LogRootPath = root;
             LogHelper.WriteLog("Caption", "hello log", ErrLevel.ERROR, PathEnum.Log);
             string found = null;
-            for (int i = 0; i < 100 && found == null; i++)
+            // Other tests log errors into the same process-wide log at the same time, so the file
+            // may exist before this message is in it: wait for the message itself.
+            for (int i = 0; i < 100 && (found == null || !File.ReadAllText(found).Contains("hello log")); i++)
             {
                 Thread.Sleep(50);
                 found = Directory.Exists(root) ? Directory.GetFiles(root, "*Error.log", SearchOption.AllDirectories).FirstOrDefault() : null;
