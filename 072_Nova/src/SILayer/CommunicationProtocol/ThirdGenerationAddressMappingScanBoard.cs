@@ -7,7 +7,7 @@ namespace Nova.SILayer.CommunicationProtocol
     /// format-painter table (FormatPainter._registerAddrs and its length rules).
     /// Blocks no code of the program places (the older temperature correction coefficients,
     /// PAM/PWM tables, colour adjustment, auto frequency, peak gamma, IR cabinet configuration,
-    /// the light-board flash topology, scanner info) are not in this table yet.
+    /// the light-board flash topology, scanner info) get chosen addresses at the end of the table.
     /// </summary>
     public static class ThirdGenerationAddressMappingScanBoard
     {
@@ -95,5 +95,83 @@ namespace Nova.SILayer.CommunicationProtocol
         public const uint TemperatureCalibrationInfoNewRamAddr = 0x45000000;
 
         public const int TemperatureCalibrationInfoNewRamOccupancy = 512;
+
+        // Blocks that no line of the repository places (all below but the IR cabinet block, which
+        // 073/055 place at 0x03004000): each address is CHOSEN, one top
+        // byte of its own in the 0x51-0x5A range that no code of the program uses (the device
+        // stand-in stores whatever is written there); each length is chosen to hold what its
+        // reader parses.
+
+        /// <summary>Older temperature correction coefficients (ReceiverCard.TempCalibrationInfo.Data). Chosen address.</summary>
+        public const uint TemptureCorrectCoefAddr = 0x51000000;
+
+        public const int TemptureCorrectCoefOccupancy = 4096;
+
+        /// <summary>Auto-frequency (refresh-rate adaptation) table; its length comes from the card's row/column count. Chosen address.</summary>
+        public const uint NewAutoFrequencyAddr = 0x52000000;
+
+        /// <summary>Gray-extend part of the auto-frequency table. Chosen address.</summary>
+        public const uint NewAutoFrequencyExtendGrayAddr = 0x52800000;
+
+        /// <summary>MG2.0 coefficients of the frequency space (FreqSpaceExtendMGCoef). Chosen address.</summary>
+        public const uint AutoFrequencyMG20CoefExtendAddr = 0x55000000;
+
+        public const int AutoFrequencyMG20CoefExtendOccupany = 4096;
+
+        /// <summary>PAM look-up tables per colour and common. Chosen addresses.</summary>
+        public const uint PAMLUT_RAddr = 0x53000000;
+
+        public const int PAMLUT_ROccupancy = 1024;
+
+        public const uint PAMLUT_GAddr = 0x53100000;
+
+        public const int PAMLUT_GOccupancy = 1024;
+
+        public const uint PAMLUT_BAddr = 0x53200000;
+
+        public const int PAMLUT_BOccupancy = 1024;
+
+        public const uint PAMLUTAddr = 0x53300000;
+
+        public const int PAMLUTOccupancy = 1024;
+
+        /// <summary>PWM look-up tables (common, odd and even rows). Chosen addresses.</summary>
+        public const uint PWMLUTAddr = 0x54000000;
+
+        public const int PWMLUTOccupancy = 1024;
+
+        public const uint OddPWMLUTAddr = 0x54100000;
+
+        public const int OddPWMLUTOccupancy = 1024;
+
+        public const uint EvenPWMLUTAddr = 0x54200000;
+
+        public const int EvenPWMLUTOccupancy = 1024;
+
+        /// <summary>Peak-brightness calibration gain (bytes 0-1: gain × 16384, little endian). Chosen address.</summary>
+        public const uint PeakCaliGammaAddr = 0x56000000;
+
+        public const int PeakCaliGammaOccupy = 256;
+
+        /// <summary>Irregular-cabinet configuration: the cabinet as UTF-8 XML at 0x03004000 (CustomTransform.LoadIrCabinetPropFromData), 4096 bytes (055).</summary>
+        public const uint ScannerIrCanbinetCfgAddr = 0x03004000;
+
+        public const int ScannerIrCanbinetCfgOccupancy = 4096;
+
+        /// <summary>Light-board flash topology (ModuleFlashInfo.BytesToLightPlankFlashTopology: 3-byte header, 13-byte records). Chosen address.</summary>
+        public const uint LightPlankFlashTopologyAddr = 0x58000000;
+
+        public const int LightPlankFlashTopologyOccupancy = 2048;
+
+        /// <summary>Colour adjustment (colour gamut) data. Chosen address.</summary>
+        public const uint ColorAdjustDataAddr = 0x59000000;
+
+        public const int ColorAdjustDataOccupancy = 512;
+
+        /// <summary>Scanner information (bytes 0-1 the chip ID little endian, bytes 6-9 the firmware version). Chosen address.</summary>
+        public const uint ScannerInfoAddr = 0x5A000000;
+
+        /// <summary>Length of the LS chips' PM data. Chosen length.</summary>
+        public const int LSChipPMDataOccupancy = 2048;
     }
 }
