@@ -55,20 +55,7 @@ namespace ScanBoardAccessor.Opration
         /// </summary>
         public static byte[] ChipRegValuesToBytes(RegValueGroup[] groups)
         {
-            if (groups == null)
-            {
-                return new byte[0];
-            }
-            var data = new byte[groups.Length * 8];
-            for (int i = 0; i < groups.Length; i++)
-            {
-                var group = groups[i] ?? new RegValueGroup();
-                PutUShort(data, i * 8, group.Red);
-                PutUShort(data, i * 8 + 2, group.Green);
-                PutUShort(data, i * 8 + 4, group.Blue);
-                PutUShort(data, i * 8 + 6, group.VRed);
-            }
-            return data;
+            return Nova.DMLayer.Object.RegValue.ChipRegisterOperate.ChipRegValuesToBytes(groups?.ToList());
         }
 
         /// <summary>The card's register groups for 0x1B000000 (ChipRegValuesToBytes); isSmart changes nothing in the layout.</summary>

@@ -244,7 +244,7 @@ namespace Nova.DMLayer.Object.ScanBoard.Mode
         public bool IsCheckDecodeCTRL { get; set; }
 
         /// <summary>byte 387</summary>
-        public byte ColorTmpSpeedEnable { get; set; }
+        public ushort ColorTmpSpeedEnable { get; set; }
 
         /// <summary>byte 388 (5 = on)</summary>
         public bool CabinetFanSpeedEnabled { get; set; }
