@@ -169,7 +169,7 @@ namespace ScanBoardAccessor
                             PmDepth = (byte)Math.Min(PmDepth + (int)Math.Ceiling(Math.Log((maxPam + 1) / (minPam + 1), 2)), limit);
                         }
                         else
-                            PmDepth = (byte)((collectInfo?.MagicGrayInfo?.PAMPWMGrayDepth ?? card.ConstData.CapabilityParam.GrayDepth) + (collectInfo?.GrayExtendBit ?? 0));
+                            PmDepth = (byte)((collectInfo?.MagicGrayInfo?.PAMPWMGrayDepth ?? (int)card.ConstData.CapabilityParam.GrayDepth) + (collectInfo?.GrayExtendBit ?? 0));
                     }
 
                     // MG20 support takes precedence over new 22-bit. Only the MG20 table uses

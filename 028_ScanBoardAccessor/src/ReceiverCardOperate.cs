@@ -917,7 +917,7 @@ namespace ScanBoardAccessor
                 {
                     // With a nonzero PAM/PWM depth, uses that depth (or the card's gray depth when
                     // no setting was found) plus the setting's GrayExtendBit.
-                    data02[472] = (byte)((imageSetting?.MagicGrayInfo?.PAMPWMGrayDepth ?? scan.ConstData.CapabilityParam.GrayDepth) + (imageSetting?.GrayExtendBit ?? 0));
+                    data02[472] = (byte)((imageSetting?.MagicGrayInfo?.PAMPWMGrayDepth ?? (int)scan.ConstData.CapabilityParam.GrayDepth) + (imageSetting?.GrayExtendBit ?? 0));
                 }
                 // Adds bit 7 of byte 473 (0 or 128) to the value computed above.
                 data02[472] += (byte)((data02[473] & 128));
@@ -1396,7 +1396,7 @@ namespace ScanBoardAccessor
                     var addFrequency = chipInfo.FrequencyDefaults[chipInfo.SelectIndex];
                     frequency = addFrequency.FrequencyType == Nova.DMLayer.Object.FrequencyTypeEnum.Fixed ? addFrequency.FixedValue : addFrequency.RangeValueMax;
                 }
-                var imageSetting = Common.ImageQuality.Helper.ImageEngineHelper.FindImageCollectInfoByFrequecy(scan, frequency);
+                var imageSetting = Common.ImageQuality.Helper.ImageEngineHelper.FindImageCollectInfoByFrequecy(scan, frequency.Value);
                 if (imageSetting != null && imageSetting.MagicGrayInfo?.PAMPWMGrayDepth == 0)
                 {
                     double gamMax = Nova.DMLayer.Object.CommonConstValue.Instance?.ReceiverCardInstance?.ConstData?.MG20Param?.MaxPam?.Max() ?? 0;
@@ -1408,7 +1408,7 @@ namespace ScanBoardAccessor
                 }
                 else
                 {
-                    data[546] = (byte)((imageSetting?.MagicGrayInfo?.PAMPWMGrayDepth ?? scan.ConstData.CapabilityParam.GrayDepth) + (imageSetting?.GrayExtendBit ?? 0));
+                    data[546] = (byte)((imageSetting?.MagicGrayInfo?.PAMPWMGrayDepth ?? (int)scan.ConstData.CapabilityParam.GrayDepth) + (imageSetting?.GrayExtendBit ?? 0));
                 }
                 data[546] += (byte)(data[512] & 128);
             }
