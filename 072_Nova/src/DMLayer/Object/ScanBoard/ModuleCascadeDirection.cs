@@ -4,7 +4,7 @@ namespace Nova.DMLayer.Object.ScanBoard
     /// How the card's modules are cascaded, byte 0x1C of the 0x02 block (the values of the old
     /// stack's ModuleCascadeDiretion).
     /// </summary>
-    public enum ModuleCascadeDirection
+    public enum ModuleCascadeDirection : byte
     {
         Horizontal = 0,
         Vertical = 1,
