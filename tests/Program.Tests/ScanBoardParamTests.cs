@@ -181,6 +181,8 @@ namespace Program.Tests
             SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { missing };
             SendScanBoardParameters.Instance.SetCommand(missing);
             Assert.NotEqual(PackageResult.Success, Param.SendChipRegisterData(new byte[] { 9 }, 0));
+            // A write with a timeout then polls the card, which never answers.
+            Assert.NotEqual(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
         }
     }
 }
