@@ -175,6 +175,23 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ScanBoardSend_WithoutAChipModel_ReturnsErrorAndSendsNothing()
+        {
+            var before = Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance;
+            Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance = NewCard();
+            try
+            {
+                var command = (ProtocolLibV3Command)Param;
+                Assert.Equal(PackageResult.Error, command.SendScanBord());
+                Assert.Empty(command.binPackAge);
+            }
+            finally
+            {
+                Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance = before;
+            }
+        }
+
+        [Fact]
         public void CardThatIsNotOnTheController_FailsTheWrite()
         {
             var missing = Card(9, 7);
