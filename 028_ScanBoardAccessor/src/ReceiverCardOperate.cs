@@ -1396,7 +1396,7 @@ namespace ScanBoardAccessor
                     var addFrequency = chipInfo.FrequencyDefaults[chipInfo.SelectIndex];
                     frequency = addFrequency.FrequencyType == Nova.DMLayer.Object.FrequencyTypeEnum.Fixed ? addFrequency.FixedValue : addFrequency.RangeValueMax;
                 }
-                var imageSetting = Common.ImageQuality.Helper.ImageEngineHelper.FindImageCollectInfoByFrequecy(scan, frequency);
+                var imageSetting = Common.ImageQuality.Helper.ImageEngineHelper.FindImageCollectInfoByFrequecy(scan, frequency.Value);
                 if (imageSetting != null && imageSetting.MagicGrayInfo?.PAMPWMGrayDepth == 0)
                 {
                     double gamMax = Nova.DMLayer.Object.CommonConstValue.Instance?.ReceiverCardInstance?.ConstData?.MG20Param?.MaxPam?.Max() ?? 0;
