@@ -7,6 +7,7 @@ using System.Xml.Schema;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Common.ChipCommon.Reflection;
 using log4net;
+using SDKRelation = ChipCommon.Model.LSExtend.SDKRelation;
 
 namespace SyveTra.GigabitSystem.ChipDataClass
 {

@@ -160,5 +160,17 @@ namespace SyveTra.GigabitSystem.Common
         {
             return new ChipType(chipCode, false);
         }
+
+        /// <summary>The chip as the new stack's ModuleChipType (same code): the LS parameters written from
+        /// 063's ChipLSExtendProperty name and compare chips through it.</summary>
+        public static implicit operator Nova.DMLayer.Common.ModuleChipType(ChipType chipType)
+        {
+            return ReferenceEquals(chipType, null) ? null : new Nova.DMLayer.Common.ModuleChipType(chipType.ChipCode);
+        }
+
+        public static explicit operator int(ChipType chipType)
+        {
+            return ReferenceEquals(chipType, null) ? 0 : chipType.ChipCode;
+        }
     }
 }

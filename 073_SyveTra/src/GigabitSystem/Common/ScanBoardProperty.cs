@@ -483,5 +483,8 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Whether blank-line clearing is on (shortens the wait at the frame's end).</summary>
         public bool IsOpenClearBlankLine { get; set; }
+
+        /// <summary>Logical shift units of a driver chip (LS6850 takes the points per driver).</summary>
+        public int LogicalShiftUnitNum { get; set; }
     }
 }

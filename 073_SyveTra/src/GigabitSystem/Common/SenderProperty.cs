@@ -31,5 +31,8 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>HDR mode of the video input.</summary>
         public byte HDRMode { get; set; }
+
+        /// <summary>Whether the sending card outputs 3D (the LS chips' 3D parameter follows it).</summary>
+        public bool Is3DEnable { get; set; }
     }
 }
