@@ -20,7 +20,8 @@ namespace SyveTra.GigabitSystem.Common
     /// they keep in the native LS "6619" library (SDK), their PM/DM templates and gamma table. Written
     /// from 063's sibling ChipCommon.Model.LSExtend.ChipLSExtendProperty (the new stack's, over
     /// ConfigDll6619Sdk): the members the LS slices use, as 063 has them, over SDK. The library can't be
-    /// had, so its calls throw DllNotFoundException where the callers catch it.
+    /// had: its calls throw DllNotFoundException, which the members taken from 063 catch and log;
+    /// ReadParamaters (as its LS9025 and LS6850 overrides) lets it through to the panel.
     /// </summary>
     [Serializable]
     public abstract class ChipLSExtendProperty : ChipBaseExtendPropey
@@ -34,15 +35,51 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Opens the chip's PM template for a data-combination type.</summary>
         public abstract StreamReader GetStreamReader(DecodeType decodeType);
 
-        /// <summary>Loads the PM data into the library (template on first load) and reads the parameters back.</summary>
+        /// <summary>
+        /// Loads the PM data into the library and reads the parameters back, as the LS9025 and LS6850
+        /// classes do: the chip's template (two bytes a point, low first) on first load or when the held
+        /// PM data is not valid, else the held data.
+        /// </summary>
         public virtual void ReadParamaters(bool isFirstLoad, DecodeType decodeType)
         {
+            SDK.iniDLL6619(0x22);
+            LoadPmData(isFirstLoad, decodeType);
+            Initailize(true);
         }
 
-        /// <summary>As ReadParamaters, for the chip with the given IP version.</summary>
-        public virtual void ReadParamaters(bool isFirstLoad, DecodeType decodeType, int chipIP)
+        /// <summary>As ReadParamaters, the chip's IP version given to the library first; the PM/DM sections and gamma table are rebuilt.</summary>
+        public virtual unsafe void ReadParamaters(bool isFirstLoad, DecodeType decodeType, int chipIP)
         {
-            ReadParamaters(isFirstLoad, decodeType);
+            SDK.iniDLL6619(0x22);
+            int is3055 = 0;
+            SDK.SetIPVersion(chipIP, &is3055);
+            LoadPmData(isFirstLoad, decodeType);
+            SetPMDMData();
+            Initailize(true);
+        }
+
+        private unsafe void LoadPmData(bool isFirstLoad, DecodeType decodeType)
+        {
+            if (isFirstLoad || !PmDataIsValid(PmData))
+            {
+                string[] words;
+                using (StreamReader reader = GetStreamReader(decodeType))
+                {
+                    words = reader.ReadToEnd().Trim().Replace("\r\n", "").Split(',');
+                }
+                PmData = new byte[Constants.DataLength * 2];
+                for (int i = 0; i < Constants.DataLength; i++)
+                {
+                    int word = Convert.ToInt32(words[i], 16);
+                    PmData[2 * i] = (byte)word;
+                    PmData[2 * i + 1] = (byte)(word >> 8);
+                }
+            }
+            byte[] buffer = (byte[])PmData.Clone();
+            fixed (byte* p = &buffer[0])
+            {
+                SDK.loadConfigBuffer6619(p, Constants.DataLength * 2);
+            }
         }
 
         /// <summary>Takes PM data read back from a module; the base chip takes none.</summary>
