@@ -569,5 +569,26 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
         [DllImport(DllName, EntryPoint = "SetUnitNum9961", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SetUnitNum9961(int p0);
+
+        [DllImport(DllName, EntryPoint = "Set9930SetValue", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int Set9930SetValue(int p0, int p1, int p2);
+
+        [DllImport(DllName, EntryPoint = "SetCorrection", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetCorrection(int p0);
+
+        [DllImport(DllName, EntryPoint = "SetGammaPara", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetGammaPara(float p0);
+
+        [DllImport(DllName, EntryPoint = "SetMinPulse", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetMinPulse(int p0);
+
+        [DllImport(DllName, EntryPoint = "SetNovaPortPhase", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetNovaPortPhase(int p0);
+
+        [DllImport(DllName, EntryPoint = "SetPortLowPower", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetPortLowPower(int p0, int[] p1);
+
+        [DllImport(DllName, EntryPoint = "SetRGBSeq9929", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetRGBSeq9929(ChipCommon.Native.RGBSEQ p0);
     }
 }

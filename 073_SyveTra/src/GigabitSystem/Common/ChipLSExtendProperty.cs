@@ -712,6 +712,25 @@ namespace SyveTra.GigabitSystem.Common
 
 
 		[HandleProcessCorruptedStateExceptions, SecurityCritical]
+		public int UpdateNovaPortPhase(int val)
+		{
+			int result;
+			try
+			{
+				// The phase is only passed to the native library; no property of this object keeps
+				// it.
+				result = SDK.SetNovaPortPhase(val);
+			}
+			catch (Exception aException)
+			{
+                LogHelper.WriteLog("ChipLSExtendProperty.UpdateNovaPortPhase", aException, ErrLevel.Warn, PathEnum.Protocol);
+				result = 1;
+			}
+			return result;
+		}
+
+
+		[HandleProcessCorruptedStateExceptions, SecurityCritical]
 		public int UpdateCustomGamma(bool isCustomGamma)
 		{
 			int result;
@@ -1000,6 +1019,51 @@ namespace SyveTra.GigabitSystem.Common
          }
 
 
+         /// <summary>
+         /// 修改最小脉宽
+         /// </summary>
+         /// <param name="val">最小脉宽</param>
+         /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateMinPlus(int val)
+         {
+             try
+             {
+                 // MinWidth is set before the SDK call and is not read back afterwards.
+                 MinWidth = val;            
+                 int ret = SDK.SetMinPulse(val);       
+
+                 string chipName = "";
+                 if (ChipType > (ModuleChipType)255)
+                 {
+                     chipName = ModuleChipTypeHelper.GetChipName(ChipType);
+                 }
+                 else
+                 {
+                     chipName = ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+                 }
+                 // Gamma and the fix value depend on the minimum pulse only for chips listed in
+                 // SetMinPulseGamma. Delta K and brightness utilisation are re-read for every
+                 // chip.
+                 if (SDKRelation.SetMinPulseGamma.Contains(chipName))
+                 {
+                     GetGammaParam();
+                     GetFixValueSelf();
+                 }  
+                 GetDeltaKSelf();
+                 GetBrightUtilization6619Self();
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateMinPlus", ex);
+                 return 1;
+             }
+         }
+
+
         /// <summary>
         /// 修改Row非高电平
         /// </summary>
@@ -1248,6 +1312,49 @@ namespace SyveTra.GigabitSystem.Common
          }
 
 
+        /// <summary>
+        /// 修改首行偏差
+        /// </summary>
+        /// <param name="val">首行偏移量</param>
+        /// <returns>是否成功 </returns>
+        [HandleProcessCorruptedStateExceptions]
+        [System.Security.SecurityCritical]
+         public int UpdateFirstLine(int valR, int valG, int valB)
+         {
+             try
+             {
+                 FirstLineRed = valR;
+                 FirstLineGreen = valG;
+                 FirstLineBlue = valB;
+                 // The three colour offsets are stored before the send. Gamma is re-read only for
+                 // chips listed in SetFirstLine9929.
+                 int ret = SDK.SetFirstLine9929(valR, valG, valB);
+                 string chipName = "";
+                if (ChipType > (ModuleChipType)255)
+                 {
+                     chipName = ModuleChipTypeHelper.GetChipName(ChipType);
+                 }
+                 else
+                 {
+                     chipName = ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+                 }
+                 if (SDKRelation.SetFirstLine9929.Contains(chipName))
+                 {
+                     GetGammaParam();
+                 }
+                 
+                 GetDeltaKSelf();
+                 GetBrightUtilization6619Self();
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateFirstLine", ex);
+                 return 1;
+             }
+         }
+
+
 
         /// <summary>
         /// 设置Gamma起点
@@ -1300,6 +1407,55 @@ namespace SyveTra.GigabitSystem.Common
              }
          }
 
+         
+         /// <summary>
+         /// 设置Gamma参数
+         /// </summary>
+         /// <param name="val">Gamma参数</param>
+         /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateGammaPara(float val)
+         {
+             try
+             {
+                 GammaValue = val;
+                 int ret = SDK.SetGammaPara(val);
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateGammaPara", ex);
+                 return 1;
+             }
+         }
+
+
+        /// <summary>
+        /// 设置最大亮度
+        /// </summary>
+        /// <param name="val">最大亮度</param>
+        /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateMaxBright(int val)
+         {
+             try
+             {
+                 MaxBrightness = val;
+                 int ret = SDK.SetBrightBF(val);
+                 GetGammaMax6619Self();
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateMaxBright", ex);
+                 return 1;
+             }
+         }
+
 
         /// <summary>
         /// 设置总电流
@@ -1326,6 +1482,264 @@ namespace SyveTra.GigabitSystem.Common
                  return 1;
              }
          }
+
+
+        /// <summary>
+        /// 修改行OE略电平设置
+        /// </summary>
+        /// <param name="val">行OE略电平</param>
+        /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateRowOEDelay(int val)
+         {
+             try
+             {
+                 LineOutPutDalay = val;
+                 int ret = SDK.SetRowOEDelay(val);
+
+                 
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateRowOEDelay", ex);
+                 return 1;
+             }
+         }
+
+
+         /// <summary>
+         /// 修改行时钟相位
+         /// </summary>
+         /// <param name="val">行时钟相位</param>
+         /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateLineClockPhase(int val)
+         {
+             try
+             {
+                 LineClockPhase = val;
+                 int ret = SDK.SetRowPhase(val);
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateLineClockPhase", ex);
+                 return 1;
+             }
+         }
+
+
+         /// <summary>
+         /// 修改行合并模式
+         /// </summary>
+         /// <param name="val">行合并模式</param>
+         /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateRowMergeMode(int val)
+         {
+             try
+             {
+                 RowMergeMode = val;
+                 int ret = SDK.SetRowMode(val); 
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateRowMergeMode", ex);
+                 return 1;
+             }
+         }
+
+
+        /// <summary>
+        /// 修改同开初始色
+        /// </summary>
+        /// <param name="val">同开初始色</param>
+        /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateStartColor(int valOne, int valTwo, int valThree, int valFour)
+         {
+             try
+             {
+                 StartColorOne = valOne;
+                 StartColorTwo = valTwo;
+                 StartColorThree = valThree;
+                 StartColorFour = valFour;
+                 int ret = SDK.SetStartColor(valOne, valTwo, valThree, valFour); 
+
+                 return ret;
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateStartColor", ex);
+                 return 1;
+             }
+         }
+
+
+        /// <summary>
+        /// 修改刷新MPad控制
+        /// </summary>
+        /// <param name="val">刷新MPad控制</param>
+        /// <returns>是否成功</returns>
+         [HandleProcessCorruptedStateExceptions]
+         [System.Security.SecurityCritical]
+         public int UpdateModePinControl(int valOne, int valTwo, int valThree)
+         {
+             try
+             {
+                 ModePinControlOne = valOne;
+                 ModePinControlTwo = valTwo;
+                 ModePinControlThree = valThree;
+                 int ret = SDK.SetMPad(valOne,valTwo,valThree);            
+
+                 return ret;
+
+             }
+             catch (Exception ex)
+             {
+                 LogHelper.WriteLog("ChipLSExtendProperty.UpdateModePinControl", ex);
+                 return 1;
+             }
+         }
+
+        /// <summary>
+        /// 0    :100   
+        ///1    :101   
+        ///2    :110   
+        ///3    :111   
+        ///4    :90   
+        ///5    :91   
+        ///6    :80   
+        ///7    :81   
+        ///8    :70   
+        ///9    :71
+        /// </summary>
+        /// <param name="valOne"></param>
+        /// <param name="valTwo"></param>
+        /// <param name="valThree"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateCurrentThresholdVoltate(int valOne, int valTwo, int valThree)
+        {
+            // Every setter here follows one pattern: store the value, call the library, then
+            // re-read what depends on it so the view stays current. Any exception is logged and 1
+            // returned. Under .NET 4 the HandleProcessCorruptedStateExceptions and
+            // SecurityCritical attributes let this catch see an access violation from the native
+            // call as well.
+            try
+            {
+                //set current threashold voltage 
+                CurrentThresholdVoltateOne = valOne;
+                CurrentThresholdVoltateTwo = valTwo;
+                CurrentThresholdVoltateThree = valThree;
+                // The properties are assigned before this call, so they hold the new values
+                // whatever status the library returns.
+                int nStatus = SDK.SetSelVds(valOne, valTwo, valThree);
+                //字符串设置不依赖于LS里的相关值
+                SetPreSet9929NoRelation();
+                // Brightness utilization is re-read after delta K, the same order as in every
+                // setter here.
+                GetDeltaKSelf();
+                GetBrightUtilization6619Self();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateCurrentThresholdVoltate", ex);
+                return 1;
+            }
+        }
+
+
+
+        //6619只有该功能才使用记录的字符串
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        private unsafe void SetPreSet9929NoRelation()
+        {
+            string chipName = "";
+            // Chip types above 255 are looked up by their full name.
+            if (ChipType > (Nova.DMLayer.Common.ModuleChipType)255)
+            {
+                chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType);
+            }
+            else
+            {
+                // For chip types at or below 255, only the part after the first '_' of the chip
+                // name is used for the list lookups. A name without '_' throws here. Because this
+                // is outside the inner try, the caller's catch logs it and returns 1, after the
+                // caller's own library set has already gone through.
+                chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+            }
+            // Only chips in the SetColBlankingStatus6619 list get the preset string; for all
+            // others this method does nothing.
+            if (SDKRelation.SetColBlankingStatus6619.Contains(chipName))
+            {
+                try
+                {
+                    //字符串设置不依赖于LS里的相关值
+                    if (string.IsNullOrEmpty(BankPresetStr))
+                    {
+                        // A null or empty preset string is sent as a null pointer.
+                        SDK.SetPreSet9929(null, 0);
+                    }
+                    else
+                    {
+                        // The text is round-tripped through GB2312 so that only characters this
+                        // encoding can represent reach the library; any others come back as the
+                        // encoding's replacement character.
+                        Encoding gb = Encoding.GetEncoding("gb2312");
+                        byte[] GbBytes = gb.GetBytes(BankPresetStr);
+                        Char[] charArray = gb.GetChars(GbBytes);
+                        // The non-empty check above guarantees charArray has an element, so
+                        // &charArray[0] is valid. The pin lasts only for the call.
+                        fixed (char* ptore = &charArray[0])
+                        {
+                            SDK.SetPreSet9929(ptore, 0);
+                        }
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.SetPreSet9929NoRelation", ex);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// 行充电时间
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateLineCharge(int val)
+        {
+            try
+            {
+                LineCharge = val;
+                // Delta K and brightness utilization are re-read after the blanking time changes.
+                int nStatus = SDK.SetColBankingTime(val);
+                GetDeltaKSelf();
+                GetBrightUtilization6619Self();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateLineCharge", ex);
+                return 1;
+            }
+        }
 
 
 
@@ -1355,6 +1769,231 @@ namespace SyveTra.GigabitSystem.Common
             catch (System.Exception ex)
             {
                 global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.SetNewPcbVersion", ex);
+            }
+        }
+
+
+        /// <summary>
+        /// 16To16 功能 0否，1是      
+        /// </summary>
+        /// <param name="val">false:0 true:1</param>  
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateSet16to16Mode(bool val)
+        {
+            try
+            {
+                // True maps to 1 and false to 0, stored in PassThroughMode, the same property
+                // Get16to16ModeSelf fills from the library.
+                int iVal = 0;
+                if (val)
+                {
+                    iVal = 1;
+                }
+
+                PassThroughMode = iVal;
+                int nStatus = SDK.Set16to16Mode(iVal);
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateSet16to16Mode", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// rgb时序
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdataSetRGBSeq(int val)
+        {
+            try
+            {
+                RGBSeq = val;
+                // Any int can be cast to Native.RGBSEQ, so the value reaches the library
+                // unchecked. The start color is re-read afterwards.
+                int nStatus = SDK.SetRGBSeq9929((RGBSEQ)val);
+                GetStartColorSelf();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdataSetRGBSeq", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// 补偿系数
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateConpensate(double val)
+        {
+            try
+            {
+                CompensateValue = val;
+                // Delta K is set directly here, so it is not read back; only brightness
+                // utilization and the gamma values are.
+                int nStatus = SDK.SetDeltaK(val);
+                GetBrightUtilization6619Self();
+                GetGammaParam();
+
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateConpensate", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// 启动刷新率
+        /// </summary>
+        /// <param name="startRefresh"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateStartRefresh(int startRefresh)
+        {
+            try
+            {
+                // Here the library is called before StarRefreshRate is stored, the reverse of most
+                // setters.
+                int nStatus = SDK.SetStartRefreshRate(startRefresh);
+                StarRefreshRate = startRefresh;
+                GetGammaParam();
+                string chipName = "";
+                if (ChipType > (Nova.DMLayer.Common.ModuleChipType)255)
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType);
+                }
+                else
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+                }
+                // MCup is re-read only for chips in the SetSystemClock6619MCup list; the other
+                // reads run for every chip.
+                if (SDKRelation.SetSystemClock6619MCup.Contains(chipName))
+                    GetMCupSelf();
+                GetDeltaKSelf();
+                GetBrightUtilization6619Self();
+                GetControlInforSelf();
+                GetParaTableSelf();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateStartRefresh", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// 高位个数
+        /// </summary>
+        /// <param name="highNum"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateHighNumber(int highNum)
+        {
+            try
+            {
+                int nStatus = SDK.SetHighBitsNum(highNum);
+                HighNumber = highNum;
+                // The start refresh rate list is re-read after the high bit count changes. The
+                // stored StarRefreshRate is then sent to the library again before anything derived
+                // from it is read back.
+                GetStarRefreshRateListSelf();
+                //重设启动刷新率 
+                SDK.SetStartRefreshRate(StarRefreshRate);
+                // Gamma and the later values are read only after the start refresh rate is
+                // re-sent, so they reflect both changes. The status of the re-send is dropped, and
+                // nStatus reports SetHighBitsNum only.
+                GetGammaParam();
+                string chipName = "";
+                if (ChipType > (Nova.DMLayer.Common.ModuleChipType)255)
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType);
+                }
+                else
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+                }
+                if (SDKRelation.SetSystemClock6619MCup.Contains(chipName))
+                {
+                    GetMCupSelf();
+                }
+                // OE high and low levels and the row down time are re-read only for chips in the
+                // GetOELevel list.
+                if (SDKRelation.GetOELevel.Contains(chipName))
+                {
+                    GetOEHiLevelSelf();
+                    GetOELoLevelSelf();
+                    GetRowDownTimeSelf();
+                }
+                GetDeltaKSelf();
+                GetBrightUtilization6619Self();
+                GetControlInforSelf();
+                GetParaTableSelf();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateHighNumber", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// 系统时钟
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateSystemClock(int val)
+        {
+            try
+            {
+                SystemClock = val;
+                int nStatus = SDK.SetSystemClock6619(val);
+                // After a clock change the whole refresh data set is re-read, and the default
+                // delta K is re-read rather than the current one.
+                GetRefreshData();
+                GetDefaultDeltaK9929Self();
+                GetBrightUtilization6619Self();
+                string chipName = "";
+                if (ChipType > (Nova.DMLayer.Common.ModuleChipType)255)
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType);
+                }
+                else
+                {
+                    chipName = Nova.DMLayer.Common.ModuleChipTypeHelper.GetChipName(ChipType).Split('_')[1];
+                }
+                if (SDKRelation.SetSystemClock6619MCup.Contains(chipName))
+                    GetMCupSelf();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateSystemClock", ex);
+                return 1;
             }
         }
 
@@ -1400,6 +2039,63 @@ namespace SyveTra.GigabitSystem.Common
             catch (System.Exception ex)
             {
                 global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateFieldFrequency", ex);
+                return 1;
+            }
+        }
+
+
+
+        /// <summary>
+        ///阴影时间
+        /// </summary>
+        /// <param name="val0"></param>
+        /// <param name="val1"></param>
+        /// <param name="val2"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpDateShadowZoneVal(int val0, int val1, int val2)
+        {
+            try
+            {
+                ShadowZeroVal0 = val0;
+                ShadowZeroVal1 = val1;
+                ShadowZeroVal2 = val2;
+                int nStatus = SDK.Set9930SetValue(val0, val1, val2);
+                GetDeltaKSelf();
+                GetBrightUtilization6619Self();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpDateShadowZoneVal", ex);
+                return 1;
+            }
+        }
+
+
+
+        /// <summary>
+        /// 高场频使能
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int UpdateHighFrequenceStatus(int val)
+        {
+            try
+            {
+                HighFrequenceStatus = val;
+                // High frequency status re-reads the whole refresh data set, as a field frequency
+                // change does.
+                int nStatus = SDK.SetHighFrequenceStatus(val);
+                GetRefreshData();
+                return nStatus;
+            }
+            catch (System.Exception ex)
+            {
+                global::Common.Log.LogHelper.WriteLog("ChipLSExtendProperty.UpdateHighFrequenceStatus", ex);
                 return 1;
             }
         }
@@ -1871,6 +2567,32 @@ namespace SyveTra.GigabitSystem.Common
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.GetBrightUtilization6619Self", exception, ErrLevel.Error, PathEnum.SystemException);
             }
+        }
+
+
+        /// <summary>
+        /// 读取SDK值--STAR模式Gamma
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int GetGammaDefaultClockSelf()
+        {
+            int iRet;
+            try
+            {
+                // Gamma parameters are read before the gamma maximum. The return value comes only
+                // from GetDefaultGammaParaSelf, because GetGammaMax6619Self catches and logs its
+                // own failures and its result is discarded.
+                iRet = GetDefaultGammaParaSelf();
+                GetGammaMax6619Self();
+
+                return iRet;
+            }
+            catch (Exception exception)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.GetGammaDefaultClockSelf", exception, ErrLevel.Error, PathEnum.SystemException);
+            }
+            return 0;
         }
 
 
@@ -3431,6 +4153,30 @@ namespace SyveTra.GigabitSystem.Common
 
         [HandleProcessCorruptedStateExceptions]
         [SecurityCritical]
+        public int UpdateResistance(int rval, int gval, int bval)
+        {
+            try
+            {
+                // The properties take the new values before the native call. If the call fails
+                // they are not restored, so they can differ from the chip.
+                RedResistance = rval;
+                GreenResistance = gval;
+                BlueResistance = bval;
+                int returnValue = SDK.SetResistance(rval, gval, bval);
+                return returnValue;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.UpdateResistance", ex);
+            }
+            return 1;
+        }
+
+
+
+
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
         public unsafe void GetTotalLineSelf()
         {
             try
@@ -3841,6 +4587,32 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>
         /// 低灰色彩补偿
         /// </summary>
+        /// <param name="rVal"></param>
+        /// <param name="gVal"></param>
+        /// <param name="bVal"></param>
+        [HandleProcessCorruptedStateExceptions, SecurityCritical]
+        public void SetLowGrayColorCompensation(int rVal, int gVal, int bVal)
+        {
+            try
+            {
+                // This uses the same SDK call and the same cached properties as
+                // SetCalibrationcorrectionparameters.
+                this.RedPresentGain = rVal;
+                this.GreenPresentGain = gVal;
+                this.BluePresentGain = bVal;
+
+                SDK.SetPreCurrent(rVal, gVal, bVal);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.SetLowGrayColorCompensation", ex);
+            }
+        }
+
+
+        /// <summary>
+        /// 低灰色彩补偿
+        /// </summary>
         [HandleProcessCorruptedStateExceptions, SecurityCritical]
         public unsafe void GetLowGrayColorCompensation()
         {
@@ -3896,6 +4668,30 @@ namespace SyveTra.GigabitSystem.Common
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.GetCorrectionDispersion", ex);
+            }
+        }
+
+
+        /// <summary>
+        /// 9004电流补偿
+        /// </summary>
+        /// <param name="rVal"></param>
+        /// <param name="gVal"></param>
+        /// <param name="bVal"></param>
+        [HandleProcessCorruptedStateExceptions, SecurityCritical]
+        public void SetCalibrationcorrectionparameters(int rVal, int gVal, int bVal)
+        {
+            try
+            {
+                this.RedPresentGain = rVal;
+                this.GreenPresentGain = gVal;
+                this.BluePresentGain = bVal;
+
+                SDK.SetPreCurrent(rVal, gVal, bVal);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.SetCalibrationcorrectionparameters", ex);
             }
         }
 
@@ -4018,6 +4814,31 @@ namespace SyveTra.GigabitSystem.Common
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.GetLineBlankingPotential", ex);
+            }
+        }
+
+
+        /// <summary>
+        /// 读取补偿
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions, SecurityCritical]
+        public unsafe double GetDefaultConpensate()
+        {
+            try
+            {
+                double dValue = 0.0;
+
+                SDK.GetDefaultDeltaK9929(&dValue);
+                CompensateValue = dValue;        // 记录补偿值
+
+                GetGammaParam();
+
+                return dValue;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.GetDefaultConpensate", ex);
+                return 0.0;
             }
         }
 
@@ -4249,6 +5070,54 @@ namespace SyveTra.GigabitSystem.Common
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.GetLowPowerMode", ex);
+                return 1;
+            }
+        }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public unsafe int SetLowPowerMode(int val)
+        {
+            try
+            {
+                LowPowerMode = val;
+                int[] PortModeArray = new int[32];
+                int OldLowMode = 0;
+                // The current per-port modes are read first, so the set call writes them back
+                // unchanged and only the global low-power mode changes. The read result is
+                // ignored.
+                SDK.GetPortLowPower(&OldLowMode, PortModeArray);
+                int nRlt = SDK.SetPortLowPower(val, PortModeArray);
+                return nRlt;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.SetLowPowerMode", ex);
+                return 1;
+            }
+        }
+
+
+        /// <summary>
+        /// 开启校正
+        /// </summary>
+        /// <param name="flag"></param>
+        /// <returns></returns>
+        [HandleProcessCorruptedStateExceptions]
+        [SecurityCritical]
+        public int SetCorrectionState(bool flag)
+        {
+            try
+            {
+                CorrectionState = flag;
+                int nBool = flag ? 1 : 0;
+                int nRlt = SDK.SetCorrection(nBool);
+                return nRlt;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("ChipLSExtendProperty.SetCorrectionState", ex);
                 return 1;
             }
         }
