@@ -1,3 +1,4 @@
+using Nova.Xml.Serialization;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using Nova.Control;
 using Nova.Control;
 using Nova.Drawing;
 using Nova.Lct.Framework.Common;
+using Nova.Lct.Framework.Global;
 using Nova.Windows.Forms;
 using Button = System.Windows.Forms.Button;
 using Thread = System.Threading.Thread;

@@ -1,3 +1,4 @@
+using SyveTra.GigabitSystem.Common.Extensions;
 using Nova.Control;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Log;

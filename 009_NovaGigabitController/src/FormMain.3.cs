@@ -749,14 +749,14 @@ namespace Nova.GigabitController
                 {
                     config.MonitoringType = (byte)EnumMonitoringType.Smart;
                 }
-                List<Monitoring.Common.ParameterMonitoringConfig> configList = e.ConfigInfo.MonitoringCardConfig.ParameterConfigTable;
+                List<global::Monitoring.Common.ParameterMonitoringConfig> configList = e.ConfigInfo.MonitoringCardConfig.ParameterConfigTable;
                 // A null or empty parameter table leaves ConfigTable unset.
                 if (configList != null && configList.Count > 0)
                 {
                     config.ConfigTable = new HWConfig.ParameterMonitoringConfig[configList.Count];
                     for (int i = 0; i < config.ConfigTable.Length; i++)
                     {
-                        Monitoring.Common.ParameterMonitoringConfig tempConfig = e.ConfigInfo.MonitoringCardConfig.ParameterConfigTable[i];
+                        global::Monitoring.Common.ParameterMonitoringConfig tempConfig = e.ConfigInfo.MonitoringCardConfig.ParameterConfigTable[i];
                         HWConfig.ParameterMonitoringConfig pmc = new HWConfig.ParameterMonitoringConfig();
                         pmc.ConfigType = (byte)tempConfig.Type;
                         pmc.GeneralParam = tempConfig.GeneralExtendedConfig;

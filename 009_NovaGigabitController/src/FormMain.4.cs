@@ -1,5 +1,6 @@
 #region using
 
+using SyveTra.GigabitSystem.Common.Extensions;
 using Nova.Control;
 using Nova.Control;
 using Nova.Drawing;
@@ -10,7 +11,9 @@ using SyveTra.Ncp.Manager;
 using BaseDataManager;
 using BaseDataManager.DataManager;
 using LCT.DataManager.TGDataManager;
+using LCT.Config.ConfigInformation;
 using LCT.Global.Global;
+using Global = LCT.Global.Global;
 using LCT.Utils.Models;
 using SyveTra.GigabitSystem.Control;
 using Nova.Xml;
@@ -319,7 +322,7 @@ namespace Nova.GigabitController
         {
             // Nothing is applied unless sending the system config succeeded; otherwise only the
             // lock and progress form are released.
-            if (frmConfig.SendSysCfgRes == CfgData.ECommandSendRes.Successfully)
+            if (frmConfig.SendSysCfgRes == FrmSysConfigMode.SendSysConfigRes.Success)
             {
                 if (!IsPingBossReloadShow)
                 {
@@ -816,14 +819,14 @@ namespace Nova.GigabitController
             Task.Factory.StartNew(() =>
             {
                 // 1 for internal test builds, otherwise 2.
-                int debugMode = Global.IsInnerTest() ? 1 : 2;
+                int debugMode = Nova.Lct.Framework.Global.Global.IsInnerTest() ? 1 : 2;
                 softDir = Path.Combine(Application.StartupPath, "AutoUpgrade\\AutoUpgrade.exe");
 
                 // For example, a normal build passes "4 <product name> <product version> 2".
                 string arg = string.Format("4 {0} {1} {2}", ConstValue._productName, 
                     ConstValue._productVersion, debugMode);
 
-                Global.StartProcess(softDir, arg, false);
+                Nova.Lct.Framework.Global.Global.StartProcess(softDir, arg, false);
             });
         }
     }

@@ -1,3 +1,5 @@
+using Global = Nova.Lct.Framework.Global;
+using SyveTra.ChipToolCore;
 using LCT.DataManager.XcenterBusiness;
 using Nova.Drawing;
 using SyveTra.GigabitSystem.Common;

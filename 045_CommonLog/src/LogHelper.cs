@@ -371,5 +371,100 @@ namespace Common.Log
         }
         #endregion
 
+    
+        #region 历史日志清理与 JSON 记录
+        /// <summary>
+        /// Deletes the day folders (Log\yyyy\MM\yyyyMMdd) under LogRootPath that are more than
+        /// maxRemainDay days old, as the start-up cleanup does with LogSaveTime. Folders of other
+        /// names are left alone; a folder that cannot be deleted now is tried again next time.
+        /// </summary>
+        public static void ClearHistoryLog(int maxRemainDay)
+        {
+            DateTime today = DateTime.Today;
+            string logRoot = Path.Combine(LogRootPath, "Log");
+            foreach (string year in GetFilePath(logRoot) ?? new string[0])
+            {
+                foreach (string month in GetFilePath(Path.Combine(logRoot, year)) ?? new string[0])
+                {
+                    string monthPath = Path.Combine(Path.Combine(logRoot, year), month);
+                    foreach (string day in GetFilePath(monthPath) ?? new string[0])
+                    {
+                        if (DateTime.TryParseExact(day, "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out DateTime date)
+                            && (today - date.Date).TotalDays > maxRemainDay)
+                        {
+                            try
+                            {
+                                Directory.Delete(Path.Combine(monthPath, day), true);
+                            }
+                            catch (IOException)
+                            {
+                            }
+                            catch (UnauthorizedAccessException)
+                            {
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Records info under key as one JSON line {"Time":..., key: info} in folder\key.json;
+        /// onlyLatest keeps just this record (the file is rewritten), otherwise the line is added.
+        /// Failures are logged, not thrown.
+        /// </summary>
+        public static void RecordInfo_JSON(string info, string key, string folder, bool onlyLatest)
+        {
+            try
+            {
+                Directory.CreateDirectory(folder);
+                string line = "{\"Time\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\",\"" + JsonEscape(key) + "\":\"" + JsonEscape(info) + "\"}" + Environment.NewLine;
+                string file = Path.Combine(folder, key + ".json");
+                if (onlyLatest)
+                {
+                    File.WriteAllText(file, line);
+                }
+                else
+                {
+                    File.AppendAllText(file, line);
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteLog("RecordInfo_JSON", ex);
+            }
+        }
+
+        private static string JsonEscape(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return string.Empty;
+            }
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                switch (c)
+                {
+                    case '"': sb.Append("\\\""); break;
+                    case '\\': sb.Append("\\\\"); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\t': sb.Append("\\t"); break;
+                    default:
+                        if (c < ' ')
+                        {
+                            sb.Append("\\u").Append(((int)c).ToString("x4"));
+                        }
+                        else
+                        {
+                            sb.Append(c);
+                        }
+                        break;
+                }
+            }
+            return sb.ToString();
+        }
+        #endregion
     }
 }

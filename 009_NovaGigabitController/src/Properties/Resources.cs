@@ -17,6 +17,8 @@ namespace Nova.GigabitController.Properties
         internal static Bitmap PingBossTipCN => Blank(200, 60, Color.White);
         internal static Bitmap PingBossTipCHT => Blank(200, 60, Color.White);
         internal static Bitmap PingBossTipEN => Blank(200, 60, Color.White);
+        /// <summary>Toolbar icon of the cloud registration button (注册, "register").</summary>
+        internal static Bitmap 注册 => Blank(32, 32, Color.White);
 
         private static Bitmap Blank(int width, int height, Color color)
         {

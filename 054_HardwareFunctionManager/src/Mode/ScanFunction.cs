@@ -404,6 +404,38 @@ namespace HardwareFunctionManager.Mode
         /// <summary>
         /// 四色多批次 (018's name for FourColorMultipleBatches)
         /// </summary>
-        STSFG = FourColorMultipleBatches
+        STSFG = FourColorMultipleBatches,
+
+        // The names the main window (009) uses; each shares the value of the flag it reads.
+
+        /// <summary>支持两百万载重 (TwoMillionLoad)</summary>
+        SupportTwoMillionScan = TwoMillionLoad,
+
+        /// <summary>支持扫描板CBB (IsSupportScanCBB)</summary>
+        SupportScanCBB = IsSupportScanCBB,
+
+        /// <summary>支持芯片速率自动调节 (IsSupportChipAutoRate)</summary>
+        SupportChipAutoRate = IsSupportChipAutoRate,
+
+        /// <summary>支持TBS6330 (IsTBS6330)</summary>
+        SupportTBS6330 = IsTBS6330,
+
+        /// <summary>支持3位点表 (ThreeBytesPointTable)</summary>
+        SupportScanBoardMap = ThreeBytesPointTable,
+
+        /// <summary>扫描板HDR10 gamma (SupportHDR10ScanGamma)</summary>
+        FUNSCAN_SCANHDR10_BIT_GAMMA = SupportHDR10ScanGamma,
+
+        /// <summary>
+        /// 支持扫描板加速协议. No code shows its bit in the function table, so the table decoder
+        /// leaves it false.
+        /// </summary>
+        SupportScanboardAccelerateSend = EMCDclk + 1,
+
+        /// <summary>
+        /// 支持跨帧 (cross-frame): the common new receiving-card tab is used. No code shows its bit
+        /// in the function table, so the table decoder leaves it false.
+        /// </summary>
+        SupportCrossFrame = EMCDclk + 2
     }
 }

@@ -78,6 +78,20 @@ namespace HardwareFunctionManager.Mode
         /// <summary>
         /// 未定义
         /// </summary>
-        UnKnow = 0xFFFF
+        UnKnow = 0xFFFF,
+
+        // The names the main window (009) uses; each shares the value of the flag it reads.
+
+        /// <summary>发送卡支持两百万(220万)载重 (TwoMillionLoad)</summary>
+        SupportTwoMillionSend = TwoMillionLoad,
+
+        /// <summary>220万载重发送 (TwoMillionLoad)</summary>
+        FUNSEND_SEND_220W = TwoMillionLoad,
+
+        /// <summary>自由走线 (FreeRoute)</summary>
+        FUNSEND_FREE_ROUTING = FreeRoute,
+
+        /// <summary>扫描板HDR10 gamma (SupportScanHDR10BitGamma)</summary>
+        FUNSEND_HDR10_SCAN_GAMMA = SupportScanHDR10BitGamma
     }
 }

@@ -27,5 +27,11 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Index of the place after index (sb = that place), or -1 after the last.</summary>
         int GetNextScanBoardInList(int index, out ScanBoardRegionInfo sb);
+
+        /// <summary>Identity of the screen, kept across reloads so a restored configuration is matched to the screen on site.</summary>
+        string UUID { get; set; }
+
+        /// <summary>Virtual-pixel mode of the screen's modules (VirtualModeType.None for real pixels).</summary>
+        VirtualModeType VirtualMode { get; set; }
     }
 }

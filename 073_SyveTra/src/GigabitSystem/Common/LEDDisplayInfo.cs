@@ -4,7 +4,7 @@ using System.Drawing;
 namespace SyveTra.GigabitSystem.Common
 {
     /// <summary>Common base of the screen layouts: keeps the cabinets in chain order.</summary>
-    public abstract class LEDDisplayInfo : ILEDDisplayInfo
+    public abstract class LEDDisplayInfo : ILEDDisplayInfo, System.ICloneable
     {
         private List<ScanBoardRegionInfo> _scanBoardRegionInfoList = new List<ScanBoardRegionInfo>();
 
@@ -91,6 +91,22 @@ namespace SyveTra.GigabitSystem.Common
                 any = true;
             }
             return any ? new Size(right - left, bottom - top) : Size.Empty;
+        }
+
+        public string UUID { get; set; }
+
+        public VirtualModeType VirtualMode { get; set; }
+
+        /// <summary>A copy of the screen that shares nothing with it: every cabinet is cloned too.</summary>
+        public object Clone()
+        {
+            LEDDisplayInfo copy = (LEDDisplayInfo)MemberwiseClone();
+            copy._scanBoardRegionInfoList = new List<ScanBoardRegionInfo>(_scanBoardRegionInfoList.Count);
+            foreach (ScanBoardRegionInfo sb in _scanBoardRegionInfoList)
+            {
+                copy._scanBoardRegionInfoList.Add(sb == null ? null : (ScanBoardRegionInfo)sb.Clone());
+            }
+            return copy;
         }
     }
 }

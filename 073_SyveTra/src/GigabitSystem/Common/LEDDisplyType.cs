@@ -10,5 +10,7 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Cabinets placed freely, each with its own region.</summary>
         Complex = 2,
         COMPLEX = Complex,
+        /// <summary>The main window's name for Standard in its usage reports.</summary>
+        StandardType = Standard,
     }
 }

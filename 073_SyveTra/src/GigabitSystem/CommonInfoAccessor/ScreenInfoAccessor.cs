@@ -30,5 +30,22 @@ namespace SyveTra.GigabitSystem.CommonInfoAccessor
             CommonInfoReader.Run(this, () => new CommonInfoCompeleteArgs(
                 CommonInfoReader.CanRead(_serverProxy, SelectedPortName) ? CommonInfoCompeleteResult.NoData : CommonInfoCompeleteResult.NoDevice, null), callback);
         }
+
+        /// <summary>
+        /// Reads the screens and the graphics (DVI) area of a configuration backup's screen file
+        /// (screen.scr) into ledDisplayInfo and graphicsDVIInfo. The file holds the card's
+        /// screen information in the card's own byte layout, which appears nowhere in the code,
+        /// so nothing is read yet: the values stay as they were and the result is false (also
+        /// when the file is missing).
+        /// </summary>
+        public bool LoadDviScreenInfoFromFile(string fileName, ref System.Collections.Generic.List<ILEDDisplayInfo> ledDisplayInfo, ref SyveTra.GigabitSystem.UI.GraphicsDVIPortInfo graphicsDVIInfo)
+        {
+            if (string.IsNullOrEmpty(fileName) || !System.IO.File.Exists(fileName))
+            {
+                return false;
+            }
+            SyveTra.GigabitSystem.Log.SystemLogCtrl.Info("LoadDviScreenInfoFromFile: the layout of " + System.IO.Path.GetFileName(fileName) + " is not known; nothing read.");
+            return false;
+        }
     }
 }

@@ -18,5 +18,8 @@ namespace SyveTra.Message.Client
 
         /// <summary>Number of receiving cards found behind the sending card.</summary>
         public int EquipTypeCount { get; set; }
+
+        /// <summary>The sending cards cascaded on the port, in chain order (empty until the service lists them).</summary>
+        public System.Collections.Generic.List<EquipmentInfo> EquipmentInfoList { get; set; } = new System.Collections.Generic.List<EquipmentInfo>();
     }
 }

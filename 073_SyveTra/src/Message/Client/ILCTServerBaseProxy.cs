@@ -49,5 +49,8 @@ namespace SyveTra.Message.Client
         /// number of requests queued ahead of it.
         /// </summary>
         bool SendStartRequestSpecialPacke(SpecialPackageRequest specialPack, out int offset);
+
+        /// <summary>Lock of EquipmentTable: held by the proxy while it replaces the table, by callers to read it consistently.</summary>
+        object EquimentObject { get; }
     }
 }

@@ -168,8 +168,12 @@ namespace SyveTra.Message.Client
                     return false;
                 }
             }
-            bool changed = !SameKeys(table, EquipmentTable);
-            EquipmentTable = table;
+            bool changed;
+            lock (EquimentObject)
+            {
+                changed = !SameKeys(table, EquipmentTable);
+                EquipmentTable = table;
+            }
             foreach (string port in table.Keys)
             {
                 if (portName == null || portName == port)
@@ -532,5 +536,8 @@ namespace SyveTra.Message.Client
             }
             return timeout;
         }
+
+        /// <summary>Held while EquipmentTable is replaced; callers hold it to test and read the table as one step.</summary>
+        public object EquimentObject { get; } = new object();
     }
 }

@@ -65,5 +65,8 @@ namespace Nova.Lct.Framework.Global
                 return false;
             }
         }
+
+        /// <summary>The language (culture folder name under Lang, such as "zh-CN") the user chose in the main window.</summary>
+        public static string CurrentLanguage { get; set; }
     }
 }
