@@ -511,7 +511,7 @@ namespace Nova.GigabitController
                 {
                     // Image.FromFile keeps the file open until the image is disposed after the
                     // splash closes.
-                    img = Image.FromFile(imagePath);
+                    img = Image.FromFile(imagePath.Replace('\\', Path.DirectorySeparatorChar)); // GDI+ takes the path as it is: a native separator
                     frm.BackgroundImage = img;
                 }
 

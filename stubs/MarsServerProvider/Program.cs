@@ -16,7 +16,11 @@ namespace MarsServerProvider
     {
         private static int Main(string[] args)
         {
-            string dataFile = args.Length > 2 ? args[2] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarsServerProvider.data");
+            // The program starts this exe by a Windows path (...\MarsServerProvider\MarsServerProvider.exe); under Mono the
+            // base directory is then cut at the last '/', so the folder is taken from the exe's own path with its
+            // backslashes made native.
+            string exePath = typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar);
+            string dataFile = args.Length > 2 ? args[2] : Path.Combine(Path.GetDirectoryName(exePath), "MarsServerProvider.data");
             Device device = Device.Load(dataFile);
             IPAddress address = args.Length > 0 ? IPAddress.Parse(args[0]) : IPAddress.Loopback;
             int port = args.Length > 1 ? int.Parse(args[1]) : 9966;

@@ -24,6 +24,8 @@ namespace Program.Tests
             public Size GetScreenSizeNoBlank() => Size.Empty;
             public int GetFirstScanBoardInList(out ScanBoardRegionInfo sb) { sb = _places.Count > 0 ? _places[0] : null; return _places.Count > 0 ? 0 : -1; }
             public int GetNextScanBoardInList(int index, out ScanBoardRegionInfo sb) { sb = index + 1 < _places.Count ? _places[index + 1] : null; return sb == null ? -1 : index + 1; }
+            public string UUID { get; set; }
+            public VirtualModeType VirtualMode { get; set; }
         }
 
         [Fact]
