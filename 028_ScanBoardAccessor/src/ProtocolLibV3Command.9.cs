@@ -1,3 +1,4 @@
+using Common.ImageQuality.Helper;
 using ChipCommon;
 using ChipCommon.Interfaces;
 using Nova.DMLayer.Common;
@@ -431,7 +432,7 @@ namespace ScanBoardAccessor
                     }
                     if (preciseGrayscaleCoef == null)
                     {
-                        Nova.SelnoTor.Plugins.ChipCommon.Helper.ImageQualityHelper.GetDefaulePreciseGrayCoef(ref preciseGrayscaleCoef);
+                        Nova.SelnoTor.Plugins.ChipCommon.Helper.ImageQualityHelper.GetDefaulePreciseGrayCoef(out preciseGrayscaleCoef);
                     }
 
                     linkMode = _preciseGrayscaleCoefList == null
