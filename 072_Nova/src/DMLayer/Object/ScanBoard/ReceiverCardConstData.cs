@@ -33,6 +33,14 @@ namespace Nova.DMLayer.Object.ScanBoard
         /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
         public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
 
+        /// <summary>LatRAM images a plug-in builds for its display, power-on and bad-point packets.</summary>
+        public byte[] LatRamDisplay { get; set; }
+        public byte[] LatRamPowerOn { get; set; }
+        public byte[] LatRamBadPoint { get; set; }
+
+        /// <summary>Chip registers written at power-on (a plug-in fills them from ChipRegisterGroups).</summary>
+        public RegValue.RegValueGroup[] ChipRegisterLatPower { get; set; }
+
         public uint[] ICVLED { get; set; }
         public MG20Param MG20Param { get; set; } = new MG20Param();
         public P615Info P615Info { get; set; } = new P615Info();

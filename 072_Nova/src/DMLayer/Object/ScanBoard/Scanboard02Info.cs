@@ -43,5 +43,11 @@ namespace Nova.DMLayer.Object.ScanBoard
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }
+
+        /// <summary>CBB data of the power-on packet (a plug-in's SetRegisterBadPoint builds it).</summary>
+        public byte[] SendDataPowerOn { get; set; }
+
+        /// <summary>CBB data of the bad-point detection packet (a plug-in's SetRegisterBadPoint builds it).</summary>
+        public byte[] SendDataBadPoint { get; set; }
     }
 }

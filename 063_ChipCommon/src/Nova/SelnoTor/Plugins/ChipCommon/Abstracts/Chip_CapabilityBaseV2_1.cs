@@ -49,5 +49,19 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 RaisePropertyChanged(nameof(RowChangPointEndLabCbb));
             }
         }
+            /// <summary>CBB blank start time of the card's CBB decode parameters (synced to all frames by the plug-ins).</summary>
+        public virtual int BalnkStartTimecbb
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.BalnkStartTimecbb ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb = value;
+                RaisePropertyChanged(nameof(BalnkStartTimecbb));
+            }
+        }
     }
 }
