@@ -209,6 +209,7 @@ namespace Program.Tests
             Assert.Equal(27, power.Length);
             Assert.Equal(0u, power[0].Red);
             Assert.Equal(0x163Fu, power[1].Red);
+            Assert.Equal(0x163Fu, power[1].VRed);
             Assert.Equal(24u | 0x80u, power[2].Red);
             Assert.Equal(20u, power[3].Red);
             Assert.Equal(1u, power[4].Red);

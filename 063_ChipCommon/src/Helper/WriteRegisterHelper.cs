@@ -318,6 +318,15 @@ namespace ChipCommon.Helper
                     receiver[index].Green = UIntOperationUtils.SetBitsValue(receiver[index].Green, startBit, endBit, value);
                     receiver[index].Blue = UIntOperationUtils.SetBitsValue(receiver[index].Blue, startBit, endBit, value);
                     break;
+
+                // Every other kind (Common, All, LatchCombine...) writes all four words, as the
+                // other SetSync overloads do.
+                default:
+                    receiver[index].Red = UIntOperationUtils.SetBitsValue(receiver[index].Red, startBit, endBit, value);
+                    receiver[index].Green = UIntOperationUtils.SetBitsValue(receiver[index].Green, startBit, endBit, value);
+                    receiver[index].Blue = UIntOperationUtils.SetBitsValue(receiver[index].Blue, startBit, endBit, value);
+                    receiver[index].VRed = UIntOperationUtils.SetBitsValue(receiver[index].VRed, startBit, endBit, value);
+                    break;
             }
         }
 
