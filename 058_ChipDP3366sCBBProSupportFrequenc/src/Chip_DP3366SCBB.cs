@@ -17,6 +17,7 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation;
 using Nova.SILayer.HardwareWrapper;
 using SelnoTor.Bin;
@@ -24,6 +25,8 @@ using ScanBoardAccessor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+// Both ChipCommon and Common.Params hold a ConstValue; the editing flag this class reads is Common.Params'.
+using ConstValue = Common.Params.ConstValue;
 
 namespace Chip_DP3366sCBB_Pro.SupportFrequency
 {

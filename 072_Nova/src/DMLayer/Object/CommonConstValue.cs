@@ -42,5 +42,8 @@ namespace Nova.DMLayer.Object
         public bool IsSending { get; set; }
 
         public bool IsReadParamFromScan { get; set; }
+
+        /// <summary>The DP chips' settings, shared by the DP plug-ins (013, 025, 058) and their calculators.</summary>
+        public ArrayOfDPChipsSetting.DPChipsSetting DPChipsSetting { get; set; } = new ArrayOfDPChipsSetting.DPChipsSetting();
     }
 }

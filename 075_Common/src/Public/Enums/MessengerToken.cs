@@ -13,5 +13,11 @@ namespace Common.Public.Enums
 
         /// <summary>A capability parameter that moves the refresh end (the DCLK clock) changed (payload: the ReceiverParamEnum).</summary>
         public const string RefreshEndChanged = "RefreshEndChanged";
+
+        /// <summary>A parameter common to all frame-rate presets changed (payload: the ReceiverParamEnum); the chip copies it into each.</summary>
+        public const string SyncFrePar = "SyncFrePar";
+
+        /// <summary>The selected preset's frame rate to show (payload: the rate, a float).</summary>
+        public const string UpdateVSValue = "UpdateVSValue";
     }
 }

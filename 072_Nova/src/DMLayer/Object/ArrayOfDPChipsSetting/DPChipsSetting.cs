@@ -8,5 +8,8 @@ namespace Nova.DMLayer.Object.ArrayOfDPChipsSetting
     {
         /// <summary>Row-edge setting the DP plug-ins patch into the CBB block (IReplacecbbData).</summary>
         public int K_ROW_EDGE { get; set; }
+
+        /// <summary>Open-detection setting the DP plug-ins patch into the CBB block (bit 7 of byte 183).</summary>
+        public int K_OPEN_DET { get; set; }
     }
 }

@@ -43,5 +43,14 @@ namespace Nova.DMLayer.Object.ScanBoard
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }
+
+        /// <summary>The CBB block sent while bad points are detected (a plug-in patches a copy of SendDataDisplay).</summary>
+        public byte[] SendDataBadPoint { get; set; }
+
+        /// <summary>The CBB block sent while points are detected.</summary>
+        public byte[] SendDataPointDtect { get; set; }
+
+        /// <summary>The CBB block sent at power-on.</summary>
+        public byte[] SendDataPowerOn { get; set; }
     }
 }

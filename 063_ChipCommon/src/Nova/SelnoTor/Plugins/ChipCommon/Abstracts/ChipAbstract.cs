@@ -489,5 +489,43 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
         }
 
         #endregion
+
+        #region members the ChipAbstract plug-ins (040 046 058) use
+
+        /// <summary>Place of the edited preset: the model itself in FrequencyDefaults, else the selected preset; -1 when none.</summary>
+        protected int FindSelectedFrequencyIndex(AddFrequencyModel addFrequencyModel)
+        {
+            int index = addFrequencyModel == null ? -1 : FrequencyDefaults.IndexOf(addFrequencyModel);
+            if (index < 0 && SelectIndex >= 0 && SelectIndex < FrequencyDefaults.Count && SelectIndex < CardParam.Count)
+            {
+                index = SelectIndex;
+            }
+            return index < CardParam.Count ? index : -1;
+        }
+
+        /// <summary>The preset's register set (at index) written into the card.</summary>
+        public virtual void SyncRegisterDataToReceiver(ReceiverCard receiverCard, int index)
+        {
+            SaveRegisterDataToReceiver(receiverCard, index);
+        }
+
+        /// <summary>A register set as the card's register bytes: 8 per register (R, G, B, V, 16 bits each, low byte first).</summary>
+        protected static byte[] ChipRegValuesToBytes(List<Register> registers)
+        {
+            return ChipRegisterOperate.ChipRegValuesToBytes(registers?.Select(r => new RegValueGroup { Red = r?.R ?? 0, Green = r?.G ?? 0, Blue = r?.B ?? 0, VRed = r?.V ?? 0 }).ToList());
+        }
+
+        /// <summary>Boxes a package (PackageRequest or SelnoTor.Bin.Block) so GetPackages can cast it to its TSource.</summary>
+        protected static object GetPackage<TSource>(TSource package)
+        {
+            return package;
+        }
+
+        /// <summary>Hook: chip data read back in the V2.1 layout.</summary>
+        public virtual void AnalysisChipRelatedDataV2_1(CabinetConvertHelper.RecviverCardReadParam readScanBoardParam, ref ReceiverCard card)
+        {
+        }
+
+        #endregion
     }
 }

@@ -11,9 +11,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
     public abstract class ChipAbstract2<T> : ChipAbstract<T>
         where T : ICapabilityBase, new()
     {
-        /// <summary>Hook: chip data read back in the V2.1 layout.</summary>
-        public virtual void AnalysisChipRelatedDataV2_1(CabinetConvertHelper.RecviverCardReadParam readScanBoardParam, ref ReceiverCard card)
-        {
-        }
+        // AnalysisChipRelatedDataV2_1 (the hook of the chip data read back in the V2.1 layout) is in
+        // ChipAbstract: the ChipAbstract plug-ins of 2.1 (058) override it too.
     }
 }
