@@ -6,10 +6,12 @@ using System.Reflection;
 using ChipCommon.Enums;
 using ChipCommon.Factory;
 using ChipCommon.Interfaces;
+using ChipCommon.Model;
 using Common.Public.Enums;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.ChipManager;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SILayer.HardwareWrapper;
@@ -51,11 +53,20 @@ namespace Program.Tests
             SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
             SendScanBoardParameters.Instance.SetCommand(equipment);
             _savedCard = CommonConstValue.Instance.ReceiverCardInstance;
+            // The card's driver chip gets a chip script (as ChipManager reads one beside the program),
+            // so that 028 builds its CBB block for it.
+            Directory.CreateDirectory(ChipManager.ScriptFolder);
+            File.WriteAllText(ScriptPath, "function getBaseProp() { return { RegGroupCnt: 32 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
         }
+
+        private const int ChipCode = 4401;
+
+        private static string ScriptPath => Path.Combine(ChipManager.ScriptFolder, ChipCode + ".js");
 
         public void Dispose()
         {
             CommonConstValue.Instance.ReceiverCardInstance = _savedCard;
+            File.Delete(ScriptPath);
             SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
             SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
         }
@@ -104,6 +115,7 @@ namespace Program.Tests
                 }
             }
             card.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType = (ModuleScanType)16;
+            card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = ChipCode;
             card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 32).Select(i => new RegValueGroup()).ToArray();
             card.ConstData.ChipRegisterBadPoint = new RegValueGroup[0];
             card.ConstData.CapabilityParam.DclkUnitCycle = 8;
@@ -152,6 +164,8 @@ namespace Program.Tests
         public void Dp3366_packages_reach_the_controller_with_the_preset_block_and_the_apply_commands()
         {
             ReceiverCard card = Card();
+            card.ConstData.ChipRegisterGroups[5].Red = 0x1234;
+            card.ConstData.ChipRegisterGroups[5].Green = 0x5678;
             IChipCommon chip = NewDp3366(card);
             List<Block> blocks = ((ICommunication2)chip).GetPackages<Block>();
 
@@ -174,10 +188,8 @@ namespace Program.Tests
             Assert.Equal(refresh, (uint)(preset[181] | preset[182] << 8));
             // Byte 183: no open detection, no row edge, OD gain 0, bit 3 always set.
             Assert.Equal(8, preset[183]);
-            // The register half: a new screen's registers 17, 19, 21 get 5, 10, 15 (8 bytes per register, red first).
-            Assert.Equal(5, preset[1024 + 17 * 8]);
-            Assert.Equal(10, preset[1024 + 19 * 8]);
-            Assert.Equal(15, preset[1024 + 21 * 8]);
+            // The register half (8 bytes per register: R, G, B, V): the preset's registers, taken from the card.
+            Assert.Equal(new byte[] { 0x34, 0x12, 0x78, 0x56 }, preset.Skip(1024 + 5 * 8).Take(4).ToArray());
 
             foreach (Block block in blocks.Take(2))
             {
