@@ -251,6 +251,21 @@ namespace Program.Tests
             Assert.Equal(card.Scanboard02Info.SendDataBadPoint, Held(0x37100000, card.Scanboard02Info.SendDataBadPoint.Length));
         }
 
+        [Fact]
+        public void Dp3366_smart_setting_module_step_sets_20_Hz_figures_and_their_refresh_registers()
+        {
+            ReceiverCard card = Card();
+            IChipCommon chip = NewDp3366(card);
+            // The step runs the calculator at 20 Hz (passed as an int) and keeps the refresh count in the registers.
+            Assert.True(((Common.SmartSetting.Interface.IChipSmartSettingStepFactory)chip).FilledModuleInfoToScanBoardProperty());
+            Assert.Equal(16, (int)card.VarData.LogicalDataGroupCount);
+            Assert.Equal(5, (int)card.ConstData.CapabilityParam.AddrExtend);
+            uint refresh = card.ConstData.CapabilityParam.RefNumPerVs;
+            Assert.InRange(refresh, 1u, 256u);
+            uint stored = ((card.ConstData.ChipRegisterGroups[13].Red >> 7) & 1) * 128 + (card.ConstData.ChipRegisterGroups[1].Red & 0x7F) + 1;
+            Assert.Equal(refresh, stored);
+        }
+
         // ---- 061 CFD335B_ND ----
 
         private static PackageResult SetBadPointRegiserAndSend(ReceiverCard card)
