@@ -44,10 +44,13 @@ namespace Nova.DMLayer.Object.ScanBoard
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }
 
-        /// <summary>CBB data of the power-on packet (a plug-in's SetRegisterBadPoint builds it).</summary>
-        public byte[] SendDataPowerOn { get; set; }
-
-        /// <summary>CBB data of the bad-point detection packet (a plug-in's SetRegisterBadPoint builds it).</summary>
+        /// <summary>The CBB block sent while bad points are detected (a plug-in patches a copy of SendDataDisplay).</summary>
         public byte[] SendDataBadPoint { get; set; }
+
+        /// <summary>The CBB block sent while points are detected.</summary>
+        public byte[] SendDataPointDtect { get; set; }
+
+        /// <summary>The CBB block sent at power-on.</summary>
+        public byte[] SendDataPowerOn { get; set; }
     }
 }
