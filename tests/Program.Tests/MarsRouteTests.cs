@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using HardwareFunctionManager.Scanborad;
+using LCT.Utils.Models;
+using LCT.DataManager.TGDataManager;
+using Nova.DMLayer.Object;
+using ProtocalLibComomon;
+using ScanBoardAccessor;
+using SI.ControllerMode;
+using SI.ControllerMode.Equipment;
+using SI.MarsProxy.Mars;
+using SyveTra.Message.Client;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Receiving-card parameters over the Mars route: SendScanBoardParameters.SetCommand for an
+    /// equipment in the Mars connection mode, 038's DataAccessorMars, 014's LCTMarsServerProxy
+    /// and the device-service stand-in, checked against the bytes the stand-in holds.
+    /// </summary>
+    [Collection("Device service")]
+    public class MarsRouteTests
+    {
+        private const string Port = "COM3";
+
+        private static MxControllerEquipment Card(uint output, uint index)
+        {
+            return new MxControllerEquipment { IpAddress = Port, OutputId = output, Index = index };
+        }
+
+        private static ScanBoardPositionNew At(MxControllerEquipment card)
+        {
+            return new ScanBoardPositionNew { SelectedPortName = Port, SenderIndex = 0, PortIndex = (int)card.OutputId, ScanBdIndex = (int)card.Index };
+        }
+
+        private static IParamCommand Param => SendScanBoardParameters.Instance.Param;
+
+        private static IParamReadCommand ParamRead => SendScanBoardParameters.Instance.ParamRead;
+
+        /// <summary>
+        /// Selects the card in the Mars mode and joins SendScanBoardParameters to it, the proxy of
+        /// LCTMarsServerProxy being the registered one (online, its equipments listed), then runs body.
+        /// </summary>
+        private static void OnMars(MxControllerEquipment card, LCTServerMessageProxy proxy, Action body)
+        {
+            LCTMarsServerProxy mars = LCTMarsServerProxy.Instance;
+            mars.Proxy = proxy;
+            mars.SetDevice();
+            typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)(proxy != null && proxy.IsRegisted));
+            SelectedEquipmentManager manager = SelectedEquipmentManager.Instance;
+            manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Mars;
+            manager.IsPortMode = false;
+            manager.IsMultiCard = false;
+            manager.SelectedEquipmentList = new List<AbstractEquipment> { card };
+            SendScanBoardParameters.Instance.SetCommand(card);
+            try
+            {
+                body();
+            }
+            finally
+            {
+                manager.SelectedEquipmentList = new List<AbstractEquipment>();
+                manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
+                typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)false);
+                mars.Proxy = null;
+                mars.Equipments = new List<SI.MarsProxy.Mode.Equipment>();
+            }
+        }
+
+        private static void WithMars(MxControllerEquipment card, Action<LCTServerMessageProxy> body)
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                Assert.True(proxy.ConnectController());
+                OnMars(card, proxy, () => body(proxy));
+            });
+        }
+
+        [Fact]
+        public void Writes_ReachTheCardsRegisters()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                Assert.Equal(PackageResult.Success, Param.SendTestFrame(0x12));
+                Assert.Equal(PackageResult.Success, Param.SendChipRegisterData(new byte[] { 1, 2, 3 }, 0x40));
+                Assert.Equal(new byte[] { 0x12 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x02000101, "read", 1));
+                Assert.Equal(new byte[] { 1, 2, 3 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x1B000040, "read", 3));
+                // The other card on the port is untouched.
+                Assert.Equal(new byte[1], MarsDataSend.ReceiveCommandByScanner(proxy, At(Card(0, 0)), 0x02000101, "read", 1));
+            });
+        }
+
+        [Fact]
+        public void FunctionList_IsReadFromTheCard()
+        {
+            var card = Card(0, 0);
+            WithMars(card, proxy =>
+            {
+                var read = ParamRead.ReadFunctionList();
+                Assert.Equal(PackageResult.Success, read.Item1);
+                Assert.Equal(64, read.Item2.Length);
+                Assert.Equal(new byte[] { 0x02, 0x01, 0x05, 0x10 }, new[] { read.Item2[0], read.Item2[1], read.Item2[2], read.Item2[3] });
+                Assert.Equal(0x08, read.Item2[23]);
+            });
+        }
+
+        [Fact]
+        public void ServiceNotRunning_WritesAndReadsFail()
+        {
+            var card = Card(0, 0);
+            OnMars(card, null, () =>
+            {
+                Assert.NotEqual(PackageResult.Success, Param.SendTestFrame(0x12));
+                Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+            });
+        }
+
+        [Fact]
+        public void CardThatNeverAnswers_FailsTheReadAndTheWriteAfterThePoll()
+        {
+            var card = Card(0, 7);
+            WithMars(card, proxy =>
+            {
+                Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+                // A write with a timeout then polls the card, which never answers.
+                Assert.NotEqual(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
+            });
+        }
+    }
+}
