@@ -128,5 +128,21 @@ namespace Program.Tests
                 Assert.NotEqual(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
             });
         }
+
+        [Fact]
+        public void ReceiverCardParam_FillsTheCardFromItsBlocks()
+        {
+            var card = Card(0, 0);
+            WithMars(card, proxy =>
+            {
+                PackageReadResult read = ParamRead.ReadReceiverCardParam(card);
+                // The card's blocks are read and its chip (CFD656A, driver chip 6 in the stand-in's
+                // capability block) is one the catalogue and the plug-ins know. The last step, the
+                // chip panel (a WPF control), cannot load under Mono, so the read ends there.
+                Assert.DoesNotContain(read.ReadFailParamType, new[] { ReadFailType.ReadNcpParamFaild, ReadFailType.ReadCoreParmFaild, ReadFailType.WriteChipNotExist });
+                var module = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0];
+                Assert.Equal(6, (int)module.DriverChipType);
+            });
+        }
     }
 }
