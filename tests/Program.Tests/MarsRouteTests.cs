@@ -144,5 +144,47 @@ namespace Program.Tests
                 Assert.Equal(6, (int)module.DriverChipType);
             });
         }
+
+        /// <summary>A card with one module whose register arrays exist (zeros), as a card read from a file has them.</summary>
+        private static Nova.DMLayer.Object.ScanBoard.ReceiverCard NewCard()
+        {
+            var card = new Nova.DMLayer.Object.ScanBoard.ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new Nova.DMLayer.Object.CabinetConstruction.ModuleInfo() };
+            foreach (object part in new object[] { card.ConstData.CabinetConstructionInfo.ModuleInfos[0], card.Scanboard02Info, card.ConstData.CapabilityParam })
+            {
+                foreach (var property in part.GetType().GetProperties())
+                {
+                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null)
+                    {
+                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
+                    }
+                }
+            }
+            return card;
+        }
+
+        [Fact]
+        public void CapabilityBlock_EncodedByReceiverCardOperate_IsReadBackIntoTheCard()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                var model = NewCard();
+                var module = model.ConstData.CabinetConstructionInfo.ModuleInfos[0];
+                module.DriverChipType = 6;
+                module.PixelCols = 64;
+                module.PixelRows = 32;
+                model.ConstData.CapabilityParam.RefNumPerVs = 300;
+                byte[] image = ReceiverCardOperate.Instance.Scanboard02Data(model);
+                Assert.Equal(512, image.Length);
+                image[103] = 0x11;
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, At(card), 0x02000000, "write", image));
+
+                ParamRead.ReadReceiverCardParam(card);
+                var back = CommonConstValue.Instance.ReceiverCardInstance;
+                Assert.Equal(300, (int)back.ConstData.CapabilityParam.RefNumPerVs);
+                Assert.Equal(6, (int)back.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            });
+        }
     }
 }
