@@ -186,5 +186,18 @@ namespace Program.Tests
                 Assert.Equal(6, (int)back.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
             });
         }
+
+        [Fact]
+        public void WriteWithATimeout_IsFollowedByThePollOfTheAnsweringCard()
+        {
+            var card = Card(1, 0);
+            WithMars(card, proxy =>
+            {
+                // Solidify carries a long timeout: after the write the card is polled (256 bytes at
+                // 0x02000000) until it answers, which this card does.
+                Assert.Equal(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
+                Assert.Equal(new byte[] { 0x05 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x01000011, "read", 1));
+            });
+        }
     }
 }
