@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using HardwareFunctionManager.Scanborad;
+using LCT.Utils.Models;
+using LCT.DataManager.TGDataManager;
+using Nova.DMLayer.Object;
+using ProtocalLibComomon;
+using ScanBoardAccessor;
+using SI.ControllerMode;
+using SI.ControllerMode.Equipment;
+using SI.MarsProxy.Mars;
+using SyveTra.Message.Client;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Receiving-card parameters over the Mars route: SendScanBoardParameters.SetCommand for an
+    /// equipment in the Mars connection mode, 038's DataAccessorMars, 014's LCTMarsServerProxy
+    /// and the device-service stand-in, checked against the bytes the stand-in holds.
+    /// </summary>
+    [Collection("Device service")]
+    public class MarsRouteTests
+    {
+        private const string Port = "COM3";
+
+        private static MxControllerEquipment Card(uint output, uint index)
+        {
+            return new MxControllerEquipment { IpAddress = Port, OutputId = output, Index = index };
+        }
+
+        private static ScanBoardPositionNew At(MxControllerEquipment card)
+        {
+            return new ScanBoardPositionNew { SelectedPortName = Port, SenderIndex = 0, PortIndex = (int)card.OutputId, ScanBdIndex = (int)card.Index };
+        }
+
+        private static IParamCommand Param => SendScanBoardParameters.Instance.Param;
+
+        private static IParamReadCommand ParamRead => SendScanBoardParameters.Instance.ParamRead;
+
+        /// <summary>
+        /// Selects the card in the Mars mode and joins SendScanBoardParameters to it, the proxy of
+        /// LCTMarsServerProxy being the registered one (online, its equipments listed), then runs body.
+        /// </summary>
+        private static void OnMars(MxControllerEquipment card, LCTServerMessageProxy proxy, Action body)
+        {
+            LCTMarsServerProxy mars = LCTMarsServerProxy.Instance;
+            mars.Proxy = proxy;
+            mars.SetDevice();
+            typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)(proxy != null && proxy.IsRegisted));
+            SelectedEquipmentManager manager = SelectedEquipmentManager.Instance;
+            manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Mars;
+            manager.IsPortMode = false;
+            manager.IsMultiCard = false;
+            manager.SelectedEquipmentList = new List<AbstractEquipment> { card };
+            SendScanBoardParameters.Instance.SetCommand(card);
+            try
+            {
+                body();
+            }
+            finally
+            {
+                manager.SelectedEquipmentList = new List<AbstractEquipment>();
+                manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
+                typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)false);
+                mars.Proxy = null;
+                mars.Equipments = new List<SI.MarsProxy.Mode.Equipment>();
+            }
+        }
+
+        private static void WithMars(MxControllerEquipment card, Action<LCTServerMessageProxy> body)
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                Assert.True(proxy.ConnectController());
+                OnMars(card, proxy, () => body(proxy));
+            });
+        }
+
+        [Fact]
+        public void Writes_ReachTheCardsRegisters()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                Assert.Equal(PackageResult.Success, Param.SendTestFrame(0x12));
+                Assert.Equal(PackageResult.Success, Param.SendChipRegisterData(new byte[] { 1, 2, 3 }, 0x40));
+                Assert.Equal(new byte[] { 0x12 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x02000101, "read", 1));
+                Assert.Equal(new byte[] { 1, 2, 3 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x1B000040, "read", 3));
+                // The other card on the port is untouched.
+                Assert.Equal(new byte[1], MarsDataSend.ReceiveCommandByScanner(proxy, At(Card(0, 0)), 0x02000101, "read", 1));
+            });
+        }
+
+        [Fact]
+        public void FunctionList_IsReadFromTheCard()
+        {
+            var card = Card(0, 0);
+            WithMars(card, proxy =>
+            {
+                var read = ParamRead.ReadFunctionList();
+                Assert.Equal(PackageResult.Success, read.Item1);
+                Assert.Equal(64, read.Item2.Length);
+                Assert.Equal(new byte[] { 0x02, 0x01, 0x05, 0x10 }, new[] { read.Item2[0], read.Item2[1], read.Item2[2], read.Item2[3] });
+                Assert.Equal(0x08, read.Item2[23]);
+            });
+        }
+
+        [Fact]
+        public void ServiceNotRunning_WritesAndReadsFail()
+        {
+            var card = Card(0, 0);
+            OnMars(card, null, () =>
+            {
+                Assert.NotEqual(PackageResult.Success, Param.SendTestFrame(0x12));
+                Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+            });
+        }
+
+        [Fact]
+        public void CardThatNeverAnswers_FailsTheReadAndTheWriteAfterThePoll()
+        {
+            var card = Card(0, 7);
+            WithMars(card, proxy =>
+            {
+                Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+                // A write with a timeout then polls the card, which never answers.
+                Assert.NotEqual(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
+            });
+        }
+
+        [Fact]
+        public void ReceiverCardParam_FillsTheCardFromItsBlocks()
+        {
+            var card = Card(0, 0);
+            WithMars(card, proxy =>
+            {
+                PackageReadResult read = ParamRead.ReadReceiverCardParam(card);
+                // The card's blocks are read and its chip (CFD656A, driver chip 6 in the stand-in's
+                // capability block) is one the catalogue and the plug-ins know. The last step, the
+                // chip panel (a WPF control), cannot load under Mono, so the read ends there.
+                Assert.DoesNotContain(read.ReadFailParamType, new[] { ReadFailType.ReadNcpParamFaild, ReadFailType.ReadCoreParmFaild, ReadFailType.WriteChipNotExist });
+                var module = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0];
+                Assert.Equal(6, (int)module.DriverChipType);
+            });
+        }
+
+        /// <summary>A card with one module whose register arrays exist (zeros), as a card read from a file has them.</summary>
+        private static Nova.DMLayer.Object.ScanBoard.ReceiverCard NewCard()
+        {
+            var card = new Nova.DMLayer.Object.ScanBoard.ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new Nova.DMLayer.Object.CabinetConstruction.ModuleInfo() };
+            foreach (object part in new object[] { card.ConstData.CabinetConstructionInfo.ModuleInfos[0], card.Scanboard02Info, card.ConstData.CapabilityParam })
+            {
+                foreach (var property in part.GetType().GetProperties())
+                {
+                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null)
+                    {
+                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
+                    }
+                }
+            }
+            return card;
+        }
+
+        [Fact]
+        public void CapabilityBlock_EncodedByReceiverCardOperate_IsReadBackIntoTheCard()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                var model = NewCard();
+                var module = model.ConstData.CabinetConstructionInfo.ModuleInfos[0];
+                module.DriverChipType = 6;
+                module.PixelCols = 64;
+                module.PixelRows = 32;
+                model.ConstData.CapabilityParam.RefNumPerVs = 300;
+                byte[] image = ReceiverCardOperate.Instance.Scanboard02Data(model);
+                Assert.Equal(512, image.Length);
+                image[103] = 0x11;
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, At(card), 0x02000000, "write", image));
+
+                ParamRead.ReadReceiverCardParam(card);
+                var back = CommonConstValue.Instance.ReceiverCardInstance;
+                Assert.Equal(300, (int)back.ConstData.CapabilityParam.RefNumPerVs);
+                Assert.Equal(6, (int)back.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+            });
+        }
+
+        [Fact]
+        public void WriteWithATimeout_IsFollowedByThePollOfTheAnsweringCard()
+        {
+            var card = Card(1, 0);
+            WithMars(card, proxy =>
+            {
+                // Solidify carries a long timeout: after the write the card is polled (256 bytes at
+                // 0x02000000) until it answers, which this card does.
+                Assert.Equal(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
+                Assert.Equal(new byte[] { 0x05 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x01000011, "read", 1));
+            });
+        }
+    }
+}
