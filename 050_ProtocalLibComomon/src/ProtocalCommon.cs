@@ -60,7 +60,7 @@ namespace ProtocalLibComomon
         /// </summary>
         unKnown = 255,
         // Names the callers use: synonyms share the value of the member they mean.
-        Success = success, SuccessFul = success, Successful = success, Succeed = success, WriteSuccess = success, RESP_OK = success, Ok = success,
+        Success = success, SuccessFul = success, Successful = success, Succeed = success, WriteSuccess = success, RESP_OK = success, Ok = success, 成功 = success,
         EquipmentNoneConnected = noDevice, NoConnection = noDevice, NotConnect = noDevice, Offline = noDevice, ConnectNotOpen = noDevice, NoControllerInfo = noDevice,
         DataError = dataErr, CommonDataError = dataErr,
         Exception = catchErr, SendDataException = catchErr,

@@ -1,3 +1,4 @@
+using ChipCommon.Model;
 using GalaSoft.MvvmLight;
 using ChipCommon.Interfaces;
 using System;

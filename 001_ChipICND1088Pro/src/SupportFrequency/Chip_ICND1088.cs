@@ -1,9 +1,7 @@
 using ChipCommon;
 using ChipCommon.Enums;
-using ChipCommon.Events;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using ChipCommon.Tools;
 using Common.Params;
 using Common.SmartSetting.CommonData;
 using Common.SmartSetting.Interface;
@@ -13,7 +11,6 @@ using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.CabinetConstruction;
-using Nova.DMLayer.Object.CommonModel;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
@@ -26,16 +23,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using ThirdGenProtocolLib.Protocol.FunctionCommand;
 using Chip_ICND1088_Pro.ExtendProperties;
 using Chip_ICND1088_DataCaculator = Chip_ICND1088_Pro.SupportFrequency2_1.Chip_ICND1088_Caculator;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Chip_ICND1088_Pro.SmartSettings;
-using Nova.SelnoTor.Plugins.ChipCommon.Tools;
 using static Chip_ICND1088_Pro.SupportFrequency.Chip_ICND1088_Capability;
 using ChipCommon.Attributes;
-using ChipCommon.Tools.ChipPluginLoader;
-using Nova.SelnoTor.Plugins.ChipCommon.Property;
 using Common.Public.Enums;
 
 namespace Chip_ICND1088_Pro.SupportFrequency

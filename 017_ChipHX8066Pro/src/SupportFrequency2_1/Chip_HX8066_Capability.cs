@@ -4,6 +4,7 @@ using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
+using Common.Controls;
 using Common.Log;
 using Common.Params;
 using Common.Public.Enums;
@@ -1122,7 +1123,7 @@ namespace Chip_HX8066_Pro.SupportFrequency2_1
                 this.BrightEfficiency = 0m;
             }
 
-            GrayDepth = _receiverCard.ConstData.CapabilityParam.GrayDepth;
+            GrayDepth = (int)_receiverCard.ConstData.CapabilityParam.GrayDepth;
         }
 
         public override void SetControlStatus()

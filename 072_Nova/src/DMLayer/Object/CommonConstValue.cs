@@ -38,6 +38,9 @@ namespace Nova.DMLayer.Object
         /// <summary>Whether a change of a driver-chip parameter is sent to the device at once.</summary>
         public bool IsDriverChipParamsSendRealTime { get; set; }
 
+        /// <summary>Whether real-time sending is paused for now (a batch of changes is applied first; as ConstValue.IsStopRealTime of the WinForms side).</summary>
+        public bool IsStopRealTime { get; set; }
+
         /// <summary>Whether parameters are being sent to the device now (capabilities don't mark errors meanwhile).</summary>
         public bool IsSending { get; set; }
 

@@ -13,5 +13,8 @@ namespace Common.Public.Enums
 
         /// <summary>A capability parameter that moves the refresh end (the DCLK clock) changed (payload: the ReceiverParamEnum).</summary>
         public const string RefreshEndChanged = "RefreshEndChanged";
+
+        /// <summary>A capability parameter that changes the brightness efficiency changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateBrightEfficiency = "UpdateBrightEfficiency";
     }
 }

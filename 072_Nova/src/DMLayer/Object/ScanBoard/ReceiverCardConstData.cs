@@ -32,6 +32,8 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>Chip registers written while bad points are detected (a plug-in fills them from ChipRegisterGroups).</summary>
         public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
+        /// <summary>Chip registers of the power-on (latch power) block.</summary>
+        public RegValue.RegValueGroup[] ChipRegisterLatPower { get; set; }
 
         public uint[] ICVLED { get; set; }
         public MG20Param MG20Param { get; set; } = new MG20Param();

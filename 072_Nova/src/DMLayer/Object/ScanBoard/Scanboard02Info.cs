@@ -40,6 +40,10 @@ namespace Nova.DMLayer.Object.ScanBoard
         public Nova.DMLayer.Common.ModuleScreenDriverType ScreenDriveType { get; set; }
         public short[] SecondConfigRegister { get; set; }
         public byte[] SendDataDisplay { get; set; }
+        /// <summary>CBB data of the power-on (latch power) block, built like SendDataDisplay.</summary>
+        public byte[] SendDataPowerOn { get; set; }
+        /// <summary>CBB data of the bad-point block, built like SendDataDisplay.</summary>
+        public byte[] SendDataBadPoint { get; set; }
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }

@@ -1,7 +1,10 @@
 namespace Nova.DMLayer.Object.XxController
 {
-    /// <summary>A chip's default current gain (IChipCurrentGain.GetDefaultGain).</summary>
+    /// <summary>A chip's default current gain (IChipCurrentGain.GetDefaultGain): the gain step of each channel.</summary>
     public class DefaultGain
     {
+        public int RLevel { get; set; }
+        public int GLevel { get; set; }
+        public int BLevel { get; set; }
     }
 }

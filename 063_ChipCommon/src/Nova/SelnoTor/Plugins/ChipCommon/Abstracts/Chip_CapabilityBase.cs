@@ -95,9 +95,10 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
 
         /// <summary>
         /// Sets the field and raises PropertyChanged when the value differs, then runs the
-        /// follow-up (saving to the card, recalculating); false when nothing changed.
+        /// follow-up (saving to the card, recalculating); false when nothing changed. Without a
+        /// name, the calling property's own name is raised.
         /// </summary>
-        protected bool SetProperty<TValue>(ref TValue field, TValue value, string propertyName, Action onChanged = null)
+        protected bool SetProperty<TValue>(ref TValue field, TValue value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null, Action onChanged = null)
         {
             if (EqualityComparer<TValue>.Default.Equals(field, value))
             {

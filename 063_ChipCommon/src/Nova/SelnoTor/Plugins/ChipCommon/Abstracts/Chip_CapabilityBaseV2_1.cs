@@ -49,5 +49,36 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 RaisePropertyChanged(nameof(RowChangPointEndLabCbb));
             }
         }
+
+        /// <summary>Blanking start time of the CBB decode, read from and written to the card.</summary>
+        public virtual int BalnkStartTimecbb
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.BalnkStartTimecbb ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb = value;
+                RaisePropertyChanged(nameof(BalnkStartTimecbb));
+            }
+        }
+
+        /// <summary>True when a choice list is missing or empty (not yet filled).</summary>
+        protected static bool IsItemSourceNullOrEmpty<T>(System.Collections.ObjectModel.ObservableCollection<T> itemSource)
+        {
+            return itemSource == null || itemSource.Count == 0;
+        }
+
+        /// <summary>The selected DCLK divider into the card (nothing without a selection or a card).</summary>
+        protected void SaveDclkFreq()
+        {
+            if (DclkClock == null || _receiverCard == null)
+            {
+                return;
+            }
+            _receiverCard.ConstData.CapabilityParam.DclkUnitCycle = (uint)DclkClock.Key;
+        }
     }
 }
