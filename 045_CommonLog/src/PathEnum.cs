@@ -35,7 +35,9 @@ namespace Common.Log
         Send = 17,
         None = Unknown,
         CoolingFanLib = 18,
-        Controls = 19
+        Controls = 19,
+        // Log path of 001's channel (clocking) setting.
+        打拍 = 21,
     }
     
 }

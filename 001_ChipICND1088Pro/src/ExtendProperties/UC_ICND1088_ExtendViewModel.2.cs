@@ -1,3 +1,4 @@
+using ChipCommon.Model;
 using ChipCommon.Interfaces;
 using GalaSoft.MvvmLight;
 using System.Collections.Generic;

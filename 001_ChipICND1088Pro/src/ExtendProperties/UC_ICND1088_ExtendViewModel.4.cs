@@ -1,3 +1,4 @@
+using ConstValue = ChipCommon.ConstValue;
 using System;
 using System.Collections.Generic;
 using System.Windows;

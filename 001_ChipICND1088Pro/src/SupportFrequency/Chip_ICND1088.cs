@@ -1,3 +1,4 @@
+using ConstValue = Common.Params.ConstValue;
 using ChipCommon;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;
@@ -15,6 +16,7 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.SampleFrameWork.UI;
 using Nova.SILayer.HardwareWrapper;
 using ScanBoardAccessor;

@@ -33,6 +33,13 @@ namespace Chip_HX8066_Pro.SupportFrequency2_1
     {
         private Nova.DMLayer.Object.ScanBoard.ReceiverCard _receiverCard;
 
+        public Chip_HX8066() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
         public override float VsFreqVersion { get { return 2; } }
 
         /// <summary>

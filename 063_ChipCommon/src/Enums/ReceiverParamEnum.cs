@@ -40,5 +40,7 @@ namespace ChipCommon.Enums
 		ScanblanMaxStartTime = 25,
 		SendTime = 26,
 		Max = 27,
+		// Chinese spellings (001): the CBB blank time, blank start, end of row change point and of row control.
+		消隐控制点 = BlankTime, 开消隐有效时 = BalnkStartTimecbb, 行变换点结束 = RowChangPointEndLabCbb, 行控制结束 = RowCtrlEndCbb,
 	}
 }

@@ -40,6 +40,6 @@ namespace ChipCommon.Interfaces
 		RrGgBb = 23,
 		SYNC = 24,
 		// Chinese spellings (039).
-		红色 = R, 绿色 = G, 蓝色 = B, 全部 = All,
+		红色 = R, 绿色 = G, 蓝色 = B, 全部 = All, 公共 = Common,
 	}
 }

@@ -41,6 +41,9 @@ namespace Nova.DMLayer.Object
         /// <summary>Whether real-time sending is paused for now (a batch of changes is applied first; as ConstValue.IsStopRealTime of the WinForms side).</summary>
         public bool IsStopRealTime { get; set; }
 
+        /// <summary>Whether chip parameters are being calculated now (capabilities don't recalculate meanwhile).</summary>
+        public bool IsCaculateChipParam { get; set; }
+
         /// <summary>Whether parameters are being sent to the device now (capabilities don't mark errors meanwhile).</summary>
         public bool IsSending { get; set; }
 

@@ -16,5 +16,8 @@ namespace Common.Public.Enums
 
         /// <summary>A capability parameter that changes the brightness efficiency changed (payload: the ReceiverParamEnum).</summary>
         public const string UpdateBrightEfficiency = "UpdateBrightEfficiency";
+
+        /// <summary>A chip register changed that moves the capability (payload: the frame rate of the selected preset).</summary>
+        public const string UpdateCapability = "UpdateCapability";
     }
 }

@@ -50,6 +50,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
         /// divider, and the GCLK frequency they give (MHz).</summary>
         public uint SubFields { get; set; }
         public uint DclkHighRatio { get; set; }
+        public byte GclkFreqP { get; set; }
         public byte GclkFreqM { get; set; }
         public byte GclkFreqN { get; set; }
         public byte GclkFreqDIV { get; set; }

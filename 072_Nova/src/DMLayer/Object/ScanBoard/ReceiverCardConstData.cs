@@ -34,6 +34,12 @@ namespace Nova.DMLayer.Object.ScanBoard
         public RegValue.RegValueGroup[] ChipRegisterBadPoint { get; set; }
         /// <summary>Chip registers of the power-on (latch power) block.</summary>
         public RegValue.RegValueGroup[] ChipRegisterLatPower { get; set; }
+        /// <summary>Chip registers of the point-detection block.</summary>
+        public RegValue.RegValueGroup[] ChipRegisterPointDetect { get; set; }
+        /// <summary>Latch RAM tables of the display, bad-point and power-on blocks.</summary>
+        public byte[] LatRamDisplay { get; set; }
+        public byte[] LatRamBadPoint { get; set; }
+        public byte[] LatRamPowerOn { get; set; }
 
         public uint[] ICVLED { get; set; }
         public MG20Param MG20Param { get; set; } = new MG20Param();

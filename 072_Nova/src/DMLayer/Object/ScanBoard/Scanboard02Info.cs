@@ -44,6 +44,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         public byte[] SendDataPowerOn { get; set; }
         /// <summary>CBB data of the bad-point block, built like SendDataDisplay.</summary>
         public byte[] SendDataBadPoint { get; set; }
+        /// <summary>CBB data of the point-detection block (a copy of the bad-point block, patched by the chip).</summary>
+        public byte[] SendDataPointDtect { get; set; }
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }

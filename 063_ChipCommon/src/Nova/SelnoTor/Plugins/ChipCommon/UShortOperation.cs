@@ -12,7 +12,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         private const int Width = sizeof(ushort) * 8;
 
         /// <summary>Value of bits startBit..endBit of <paramref name="value"/>, shifted down to bit 0.</summary>
-        public static ushort GetBitsValue(ushort value, int startBit, int endBit)
+        public static ushort GetBitsValue(this ushort value, int startBit, int endBit)
         {
             int high = Math.Max(startBit, endBit);
             int low = Math.Min(startBit, endBit);
