@@ -62,6 +62,13 @@ namespace Chip_ICND1088_Pro.SupportFrequency
         /// </summary>
         private ReceiverCard _receiverCard;
 
+        public Chip_ICND1088() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
 
         protected override void ClearCardParamReferences()
         {
