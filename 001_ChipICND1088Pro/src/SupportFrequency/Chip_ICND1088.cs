@@ -1,9 +1,8 @@
+using ConstValue = Common.Params.ConstValue;
 using ChipCommon;
 using ChipCommon.Enums;
-using ChipCommon.Events;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using ChipCommon.Tools;
 using Common.Params;
 using Common.SmartSetting.CommonData;
 using Common.SmartSetting.Interface;
@@ -13,11 +12,11 @@ using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.CabinetConstruction;
-using Nova.DMLayer.Object.CommonModel;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SampleFrameWork.Common;
+using Singleton;
 using Nova.SampleFrameWork.UI;
 using Nova.SILayer.HardwareWrapper;
 using ScanBoardAccessor;
@@ -26,16 +25,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using ThirdGenProtocolLib.Protocol.FunctionCommand;
 using Chip_ICND1088_Pro.ExtendProperties;
 using Chip_ICND1088_DataCaculator = Chip_ICND1088_Pro.SupportFrequency2_1.Chip_ICND1088_Caculator;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Chip_ICND1088_Pro.SmartSettings;
-using Nova.SelnoTor.Plugins.ChipCommon.Tools;
 using static Chip_ICND1088_Pro.SupportFrequency.Chip_ICND1088_Capability;
 using ChipCommon.Attributes;
-using ChipCommon.Tools.ChipPluginLoader;
-using Nova.SelnoTor.Plugins.ChipCommon.Property;
 using Common.Public.Enums;
 
 namespace Chip_ICND1088_Pro.SupportFrequency
@@ -66,6 +61,13 @@ namespace Chip_ICND1088_Pro.SupportFrequency
         /// 屏控
         /// </summary>
         private ReceiverCard _receiverCard;
+
+        public Chip_ICND1088() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
 
 
         protected override void ClearCardParamReferences()

@@ -19,5 +19,11 @@ namespace Common.Public.Enums
 
         /// <summary>The selected preset's frame rate to show (payload: the rate, a float).</summary>
         public const string UpdateVSValue = "UpdateVSValue";
+
+        /// <summary>A capability parameter that changes the brightness efficiency changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateBrightEfficiency = "UpdateBrightEfficiency";
+
+        /// <summary>A chip register changed that moves the capability (payload: the frame rate of the selected preset).</summary>
+        public const string UpdateCapability = "UpdateCapability";
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Nova.DMLayer.Object.ChipCommonData
 {
-    /// <summary>How a chip's current gain steps (IChipCurrentGain.GetGainStepInfo).</summary>
+    /// <summary>How a chip's current gain steps (IChipCurrentGain.GetGainStepInfo): the step count and, per step, its register code and gain.</summary>
     public class CurrentGainStepInfo
     {
         /// <summary>Number of gain steps.</summary>

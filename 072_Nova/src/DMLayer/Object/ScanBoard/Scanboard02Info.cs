@@ -40,17 +40,14 @@ namespace Nova.DMLayer.Object.ScanBoard
         public Nova.DMLayer.Common.ModuleScreenDriverType ScreenDriveType { get; set; }
         public short[] SecondConfigRegister { get; set; }
         public byte[] SendDataDisplay { get; set; }
+        /// <summary>CBB data of the power-on (latch power) block, built like SendDataDisplay.</summary>
+        public byte[] SendDataPowerOn { get; set; }
+        /// <summary>CBB data of the bad-point block, built like SendDataDisplay.</summary>
+        public byte[] SendDataBadPoint { get; set; }
+        /// <summary>CBB data of the point-detection block (a copy of the bad-point block, patched by the chip).</summary>
+        public byte[] SendDataPointDtect { get; set; }
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }
-
-        /// <summary>The CBB block sent while bad points are detected (a plug-in patches a copy of SendDataDisplay).</summary>
-        public byte[] SendDataBadPoint { get; set; }
-
-        /// <summary>The CBB block sent while points are detected.</summary>
-        public byte[] SendDataPointDtect { get; set; }
-
-        /// <summary>The CBB block sent at power-on.</summary>
-        public byte[] SendDataPowerOn { get; set; }
     }
 }

@@ -63,5 +63,21 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 RaisePropertyChanged(nameof(BalnkStartTimecbb));
             }
         }
+
+        /// <summary>True when a choice list is missing or empty (not yet filled).</summary>
+        protected static bool IsItemSourceNullOrEmpty<T>(System.Collections.ObjectModel.ObservableCollection<T> itemSource)
+        {
+            return itemSource == null || itemSource.Count == 0;
+        }
+
+        /// <summary>The selected DCLK divider into the card (nothing without a selection or a card).</summary>
+        protected void SaveDclkFreq()
+        {
+            if (DclkClock == null || _receiverCard == null)
+            {
+                return;
+            }
+            _receiverCard.ConstData.CapabilityParam.DclkUnitCycle = (uint)DclkClock.Key;
+        }
     }
 }
