@@ -12,14 +12,14 @@ namespace Commom.Helper
     /// </summary>
     public static class ScanCardIniHelper
     {
-        public static bool ExsitIniInfoByScanVersion(Nova.SampleFrameWork.Utilities.ScanCardIni scanCardIni ,out string filePath)
+        public static bool ExsitIniInfoByScanVersion(this Nova.SampleFrameWork.Utilities.ScanCardIni scanCardIni ,out string filePath)
         {
             // Version "1.2" gives "ScanCardIni_V1.2.ini" in the program's settings folder.
             string fileName = $"ScanCardIni_V{scanCardIni.ScanCBBVersion}.ini";
             filePath = System.IO.Path.Combine(Common.Params.ConstPathValue.PragramIniFileConfigPath, fileName);
             return System.IO.File.Exists(filePath);
         }
-        public static void GetChipSupportsFromBasicIniFile(Nova.SampleFrameWork.Utilities.ScanCardIni scanCardIni)
+        public static void GetChipSupportsFromBasicIniFile(this Nova.SampleFrameWork.Utilities.ScanCardIni scanCardIni)
         {
             // Only a main board with a known version is merged; any other card keeps its list
             // unchanged.

@@ -14,5 +14,13 @@ namespace Common.ImageQuality.CommonData
 
         /// <summary>Brightness after correction, the peak brightness the card's NCP space takes.</summary>
         public double AfterCorrectBrightness { get; set; }
+
+        /// <summary>Brightness before correction.</summary>
+        public double BeforeCorrectBrightness { get; set; }
+
+        /// <summary>Corrections on when the brightness before correction, after correction and at peak were measured.</summary>
+        public CorrectState CorrectStateBefore { get; set; } = new CorrectState();
+        public CorrectState CorrectStateAfter { get; set; } = new CorrectState();
+        public CorrectState CorrectStatePeak { get; set; } = new CorrectState();
     }
 }

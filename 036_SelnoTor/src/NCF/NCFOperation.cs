@@ -13,13 +13,11 @@ using Commom.Helper;
 using LangStrResource;
 using Nova.SampleFrameWork.Common;
 using Nova.SampleFrameWork.Utilities;
-using Nova.SampleFrameWork.Utilities.ExtensionMethods;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Helper;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.DMLayer.Object.ScanBoard.Mode;
-using Nova.DMLayer.Object.ScanProvider;
 using SelnoTor.LibManage;
 using SelnoTor.LibManage.Models;
 using SelnoTor.LibManage.ScanProvider;
@@ -799,7 +797,7 @@ namespace SelnoTor.NCF
                     dicNcf.Add(item.Value.ConstData.CabinetConstructionInfo.FilePropertySet.Name + this._cfg, GetCfgConfingData(item.Value, item.Key, mode, cardIni, cabinetFiles));
                 }
 
-                var chipInfos = cardIni.GetChipSupportsFromBasicIniFile();
+                cardIni.GetChipSupportsFromBasicIniFile();
                 #region 箱体文件
                 // Firmware and ini are added once per program file name, so cards sharing a
                 // program share one copy.
@@ -847,7 +845,7 @@ namespace SelnoTor.NCF
 
                 CommonConstValue.Instance.ReceiverCardInstance = item.Value;
                 var cardIni = IniOperation.GetIniInfo(item.Value.Program.ProgramIniFilePath);
-                var chipInfos = cardIni.GetChipSupportsFromBasicIniFile();
+                cardIni.GetChipSupportsFromBasicIniFile();
                 EquipmentConnectionMode mode = EquipmentConnectionMode.MX;
                 if (cardIni?.type == CXMXSUType.SU.ToString())
                 {

@@ -42,5 +42,27 @@ namespace Nova.SampleFrameWork.Utilities
                 return null;
             }
         }
+
+        /// <summary>
+        /// The firmware and its ini regenerated from an ini (<paramref name="cardIni"/>, already merged
+        /// with its scan version's chip list): the ini as JSON, and the firmware with its .ini entry
+        /// replaced when the firmware is a package (.image, zip) that carries one, else as read.
+        /// </summary>
+        public static void GetNewProgramData(ScanCardIni cardIni, string programFilePath, string programName, out byte[] programData, out byte[] iniData)
+        {
+            iniData = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(cardIni, Formatting.Indented));
+            programData = File.ReadAllBytes(programFilePath);
+            if (string.Equals(Path.GetExtension(programName), ".ini", StringComparison.OrdinalIgnoreCase) || programData.Length < 2 || programData[0] != 'P' || programData[1] != 'K')
+            {
+                return;
+            }
+            var entries = ZipUtils.DecompressionData(programData, null, Encoding.UTF8);
+            string iniEntry = entries?.Keys.FirstOrDefault(k => string.Equals(Path.GetExtension(k), ".ini", StringComparison.OrdinalIgnoreCase));
+            if (iniEntry != null)
+            {
+                entries[iniEntry] = iniData;
+                programData = ZipUtils.CompressionData(entries, null, ZipType.Zip, Encoding.UTF8);
+            }
+        }
     }
 }

@@ -232,5 +232,53 @@ namespace Nova.SampleFrameWork.Utilities
             public string FileName { get; set; }
             public byte[] FileData { get; set; }
         }
+
+        /// <summary>config.json inside a cabinet's Mode.zip: the modes whose bins the zip holds.</summary>
+        public class MutiModeFileInfo
+        {
+            public string version { get; set; }
+            public List<ModeFile> modeFiles { get; set; }
+        }
+
+        /// <summary>One mode of Mode.zip: its bin is &lt;modeName&gt;.bin, or &lt;modeName&gt;\&lt;rate&gt;.bin per frame rate.</summary>
+        public class ModeFile
+        {
+            public string modeName { get; set; }
+            public byte modeID { get; set; }
+            public bool isSelect { get; set; }
+            public int refreshRate { get; set; }
+            public int grayDepth { get; set; }
+            public int scanType { get; set; }
+            public bool magicGraySwitch { get; set; }
+            public int enhanceGrayDepth { get; set; }
+            public bool isBrightnessOverDive { get; set; }
+            public int brightnessCorrPre { get; set; }
+            public int brightnessCorrAfter { get; set; }
+            public int brightnessCur { get; set; }
+            public global::Common.ImageQuality.CommonData.CorrectState SwitchBeforeCorr { get; set; } = new global::Common.ImageQuality.CommonData.CorrectState();
+            public global::Common.ImageQuality.CommonData.CorrectState SwitchAfterCorr { get; set; } = new global::Common.ImageQuality.CommonData.CorrectState();
+            public global::Common.ImageQuality.CommonData.CorrectState SwitchPeakBright { get; set; } = new global::Common.ImageQuality.CommonData.CorrectState();
+            public List<FrameRate> frameRates { get; set; }
+        }
+
+        /// <summary>A frame rate of a mode of Mode.zip.</summary>
+        public class FrameRate
+        {
+            public string frameRateName { get; set; }
+            public bool isSelect { get; set; }
+        }
+
+        /// <summary>manufacturer.json: the known manufacturers.</summary>
+        public class Manufacturers
+        {
+            public List<Manufacturer> manufacturers { get; set; }
+        }
+
+        /// <summary>A manufacturer of manufacturer.json.</summary>
+        public class Manufacturer
+        {
+            public string id { get; set; }
+            public string name { get; set; }
+        }
     }
 }

@@ -79,5 +79,14 @@ namespace Nova.DMLayer.Object.ScanBoard
         {
             return Newtonsoft.Json.JsonConvert.SerializeObject(this);
         }
+
+        /// <summary>Display-mark (basic test) data a package carries beside the cabinet file.</summary>
+        public DisplayMarkInfo DisplayMarkInfo { get; set; } = new DisplayMarkInfo();
+
+        /// <summary>Correction reports a package carries beside the cabinet file.</summary>
+        public CalibrationReportInfo CalibrationReportInfo { get; set; } = new CalibrationReportInfo();
+
+        /// <summary>The package's baseInfo of this cabinet (<see cref="global::SelnoTor.LibManage.FileConvert.CabFileToDimensions"/>).</summary>
+        public Nova.SampleFrameWork.Utilities.NcfPackageUtils.BaseInfo CabFileToDimensions(List<global::SelnoTor.LibManage.Models.CabinetFile> cabinetFiles) => global::SelnoTor.LibManage.FileConvert.CabFileToDimensions(this, cabinetFiles);
     }
 }
