@@ -15,9 +15,13 @@ namespace Nova.SampleFrameWork.Utilities
     /// </summary>
     public static class NcfPackageUtils
     {
-        /// <summary>Packs the entries: the zip, LZ4-framed when <paramref name="isNcp"/>.</summary>
+        /// <summary>Packs the entries: the zip, LZ4-framed when <paramref name="isNcp"/>; null when there are none to pack (an export that failed).</summary>
         public static byte[] CompressionData(Dictionary<string, byte[]> files, bool isNcp)
         {
+            if (files == null)
+            {
+                return null;
+            }
             byte[] zip = ZipUtils.CompressionData(files, null, ZipType.Zip, Encoding.UTF8);
             return isNcp ? LZ4Pickler.Pickle(zip, LZ4Level.L09_HC) : zip;
         }
