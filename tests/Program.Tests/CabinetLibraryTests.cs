@@ -303,5 +303,129 @@ namespace Program.Tests
                 Assert.Contains(archive.Entries, e => e.Name == "filelist.json");
             }
         }
+
+
+        // ---------- 036's package export, 037's import ----------
+
+        static ReceiverCard NewPackagedCard(string name)
+        {
+            var card = NewCard(name);
+            foreach (var module in card.ConstData.CabinetConstructionInfo.ModuleInfos)
+            {
+                module.DriverChipType = 0x21;
+            }
+            string dir = Path.Combine(Root, "fw" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            card.Program = new Nova.DMLayer.Object.ScanBoard.Program { ProgramName = name + "fw", Version = "V1.2.3.4", ProgramFilePath = Path.Combine(dir, name + "fw.zip"), ProgramIniFilePath = Path.Combine(dir, name + "fw.ini") };
+            File.WriteAllBytes(card.Program.ProgramFilePath, new byte[] { 7, 7, 7 });
+            // One mode, driven by a chip of the chip framework at 60 Hz.
+            Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance = card;
+            card.Modes = new List<string> { "Normal" };
+            File.WriteAllText(card.Program.ProgramIniFilePath,
+                JsonConvert.SerializeObject(new { type = "MX", basicInfo = new { type = "A10s" }, data = new { dataVersion = "V1.2.3.4" } }));
+            return card;
+        }
+
+        /// <summary>
+        /// The cabinet's one mode: a chip without a window (a plug-in's chip holds WPF controls,
+        /// which Mono cannot serialise into the cabinet file).
+        /// </summary>
+        public class ModeChip : ChipCommon.Interfaces.IChipCommon
+        {
+            System.Windows.Controls.UserControl ChipCommon.Interfaces.IChipCommon.MainWindow { get => null; set { } }
+            System.Windows.Controls.UserControl ChipCommon.Interfaces.IChipCommon.AddFrequency { get => null; set { } }
+            public ChipCommon.Attributes.ChipPluginAttribute ChipPlugin { get; set; }
+            public List<ChipCommon.Model.AddFrequencyModel> FrequencyDefaults { get; set; } = new List<ChipCommon.Model.AddFrequencyModel>();
+            public List<ChipCommon.Model.RegisterModel> Register { get; set; }
+            public List<List<ChipCommon.Model.CodeRegister>> CodeRegister { get; set; }
+            public List<object> CodeChipList { get; set; }
+            public int SelectIndex { get; set; }
+            public float VsFreqVersion => 0;
+            public string ModeName { get; set; }
+            public object BPDataGroupExtendV3 { get; set; }
+            public List<object> BPDataGroupExtend { get; set; }
+            public void InitParam(ChipCommon.Enums.TransferState transferState) { }
+            public void AfterInitParam() { }
+            public void AddItem(ChipCommon.Model.AddFrequencyModel addFrequencyModel) { }
+            public void RemoveItem(int index) { }
+            public void EditItem(ChipCommon.Model.AddFrequencyModel addFrequencyModel) { }
+            public void CopyItem(ChipCommon.Model.AddFrequencyModel addFrequencyModel) { }
+            public void EditFrequency(ChipCommon.Model.AddFrequencyModel addFrequencyModel) { }
+            public Dictionary<string, object> GetCurrentModelNCPParam() => new Dictionary<string, object> { { "refreshRate", 3840 }, { "grayDepth", 14 } };
+            public Dictionary<string, object> GetCurrentModelNCPParam(int index) => GetCurrentModelNCPParam();
+            public void ClearReference() { }
+            public void ClearCapabilityBase() { }
+            public void SyncRegisterAddressesForDisplay() { }
+        }
+
+        static bool Export(ReceiverCard card, string file, out ExportErrorCode code)
+        {
+            if (!File.Exists(LibCommon.ManufacturerPath))
+            {
+                File.WriteAllText(LibCommon.ManufacturerPath, "{\"manufacturers\":[{\"id\":\"M1\",\"name\":\"Maker\"}]}");
+            }
+            var files = new List<CabinetFile>();
+            return NCFOperation.Instance.ExportCabinetList(new Dictionary<string, ReceiverCard> { { card.ConstData.CabinetConstructionInfo.FilePropertySet.Name, card } },
+                true, file, new Nova.SampleFrameWork.Utilities.NcfPackageUtils.Description { organization = "Maker" }, out code, out _, files);
+        }
+
+        [Fact(Skip = "Mono: the export writes the card with its chips to JSON, and reflecting IChipCommon's WPF UserControl properties crashes the runtime (no PresentationCore)")]
+        public void Cabinet_exported_as_an_NCP_package_comes_back_the_same_in_an_empty_library()
+        {
+            var chips = ChipCommon.Model.ArrayChipMarker.Instance.Drives.Markers[0].Series[0];
+            chips.ChipConfigs = chips.ChipConfigs ?? new List<ChipCommon.Model.ChipConfig>();
+            if (!ChipCommon.Factory.ChipFactoryHelper.IsChipExists(0x21, 0))
+            {
+                chips.ChipConfigs.Add(new ChipCommon.Model.ChipConfig { ChipCode = 0x21, ChipName = "Test21", IsEnable = true });
+            }
+            var card = NewPackagedCard("RoundTrip");
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo = "PO-9";
+            var info = Save(card);
+            card.ChipList = new List<object> { new ModeChip { ModeName = "Normal" } };
+            string ncp = Path.Combine(Root, "roundtrip.ncp");
+
+            Assert.True(Export(card, ncp, out ExportErrorCode code), code.ToString());
+
+            var entries = Nova.SampleFrameWork.Utilities.NcfPackageUtils.DecompressionData(File.ReadAllBytes(ncp), true);
+            Assert.Contains("manifest.json", entries.Keys);
+            Assert.Contains("manufacturer.json", entries.Keys);
+            Assert.Contains("RoundTrip.cfg", entries.Keys);
+            Assert.Contains("RoundTripfw.zip", entries.Keys);
+            Assert.Contains("RoundTripfw.ini", entries.Keys);
+            var cfg = ZipUtils.DecompressionData(entries["RoundTrip.cfg"], null, Encoding.UTF8);
+            Assert.Contains("Normal.bin", ZipUtils.DecompressionData(cfg["Mode.zip"], null, Encoding.UTF8).Keys);
+
+            Assert.True(CabinetLibProvider.DeleteLib(new List<string> { info.FileID }));
+            Assert.DoesNotContain(CabinetLibProvider.CFileInfo.LibList, c => c.FileID == info.FileID);
+            ImportType kind = ImportType.NoIrRegular;
+            bool sameKind = true;
+
+            var counts = CabinetLibProvider.ImportNcfFiles("folder-1", ncp, true, out var sameName, out var scans, ref kind, ref sameKind);
+
+            Assert.Equal(1, counts.Item1);
+            Assert.Empty(sameName);
+            CabinetLibProvider.LoadFileConfigAddFileName();
+            var back = CabinetLibProvider.CFileInfo.LibList.Single(c => c.CabinetName == "RoundTrip");
+            ReceiverCard read = null;
+            Assert.True(CabinetLibProvider.GetCabinetObject(back.FileID, ref read));
+            Assert.Equal(card.CabinetConfigGuid, read.CabinetConfigGuid);
+            Assert.Equal("PO-9", read.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo);
+            Assert.Equal(128u, read.VarData.Width);
+            Assert.Equal(64u, read.VarData.Height);
+            Assert.Equal(card.ConstData.CabinetConstructionInfo.ModuleInfos.Select(m => m.ModuleGroupInfoArr[0].DataGroupInCabinet),
+                read.ConstData.CabinetConstructionInfo.ModuleInfos.Select(m => m.ModuleGroupInfoArr[0].DataGroupInCabinet));
+        }
+
+        [Fact]
+        public void Export_refuses_a_cabinet_without_a_program()
+        {
+            var card = NewCard("NoProgram");
+            card.Program = null;
+            string ncp = Path.Combine(Root, "noprogram.ncp");
+
+            Assert.False(Export(card, ncp, out ExportErrorCode code));
+            Assert.Equal(ExportErrorCode.NoProgarm, code);
+            Assert.False(File.Exists(ncp));
+        }
     }
 }
