@@ -327,15 +327,15 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The cabinet's one mode: a chip without a window (a plug-in's chip holds WPF controls,
-        /// which Mono cannot serialise into the cabinet file).
+        /// The cabinet's one mode: a chip without a window or frame-rate presets (their WPF and
+        /// MvvmLight types crash Mono when the card is written to JSON).
         /// </summary>
         public class ModeChip : ChipCommon.Interfaces.IChipCommon
         {
             System.Windows.Controls.UserControl ChipCommon.Interfaces.IChipCommon.MainWindow { get => null; set { } }
             System.Windows.Controls.UserControl ChipCommon.Interfaces.IChipCommon.AddFrequency { get => null; set { } }
             public ChipCommon.Attributes.ChipPluginAttribute ChipPlugin { get; set; }
-            public List<ChipCommon.Model.AddFrequencyModel> FrequencyDefaults { get; set; } = new List<ChipCommon.Model.AddFrequencyModel>();
+            [JsonIgnore] public List<ChipCommon.Model.AddFrequencyModel> FrequencyDefaults { get; set; }
             public List<ChipCommon.Model.RegisterModel> Register { get; set; }
             public List<List<ChipCommon.Model.CodeRegister>> CodeRegister { get; set; }
             public List<object> CodeChipList { get; set; }
@@ -369,7 +369,7 @@ namespace Program.Tests
                 true, file, new Nova.SampleFrameWork.Utilities.NcfPackageUtils.Description { organization = "Maker" }, out code, out _, files);
         }
 
-        [Fact(Skip = "Mono: the export writes the card with its chips to JSON, and reflecting IChipCommon's WPF UserControl properties crashes the runtime (no PresentationCore)")]
+        [Fact]
         public void Cabinet_exported_as_an_NCP_package_comes_back_the_same_in_an_empty_library()
         {
             var chips = ChipCommon.Model.ArrayChipMarker.Instance.Drives.Markers[0].Series[0];
