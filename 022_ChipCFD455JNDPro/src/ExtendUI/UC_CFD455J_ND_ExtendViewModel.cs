@@ -1,3 +1,4 @@
+using Nova.DMLayer.Common;
 using ChipCommon.Interfaces;
 using Common.Log;
 using GalaSoft.MvvmLight;
@@ -441,7 +442,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLowAshEnhanceUniformity) return;
                 _rLowAshEnhanceUniformity = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.R, value -1);
+                RegisterMapper.LowAshEnhanceUniformity, RGBType.R, value -1);
                 RaisePropertyChanged("RLowAshEnhanceUniformity");
             }
         }
@@ -457,7 +458,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLowAshEnhanceUniformity) return;
                 _gLowAshEnhanceUniformity = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.G, value -1);
+                RegisterMapper.LowAshEnhanceUniformity, RGBType.G, value -1);
                 RaisePropertyChanged("GLowAshEnhanceUniformity");
             }
         }
@@ -473,7 +474,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLowAshEnhanceUniformity) return;
                 _bLowAshEnhanceUniformity = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.B, value -1);
+                RegisterMapper.LowAshEnhanceUniformity, RGBType.B, value -1);
                 RaisePropertyChanged("BLowAshEnhanceUniformity");
             }
         }
@@ -489,7 +490,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLowGrayCompsentionStrength) return;
                 _rLowGrayCompsentionStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.R, value);
+                RegisterMapper.LowGrayCompsentionStrength, RGBType.R, value);
                 // No offset for this field: the UI value is the register value. SetUCPropertyValue
                 // reads it back without adding one.
                 RaisePropertyChanged("RLowGrayCompsentionStrength");
@@ -507,7 +508,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLowGrayCompsentionStrength) return;
                 _gLowGrayCompsentionStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.G, value);
+                RegisterMapper.LowGrayCompsentionStrength, RGBType.G, value);
                 RaisePropertyChanged("GLowGrayCompsentionStrength");
             }
         }
@@ -523,7 +524,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLowGrayCompsentionStrength) return;
                 _bLowGrayCompsentionStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.B, value);
+                RegisterMapper.LowGrayCompsentionStrength, RGBType.B, value);
                 RaisePropertyChanged("BLowGrayCompsentionStrength");
             }
         }
@@ -539,7 +540,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLowGrayCompsentionLength) return;
                 _rLowGrayCompsentionLength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.R, value - 1);
+                RegisterMapper.LowGrayCompsentionLength, RGBType.R, value - 1);
                 RaisePropertyChanged("RLowGrayCompsentionLength");
             }
         }
@@ -555,7 +556,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLowGrayCompsentionLength) return;
                 _gLowGrayCompsentionLength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.G, value - 1);
+                RegisterMapper.LowGrayCompsentionLength, RGBType.G, value - 1);
                 RaisePropertyChanged("GLowGrayCompsentionLength");
             }
         }
@@ -571,7 +572,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLowGrayCompsentionLength) return;
                 _bLowGrayCompsentionLength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.B, value - 1);
+                RegisterMapper.LowGrayCompsentionLength, RGBType.B, value - 1);
                 RaisePropertyChanged("BLowGrayCompsentionLength");
             }
         }
@@ -587,7 +588,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLowGrayCompsentionTime) return;
                 _rLowGrayCompsentionTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.R, value- 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.R, value- 1);
                 RaisePropertyChanged("RLowGrayCompsentionTime");
             }
         }
@@ -603,7 +604,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLowGrayCompsentionTime) return;
                 _gLowGrayCompsentionTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.G, value - 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.G, value - 1);
                 RaisePropertyChanged("GLowGrayCompsentionTime");
             }
         }
@@ -619,7 +620,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLowGrayCompsentionTime) return;
                 _bLowGrayCompsentionTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.B, value - 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.B, value - 1);
                 RaisePropertyChanged("BLowGrayCompsentionTime");
             }
         }
@@ -635,7 +636,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rCompsentionSetting) return;
                 _rCompsentionSetting = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CompsentionSetting, RGBType.R, value - 1);
+                RegisterMapper.CompsentionSetting, RGBType.R, value - 1);
                 RaisePropertyChanged("RCompsentionSetting");
             }
         }
@@ -651,7 +652,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCompsentionSetting) return;
                 _gCompsentionSetting = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CompsentionSetting, RGBType.G, value - 1);
+                RegisterMapper.CompsentionSetting, RGBType.G, value - 1);
                 RaisePropertyChanged("GCompsentionSetting");
             }
         }
@@ -667,7 +668,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCompsentionSetting) return;
                 _bCompsentionSetting = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CompsentionSetting, RGBType.B, value - 1);
+                RegisterMapper.CompsentionSetting, RGBType.B, value - 1);
                 RaisePropertyChanged("BCompsentionSetting");
             }
         }
@@ -683,7 +684,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_rLineBlankrange == value) return;
                 _rLineBlankrange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineBlankrange, RGBType.R, value - 1);
+                RegisterMapper.LineBlankrange, RGBType.R, value - 1);
                 RaisePropertyChanged("RLineBlankrange");
             }
         }
@@ -699,7 +700,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_gLineBlankrange == value) return;
                 _gLineBlankrange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineBlankrange, RGBType.G, value - 1);
+                RegisterMapper.LineBlankrange, RGBType.G, value - 1);
                 RaisePropertyChanged("GLineBlankrange");
             }
         }
@@ -715,7 +716,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_bLineBlankrange == value) return;
                 _bLineBlankrange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineBlankrange, RGBType.B, value - 1);
+                RegisterMapper.LineBlankrange, RGBType.B, value - 1);
                 RaisePropertyChanged("BLineBlankrange");
             }
         }
@@ -731,7 +732,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rWrapBlankGrade) return;
                 _rWrapBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.WrapBlankGrade, RGBType.R, value);
+                RegisterMapper.WrapBlankGrade, RGBType.R, value);
                 // The grade is written as is, with no offset. This matches the plain cast in
                 // SetUCPropertyValue.
                 RaisePropertyChanged("RWrapBlankGrade");
@@ -749,7 +750,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gWrapBlankGrade) return;
                 _gWrapBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.WrapBlankGrade, RGBType.G, value);
+                RegisterMapper.WrapBlankGrade, RGBType.G, value);
                 RaisePropertyChanged("GWrapBlankGrade");
             }
         }
@@ -765,7 +766,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bWrapBlankGrade) return;
                 _bWrapBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.WrapBlankGrade, RGBType.B, value);
+                RegisterMapper.WrapBlankGrade, RGBType.B, value);
                 RaisePropertyChanged("BWrapBlankGrade");
             }
         }
@@ -781,7 +782,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLineFeedBlankMode) return;
                 _rLineFeedBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankMode, RGBType.R, value - 1);
+                RegisterMapper.LineFeedBlankMode, RGBType.R, value - 1);
                 RaisePropertyChanged("RLineFeedBlankMode");
             }
         }
@@ -797,7 +798,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLineFeedBlankMode) return;
                 _gLineFeedBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankMode, RGBType.G, value - 1);
+                RegisterMapper.LineFeedBlankMode, RGBType.G, value - 1);
                 RaisePropertyChanged("GLineFeedBlankMode");
             }
         }
@@ -813,7 +814,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLineFeedBlankMode) return;
                 _bLineFeedBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankMode, RGBType.B, value - 1);
+                RegisterMapper.LineFeedBlankMode, RGBType.B, value - 1);
                 RaisePropertyChanged("BLineFeedBlankMode");
             }
         }
@@ -829,7 +830,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rLineFeedBlankEnhanceMode) return;
                 _rLineFeedBlankEnhanceMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.R, value - 1);
+                RegisterMapper.LineFeedBlankEnhanceMode, RGBType.R, value - 1);
                 RaisePropertyChanged("RLineFeedBlankEnhanceMode");
             }
         }
@@ -845,7 +846,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gLineFeedBlankEnhanceMode) return;
                 _gLineFeedBlankEnhanceMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.G, value - 1);
+                RegisterMapper.LineFeedBlankEnhanceMode, RGBType.G, value - 1);
                 RaisePropertyChanged("GLineFeedBlankEnhanceMode");
             }
         }
@@ -861,7 +862,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bLineFeedBlankEnhanceMode) return;
                 _bLineFeedBlankEnhanceMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.B, value - 1);
+                RegisterMapper.LineFeedBlankEnhanceMode, RGBType.B, value - 1);
                 RaisePropertyChanged("BLineFeedBlankEnhanceMode");
             }
         }
@@ -877,7 +878,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rCoupBlankGrade) return;
                 _rCoupBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CoupBlankGrade, RGBType.R, value);
+                RegisterMapper.CoupBlankGrade, RGBType.R, value);
                 // The grade is written without an offset, as is the read in SetUCPropertyValue.
                 RaisePropertyChanged("RCoupBlankGrade");
             }
@@ -894,7 +895,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCoupBlankGrade) return;
                 _gCoupBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CoupBlankGrade, RGBType.G, value);
+                RegisterMapper.CoupBlankGrade, RGBType.G, value);
                 RaisePropertyChanged("GCoupBlankGrade");
             }
         }
@@ -910,7 +911,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCoupBlankGrade) return;
                 _bCoupBlankGrade = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CoupBlankGrade, RGBType.B, value);
+                RegisterMapper.CoupBlankGrade, RGBType.B, value);
                 RaisePropertyChanged("BCoupBlankGrade");
             }
         }
@@ -926,7 +927,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rCouplingBlankMode) return;
                 _rCouplingBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingBlankMode, RGBType.R, value - 1);
+                RegisterMapper.CouplingBlankMode, RGBType.R, value - 1);
                 RaisePropertyChanged("RCouplingBlankMode");
             }
         }
@@ -942,7 +943,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCouplingBlankMode) return;
                 _gCouplingBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingBlankMode, RGBType.G, value - 1);
+                RegisterMapper.CouplingBlankMode, RGBType.G, value - 1);
                 RaisePropertyChanged("GCouplingBlankMode");
             }
         }
@@ -958,7 +959,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCouplingBlankMode) return;
                 _bCouplingBlankMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingBlankMode, RGBType.B, value - 1);
+                RegisterMapper.CouplingBlankMode, RGBType.B, value - 1);
                 RaisePropertyChanged("BCouplingBlankMode");
             }
         }
@@ -974,7 +975,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rCouplingOptimizationTime) return;
                 _rCouplingOptimizationTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.R, value - 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.R, value - 1);
                 RaisePropertyChanged("RCouplingOptimizationTime");
             }
         }
@@ -990,7 +991,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCouplingOptimizationTime) return;
                 _gCouplingOptimizationTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.G, value - 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.G, value - 1);
                 RaisePropertyChanged("GCouplingOptimizationTime");
             }
         }
@@ -1006,7 +1007,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCouplingOptimizationTime) return;
                 _bCouplingOptimizationTime = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.B, value - 1);
+                RegisterMapper.LowGrayCompsentionTime, RGBType.B, value - 1);
                 RaisePropertyChanged("BCouplingOptimizationTime");
             }
         }
@@ -1022,7 +1023,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rCouplingOptimizationStrength) return;
                 _rCouplingOptimizationStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.R, value);
+                RegisterMapper.CouplingOptimizationStrength, RGBType.R, value);
                 RaisePropertyChanged("RCouplingOptimizationStrength");
             }
         }
@@ -1038,7 +1039,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCouplingOptimizationStrength) return;
                 _gCouplingOptimizationStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.G, value);
+                RegisterMapper.CouplingOptimizationStrength, RGBType.G, value);
                 RaisePropertyChanged("GCouplingOptimizationStrength");
             }
         }
@@ -1054,7 +1055,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCouplingOptimizationStrength) return;
                 _bCouplingOptimizationStrength = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.B, value);
+                RegisterMapper.CouplingOptimizationStrength, RGBType.B, value);
                 RaisePropertyChanged("BCouplingOptimizationStrength");
             }
         }
@@ -1070,7 +1071,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_rCouplingOptimizationMode == value) return;
                 _rCouplingOptimizationMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationMode, RGBType.R, (int)value - 1);
+                RegisterMapper.CouplingOptimizationMode, RGBType.R, (int)value - 1);
                 RaisePropertyChanged("RCouplingOptimizationMode");
             }
         }
@@ -1086,7 +1087,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_gGouplingOptimizationModeG == value) return;
                 _gGouplingOptimizationModeG = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationMode, RGBType.G, (int)value - 1);
+                RegisterMapper.CouplingOptimizationMode, RGBType.G, (int)value - 1);
                 RaisePropertyChanged("GCouplingOptimizationMode");
             }
         }
@@ -1102,7 +1103,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_bCouplingOptimizationMode == value) return;
                 _bCouplingOptimizationMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationMode, RGBType.B, (int)value - 1);
+                RegisterMapper.CouplingOptimizationMode, RGBType.B, (int)value - 1);
                 RaisePropertyChanged("BCouplingOptimizationMode");
             }
         }
@@ -1118,7 +1119,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_rCouplingOptimizationEn == value) return;
                 _rCouplingOptimizationEn = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationEn, RGBType.R, value - 1);
+                RegisterMapper.CouplingOptimizationEn, RGBType.R, value - 1);
                 RaisePropertyChanged("RCouplingOptimizationEn");
             }
         }
@@ -1134,7 +1135,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_gCouplingOptimizationEn == value) return;
                 _gCouplingOptimizationEn = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationEn, RGBType.G, value - 1);
+                RegisterMapper.CouplingOptimizationEn, RGBType.G, value - 1);
                 RaisePropertyChanged("GCouplingOptimizationEn");
             }
         }
@@ -1150,7 +1151,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_bCouplingOptimizationEn == value) return;
                 _bCouplingOptimizationEn = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CouplingOptimizationEn, RGBType.B, value - 1);
+                RegisterMapper.CouplingOptimizationEn, RGBType.B, value - 1);
                 RaisePropertyChanged("BCouplingOptimizationEn");
             }
         }
@@ -1208,7 +1209,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _rConstantCurrentInflectionPoint) return;
                 _rConstantCurrentInflectionPoint = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.R, Convert.ToByte(value.Data));
+                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.R, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(RConstantCurrentInflectionPoint));
             }
         }
@@ -1224,7 +1225,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _gConstantCurrentInflectionPoint) return;
                 _gConstantCurrentInflectionPoint = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.G, Convert.ToByte(value.Data));
+                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.G, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(GConstantCurrentInflectionPoint));
             }
         }
@@ -1240,7 +1241,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _bConstantCurrentInflectionPoint) return;
                 _bConstantCurrentInflectionPoint = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.B, Convert.ToByte(value.Data));
+                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.B, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(BConstantCurrentInflectionPoint));
             }
         }
@@ -1257,7 +1258,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_rCurrentRange == value) return;
                 _rCurrentRange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CurrentRange, RGBType.R, value - 1);
+                RegisterMapper.CurrentRange, RGBType.R, value - 1);
                 RaisePropertyChanged("RCurrentRange");
             }
         }
@@ -1273,7 +1274,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_gCurrentRange == value) return;
                 _gCurrentRange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CurrentRange, RGBType.G, value - 1);
+                RegisterMapper.CurrentRange, RGBType.G, value - 1);
                 RaisePropertyChanged("GCurrentRange");
             }
         }
@@ -1289,7 +1290,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_bCurrentRange == value) return;
                 _bCurrentRange = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.CurrentRange, RGBType.B, value - 1);
+                RegisterMapper.CurrentRange, RGBType.B, value - 1);
                 RaisePropertyChanged("BCurrentRange");
             }
         }
@@ -1330,7 +1331,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 // step with the reverse mapping in SetUCPropertyValue.
                 var registerMode = uiMode == 2 ? (byte)3 : uiMode;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                    (uint)RegisterMapper.EnergySavingMode, RGBType.V, registerMode);
+                    RegisterMapper.EnergySavingMode, RGBType.V, registerMode);
                 RaisePropertyChanged(nameof(REnergySavingMode));
             }
         }
@@ -1346,7 +1347,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _rScanMode) return;
                 _rScanMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                    (uint)RegisterMapper.ScanMode, RGBType.R, value ? 1 : 0);
+                    RegisterMapper.ScanMode, RGBType.R, value ? 1 : 0);
                 RaisePropertyChanged(nameof(RScanMode));
             }
         }
@@ -1361,7 +1362,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gScanMode) return;
                 _gScanMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                    (uint)RegisterMapper.ScanMode, RGBType.G, value ? 1 : 0);
+                    RegisterMapper.ScanMode, RGBType.G, value ? 1 : 0);
                 RaisePropertyChanged(nameof(GScanMode));
             }
         }
@@ -1376,7 +1377,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bScanMode) return;
                 _bScanMode = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                    (uint)RegisterMapper.ScanMode, RGBType.B, value ? 1 : 0);
+                    RegisterMapper.ScanMode, RGBType.B, value ? 1 : 0);
                 RaisePropertyChanged(nameof(BScanMode));
             }
         }
@@ -1405,7 +1406,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _rOpentestVoltage) return;
                 _rOpentestVoltage = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.OpentestVoltage, RGBType.R, Convert.ToByte(value.Data));
+                RegisterMapper.OpentestVoltage, RGBType.R, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(ROpentestVoltage));
             }
         }
@@ -1421,7 +1422,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _gOpentestVoltage) return;
                 _gOpentestVoltage = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.OpentestVoltage, RGBType.G, Convert.ToByte(value.Data));
+                RegisterMapper.OpentestVoltage, RGBType.G, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(GOpentestVoltage));
             }
         }
@@ -1437,7 +1438,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if(value == _bOpentestVoltage) return;
                 _bOpentestVoltage = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.OpentestVoltage, RGBType.B, Convert.ToByte(value.Data));
+                RegisterMapper.OpentestVoltage, RGBType.B, Convert.ToByte(value.Data));
                 RaisePropertyChanged(nameof(BOpentestVoltage));
             }
         }
@@ -1453,7 +1454,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (_failureLEDEliminationEn == value) return;
                 _failureLEDEliminationEn = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                (uint)RegisterMapper.FailureLEDEliminationEn, RGBType.V, value ? 1 : 0);
+                RegisterMapper.FailureLEDEliminationEn, RGBType.V, value ? 1 : 0);
                 RaisePropertyChanged("FailureLEDEliminationEn");
             }
         }
@@ -1470,7 +1471,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 // The gain is stored as the raw register step index with no offset. The step table
                 // maps step i to a gain of (i + 17) / 80.
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                    (uint)RegisterMapper.CurrentGain, RGBType.R, value);
+                    RegisterMapper.CurrentGain, RGBType.R, value);
                 RaisePropertyChanged(nameof(RCurrentGain));
             }
         }
@@ -1486,7 +1487,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _gCurrentGain) return;
                 _gCurrentGain = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                                   (uint)RegisterMapper.CurrentGain, RGBType.G, value);
+                                   RegisterMapper.CurrentGain, RGBType.G, value);
                 RaisePropertyChanged(nameof(GCurrentGain));
             }
         }
@@ -1501,7 +1502,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _bCurrentGain) return;
                 _bCurrentGain = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify,
-                                    (uint)RegisterMapper.CurrentGain, RGBType.B, value);
+                                    RegisterMapper.CurrentGain, RGBType.B, value);
                 RaisePropertyChanged(nameof(BCurrentGain));
             }
         }
@@ -1517,7 +1518,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 if (value == _synAdjustEnable) return;
                 _synAdjustEnable = value;
                 RegisterAddressHelper.SaveToRegister(UCPropertyNotify, 
-                    (uint)RegisterMapper.SynAdjustEnable, RGBType.RGB, value ? 1 : 0);
+                    RegisterMapper.SynAdjustEnable, RGBType.RGB, value ? 1 : 0);
                 RaisePropertyChanged(nameof(SynAdjustEnable));
             }
         }
@@ -1542,18 +1543,18 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
             {
                 case 0: //用于设置LowAshEnhanceUniformity
                     RLowAshEnhanceUniformity = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.R)+1);
+                        RegisterMapper.LowAshEnhanceUniformity, RGBType.R)+1);
                     GLowAshEnhanceUniformity = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.G)+1);
+                        RegisterMapper.LowAshEnhanceUniformity, RGBType.G)+1);
                     BLowAshEnhanceUniformity = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowAshEnhanceUniformity, RGBType.B)+1);
+                        RegisterMapper.LowAshEnhanceUniformity, RGBType.B)+1);
                     // Current Gain
                     RCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentGain, RGBType.R);
+                        RegisterMapper.CurrentGain, RGBType.R);
                     GCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentGain, RGBType.G);
+                        RegisterMapper.CurrentGain, RGBType.G);
                     BCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentGain, RGBType.B);
+                        RegisterMapper.CurrentGain, RGBType.B);
                     // Every view model listed in ListTransfer receives this frame's three gains.
                     // Each receiving setter writes its own register only when the value differs.
                     if (even && ListTransfer != null && ListTransfer.Count > 0)
@@ -1573,38 +1574,38 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
 
                     // Synadjust
                     SynAdjustEnable = RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.SynAdjustEnable, RGBType.RGB) == 1;
+                        RegisterMapper.SynAdjustEnable, RGBType.RGB) == 1;
                     break;
                 case 1: //用于设置行空白时间
                     RLineBlankrange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineBlankrange, RGBType.R)+1);
+                        RegisterMapper.LineBlankrange, RGBType.R)+1);
                     GLineBlankrange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineBlankrange, RGBType.G)+1);
+                        RegisterMapper.LineBlankrange, RGBType.G)+1);
                     BLineBlankrange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineBlankrange, RGBType.B)+1);
+                        RegisterMapper.LineBlankrange, RGBType.B)+1);
                     RLineFeedBlankEnhanceMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                         (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.R) + 1);
+                         RegisterMapper.LineFeedBlankEnhanceMode, RGBType.R) + 1);
                     GLineFeedBlankEnhanceMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.G) + 1);
+                        RegisterMapper.LineFeedBlankEnhanceMode, RGBType.G) + 1);
                     BLineFeedBlankEnhanceMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineFeedBlankEnhanceMode, RGBType.B) + 1);
+                        RegisterMapper.LineFeedBlankEnhanceMode, RGBType.B) + 1);
                     // 耦合消隐等级 
                     RCoupBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                         (uint)RegisterMapper.CoupBlankGrade, RGBType.R);
+                         RegisterMapper.CoupBlankGrade, RGBType.R);
                     GCoupBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CoupBlankGrade, RGBType.G);
+                        RegisterMapper.CoupBlankGrade, RGBType.G);
                     BCoupBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CoupBlankGrade, RGBType.B);
+                        RegisterMapper.CoupBlankGrade, RGBType.B);
                     // 换行消隐等级
                     RWrapBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.WrapBlankGrade, RGBType.R);
+                        RegisterMapper.WrapBlankGrade, RGBType.R);
                     GWrapBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.WrapBlankGrade, RGBType.G);
+                        RegisterMapper.WrapBlankGrade, RGBType.G);
                     BWrapBlankGrade = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.WrapBlankGrade, RGBType.B);
+                        RegisterMapper.WrapBlankGrade, RGBType.B);
                     // The read-back uses the R field, and only a value of 1 counts as enabled.
                     FailureLEDEliminationEn = RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.FailureLEDEliminationEn, RGBType.R) == 1;
+                        RegisterMapper.FailureLEDEliminationEn, RGBType.R) == 1;
                     // The value is copied to the other frames by property name through reflection.
                     // Renaming FailureLEDEliminationEn without updating this string silently stops
                     // the copy, because GetProperty then returns null.
@@ -1613,50 +1614,50 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
 
                 case 2: // 用于初始化UI显示效果
                     RCurrentRange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentRange, RGBType.R)+1);
+                        RegisterMapper.CurrentRange, RGBType.R)+1);
                     GCurrentRange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentRange, RGBType.G)+1);
+                        RegisterMapper.CurrentRange, RGBType.G)+1);
                     BCurrentRange = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CurrentRange, RGBType.B)+1);
+                        RegisterMapper.CurrentRange, RGBType.B)+1);
                     // The lookup compares each entry's Data with the register value and yields
                     // null when nothing matches. The setter dereferences its value, so the
                     // register must hold one of the four codes listed in
                     // InitInflectionPointSettingList.
                     RConstantCurrentInflectionPoint = RConstantCurrentInflectionPointList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.R));
+                                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.R));
                     GConstantCurrentInflectionPoint = GConstantCurrentInflectionPointList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.G));
+                                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.G));
                     BConstantCurrentInflectionPoint = BConstantCurrentInflectionPointList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.ConstantCurrentInflectionPoint, RGBType.B));
+                                RegisterMapper.ConstantCurrentInflectionPoint, RGBType.B));
 
                     RCouplingOptimizationMode = (uint)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationMode, RGBType.R)+1);
+                        RegisterMapper.CouplingOptimizationMode, RGBType.R)+1);
                     GCouplingOptimizationMode = (uint)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationMode, RGBType.G)+1);
+                        RegisterMapper.CouplingOptimizationMode, RGBType.G)+1);
                     BCouplingOptimizationMode = (uint)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationMode, RGBType.B)+1);
+                        RegisterMapper.CouplingOptimizationMode, RGBType.B)+1);
 
                     RCouplingOptimizationStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.R);
+                        RegisterMapper.CouplingOptimizationStrength, RGBType.R);
                     GCouplingOptimizationStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.G);
+                        RegisterMapper.CouplingOptimizationStrength, RGBType.G);
                     BCouplingOptimizationStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationStrength, RGBType.B);
+                        RegisterMapper.CouplingOptimizationStrength, RGBType.B);
 
                    // All three colours look up the same shared list. A register code outside 0 to
                    // 3 yields null, and the setter dereferences null.
                    ROpentestVoltage = OpentestVoltageList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.OpentestVoltage, RGBType.R));
+                                RegisterMapper.OpentestVoltage, RGBType.R));
                     GOpentestVoltage = OpentestVoltageList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.OpentestVoltage, RGBType.G));
+                                RegisterMapper.OpentestVoltage, RGBType.G));
                     BOpentestVoltage = OpentestVoltageList.FirstOrDefault(
                         r => Convert.ToByte(r.Data) == RegisterAddressHelper.GetRegisterValue(registers,
-                                (uint)RegisterMapper.OpentestVoltage, RGBType.B));
+                                RegisterMapper.OpentestVoltage, RGBType.B));
                     // The selected item objects come from this instance's list and are handed to
                     // the other view models as they are. Each receiving setter then writes its own
                     // register from value.Data.
@@ -1670,42 +1671,42 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                 case 3: //用于设置节能模式和逐行消隐
 
                     RLowGrayCompsentionStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.R);
+                        RegisterMapper.LowGrayCompsentionStrength, RGBType.R);
 
                     GLowGrayCompsentionStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.G);
+                        RegisterMapper.LowGrayCompsentionStrength, RGBType.G);
 
                     BLowGrayCompsentionStrength = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionStrength, RGBType.B);
+                        RegisterMapper.LowGrayCompsentionStrength, RGBType.B);
 
                     RLowGrayCompsentionLength =(byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.R) + 1);
+                        RegisterMapper.LowGrayCompsentionLength, RGBType.R) + 1);
 
                     GLowGrayCompsentionLength = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.G) + 1);
+                        RegisterMapper.LowGrayCompsentionLength, RGBType.G) + 1);
 
                     BLowGrayCompsentionLength =(byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionLength, RGBType.B) + 1);
+                        RegisterMapper.LowGrayCompsentionLength, RGBType.B) + 1);
 
                     RLowGrayCompsentionTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.R) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.R) + 1);
 
                     GLowGrayCompsentionTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.G) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.G) + 1);
 
                     BLowGrayCompsentionTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.B) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.B) + 1);
 
                     // The coupling optimization time is read from the LowGrayCompsentionTime
                     // field, the same field its setter writes.
                     RCouplingOptimizationTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.R) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.R) + 1);
 
                     GCouplingOptimizationTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.G) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.G) + 1);
 
                     BCouplingOptimizationTime = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LowGrayCompsentionTime, RGBType.B) + 1);
+                        RegisterMapper.LowGrayCompsentionTime, RGBType.B) + 1);
 
                     // 节能模式列表
                     if (REnergySavingModeList == null || !(REnergySavingModeList.Count > 0))
@@ -1719,7 +1720,7 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                     // The energy mode is read from the R field as a byte and then mapped back to
                     // UI data in the next step.
                     var temp = (byte)RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.EnergySavingMode, RGBType.R);
+                        RegisterMapper.EnergySavingMode, RGBType.R);
                     // This is the reverse of the mapping in the REnergySavingMode setter: register
                     // 3 becomes UI data 2. Every other value passes through unchanged, so a
                     // register value of 2 also selects the data-2 entry, and a value of 4 or more
@@ -1732,52 +1733,52 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
                     // Only a register value of 1 turns a scan mode on. Any other value reads as
                     // off.
                     RScanMode = RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.ScanMode, RGBType.R) == 1;
+                        RegisterMapper.ScanMode, RGBType.R) == 1;
                     GScanMode = RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.ScanMode, RGBType.G) == 1;
+                        RegisterMapper.ScanMode, RGBType.G) == 1;
                     BScanMode = RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.ScanMode, RGBType.B) == 1;
+                        RegisterMapper.ScanMode, RGBType.B) == 1;
 
                     // The enable register holds 0 or 1, shown in the UI as 1 or 2.
                     RCouplingOptimizationEn = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationEn, RGBType.R) + 1);
+                        RegisterMapper.CouplingOptimizationEn, RGBType.R) + 1);
                     GCouplingOptimizationEn = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationEn, RGBType.G) + 1);
+                        RegisterMapper.CouplingOptimizationEn, RGBType.G) + 1);
                     BCouplingOptimizationEn = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingOptimizationEn, RGBType.B) + 1);
+                        RegisterMapper.CouplingOptimizationEn, RGBType.B) + 1);
 
                 
                     break;
 
                 case 4:  //用于设置补偿设置寄存器
                     RCompsentionSetting = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CompsentionSetting, RGBType.R) + 1);
+                        RegisterMapper.CompsentionSetting, RGBType.R) + 1);
 
                     GCompsentionSetting = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CompsentionSetting, RGBType.G) + 1);
+                        RegisterMapper.CompsentionSetting, RGBType.G) + 1);
 
                     BCompsentionSetting = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CompsentionSetting, RGBType.B) + 1);
+                        RegisterMapper.CompsentionSetting, RGBType.B) + 1);
                     break;
 
                 case 5: //用于设置换行消隐模式寄存器
                     RLineFeedBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineFeedBlankMode, RGBType.R) + 1);
+                        RegisterMapper.LineFeedBlankMode, RGBType.R) + 1);
 
                     GLineFeedBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineFeedBlankMode, RGBType.G) + 1);
+                        RegisterMapper.LineFeedBlankMode, RGBType.G) + 1);
 
                     BLineFeedBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.LineFeedBlankMode, RGBType.B) + 1);
+                        RegisterMapper.LineFeedBlankMode, RGBType.B) + 1);
 
                     RCouplingBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingBlankMode, RGBType.R)+1);
+                        RegisterMapper.CouplingBlankMode, RGBType.R)+1);
 
                     GCouplingBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingBlankMode, RGBType.G)+1);
+                        RegisterMapper.CouplingBlankMode, RGBType.G)+1);
 
                     BCouplingBlankMode = (byte)(RegisterAddressHelper.GetRegisterValue(registers,
-                        (uint)RegisterMapper.CouplingBlankMode, RGBType.B) + 1);
+                        RegisterMapper.CouplingBlankMode, RGBType.B) + 1);
 
                     break;
             }
@@ -2242,13 +2243,13 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
             // They must be read before the copy loop below overwrites the register groups, and
             // they are written back afterwards. Moving these reads below the loop would save the
             // default values instead.
-            var m = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.M, RGBType.R);
-            var n = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.N, RGBType.R);
-            var partNumPerRef = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.PartNumPerRef, RGBType.R);
-            var grayEhanced = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.GrayEhanced, RGBType.R);
-            var grayDepth = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.GrayDepth, RGBType.R);
-            var lowGrayOptimize = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.LowGrayOptimize, RGBType.RGB);
-            var dclkDcuty = RegisterAddressHelper.GetRegisterValue(registers, (uint) RegisterMapper.DclkDcuty, RGBType.RGB);
+            var m = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.M, RGBType.R);
+            var n = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.N, RGBType.R);
+            var partNumPerRef = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.PartNumPerRef, RGBType.R);
+            var grayEhanced = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.GrayEhanced, RGBType.R);
+            var grayDepth = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.GrayDepth, RGBType.R);
+            var lowGrayOptimize = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.LowGrayOptimize, RGBType.RGB);
+            var dclkDcuty = RegisterAddressHelper.GetRegisterValue(registers, RegisterMapper.DclkDcuty, RGBType.RGB);
             var defaultRegGroups = fourthGenerationReceiverCard.ConstData.ChipRegisterGroups;
             // Only as many groups as both lists hold are reset. If the current list is longer than
             // the defaults, the extra registers keep their present values. If it is shorter, the
@@ -2264,14 +2265,14 @@ namespace Chip_CFD455J_ND_Pro.ExtendUI
             
             // ScanCount holds the scan type minus one. For example, a ScanType of 16 is stored as
             // 15.
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.ScanCount, RGBType.V, (uint) (scanType-1));
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.M, RGBType.V, (uint) m);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.N, RGBType.V, (uint) n);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.PartNumPerRef, RGBType.V, (uint) partNumPerRef);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.GrayEhanced, RGBType.V, (uint) grayEhanced);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.GrayDepth, RGBType.V, (uint) grayDepth);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.LowGrayOptimize, RGBType.RGB, (uint) lowGrayOptimize);
-            RegisterAddressHelper.SaveRegisterValue(registers, (uint) RegisterMapper.DclkDcuty, RGBType.RGB, (uint) dclkDcuty);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.ScanCount, RGBType.V, (uint) (scanType-1));
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.M, RGBType.V, (uint) m);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.N, RGBType.V, (uint) n);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.PartNumPerRef, RGBType.V, (uint) partNumPerRef);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.GrayEhanced, RGBType.V, (uint) grayEhanced);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.GrayDepth, RGBType.V, (uint) grayDepth);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.LowGrayOptimize, RGBType.RGB, (uint) lowGrayOptimize);
+            RegisterAddressHelper.SaveRegisterValue(registers, RegisterMapper.DclkDcuty, RGBType.RGB, (uint) dclkDcuty);
             
             // Pushes the reset values back into the UI. Each setter whose value changed also
             // writes through UCPropertyNotify, while unchanged ones stay silent.

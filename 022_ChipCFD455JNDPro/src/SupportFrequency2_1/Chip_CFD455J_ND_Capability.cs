@@ -846,5 +846,17 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
                 cbLowGrayOptimize.IsEnabled = true;
             }
         }
-    }
+    
+        /// <summary>DCLK duty setting: the DclkDcuty field of the chip's registers (as 067's capability holds its DclkDuty).</summary>
+        public int DclkDuty
+        {
+            get => RegisterAddressHelper.GetRegisterValue(Registers, RegisterMapper.DclkDcuty, RGBType.RGB);
+            set
+            {
+                if (Registers == null || DclkDuty == value) return;
+                RegisterAddressHelper.SaveRegisterAndRecValue(_receiverCard, Registers, RegisterMapper.DclkDcuty, RGBType.RGB, (uint)value);
+                RaisePropertyChanged(nameof(DclkDuty));
+            }
+        }
+}
 }

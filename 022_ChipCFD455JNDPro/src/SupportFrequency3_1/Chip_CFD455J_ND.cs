@@ -1,3 +1,4 @@
+using Singleton;
 using ChipCommon;
 using ChipCommon.Attributes;
 using ChipCommon.Enums;
@@ -10,6 +11,7 @@ using Chip_CFD455J_ND_Pro.SupportFrequency2_1;
 using Chip_CFD455J_ND_Pro.Utils;
 using Common.Log;
 using Common.Params;
+using ConstValue = Common.Params.ConstValue;
 using Common.Public.Enums;
 using Common.SmartSetting.CommonData;
 using Nova.DMLayer.Object;
@@ -246,7 +248,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
             Chip_CFD455J_ND_Caculator caculator = Chip_CFD455J_ND_Caculator.CreateInitialized(_receiverCard);
             double result = caculator.GetTDclkFreMin(_receiverCard, filedRate);
             // The stored minimum drops the fraction; for example, 12.9 is stored as 12.
-            _receiverCard.ConstData.CapabilityParam.TDclkFreMin = (uint)(result);
+            _receiverCard.ConstData.CapabilityParam.TDclkFreMin = (byte)(result);
             return result;
         }
 

@@ -54,7 +54,7 @@ namespace Chip_CFD455J_ND_Pro.Utils
 
                 // The low and high bytes each come from a separate GetMN40 call.
                 data[95] = (byte)wt.GetMN40(receiverCard); ;//MN40
-                data[96] = (byte)(wt.GetMN40(receiverCard) >> 8);
+                data[96] = (byte)((int)wt.GetMN40(receiverCard) >> 8);
 
 
                 // The same blank time is repeated in the pairs at 105, 111 and 117.

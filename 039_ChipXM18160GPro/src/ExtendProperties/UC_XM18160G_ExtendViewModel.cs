@@ -1,3 +1,4 @@
+using Nova.DMLayer.Common;
 using ChipCommon.Helper;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;

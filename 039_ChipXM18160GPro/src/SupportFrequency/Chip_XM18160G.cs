@@ -1,3 +1,4 @@
+using Singleton;
 using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;

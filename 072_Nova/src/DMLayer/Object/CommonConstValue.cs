@@ -42,5 +42,8 @@ namespace Nova.DMLayer.Object
         public bool IsSending { get; set; }
 
         public bool IsReadParamFromScan { get; set; }
-    }
+    
+        /// <summary>Set by a chip capability while it recalculates the chip parameters.</summary>
+        public bool IsCaculateChipParam { get; set; }
+}
 }

@@ -13,5 +13,11 @@ namespace Common.Public.Enums
 
         /// <summary>A capability parameter that moves the refresh end (the DCLK clock) changed (payload: the ReceiverParamEnum).</summary>
         public const string RefreshEndChanged = "RefreshEndChanged";
-    }
+    
+        /// <summary>A chip capability parameter changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateCapabilityParam = "UpdateCapabilityParam";
+
+        /// <summary>The driver's DCLK mode changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateDriverDclkMode = "UpdateDriverDclkMode";
+}
 }

@@ -36,5 +36,8 @@ namespace Nova.DMLayer.Object.ScanBoard
         public uint[] ICVLED { get; set; }
         public MG20Param MG20Param { get; set; } = new MG20Param();
         public P615Info P615Info { get; set; } = new P615Info();
-    }
+    
+        /// <summary>Chip registers written at power-on (a plug-in fills them from ChipRegisterGroups).</summary>
+        public RegValue.RegValueGroup[] ChipRegisterLatPower { get; set; }
+}
 }

@@ -43,5 +43,11 @@ namespace Nova.DMLayer.Object.ScanBoard
         public short[] SixthConfigRegister { get; set; }
         public short[] ThirdConfigRegister { get; set; }
         public bool TranEnCntValid { get; set; }
-    }
+    
+        /// <summary>CBB block sent while bad points are detected (a plug-in's SetRegisterBadPoint builds it).</summary>
+        public byte[] SendDataBadPoint { get; set; }
+
+        /// <summary>CBB block sent at power-on (latch/power registers; a plug-in's SetRegisterBadPoint builds it).</summary>
+        public byte[] SendDataPowerOn { get; set; }
+}
 }

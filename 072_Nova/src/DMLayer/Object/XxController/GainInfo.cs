@@ -1,7 +1,17 @@
 namespace Nova.DMLayer.Object.XxController
 {
-    /// <summary>Current-gain setting of a chip, exchanged through IChipCurrentGain.</summary>
+    /// <summary>A chip's current gain per colour as its extend view shows it (IChipCurrentGain.Get/SetGainInfo).</summary>
     public class GainInfo
     {
+        /// <summary>Whether the three colours are adjusted together.</summary>
+        public bool IsSynAdjust { get; set; }
+
+        public uint RGain { get; set; }
+        public uint GGain { get; set; }
+        public uint BGain { get; set; }
+
+        /// <summary>Highest and lowest gain register value of the chip.</summary>
+        public uint MaxGain { get; set; }
+        public uint MinGain { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using ChipCommon.Interfaces;
 using Nova.DMLayer.Object.ScanBoard;
 
@@ -50,5 +51,32 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
         {
             return new byte[PMNConfigLength];
         }
-    }
+    
+        /// <summary>Highest DCLK frequency (MHz) over the frame-rate presets (UpdateGlobalParam sets it: 125 / smallest DCLK divider).</summary>
+        public double DclkFreMax { get; set; }
+
+        /// <summary>Lowest DCLK frequency (MHz) the highest preset frame rate needs (GetDclkFreMin()).</summary>
+        public double DclkFreMin { get; set; }
+
+        /// <summary>Lowest brightness efficiency over the presets (UpdateGlobalParam).</summary>
+        public decimal BrightEfficiency { get; set; }
+
+        /// <summary>Shift units per scan: the selected card's CapabilityParam.ShiftUnitCount, which the chip calculator fills.</summary>
+        public virtual uint ShiftUnitPerScan => Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance?.ConstData?.CapabilityParam?.ShiftUnitCount ?? 0;
+
+        /// <summary>Time added to a refresh period by the VS front porch, in ns (none unless a chip sets it).</summary>
+        public virtual double VsFrontporchNs { get; set; }
+
+        /// <summary>The highest frame rate of the presets (FrequencyDefaults: a fixed rate or the top of a range); 0 without presets.</summary>
+        public virtual float GetMaxFrequency()
+        {
+            float max = 0;
+            foreach (var frequency in FrequencyDefaults)
+            {
+                if (frequency == null) continue;
+                max = Math.Max(max, Math.Max(frequency.FixedValue, frequency.RangeValueMax));
+            }
+            return max;
+        }
+}
 }

@@ -49,5 +49,38 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
                 RaisePropertyChanged(nameof(RowChangPointEndLabCbb));
             }
         }
-    }
+    
+        /// <summary>Blanking start time of the CBB decode, in base-clock units (DecodeParamCBB.BalnkStartTimecbb).</summary>
+        public virtual int BalnkStartTimecbb
+        {
+            get => _receiverCard?.ConstData?.DecodeParamCBB?.BalnkStartTimecbb ?? 0;
+            set
+            {
+                if (_receiverCard?.ConstData?.DecodeParamCBB == null || _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb == value)
+                {
+                    return;
+                }
+                _receiverCard.ConstData.DecodeParamCBB.BalnkStartTimecbb = value;
+                RaisePropertyChanged(nameof(BalnkStartTimecbb));
+            }
+        }
+
+        /// <summary>Whether a drop-down list's items are missing or empty (the capability then stops its step).</summary>
+        protected static bool IsItemSourceNullOrEmpty(System.Collections.IEnumerable itemSource)
+        {
+            if (itemSource == null) return true;
+            var e = itemSource.GetEnumerator();
+            return !e.MoveNext();
+        }
+
+        /// <summary>The chosen DCLK divider written into the card (CapabilityParam.DclkUnitCycle), as 067's capability does.</summary>
+        protected virtual void SaveDclkFreq()
+        {
+            if (DclkClock == null || _receiverCard?.ConstData?.CapabilityParam == null)
+            {
+                return;
+            }
+            _receiverCard.ConstData.CapabilityParam.DclkUnitCycle = (uint)DclkClock.Key;
+        }
+}
 }

@@ -99,5 +99,23 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
             }
             WriteRegisterHelper.WriteRegister(registers, rgbType, (ushort)address.Address, (byte)address.StartBit, (byte)address.EndBit, value);
         }
-    }
+    
+        /// <summary>The field's value in one register word of the given colour (All and R read red).</summary>
+        public static int ReadRegBits(Register register, RGBType rgbType, RegisterAddressModel address)
+        {
+            if (register == null || address == null)
+            {
+                return 0;
+            }
+            uint value;
+            switch (rgbType)
+            {
+                case RGBType.G: value = register.G; break;
+                case RGBType.B: value = register.B; break;
+                case RGBType.V: value = register.V; break;
+                default: value = register.R; break;
+            }
+            return (int)UIntOperation.GetBitsValue(value, address.StartBit, address.EndBit);
+        }
+}
 }
