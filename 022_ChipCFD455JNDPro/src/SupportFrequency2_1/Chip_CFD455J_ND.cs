@@ -24,6 +24,13 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
     public class Chip_CFD455J_ND : ChipAbstract2<Chip_CFD455J_ND_Capability>, ICommunication2, IConvertChipReadDataFromScanBoard, ICommonCbbInterface
     {
         private ReceiverCard _receiverCard;
+
+        public Chip_CFD455J_ND()
+        {
+            // The card the chip works on (its packages, bad points, smart setting), taken when made as
+            // 025's and 030's plug-ins do; it was never assigned, so every package step failed on null.
+            _receiverCard = Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance;
+        }
         public override float VsFreqVersion => 2;
 
         protected override void ClearCardParamReferences()

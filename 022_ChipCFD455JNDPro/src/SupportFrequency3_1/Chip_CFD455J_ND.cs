@@ -44,6 +44,13 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
     {
         private ReceiverCard _receiverCard;
 
+        public Chip_CFD455J_ND()
+        {
+            // The card the chip works on (its packages, bad points, smart setting), taken when made as
+            // 025's and 030's plug-ins do; it was never assigned, so every package step failed on null.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
         protected override void ClearCardParamReferences()
         {
             foreach (Chip_CFD455J_ND_Capability cardParam in CardParam)

@@ -30,6 +30,13 @@ namespace Chip_XM18160G_Pro.SupportFrequency
     {
         private ReceiverCard _receiverCard;
 
+        public Chip_XM18160G()
+        {
+            // The card the chip works on (its packages, bad points, smart setting), taken when made as
+            // 025's and 030's plug-ins do; it was never assigned, so every package step failed on null.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
         public override float VsFreqVersion
         {
             get
