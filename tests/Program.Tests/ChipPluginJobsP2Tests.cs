@@ -140,6 +140,37 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Bad_point_blocks_of_a_chip_without_script_data_stay_empty()
+        {
+            ReceiverCard card = UseCard(960, 534);
+            // The card's arrays as a card read from a file has them (ReceiverCardOperate packs them).
+            foreach (object part in new object[] { card.ConstData.CabinetConstructionInfo.ModuleInfos[0], card.Scanboard02Info, card.ConstData.CapabilityParam })
+            {
+                foreach (var property in part.GetType().GetProperties())
+                {
+                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null)
+                    {
+                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
+                    }
+                }
+            }
+            // No chip script is in the repository, so ReceiverCardOperate gives empty CBB blocks: the
+            // plug-ins leave them empty (their length checks) and still take their register copies.
+            foreach (var name in new[] { "CFD455J_ND", "XM18160G" })
+            {
+                ICommonCbbInterface chip = NewChip(name, FreVerionEnum.Ver_V2_1);
+                chip.SetRegisterBadPoint(false);
+                Assert.Empty(card.Scanboard02Info.SendDataDisplay);
+                Assert.Empty(card.Scanboard02Info.SendDataBadPoint);
+                Assert.Empty(card.Scanboard02Info.SendDataPowerOn);
+                Assert.NotNull(card.ConstData.ChipRegisterLatPower);
+            }
+            // 022 takes four groups for the bad points.
+            NewChip("CFD455J_ND", FreVerionEnum.Ver_V2_1).SetRegisterBadPoint(false);
+            Assert.Equal(4, card.ConstData.ChipRegisterBadPoint.Length);
+        }
+
+        [Fact]
         public void Xm18160g_cbb_patch_reaches_the_card_through_SendScanBoardParameters()
         {
             UseCard(300, 0x0123);

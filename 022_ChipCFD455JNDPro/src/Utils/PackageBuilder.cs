@@ -100,6 +100,9 @@ namespace Chip_CFD455J_ND_Pro.Utils
         /// </summary>
         public static void IReplacecbbBadPoint(byte[] data, ReceiverCard receiverCard)
         {
+            // An empty block (ReceiverCardOperate gives one for a chip without script data) is left
+            // as it is, as IReplacecbbData leaves it.
+            if (data == null || data.Length < 1016) return;
             IReplacecbbData(data, receiverCard);
             data[123] = 0x04;
         }

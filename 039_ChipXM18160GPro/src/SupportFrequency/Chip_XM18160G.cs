@@ -192,6 +192,9 @@ namespace Chip_XM18160G_Pro.SupportFrequency
 
         private void IReplacecbbBadPoint(byte[] data)
         {
+            // An empty block (ReceiverCardOperate gives one for a chip without script data) is left
+            // as it is, as IReplacecbbAddress leaves it.
+            if (data is null || data.Length < 1024) return;
             // Starts from the common cbb patch, then overrides bytes for the bad-point frame.
             IReplacecbbAddress(data);
             // The scan type is taken from the first module only, and byte 56 gets half of it. For
@@ -210,6 +213,8 @@ namespace Chip_XM18160G_Pro.SupportFrequency
 
         private void IReplacecbbPowerOn(byte[] data)
         {
+            // An empty block is left as it is, as IReplacecbbAddress leaves it.
+            if (data is null || data.Length < 1024) return;
             // Same common patch as the display frame, with byte 123 overridden for power-on.
             IReplacecbbAddress(data);
             data[123] = 0x3F;
