@@ -1,3 +1,4 @@
+using Singleton;
 using ChipCommon;
 using ChipCommon.Attributes;
 using ChipCommon.Enums;
@@ -10,6 +11,7 @@ using Chip_CFD455J_ND_Pro.SupportFrequency2_1;
 using Chip_CFD455J_ND_Pro.Utils;
 using Common.Log;
 using Common.Params;
+using ConstValue = Common.Params.ConstValue;
 using Common.Public.Enums;
 using Common.SmartSetting.CommonData;
 using Nova.DMLayer.Object;
@@ -41,6 +43,13 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
     public class Chip_CFD455J_ND : ChipAbstract3<Chip_CFD455J_ND_Capability>, ICommunication2, IConvertChipReadDataFromScanBoard, ICommonCbbInterface
     {
         private ReceiverCard _receiverCard;
+
+        public Chip_CFD455J_ND()
+        {
+            // The card the chip works on (its packages, bad points, smart setting), taken when made as
+            // 025's and 030's plug-ins do; it was never assigned, so every package step failed on null.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
 
         protected override void ClearCardParamReferences()
         {
@@ -246,7 +255,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
             Chip_CFD455J_ND_Caculator caculator = Chip_CFD455J_ND_Caculator.CreateInitialized(_receiverCard);
             double result = caculator.GetTDclkFreMin(_receiverCard, filedRate);
             // The stored minimum drops the fraction; for example, 12.9 is stored as 12.
-            _receiverCard.ConstData.CapabilityParam.TDclkFreMin = (uint)(result);
+            _receiverCard.ConstData.CapabilityParam.TDclkFreMin = (byte)(result);
             return result;
         }
 

@@ -1,3 +1,4 @@
+using Singleton;
 using ChipCommon.Attributes;
 using ChipCommon.Enums;
 using ChipCommon.Interfaces;
@@ -28,6 +29,13 @@ namespace Chip_XM18160G_Pro.SupportFrequency
     public class Chip_XM18160G : ChipAbstract2<Chip_XM18160G_Capability>, ICommunication2, IConvertChipReadDataFromScanBoard, ICommonCbbInterface
     {
         private ReceiverCard _receiverCard;
+
+        public Chip_XM18160G()
+        {
+            // The card the chip works on (its packages, bad points, smart setting), taken when made as
+            // 025's and 030's plug-ins do; it was never assigned, so every package step failed on null.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
 
         public override float VsFreqVersion
         {
@@ -184,6 +192,9 @@ namespace Chip_XM18160G_Pro.SupportFrequency
 
         private void IReplacecbbBadPoint(byte[] data)
         {
+            // An empty block (ReceiverCardOperate gives one for a chip without script data) is left
+            // as it is, as IReplacecbbAddress leaves it.
+            if (data is null || data.Length < 1024) return;
             // Starts from the common cbb patch, then overrides bytes for the bad-point frame.
             IReplacecbbAddress(data);
             // The scan type is taken from the first module only, and byte 56 gets half of it. For
@@ -202,6 +213,8 @@ namespace Chip_XM18160G_Pro.SupportFrequency
 
         private void IReplacecbbPowerOn(byte[] data)
         {
+            // An empty block is left as it is, as IReplacecbbAddress leaves it.
+            if (data is null || data.Length < 1024) return;
             // Same common patch as the display frame, with byte 123 overridden for power-on.
             IReplacecbbAddress(data);
             data[123] = 0x3F;

@@ -25,5 +25,11 @@ namespace Common.Public.Enums
 
         /// <summary>A chip register changed that moves the capability (payload: the frame rate of the selected preset).</summary>
         public const string UpdateCapability = "UpdateCapability";
+
+        /// <summary>A chip capability parameter changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateCapabilityParam = "UpdateCapabilityParam";
+
+        /// <summary>The driver's DCLK mode changed (payload: the ReceiverParamEnum).</summary>
+        public const string UpdateDriverDclkMode = "UpdateDriverDclkMode";
     }
 }

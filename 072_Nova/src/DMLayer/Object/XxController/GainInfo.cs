@@ -1,6 +1,6 @@
 namespace Nova.DMLayer.Object.XxController
 {
-    /// <summary>Current-gain setting of a chip, exchanged through IChipCurrentGain.</summary>
+    /// <summary>A chip's current gain per colour as its extend view shows it (IChipCurrentGain.Get/SetGainInfo).</summary>
     public class GainInfo
     {
         /// <summary>Whether the three colours are adjusted together.</summary>
@@ -10,5 +10,9 @@ namespace Nova.DMLayer.Object.XxController
         public int RGain { get; set; }
         public int GGain { get; set; }
         public int BGain { get; set; }
+
+        /// <summary>Highest and lowest gain register value of the chip.</summary>
+        public int MaxGain { get; set; }
+        public int MinGain { get; set; }
     }
 }
