@@ -77,7 +77,7 @@ namespace Program.Tests
                 new SenderPropertyAccessor(proxy, Port).GetInherentSetting(0, (info, userToken) => { got = info; token = userToken; done.Set(); }, Port);
                 Assert.True(done.WaitOne(10000));
                 Assert.Equal(ReadConfigRes.Success, got.ReadRes);
-                Assert.Equal(0x0001, got.ModelID);
+                Assert.Equal(0x0002, got.ModelID);
                 Assert.Equal(Port, token);
 
                 done.Reset();
