@@ -1,0 +1,161 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Nova.GigabitController;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The main window's connection jobs against the device-service stand-in, which FormMain_Load
+    /// starts: the connection panel's counts and the pop-ups fed by the main window's proxy.
+    /// </summary>
+    [Collection("Device service")]
+    public class MainWindowDeviceTests
+    {
+        private static T Field<T>(FormMain form, string name)
+        {
+            return (T)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static void Pump(Func<bool> until, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end && !until())
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private static DataGridView Grid(Form form)
+        {
+            return form.Controls.OfType<DataGridView>().Single();
+        }
+
+        /// <summary>
+        /// The stand-in where FormMain_Load looks for the service (Application.StartupPath\MarsServerProvider):
+        /// the test host's folder is not out/, so the built stand-in is copied there for the test.
+        /// </summary>
+        private static string PlaceService()
+        {
+            string source = Path.GetDirectoryName(DeviceTests.ServicePath());
+            string target = Path.Combine(Application.StartupPath, "MarsServerProvider");
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(source))
+            {
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            }
+            return Path.Combine(target, "MarsServerProvider.exe");
+        }
+
+        /// <summary>Stops the service the window started (its close path, which would, ends the process and is skipped).</summary>
+        private static void StopService(string path)
+        {
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                if (!int.TryParse(Path.GetFileName(dir), out pid))
+                {
+                    continue;
+                }
+                try
+                {
+                    if (File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(path))
+                    {
+                        Process.GetProcessById(pid).Kill();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The process ended meanwhile or is not ours.
+                }
+            }
+        }
+
+        /// <summary>Opens and loads the main window as MainWindowTests does, runs the check, then closes it without Environment.Exit.</summary>
+        private static void WithMainWindow(Action<FormMain> check)
+        {
+            string service = PlaceService();
+            FormMain form = new FormMain();
+            System.Threading.Timer answer = new System.Threading.Timer(_ =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
+                {
+                    dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.OK));
+                }
+            }, null, 500, 500);
+            try
+            {
+                form.Show();
+                Label count = Field<Label>(form, "label_ControlSystemCount");
+                Pump(() => count.Text == "1", 20);
+                check(form);
+            }
+            finally
+            {
+                answer.Dispose();
+                FormClosingEventHandler closing = (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "FormMain_FormClosing");
+                form.FormClosing -= closing;
+                form.Hide();
+                form.Dispose();
+                StopService(service);
+                // The copy sits in the test host's (shared) folder: it goes again.
+                Thread.Sleep(500);
+                try
+                {
+                    Directory.Delete(Path.GetDirectoryName(service), true);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        private static void ClickDetails(FormMain form, MouseButtons button)
+        {
+            typeof(FormMain).GetMethod("linkLabel_DetailInfo_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { null, new LinkLabelLinkClickedEventArgs(null, button) });
+        }
+
+        [Fact]
+        public void Panel_CountsTheSendingCardAsAControlSystemAndDetailsShowIt()
+        {
+            WithMainWindow(form =>
+            {
+                Assert.Equal("1", Field<Label>(form, "label_ControlSystemCount").Text);
+                Assert.NotEqual("1", Field<Label>(form, "label_OtherDeviceCount").Text);
+
+                ClickDetails(form, MouseButtons.Left);
+                DataGridView grid = Grid(Field<Form>(form, "_frmConnectInfo"));
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single();
+                Assert.Equal("COM3", row.Cells[0].Value);
+                Assert.Equal("MCTRL660", row.Cells[1].Value);
+                Assert.Equal("0x0002", row.Cells[2].Value);
+                Assert.Equal("SN0000000001", row.Cells[3].Value);
+            });
+        }
+
+        [Fact]
+        public void DetailsRightClick_ListsTheReceivingCardsCountedPerPort()
+        {
+            WithMainWindow(form =>
+            {
+                ClickDetails(form, MouseButtons.Right);
+                Form list = Field<Form>(form, "_frm_ComplexScanBoardList");
+                DataGridView grid = Grid(list);
+                Pump(() => grid.Rows.Count > 0, 20);
+                Field<System.Windows.Forms.Timer>(form, "timerRefrshScanCard").Stop();
+                // Port 1 holds two receiving cards and port 2 one, as the stand-in's data seeds them.
+                string[] rows = grid.Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Format("{0}/{1}/{2}", r.Cells[0].Value, r.Cells[1].Value, r.Cells[2].Value)).ToArray();
+                Assert.Equal(new[] { "1/1/2", "1/2/1" }, rows);
+                list.Close();
+            });
+        }
+    }
+}
