@@ -157,5 +157,23 @@ namespace Program.Tests
                 list.Close();
             });
         }
+
+        [Fact]
+        public void Reconnect_ConnectsAgainAndThePanelCountsTheSendingCardAgain()
+        {
+            WithMainWindow(form =>
+            {
+                Label count = Field<Label>(form, "label_ControlSystemCount");
+                System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+                count.TextChanged += (s, e) => shown.Add(count.Text);
+                typeof(FormMain).GetMethod("toolStripMenuItem_Reconnect_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Pump(() => count.Text == "1", 20);
+                // Reconnect first shows the count as unknown, then the service's equipment table counts the card again.
+                Assert.NotEqual("1", shown.First());
+                Assert.Equal("1", count.Text);
+                Assert.True(Field<object>(form, "_proxy") != null);
+            });
+        }
     }
 }
