@@ -20,7 +20,7 @@ namespace Nova.DMLayer.Object.ScanBoard
         public DecodeParamCbb DecodeParamCBB { get; set; } = new DecodeParamCbb();
 
         /// <summary>Light-board flash topology (module flashes), read from and written to the card by 028.</summary>
-        public ModuleFlash.ModuleFlashInfo ModuleFlashInfo { get; set; }
+        public ModuleFlash.ModuleFlashInfo ModuleFlashInfo { get; set; } = new ModuleFlash.ModuleFlashInfo();
     
 
         /// <summary>Who made the cabinet and the library folder it is sorted into.</summary>
