@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using HardwareFunctionManager.Scanborad;
 using LCT.Utils.Models;
 using LCT.DataManager.TGDataManager;
 using Nova.DMLayer.Object;
+using Nova.DMLayer.Object.Cabinet;
+using Nova.SILayer.CommunicationProtocol;
 using ProtocalLibComomon;
 using ScanBoardAccessor;
 using SI.ControllerMode;
@@ -142,6 +145,25 @@ namespace Program.Tests
                 Assert.DoesNotContain(read.ReadFailParamType, new[] { ReadFailType.ReadNcpParamFaild, ReadFailType.ReadCoreParmFaild, ReadFailType.WriteChipNotExist });
                 var module = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0];
                 Assert.Equal(6, (int)module.DriverChipType);
+            });
+        }
+
+        [Fact]
+        public void ReceiverCardParam_ReadsTheAutoFrequencyTableIn64KPieces()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                // Capability byte 130 = 3: the V3 auto-frequency table, 8 × 64 KiB, read in 0x10000-byte pieces.
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, At(card), 0x02000082, "write", new byte[] { 3 }));
+                var table = new byte[8 * 0x10000];
+                new Random(5).NextBytes(table);
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, At(card), ThirdGenerationAddressMappingScanBoard.NewAutoFrequencyAddr, "write", table));
+
+                Assert.NotEqual(ReadFailType.ReadAutoFreParamFaild, ParamRead.ReadReceiverCardParam(card).ReadFailParamType);
+                var read = (CabinetConvertHelper.RecviverCardReadParam)typeof(ProtocolLibV3ReadCommand)
+                    .GetField("_receiverCardReadParam", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ParamRead);
+                Assert.Equal(table, read.ChipAutoAdjustRefreshData);
             });
         }
 
