@@ -53,15 +53,22 @@ namespace Program.Tests
             SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
             SendScanBoardParameters.Instance.SetCommand(equipment);
             _savedCard = CommonConstValue.Instance.ReceiverCardInstance;
-            // The card's driver chip gets a chip script (as ChipManager reads one beside the program),
-            // so that 028 builds its CBB block for it.
+            WriteScript();
+        }
+
+        /// <summary>
+        /// The card's driver chip gets a chip script (as ChipManager reads one beside the program),
+        /// so that 028 builds its CBB block for it.
+        /// </summary>
+        internal static void WriteScript()
+        {
             Directory.CreateDirectory(ChipManager.ScriptFolder);
             File.WriteAllText(ScriptPath, "function getBaseProp() { return { RegGroupCnt: 32 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
         }
 
         private const int ChipCode = 4401;
 
-        private static string ScriptPath => Path.Combine(ChipManager.ScriptFolder, ChipCode + ".js");
+        internal static string ScriptPath => Path.Combine(ChipManager.ScriptFolder, ChipCode + ".js");
 
         public void Dispose()
         {
@@ -71,7 +78,7 @@ namespace Program.Tests
             SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
         }
 
-        private static Assembly LoadPlugin(string chip)
+        internal static Assembly LoadPlugin(string chip)
         {
             lock (Loaded)
             {
@@ -100,7 +107,7 @@ namespace Program.Tests
         /// A card as the reading code makes one: one 16-scan module, 8-cycle DCLK units, 320 shift
         /// units, blank preset 4 µs, blank time 32, 32 register groups (zeros) and its block arrays.
         /// </summary>
-        private static ReceiverCard Card()
+        internal static ReceiverCard Card()
         {
             var card = new ReceiverCard();
             card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
@@ -137,10 +144,10 @@ namespace Program.Tests
 
         // ---- 058 DP3366s_CBB ----
 
-        private const string Dp3366 = "DP3366s_CBB";
+        internal const string Dp3366 = "DP3366s_CBB";
 
         /// <summary>The plug-in made as the factory makes it, on a card that is the shared receiving card, its presets initialised as for a new screen.</summary>
-        private static IChipCommon NewDp3366(ReceiverCard card)
+        internal static IChipCommon NewDp3366(ReceiverCard card)
         {
             CommonConstValue.Instance.ReceiverCardInstance = card;
             Type type = ChipFactoryHelper.RetrunFrequency(LoadPlugin(Dp3366), FreVerionEnum.Ver_V2_1, null);

@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using ChipCommon.Attributes;
+using ChipCommon.Interfaces;
+using Common.Params;
 using HardwareFunctionManager.Scanborad;
 using LCT.Utils.Models;
 using LCT.DataManager.TGDataManager;
@@ -13,6 +18,7 @@ using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using SI.MarsProxy.Mars;
 using SyveTra.Message.Client;
+using ThirdGenProtocolLib;
 using Xunit;
 
 namespace Program.Tests
@@ -29,7 +35,8 @@ namespace Program.Tests
 
         private static MxControllerEquipment Card(uint output, uint index)
         {
-            return new MxControllerEquipment { IpAddress = Port, OutputId = output, Index = index };
+            // A card behind the device service: polled through it (DirectController is the Mars mode).
+            return new MxControllerEquipment { IpAddress = Port, OutputId = output, Index = index, ConnectionMode = EquipmentConnectionMode.Mars };
         }
 
         private static ScanBoardPositionNew At(MxControllerEquipment card)
@@ -164,6 +171,47 @@ namespace Program.Tests
                 var read = (CabinetConvertHelper.RecviverCardReadParam)typeof(ProtocolLibV3ReadCommand)
                     .GetField("_receiverCardReadParam", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ParamRead);
                 Assert.Equal(table, read.ChipAutoAdjustRefreshData);
+            });
+        }
+
+        [Fact]
+        public void ScanBoardSend_TheCardHoldsTheBlocksBuiltAndTheCommandLogIsWritten()
+        {
+            var card = Card(0, 1);
+            WithMars(card, proxy =>
+            {
+                var before = CommonConstValue.Instance.ReceiverCardInstance;
+                ChipPluginJobsP4Tests.WriteScript();
+                try
+                {
+                    var model = ChipPluginJobsP4Tests.Card();
+                    IChipCommon chip = ChipPluginJobsP4Tests.NewDp3366(model);
+                    // As ChipFactoryHelper.GetChip gives the chip its plug-in attribute.
+                    chip.ChipPlugin = (ChipPluginAttribute)chip.GetType().GetCustomAttributes(typeof(ChipPluginAttribute), false)[0];
+                    model.ChipList = new List<object> { chip };
+                    string log = Path.Combine(ConstPathValue.CMDFilePath, "CommandThree.txt");
+                    File.Delete(log);
+
+                    var command = (ProtocolLibV3Command)Param;
+                    Assert.Equal(PackageResult.Success, command.SendScanBord());
+                    List<PackageRequestV3> sent = command.binPackAge;
+                    Assert.Contains(sent, p => p.ScanboardAddr == 0x37000000 && p.DataThree.Length == 2048);
+                    // Every block that no later one overlaps is held by the card as the code built it.
+                    for (int i = 0; i < sent.Count; i++)
+                    {
+                        long start = sent[i].ScanboardAddr, end = start + sent[i].DataThree.Length;
+                        if (end > start && !sent.Skip(i + 1).Any(q => q.ScanboardAddr < end && start < q.ScanboardAddr + Math.Max(1, q.DataThree.Length)))
+                        {
+                            Assert.Equal(sent[i].DataThree, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), sent[i].ScanboardAddr, "read", sent[i].DataThree.Length));
+                        }
+                    }
+                    Assert.Contains("Addr:37000000", File.ReadAllText(log));
+                }
+                finally
+                {
+                    CommonConstValue.Instance.ReceiverCardInstance = before;
+                    File.Delete(ChipPluginJobsP4Tests.ScriptPath);
+                }
             });
         }
 

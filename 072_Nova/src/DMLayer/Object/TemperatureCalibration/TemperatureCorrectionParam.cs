@@ -7,7 +7,8 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
     {
         public bool IsCabinetCorrect { get; set; }
         public bool IsCabinetCorrect3_1FromFile { get; set; }
-        public int[] InDivisionLutRdData { get; set; }
+        /// <summary>The prediction (division) table, 256 16-bit entries at 0x45000000; zeros until calibrated.</summary>
+        public int[] InDivisionLutRdData { get; set; } = new int[256];
         public string Version { get; set; }
         public int InStaWidthBit { get; set; }
         public int InStaHeightBit { get; set; }
