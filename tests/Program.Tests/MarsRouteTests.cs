@@ -13,6 +13,7 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.SILayer.CommunicationProtocol;
 using ProtocalLibComomon;
+using ProtocalLibComomon.Logic;
 using ScanBoardAccessor;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
@@ -117,13 +118,16 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ServiceNotRunning_WritesAndReadsFail()
+        public void NoServiceOrNoCardSelected_WritesAndReadsFail()
         {
             var card = Card(0, 0);
             OnMars(card, null, () =>
             {
                 Assert.NotEqual(PackageResult.Success, Param.SendTestFrame(0x12));
                 Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+                SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
+                Assert.Equal(PackageResult.ParameterError, Param.SendTestFrame(0x12));
+                Assert.Equal(PackageResult.ParameterError, ParamRead.ReadFunctionList().Item1);
             });
         }
 
@@ -134,8 +138,13 @@ namespace Program.Tests
             WithMars(card, proxy =>
             {
                 Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
+                Assert.Equal(ReadFailType.ReadNcpParamFaild, ParamRead.ReadReceiverCardParam(card).ReadFailParamType);
                 // A write with a timeout then polls the card, which never answers.
                 Assert.NotEqual(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
+                // The poll gives up after its three reads, each followed by its 100 ms pause.
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                Assert.False(PollingScannerLogic.Instance.CheckOneScannerState(3, 100, 100, card));
+                Assert.InRange(watch.ElapsedMilliseconds, 300, 10000);
             });
         }
 
@@ -267,6 +276,7 @@ namespace Program.Tests
                 // 0x02000000) until it answers, which this card does.
                 Assert.Equal(PackageResult.Success, Param.SolidParam(data: new byte[] { 0x05 }));
                 Assert.Equal(new byte[] { 0x05 }, MarsDataSend.ReceiveCommandByScanner(proxy, At(card), 0x01000011, "read", 1));
+                Assert.True(PollingScannerLogic.Instance.CheckOneScannerState(3, 100, 100, card));
             });
         }
     }

@@ -138,7 +138,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ReceiverCardOperate_CapabilityBlockRoundTrip()
+        public void ReceiverCardOperate_CapabilityAndCbbImagesRoundTrip()
         {
             var card = NewCard();
             var module = card.ConstData.CabinetConstructionInfo.ModuleInfos[0];
@@ -154,6 +154,28 @@ namespace Program.Tests
             var back = NewCard();
             ReceiverCardOperate.Instance.Address200DataToScanBoard(image, ref back);
             Assert.Equal(300, (int)back.ConstData.CapabilityParam.RefNumPerVs);
+
+            // The 1024-byte CBB image, for a chip whose script gives its base properties.
+            ChipPluginJobsP4Tests.WriteScript();
+            try
+            {
+                var cbbCard = ChipPluginJobsP4Tests.Card();
+                cbbCard.ConstData.CapabilityParam.RefNumPerVs = 300;
+                cbbCard.ConstData.CapabilityParam.BlankOptPreSet = 0x0123;
+                cbbCard.ConstData.DecodeParamCBB.LoopStart0 = 0x0456;
+                byte[] cbb = ReceiverCardOperate.Instance.ScanboardCbbData(cbbCard);
+                Assert.Equal(1024, cbb.Length);
+                var cbbBack = ChipPluginJobsP4Tests.Card();
+                ReceiverCardOperate.Instance.AddressCbbDataToScanBoard(cbb, ref cbbBack);
+                Assert.Equal(300u, cbbBack.ConstData.CapabilityParam.RefNumPerVs);
+                Assert.Equal(8u, cbbBack.ConstData.CapabilityParam.DclkUnitCycle);
+                Assert.Equal(0x0123, (int)cbbBack.ConstData.CapabilityParam.BlankOptPreSet);
+                Assert.Equal(0x0456u, cbbBack.ConstData.DecodeParamCBB.LoopStart0);
+            }
+            finally
+            {
+                System.IO.File.Delete(ChipPluginJobsP4Tests.ScriptPath);
+            }
         }
 
         [Fact]
