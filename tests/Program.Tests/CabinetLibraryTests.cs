@@ -370,6 +370,63 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Cabinet_exported_as_an_NCP_package_comes_back_the_same_in_an_empty_library()
+        {
+            var chips = ChipCommon.Model.ArrayChipMarker.Instance.Drives.Markers[0].Series[0];
+            chips.ChipConfigs = chips.ChipConfigs ?? new List<ChipCommon.Model.ChipConfig>();
+            if (!ChipCommon.Factory.ChipFactoryHelper.IsChipExists(0x21, 0))
+            {
+                chips.ChipConfigs.Add(new ChipCommon.Model.ChipConfig { ChipCode = 0x21, ChipName = "Test21", IsEnable = true });
+            }
+            var card = NewPackagedCard("RoundTrip");
+            card.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo = "PO-9";
+            var info = Save(card);
+            card.ChipList = new List<object> { new ModeChip { ModeName = "Normal" } };
+            string ncp = Path.Combine(Root, "roundtrip.ncp");
+            // Exported as by a program not connected to a controller: no V3 command is set (a
+            // connection sets one, SendScanBoardParameters.SetCommand), so no parameter bin is recorded.
+            var command = ScanBoardAccessor.SendScanBoardParameters.Instance.Param;
+            ScanBoardAccessor.SendScanBoardParameters.Instance.Param = null;
+            try
+            {
+                Assert.True(Export(card, ncp, out ExportErrorCode code), code.ToString());
+            }
+            finally
+            {
+                ScanBoardAccessor.SendScanBoardParameters.Instance.Param = command;
+            }
+
+            var entries = Nova.SampleFrameWork.Utilities.NcfPackageUtils.DecompressionData(File.ReadAllBytes(ncp), true);
+            Assert.Contains("manifest.json", entries.Keys);
+            Assert.Contains("manufacturer.json", entries.Keys);
+            Assert.Contains("RoundTrip.cfg", entries.Keys);
+            Assert.Contains("RoundTripfw.zip", entries.Keys);
+            Assert.Contains("RoundTripfw.ini", entries.Keys);
+            var cfg = ZipUtils.DecompressionData(entries["RoundTrip.cfg"], null, Encoding.UTF8);
+            Assert.Contains("Normal.bin", ZipUtils.DecompressionData(cfg["Mode.zip"], null, Encoding.UTF8).Keys);
+
+            Assert.True(CabinetLibProvider.DeleteLib(new List<string> { info.FileID }));
+            Assert.DoesNotContain(CabinetLibProvider.CFileInfo.LibList, c => c.FileID == info.FileID);
+            ImportType kind = ImportType.NoIrRegular;
+            bool sameKind = true;
+
+            var counts = CabinetLibProvider.ImportNcfFiles("folder-1", ncp, true, out var sameName, out var scans, ref kind, ref sameKind);
+
+            Assert.Equal(1, counts.Item1);
+            Assert.Empty(sameName);
+            CabinetLibProvider.LoadFileConfigAddFileName();
+            var back = CabinetLibProvider.CFileInfo.LibList.Single(c => c.CabinetName == "RoundTrip");
+            ReceiverCard read = null;
+            Assert.True(CabinetLibProvider.GetCabinetObject(back.FileID, ref read));
+            Assert.Equal(card.CabinetConfigGuid, read.CabinetConfigGuid);
+            Assert.Equal("PO-9", read.ConstData.CabinetConstructionInfo.FilePropertySet.ClientOrderNo);
+            Assert.Equal(128u, read.VarData.Width);
+            Assert.Equal(64u, read.VarData.Height);
+            Assert.Equal(card.ConstData.CabinetConstructionInfo.ModuleInfos.Select(m => m.ModuleGroupInfoArr[0].DataGroupInCabinet),
+                read.ConstData.CabinetConstructionInfo.ModuleInfos.Select(m => m.ModuleGroupInfoArr[0].DataGroupInCabinet));
+        }
+
+        [Fact]
         public void Export_refuses_a_cabinet_without_a_program()
         {
             var card = NewCard("NoProgram");
