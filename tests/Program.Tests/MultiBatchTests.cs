@@ -135,6 +135,61 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void BrightnessReachesEveryCardOfTheOutput()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                FourColorHwClient hw = new FourColorAdjustService(proxy).HwClient;
+                byte brightness;
+                Assert.True(hw.TryWriteGlobalBrightness(new[] { Card(0, 0) }, 128));
+                Assert.True(hw.TryReadBrightness(Card(0, 1), out brightness));
+                Assert.Equal(128, brightness);
+            });
+        }
+
+        [Fact]
+        public void CabinetRowsAndColumnsAreOverwrittenOnEveryCabinetOfTheScreen()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                CabinetOverwriteService service = new CabinetOverwriteService(proxy);
+                CabinetOverwriteInfo info;
+                Assert.True(service.TryWriteToDisplay(Screen(0), Port, new CabinetOverwriteInfo { IsValid = true, ModuleRowCount = 2, ModuleColumnCount = 4 }));
+                Assert.True(service.TryReadFromHw(Card(0, 0), out info));
+                Assert.True(info.IsValid && info.ModuleRowCount == 2 && info.ModuleColumnCount == 4);
+                Assert.False(service.NeedOverwritePrompt(info));
+            });
+        }
+
+        [Fact]
+        public void TestColourIsShownAndTurnedOffByTheSendingCard()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                HardwareScreenDisplayService display = new HardwareScreenDisplayService();
+                ScanBoardPositionNew sender = new ScanBoardPositionNew { SelectedPortName = Port, SenderIndex = 0 };
+                Assert.True(display.TryShowSolidColor(proxy, Port, Screen(0), System.Drawing.Color.FromArgb(255, 16, 32), null));
+                Assert.Equal(new byte[] { 1, 255, 16, 32 }, MarsDataSend.ReceiveCommandBySender(proxy, sender, FourColorProtocolAddresses.HwScreenDisplayAddr, "read", 4));
+                Assert.True(display.TryDisable(proxy, Port, Screen(0)));
+                Assert.Equal(new byte[] { 0 }, MarsDataSend.ReceiveCommandBySender(proxy, sender, FourColorProtocolAddresses.HwScreenDisplayAddr, "read", 1));
+            });
+        }
+
+        [Fact]
+        public void PickedModuleIsAddressedByItsColumnMajorIndex()
+        {
+            // 019's picker hands the selected rectangle within the card; a 2x2 grid on a 128x128 card.
+            SyveTra.GigabitSystem.UI.FourColorTopology.ScanBoardSelectedAreaInfo area = new SyveTra.GigabitSystem.UI.FourColorTopology.ScanBoardSelectedAreaInfo(
+                new ScanBoardRegionInfo { Width = 128, Height = 128 }, new List<System.Drawing.Rectangle> { new System.Drawing.Rectangle(64, 0, 64, 64) }, System.Drawing.Point.Empty);
+            Assert.Equal(2, ModuleIndexHelper.Resolve(area, 2, 2));
+            area.SelectedRectInSB[0] = new System.Drawing.Rectangle(0, 0, 128, 128);
+            Assert.Equal(0xFF, ModuleIndexHelper.Resolve(area, 2, 2));
+            // A grid that does not divide the card falls back to module 0.
+            area.SelectedRectInSB[0] = new System.Drawing.Rectangle(64, 0, 64, 64);
+            Assert.Equal(0, ModuleIndexHelper.Resolve(area, 3, 2));
+        }
+
+        [Fact]
         public void BadMbcFileAndEmptySelectionAreRefused()
         {
             ImportExportService files = new ImportExportService();
