@@ -196,5 +196,20 @@ namespace Program.Tests
                 }
             });
         }
+
+        [Fact]
+        public void CommunicationMessages_OpenedFromTheMenuListTheConnectionToTheSendingCard()
+        {
+            WithMainWindow(form =>
+            {
+                typeof(FormMain).GetMethod("toolStripMenuItem_CommuMessageList_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Form messages = Field<Form>(form, "_commuMessageForm");
+                string[] lines = messages.Controls.OfType<ListBox>().Single().Items.Cast<string>().Select(l => l.Substring(10)).ToArray();
+                Assert.True(messages.Visible);
+                Assert.Contains("Controller connected: COM3", lines);
+                Assert.Contains("Connection finished, controllers: 1", lines);
+            });
+        }
     }
 }
