@@ -1,6 +1,6 @@
 namespace Nova.Windows.Forms
 {
-    /// <summary>Icon of a <see cref="CustomMessageBox"/>; Warn and Warning are one icon.</summary>
+    /// <summary>Icon of a <see cref="CustomMessageBox"/>; Warn, Alert and Warning are one icon.</summary>
     public enum MessageBoxIconType
     {
         Information = 0,
@@ -8,6 +8,7 @@ namespace Nova.Windows.Forms
         Query = Question,
         Warning = 2,
         Warn = Warning,
+        Alert = Warning,
         Error = 3,
         Inform = Information,
         Others = Information,

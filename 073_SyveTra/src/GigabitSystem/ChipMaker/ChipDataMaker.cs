@@ -10,7 +10,7 @@ namespace SyveTra.GigabitSystem.ChipMaker
     /// <summary>
     /// Finds the chip data classes of the program's assembly that are marked [NeedReflect] or
     /// exported with MEF: chip properties (for the XML serializer of ScanBoardProperty), chip facts
-    /// (every ChipInfoBase class) and glitch RAM.
+    /// (every ChipInfoBase class), glitch RAM and smart settings.
     /// </summary>
     public static class ChipDataMaker
     {
@@ -56,6 +56,12 @@ namespace SyveTra.GigabitSystem.ChipMaker
             return Create<ChipSpecialICDataBase>(d => d.ChipType == chipType);
         }
 
+        /// <summary>A new smart setting of the chip (the exported ChipAutoSetFactoryBase classes), or null when the chip has none.</summary>
+        public static ChipDataClass.ChipCommonData.ChipAutoSetFactoryBase GetChipAutoSetFactory(ChipType chipType)
+        {
+            return Create<ChipDataClass.ChipCommonData.ChipAutoSetFactoryBase>(f => f.ChipType == chipType);
+        }
+
         /// <summary>A chip info class; types whose fields cannot load here (WPF under Mono) are none.</summary>
         private static bool IsChipInfo(Type type)
         {
@@ -69,12 +75,13 @@ namespace SyveTra.GigabitSystem.ChipMaker
             }
         }
 
-        /// <summary>Chip data classes exported with MEF as ChipBaseExtendPropey or DecodeChipParamBase.</summary>
+        /// <summary>Chip data classes exported with MEF as ChipBaseExtendPropey, DecodeChipParamBase or ChipAutoSetFactoryBase.</summary>
         private static bool IsExportedChipData(Type type)
         {
             return type.GetCustomAttributes(typeof(System.ComponentModel.Composition.ExportAttribute), false)
                 .Cast<System.ComponentModel.Composition.ExportAttribute>()
-                .Any(e => e.ContractType == typeof(ChipBaseExtendPropey) || e.ContractType == typeof(DecodeChipParamBase));
+                .Any(e => e.ContractType == typeof(ChipBaseExtendPropey) || e.ContractType == typeof(DecodeChipParamBase)
+                    || e.ContractType == typeof(ChipDataClass.ChipCommonData.ChipAutoSetFactoryBase));
         }
 
         internal static T Create<T>(Func<T, bool> match) where T : class

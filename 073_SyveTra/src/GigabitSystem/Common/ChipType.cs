@@ -22,6 +22,7 @@ namespace SyveTra.GigabitSystem.Common
         public const ushort GS6112 = 566;
         public const ushort CHIP_GS6112 = GS6112;
         public const ushort RM6112_S = GS6112;
+        public const ushort Chip_GS6112 = GS6112;
         public const ushort CHIPLS9025 = 578;
         public const ushort ChipLS9025 = CHIPLS9025;
         public const ushort en_ChipLS9025 = CHIPLS9025;

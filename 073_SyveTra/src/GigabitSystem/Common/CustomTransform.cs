@@ -9,10 +9,70 @@ namespace SyveTra.GigabitSystem.Common
 {
     /// <summary>
     /// Conversions and small helpers shared by the windows: language table lookups, a delay
-    /// that keeps the window responsive, and device model classification.
+    /// that keeps the window responsive, device model classification, and the card parameters'
+    /// code conversions and serial-decode rules.
     /// </summary>
     public static class CustomTransform
     {
+        /// <summary>Data group order from a word: group i takes the i-th nibble from the low end (0x76543210 gives 0..7).</summary>
+        public static void IntToDataGroupSequence(uint code, ref byte[] sequence)
+        {
+            NibblesTo(code, 8, ref sequence);
+        }
+
+        /// <summary>Row address codes from a word: scan line i takes the i-th nibble from the low end (0xFEDCBA9876543210 gives 0..15).</summary>
+        public static void IntToABCDCode(ulong code, ref byte[] abcdCode)
+        {
+            NibblesTo(code, 16, ref abcdCode);
+        }
+
+        /// <summary>Colour codes from a byte: entry i takes the i-th bit pair from the low end (0xE4 gives 0, 1, 2, 3), as byte 92 of the card's block.</summary>
+        public static void ByteToRGBCode(byte code, ref byte[] rgbCode)
+        {
+            if (rgbCode == null || rgbCode.Length < 4)
+            {
+                Array.Resize(ref rgbCode, 4);
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                rgbCode[i] = (byte)((code >> (i * 2)) & 0x03);
+            }
+        }
+
+        /// <summary>The first count entries from the nibbles of code, lowest first; a shorter array is lengthened.</summary>
+        private static void NibblesTo(ulong code, int count, ref byte[] values)
+        {
+            if (values == null || values.Length < count)
+            {
+                Array.Resize(ref values, count);
+            }
+            for (int i = 0; i < count; i++)
+            {
+                values[i] = (byte)((code >> (i * 4)) & 0x0F);
+            }
+        }
+
+        /// <summary>Logical data groups of the card: one a physical group (this card family has no double drive), at least 1.</summary>
+        public static int RealDataGroupToLogical(ScanBoardProperty scanBdProp)
+        {
+            return Math.Max(1, scanBdProp.PhysicalDataGroupNum);
+        }
+
+        /// <summary>Whether the decoder takes its row address serially (the 74HC595 shift-register decoders).</summary>
+        public static bool IsSerialDecode(DecodeType decodeType)
+        {
+            return decodeType == DecodeType.DecodeHC595FWBarely8x4 || decodeType == DecodeType.DecodeHC595FWBarely4x4;
+        }
+
+        /// <summary>
+        /// Blank units a serial decoder needs a scan: the row address of every scan line shifted in,
+        /// repeatTimes times (at least once). 1/32 scan repeated twice: 64.
+        /// </summary>
+        public static int GetSerialDecodeDefalutBlankTime(ScanType scanType, byte repeatTimes)
+        {
+            return (int)scanType * Math.Max((byte)1, repeatTimes);
+        }
+
         /// <summary>Shift units of a sub-field for the module and card size (as CommonCaculator.CaculateShiftUnitNum).</summary>
         public static int CaculateShiftUnitNum(int modWidth, int modHeight, int modTotalPointInTable, DataDirectionType directionType, int cabinetRealWidth, int cabinetRealHeight)
         {

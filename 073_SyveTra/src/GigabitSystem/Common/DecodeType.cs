@@ -16,5 +16,12 @@ namespace SyveTra.GigabitSystem.Common
         ChipLS9716NDCommonT300 = 45,
         ICN2013 = 46,
         DECODE_TYPE_HX6016ND = 47,
+        /// <summary>Decode type 9, the 9739 decoder: line blanking voltage and the two scan start rows (GS6112 panel and smart setting).</summary>
+        DECODE_TYPE_9 = 9,
+        Render9739 = DECODE_TYPE_9,
+        DECODE_TYPE_2 = 2,
+        // Serial (74HC595 shift-register) decoders; no line gives their codes: the next free ones.
+        DecodeHC595FWBarely8x4 = 48,
+        DecodeHC595FWBarely4x4 = 49,
     }
 }

@@ -38,17 +38,17 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Point table, TotalPointInTable × 2 bytes. A field: callers replace it by ref.</summary>
         public byte[] PointTableData = new byte[MaxValue.MAX_POINT_TABLE_LENGTH];
 
-        /// <summary>Row address code of each scan line.</summary>
-        public byte[] ScanABCDCode { get; set; } = new byte[MaxValue.MAX_SCAN_NEW];
+        /// <summary>Row address code of each scan line. A field: the code conversions of CustomTransform fill it by ref.</summary>
+        public byte[] ScanABCDCode = new byte[MaxValue.MAX_SCAN_NEW];
 
         /// <summary>Row address code of each scan line in the new (adjustable sequence) format.</summary>
         public byte[] NewScanABCDCode { get; set; } = new byte[MaxValue.MAX_SCAN_NEW];
 
-        /// <summary>Colour of each of the four data lines (two bits each).</summary>
-        public byte[] RGBCode { get; set; } = new byte[4];
+        /// <summary>Colour of each of the four data lines (two bits each). A field: the code conversions of CustomTransform fill it by ref.</summary>
+        public byte[] RGBCode = new byte[4];
 
-        /// <summary>Colour order of serial data (two bits each).</summary>
-        public byte[] SerialRGBCode { get; set; } = new byte[4];
+        /// <summary>Colour order of serial data (two bits each). A field: the code conversions of CustomTransform fill it by ref.</summary>
+        public byte[] SerialRGBCode = new byte[4];
 
         /// <summary>Bit 15 enables the channel count in bits 14-0 (little-endian, two bytes).</summary>
         public byte[] ChannelEnableData { get; set; } = new byte[2];
@@ -73,8 +73,8 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Data groups of the module.</summary>
         public int DataGroup { get; set; }
 
-        /// <summary>Order of the data groups.</summary>
-        public byte[] DataGroupSequence { get; set; } = new byte[MaxValue.MAX_SCANNER_DATAGROUP];
+        /// <summary>Order of the data groups. A field: the code conversions of CustomTransform fill it by ref.</summary>
+        public byte[] DataGroupSequence = new byte[MaxValue.MAX_SCANNER_DATAGROUP];
 
         /// <summary>Rows each data group drives.</summary>
         public byte[] RowsCtrlByDataGroup { get; set; } = new byte[MaxValue.MAX_SCANNER_DATAGROUP];

@@ -181,15 +181,15 @@ namespace SyveTra.GigabitSystem.Common
 
         public int VRedGain { get; set; }
 
-        public int DclkPhase { get; set; }
+        public byte DclkPhase { get; set; }
 
         public int DclkHigh { get; set; }
 
         public int CtrlEndPoint { get; set; }
 
-        public int DclkHighRatio { get; set; }
+        public byte DclkHighRatio { get; set; }
 
-        public int GCLKRate { get; set; }
+        public byte GCLKRate { get; set; }
 
         public int GCLKPhase { get; set; }
 
@@ -435,6 +435,7 @@ namespace SyveTra.GigabitSystem.Common
             des.GclkFreqN = GclkFreqN;
             des.IsSymmetricalOutputMode = IsSymmetricalOutputMode;
             des.IsOpenClearBlankLine = IsOpenClearBlankLine;
+            CopyDriverSettingsTo(des);
         }
 
         public object Clone()
@@ -486,5 +487,131 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>Logical shift units of a driver chip (LS6850 takes the points per driver).</summary>
         public int LogicalShiftUnitNum { get; set; }
+
+        // Decoder and driver-chip settings of the GS6112 panels and smart setting (029, 032).
+
+        /// <summary>Line blanking voltage of the 9739 decoder (DecodeType.Render9739), 0-7.</summary>
+        public byte LineBlankVoltage { get; set; }
+
+        /// <summary>First scan rows of the 9739 decoder's two halves, 0-31.</summary>
+        public byte StartScan1 { get; set; }
+
+        public byte StartScan2 { get; set; }
+
+        /// <summary>Times a serial decoder repeats each row address (CustomTransform.GetSerialDecodeDefalutBlankTime).</summary>
+        public byte SerialDecodeRepeatTimes { get; set; }
+
+        public DataGroupOutPutMode DataGroupOutPutType { get; set; }
+
+        public bool IsGhostSignalNegation { get; set; }
+
+        public bool IsCloseGhostSignal { get; set; }
+
+        public bool IsReverseScanOutput { get; set; }
+
+        public bool IsDExtendMode { get; set; }
+
+        public bool Is24DataGroup { get; set; }
+
+        public bool Is28DataGroup { get; set; }
+
+        /// <summary>Gray enhancement of the MBI5042, MY9262 and MBI5166 driver chips.</summary>
+        public bool Mbi5042GrayEnhanced { get; set; }
+
+        public bool My9262GrayEnhanced { get; set; }
+
+        public bool Mbi5166GrayEnhanced { get; set; }
+
+        /// <summary>MBI515x delta time (DT), beside its dead time MBI515xDhT.</summary>
+        public int MBI515xDeltaT { get; set; }
+
+        /// <summary>Gray below which a colour is not corrected, and the attenuation of its correction.</summary>
+        public ushort RedNoCorrectionThreshold { get; set; }
+
+        public ushort GreenNoCorrectionThreshold { get; set; }
+
+        public ushort BlueNoCorrectionThreshold { get; set; }
+
+        public ushort VirRedNoCorrectionThreshold { get; set; }
+
+        public ushort RedNoCorrectionAttenuation { get; set; }
+
+        public ushort GreenNoCorrectionAttenuation { get; set; }
+
+        public ushort BlueNoCorrectionAttenuation { get; set; }
+
+        public ushort VirRedNoCorrectionAttenuation { get; set; }
+
+        public RotateAngle CabinetRotateAngle { get; set; }
+
+        /// <summary>Whether the TLC5958 exchange is on (GS6112 driver panel).</summary>
+        public bool IsOpen5958Exchange { get; set; }
+
+        public ChipOperatingMode OperatingMode { get; set; }
+
+        public ChipCfgCurrentRisingTime CurrentRisingTime { get; set; }
+
+        public ChipCfgCurrentRange CurrentRange { get; set; }
+
+        public DriverCurrentSpeedType RedSpeedType { get; set; }
+
+        public DriverCurrentSpeedType GreenSpeedType { get; set; }
+
+        public DriverCurrentSpeedType BlueSpeedType { get; set; }
+
+        /// <summary>First-scan enhancement and the compensation of the first and the other scans.</summary>
+        public bool EnableEnhanceFirstScan { get; set; }
+
+        public int FirstScanCompensation { get; set; }
+
+        public int OtherScanCompenscation { get; set; }
+
+        /// <summary>Low-gray (low ash) compensation and its two levels.</summary>
+        public bool IsOpenLowAshCompensation { get; set; }
+
+        public int LowAshCompensationOne { get; set; }
+
+        public int LowAshCompensationTwo { get; set; }
+
+        private void CopyDriverSettingsTo(ScanBoardProperty des)
+        {
+            des.LineBlankVoltage = LineBlankVoltage;
+            des.StartScan1 = StartScan1;
+            des.StartScan2 = StartScan2;
+            des.SerialDecodeRepeatTimes = SerialDecodeRepeatTimes;
+            des.DataGroupOutPutType = DataGroupOutPutType;
+            des.IsGhostSignalNegation = IsGhostSignalNegation;
+            des.IsCloseGhostSignal = IsCloseGhostSignal;
+            des.IsReverseScanOutput = IsReverseScanOutput;
+            des.IsDExtendMode = IsDExtendMode;
+            des.Is24DataGroup = Is24DataGroup;
+            des.Is28DataGroup = Is28DataGroup;
+            des.Mbi5042GrayEnhanced = Mbi5042GrayEnhanced;
+            des.My9262GrayEnhanced = My9262GrayEnhanced;
+            des.Mbi5166GrayEnhanced = Mbi5166GrayEnhanced;
+            des.MBI515xDeltaT = MBI515xDeltaT;
+            des.RedNoCorrectionThreshold = RedNoCorrectionThreshold;
+            des.GreenNoCorrectionThreshold = GreenNoCorrectionThreshold;
+            des.BlueNoCorrectionThreshold = BlueNoCorrectionThreshold;
+            des.VirRedNoCorrectionThreshold = VirRedNoCorrectionThreshold;
+            des.RedNoCorrectionAttenuation = RedNoCorrectionAttenuation;
+            des.GreenNoCorrectionAttenuation = GreenNoCorrectionAttenuation;
+            des.BlueNoCorrectionAttenuation = BlueNoCorrectionAttenuation;
+            des.VirRedNoCorrectionAttenuation = VirRedNoCorrectionAttenuation;
+            des.CabinetRotateAngle = CabinetRotateAngle;
+            des.IsOpen5958Exchange = IsOpen5958Exchange;
+            des.OperatingMode = OperatingMode;
+            des.CurrentRisingTime = CurrentRisingTime;
+            des.CurrentRange = CurrentRange;
+            des.RedSpeedType = RedSpeedType;
+            des.GreenSpeedType = GreenSpeedType;
+            des.BlueSpeedType = BlueSpeedType;
+            des.EnableEnhanceFirstScan = EnableEnhanceFirstScan;
+            des.FirstScanCompensation = FirstScanCompensation;
+            des.OtherScanCompenscation = OtherScanCompenscation;
+            des.IsOpenLowAshCompensation = IsOpenLowAshCompensation;
+            des.LowAshCompensationOne = LowAshCompensationOne;
+            des.LowAshCompensationTwo = LowAshCompensationTwo;
+        }
     }
 }

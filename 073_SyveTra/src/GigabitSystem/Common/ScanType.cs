@@ -7,5 +7,8 @@ namespace SyveTra.GigabitSystem.Common
         ST_1_8ScanWith32PixelWidth = 8,
         ScanType16 = 16,
         S32 = 32,
+        SCANTYPE_32 = S32,
+        /// <summary>The GS6112 driver panel's full-colour display mode; no line gives its code: 0xFF, which no scan count takes.</summary>
+        COMMON = 0xFF,
     }
 }

@@ -11,5 +11,7 @@ namespace SyveTra.GigabitSystem.Common
         Other = 5,
         /// <summary>Serial colours shifted one after the other (LS6850's capability); no code names its number: the next free one.</summary>
         Dc2 = 6,
+        /// <summary>Common-anode screen (the GS6112 smart setting gives it 32-scan); no code names its number: the next free one.</summary>
+        COMMON_ANODE = 7,
     }
 }

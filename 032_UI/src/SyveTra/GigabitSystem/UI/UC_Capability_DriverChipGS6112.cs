@@ -541,7 +541,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 comboBox_Phase.Text = phase.ToString();
 
-                if (_scanBdProperty.DclkPhase >= phase)
+                if (_scanBdProperty.DclkPhase >= _scanBdProperty.DclkUnitCycle)
                 {
                     SetParametesValid(SBCapNameType.DclkPhase, comboBox_Phase, false);
                 }
