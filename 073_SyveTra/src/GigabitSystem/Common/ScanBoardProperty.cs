@@ -501,6 +501,8 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Times a serial decoder repeats each row address (CustomTransform.GetSerialDecodeDefalutBlankTime).</summary>
         public byte SerialDecodeRepeatTimes { get; set; }
 
+        /// <summary>Not in the XML file: DataGroupOutPutMode names no value to write.</summary>
+        [XmlIgnore]
         public DataGroupOutPutMode DataGroupOutPutType { get; set; }
 
         public bool IsGhostSignalNegation { get; set; }
