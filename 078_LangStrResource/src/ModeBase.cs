@@ -6,7 +6,7 @@ namespace LangStrResource
     /// </summary>
     public static class ModeBase
     {
-        public static string GetLangStrEx(string defaultText, string key)
+        public static string GetLangStrEx(this string defaultText, string key)
         {
             return key != null && LangParamsValue.Instance.Strings.TryGetValue(key, out string text) ? text : defaultText;
         }

@@ -24,12 +24,12 @@ using Nova.SampleFrameWork.Common;
 using Nova.SILayer.HardwareWrapper;
 using ScanBoardAccessor;
 using ScanBoardAccessor.Opration;
-using Service.ScanBoardAccessor;
-using UIMsgboxInterface;
 using Chip_DP3378S_Pro.SupportFrequency2_1;
 using ChipCommon;
 using Chip_DP3378S_Pro.ExtendUI;
 using Chip_DP3378S_Pro.Utils;
+using Singleton;
+using Helper = Chip_DP3378S_Pro.Utils.Helper;
 
 namespace Chip_DP3378S_Pro.SupportFrequency
 {

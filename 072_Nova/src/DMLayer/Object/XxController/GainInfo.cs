@@ -7,9 +7,9 @@ namespace Nova.DMLayer.Object.XxController
         public bool IsSynAdjust { get; set; }
 
         /// <summary>Gain register values of red, green and blue.</summary>
-        public int RGain { get; set; }
-        public int GGain { get; set; }
-        public int BGain { get; set; }
+        public uint RGain { get; set; }
+        public uint GGain { get; set; }
+        public uint BGain { get; set; }
 
         /// <summary>Highest and lowest gain register value of the chip.</summary>
         public int MaxGain { get; set; }

@@ -2,12 +2,9 @@
 
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using ChipCommon.Model.AppNote;
 using LangStrResource;
+using Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation;
 using Nova.SampleFrameWork.Common;
-using Nova.SampleFrameWork.CommonHelper;
-using Nova.SampleFrameWork.projOperation;
-using Service.ScanBoardAccessor;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

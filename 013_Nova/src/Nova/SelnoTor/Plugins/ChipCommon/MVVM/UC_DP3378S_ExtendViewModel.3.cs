@@ -79,7 +79,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             UCPropertyNotify?.Invoke(registerList);
         }
 
-        private int _rShadowEliminationMoment = 0;
         public int RShadowEliminationMoment
         {
             get { return _rShadowEliminationMoment; }
@@ -96,7 +95,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _gShadowEliminationMoment = 0;
         public int GShadowEliminationMoment
         {
             get { return _gShadowEliminationMoment; }
@@ -110,7 +108,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _bShadowEliminationMoment = 0;
         public int BShadowEliminationMoment
         {
             get { return _bShadowEliminationMoment; }
@@ -125,7 +122,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         }
 
 
-        private int _rShadowEliminationTime = 0;
         public int RShadowEliminationTime
         {
             get { return _rShadowEliminationTime; }
@@ -139,7 +135,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _gShadowEliminationTime = 0;
         public int GShadowEliminationTime
         {
             get { return _gShadowEliminationTime; }
@@ -153,7 +148,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _bShadowEliminationTime = 0;
         public int BShadowEliminationTime
         {
             get { return _bShadowEliminationTime; }
@@ -282,7 +276,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         /// that raises nothing, so replacing that collection after binding does not reach bound
         /// views.
         /// </summary>
-        ObservableCollection<KeyAndValue> _couplingModes = new ObservableCollection<KeyAndValue>();
 
         /// <summary>
         /// 获取或设置耦合模式选项
@@ -302,7 +295,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         /// </summary>
         public ObservableCollection<KeyValuePair<int, string>> CouplingEnhanceModes { get; set; }
 
-        private bool _couplingOptimizationEnableR = false;
         public bool CouplingOptimizationEnableR
         {
             get { return _couplingOptimizationEnableR; }
@@ -317,7 +309,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _couplingOptimizationEnableG = false;
         public bool CouplingOptimizationEnableG
         {
             get { return _couplingOptimizationEnableG; }
@@ -330,7 +321,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _couplingOptimizationEnableB = false;
         public bool CouplingOptimizationEnableB
         {
             get { return _couplingOptimizationEnableB; }
@@ -343,7 +333,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingEnhanceModeR;
         public int CouplingEnhanceModeR
         {
             get { return _couplingEnhanceModeR; }
@@ -357,7 +346,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingEnhanceModeG;
         public int CouplingEnhanceModeG
         {
             get { return _couplingEnhanceModeG; }
@@ -370,7 +358,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingEnhanceModeB;
         public int CouplingEnhanceModeB
         {
             get { return _couplingEnhanceModeB; }
@@ -383,7 +370,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingModeR = 0;
         public int CouplingModeR
         {
             get { return _couplingModeR; }
@@ -397,7 +383,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingModeG = 0;
         public int CouplingModeG
         {
             get { return _couplingModeG; }
@@ -409,7 +394,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingModeB = 0;
         public int CouplingModeB
         {
             get { return _couplingModeB; }
@@ -421,7 +405,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingOptimizationGradeR = 0;
         public int CouplingOptimizationGradeR
         {
             get { return _couplingOptimizationGradeR; }
@@ -436,7 +419,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingOptimizationGradeG = 0;
         public int CouplingOptimizationGradeG
         {
             get { return _couplingOptimizationGradeG; }
@@ -449,7 +431,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingOptimizationGradeB = 0;
         public int CouplingOptimizationGradeB
         {
             get { return _couplingOptimizationGradeB; }
@@ -462,7 +443,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _couplingOptimizationGradeEnableR = false;
         public bool CouplingOptimizationGradeEnableR
         {
             get { return _couplingOptimizationGradeEnableR; }
@@ -475,7 +455,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _couplingOptimizationGradeEnableG = false;
         public bool CouplingOptimizationGradeEnableG
         {
             get { return _couplingOptimizationGradeEnableG; }
@@ -488,7 +467,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _couplingOptimizationGradeEnableB = false;
         public bool CouplingOptimizationGradeEnableB
         {
             get { return _couplingOptimizationGradeEnableB; }
@@ -501,7 +479,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingCoefficientR = 0;
         /// <summary>
         /// 耦合系数
         /// </summary>
@@ -518,7 +495,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingCoefficientG = 0;
         public int CouplingCoefficientG
         {
             get { return _couplingCoefficientG; }
@@ -531,7 +507,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _couplingCoefficientB = 0;
         public int CouplingCoefficientB
         {
             get { return _couplingCoefficientB; }
@@ -544,7 +519,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization1R = 0;
         /// <summary>
         /// 耦合优化1
         /// </summary>
@@ -560,7 +534,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization1G = 0;
         public int CoupledOptimization1G
         {
             get { return _coupledOptimization1G; }
@@ -582,7 +555,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization1B = 0;
         public int CoupledOptimization1B
         {
             get { return _coupledOptimization1B; }
@@ -604,7 +576,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _coupledOptimization1EnableR = false;
         public bool CoupledOptimization1EnableR
         {
             get { return _coupledOptimization1EnableR; }
@@ -619,7 +590,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _coupledOptimization1EnableG = false;
         public bool CoupledOptimization1EnableG
         {
             get { return _coupledOptimization1EnableG; }
@@ -631,7 +601,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 this.RaisePropertyChanged("CoupledOptimization1EnableG");
             }
         }
-        private bool _coupledOptimization1EnableB = false;
         public bool CoupledOptimization1EnableB
         {
             get { return _coupledOptimization1EnableB; }
@@ -644,7 +613,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization2R = 0;
         /// <summary>
         /// 耦合优化2
         /// </summary>
@@ -660,7 +628,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization2G = 0;
         public int CoupledOptimization2G
         {
             get { return _coupledOptimization2G; }
@@ -673,7 +640,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _coupledOptimization2B = 0;
         public int CoupledOptimization2B
         {
             get { return _coupledOptimization2B; }
@@ -686,7 +652,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _coupledOptimization2EnableR = false;
         /// <summary>
         /// The property is spelled Enabled while the field is spelled Enable; bindings and the
         /// raised name must use the property spelling.
@@ -705,7 +670,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _coupledOptimization2EnableG = false;
         public bool CoupledOptimization2EnabledG
         {
             get { return _coupledOptimization2EnableG; }
@@ -718,7 +682,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private bool _coupledOptimization2EnableB = false;
         public bool CoupledOptimization2EnabledB
         {
             get { return _coupledOptimization2EnableB; }
@@ -734,7 +697,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         #endregion
 
         #region 外阻相关
-        private bool _isExternalResistorEnable = false;
         public bool IsExternalResistorEnable
         {
             get { return _isExternalResistorEnable; }
@@ -754,7 +716,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         }
 
 
-        private int _isExternalResistor = 0;
         public int IsExternalResistor
         {
             get { return _isExternalResistor; }
@@ -787,13 +748,11 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private ObservableCollection<KeyAndValue> _isExternalResistor_ItemSource = new ObservableCollection<KeyAndValue>();
         public ObservableCollection<KeyAndValue> IsExternalResistor_ItemSource
         {
             get { return _isExternalResistor_ItemSource; }
             set { _isExternalResistor_ItemSource = value; RaisePropertyChanged("IsExternalResistor_ItemSource"); }
         }
-        private KeyAndValue _isExternalResistorItem;
         public KeyAndValue IsExternalResistorItem
         {
             get { return _isExternalResistorItem; }
@@ -809,7 +768,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private ObservableCollection<KeyAndValue> _maxOutputCurrentModes = new ObservableCollection<KeyAndValue>();
         /// <summary>
         /// 获取或设置当前最大电流模式选项
         /// </summary>
@@ -823,7 +781,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _maxOutputCurrentR;
         public int MaxOutputCurrentR
         {
             get { return _maxOutputCurrentR; }
@@ -842,7 +799,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _noInterCurrentLimiting = 0;
         public int NoInterCurrentLimiting
         {
             get { return _noInterCurrentLimiting; }
@@ -863,7 +819,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private float _rResistance;
         public float RResistance
         {
             get { return _rResistance; }
@@ -882,7 +837,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private float _gResistance;
         public float GResistance
         {
             get { return _gResistance; }
@@ -898,7 +852,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private float _bResistance;
         public float BResistance
         {
             get { return _bResistance; }
@@ -914,7 +867,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private string _rCurOutput;
         public string RCurOutput
         {
             get { return _rCurOutput; }
@@ -926,7 +878,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private string _gCurOutput;
         public string GCurOutput
         {
             get { return _gCurOutput; }
@@ -937,7 +888,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private string _bCurOutput;
         public string BCurOutput
         {
             get { return _bCurOutput; }
@@ -951,7 +901,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 
         #region K_IR
 
-        private bool _isExternalResistorSupported = false;
         /// <summary>
         /// 获取或设置是否支持外阻电流保护
         /// </summary>
@@ -970,7 +919,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _k_ir = 0;
         public int K_IR
         {
             get { return _k_ir; }

@@ -14,10 +14,6 @@ using Nova.DMLayer.Common;
 using Nova.SampleFrameWork.Common;
 using Nova.SampleFrameWork.UI.Wpf;
 using ThirdGenProtocolLib;
-using ThirdGenProtocolLib.Config;
-using ThirdGenProtocolLib.Device;
-using ThirdGenProtocolLib.Protocol;
-using LangResource = LangStrResource.StrResource_LangResource;
 
 namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 {
@@ -201,7 +197,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         /// <summary>
         /// 调用读U盘中的寄存器值 需要刷新UI
         /// </summary>
-        private void UpDataIsExternalResistor(List<Model.Register> registers)
+        private void UpDataIsExternalResistor(List<global::ChipCommon.Model.Register> registers)
         {
             // Current gains are refreshed from the registers only when IsExternalResistor is 0.
             // Resistances and resistor gains are refreshed either way.
@@ -327,7 +323,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             UCPropertyNotify?.Invoke(list);
         }
 
-        private int _grayLevelR;
         public int GrayLevelR
         {
             get { return _grayLevelR; }
@@ -353,7 +348,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 
             }
         }
-        private int _grayLevelR1;
         public int GrayLevelR1
         {
             get { return _grayLevelR1; }
@@ -370,7 +364,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelR");
             }
         }
-        private int _grayLevelR2;
         public int GrayLevelR2
         {
             get { return _grayLevelR2; }
@@ -383,7 +376,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelR");
             }
         }
-        private int _grayLevelR3;
         public int GrayLevelR3
         {
             get { return _grayLevelR3; }
@@ -396,7 +388,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelR");
             }
         }
-        private int _grayLevelR4;
         public int GrayLevelR4
         {
             get { return _grayLevelR4; }
@@ -410,7 +401,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _grayLevelG;
         public int GrayLevelG
         {
             get { return _grayLevelG; }
@@ -428,7 +418,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelG");
             }
         }
-        private int _grayLevelG1;
         public int GrayLevelG1
         {
             get { return _grayLevelG1; }
@@ -441,7 +430,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelG");
             }
         }
-        private int _grayLevelG2;
         public int GrayLevelG2
         {
             get { return _grayLevelG2; }
@@ -454,7 +442,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelG");
             }
         }
-        private int _grayLevelG3;
         public int GrayLevelG3
         {
             get { return _grayLevelG3; }
@@ -467,7 +454,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelG");
             }
         }
-        private int _grayLevelG4;
         public int GrayLevelG4
         {
             get { return _grayLevelG4; }
@@ -481,7 +467,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _grayLevelB;
         public int GrayLevelB
         {
             get { return _grayLevelB; }
@@ -499,7 +484,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelB");
             }
         }
-        private int _grayLevelB1;
         public int GrayLevelB1
         {
             get { return _grayLevelB1; }
@@ -512,7 +496,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelB");
             }
         }
-        private int _grayLevelB2;
         public int GrayLevelB2
         {
             get { return _grayLevelB2; }
@@ -525,7 +508,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelB");
             }
         }
-        private int _grayLevelB3;
         public int GrayLevelB3
         {
             get { return _grayLevelB3; }
@@ -538,7 +520,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GrayLevelB");
             }
         }
-        private int _grayLevelB4;
         public int GrayLevelB4
         {
             get { return _grayLevelB4; }
@@ -600,7 +581,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _maxGrayLevel;
         public int MaxGrayLevel
         {
             get
@@ -697,7 +677,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             }
         }
 
-        private int _rChannelOpenSpeed;
         public int RChannelOpenSpeed
         {
             get { return _rChannelOpenSpeed; }
@@ -711,7 +690,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("RChannelOpenSpeed");
             }
         }
-        private int _gChannelOpenSpeed;
         public int GChannelOpenSpeed
         {
             get { return _gChannelOpenSpeed; }
@@ -723,7 +701,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GChannelOpenSpeed");
             }
         }
-        private int _bChannelOpenSpeed;
         public int BChannelOpenSpeed
         {
             get { return _bChannelOpenSpeed; }
@@ -735,7 +712,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("BChannelOpenSpeed");
             }
         }
-        private int _rChannelOpenSpeedEnhanced;
         public int RChannelOpenSpeedEnhanced
         {
             get { return _rChannelOpenSpeedEnhanced; }
@@ -758,7 +734,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("RChannelOpenSpeedEnhanced");
             }
         }
-        private int _gChannelOpenSpeedEnhanced;
         public int GChannelOpenSpeedEnhanced
         {
             get { return _gChannelOpenSpeedEnhanced; }
@@ -777,7 +752,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 RaisePropertyChanged("GChannelOpenSpeedEnhanced");
             }
         }
-        private int _bChannelOpenSpeedEnhanced;
         public int BChannelOpenSpeedEnhanced
         {
             get { return _bChannelOpenSpeedEnhanced; }

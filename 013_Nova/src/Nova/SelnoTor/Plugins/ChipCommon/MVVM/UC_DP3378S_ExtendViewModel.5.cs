@@ -21,7 +21,6 @@ using Newtonsoft.Json;
 using ProtocalLibComomon;
 using ScanBoardAccessor;
 using Singleton;
-using Service.ScanBoardAccessor;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
 using ThirdGenProtocolLib;

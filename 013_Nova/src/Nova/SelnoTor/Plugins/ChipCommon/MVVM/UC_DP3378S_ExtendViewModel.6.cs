@@ -1,11 +1,8 @@
 using ChipCommon;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using ChipCommon.ViewModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using ProtocalLibCommon;
-using SISmartSetting;
 using System;
 using System.Linq;
 using System.Windows;

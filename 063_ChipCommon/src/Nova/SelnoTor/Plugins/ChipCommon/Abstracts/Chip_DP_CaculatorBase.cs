@@ -76,6 +76,12 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
             return true;
         }
 
+        /// <summary>UpdateCapability&lt;T&gt; as 013 calls it, without the type argument.</summary>
+        public object UpdateCapability(params object[] param)
+        {
+            return UpdateCapability<object>(param);
+        }
+
         /// <summary>Reads the card's timing into the fields; false when the card has no module or no DCLK cycle.</summary>
         protected virtual bool SetPreNumer(ReceiverCard card, float vsFreq)
         {

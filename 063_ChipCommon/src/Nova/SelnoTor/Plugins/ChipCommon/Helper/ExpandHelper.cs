@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ChipCommon.Enums;
 
 namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
@@ -17,6 +18,13 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
         public static System.Windows.Controls.Control FindFrequencyControl(string propertyName, FreqyencyGroupEnum group)
         {
             return FindControl?.Invoke(group, propertyName);
+        }
+
+        /// <summary>The control bound to the property in the first group that has one, or null.</summary>
+        public static System.Windows.Controls.Control FindFrequencyControl(string propertyName)
+        {
+            return Enum.GetValues(typeof(FreqyencyGroupEnum)).Cast<FreqyencyGroupEnum>().Distinct()
+                .Select(group => FindFrequencyControl(propertyName, group)).FirstOrDefault(control => control != null);
         }
     }
 }
