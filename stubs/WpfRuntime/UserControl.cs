@@ -2,7 +2,7 @@
 // UserControl-typed properties (the chip's views).
 namespace System.Windows.Controls
 {
-    public class UserControl
+    public class UserControl : Control
     {
     }
 }

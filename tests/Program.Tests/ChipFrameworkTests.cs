@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using ChipCommon;
 using ChipCommon.Attributes;
 using ChipCommon.Factory;
 using ChipCommon.Helper;
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
+using ChipCommon.Enums;
 using Common.Public.Enums;
+using Nova.DMLayer.Common;
+using Nova.DMLayer.Object;
+using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Xunit;
@@ -86,6 +92,53 @@ namespace Program.Tests
             card.ConstData.ChipRegisterGroups = new[] { new RegValueGroup(), new RegValueGroup { VRed = 0x00F0 } };
             WriteRegisterHelper.WriteReceiverRegister(card, RGBType.V, 1, 3, 0, 0x5);
             Assert.Equal(0x00F5u, card.ConstData.ChipRegisterGroups[1].VRed);
+        }
+
+        // ---- 013 DP3378S: the capability's figures through its calculator (Chip_DP_CaculatorBase) ----
+
+        [Fact]
+        public void Dp3378s_capability_figures_for_two_frame_rates()
+        {
+            ReceiverCard saved = CommonConstValue.Instance.ReceiverCardInstance;
+            // One 16-scan module, DCLK cycle 8 (15.63 MHz), 320 shift units, blank 32 ticks (4 DCLKs),
+            // blank preset 4 µs, 256 GCLKs a line (the card names none), 96 register groups.
+            ReceiverCard card = new ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 96).Select(i => new RegValueGroup()).ToArray();
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
+            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
+            card.ConstData.DecodeParamCBB.BlankTime = 32;
+            CommonConstValue.Instance.ReceiverCardInstance = card;
+            try
+            {
+                string folder = Path.Combine(ConstValue.ChipDllPath, "DP3378S_Dic");
+                Type type = ChipFactoryHelper.RetrunFrequency(Assembly.Load(File.ReadAllBytes(Directory.GetFiles(folder, "*.dll").Single())), FreVerionEnum.Ver_V2_0, null);
+                var chip = (IChipCommon)Activator.CreateInstance(type);
+                chip.InitParam(TransferState.New);
+                dynamic capability = ((System.Collections.IList)type.GetProperty("CardParam").GetValue(chip))[0];
+
+                // 60 Hz: useful ticks 125·(16.667 − 0.004 − 0.1)·1000 − 320·8 = 2 067 773; one refresh
+                // (256 + 4)·16·8 + 2·8 = 33 296 ticks: 62 refreshes, 3720 Hz; 62·256 = 15 872 levels: 14 bits;
+                // efficiency 256·16·62·8·8 / 16.667·10⁶ = 97.52 %; 62 − 1 = 61 into group 1 bits 6..0.
+                capability.UpdateCapability(60f);
+                Assert.Equal(62u, card.ConstData.CapabilityParam.RefNumPerVs);
+                Assert.Equal(3720, (int)capability.RefreshRate);
+                Assert.Equal(14, (int)capability.GrayDepth);
+                Assert.Equal(97.52, (double)capability.BrightEfficiency, 2);
+                Assert.Equal(61u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
+
+                // 120 Hz: 1 026 107 ticks: 30 refreshes, 3600 Hz; 7680 levels: 13 bits; 94.37 %; 29.
+                capability.UpdateCapability(120f);
+                Assert.Equal(3600, (int)capability.RefreshRate);
+                Assert.Equal(13, (int)capability.GrayDepth);
+                Assert.Equal(94.37, (double)capability.BrightEfficiency, 2);
+                Assert.Equal(29u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
+            }
+            finally
+            {
+                CommonConstValue.Instance.ReceiverCardInstance = saved;
+            }
         }
     }
 }
