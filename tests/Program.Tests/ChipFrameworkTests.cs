@@ -58,6 +58,25 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Catalogue_lists_the_built_plugins_and_the_factory_finds_each()
+        {
+            List<ChipConfig> drives = ArrayChipMarker.Instance.GetChipInfo();
+            foreach (string name in new[] { "ICND1088", "HX8066", "CFD455J_ND", "CFD325S", "XM18160G", "DP3366s_CBB", "MBI5253_ND", "MBI5264_ND", "DP3378S" })
+            {
+                ChipConfig chip = drives.Single(c => c.ChipName == "Chip_" + name);
+                Assert.True(ChipFactoryHelper.IsChipExists(chip.ChipCode, chip.DriverTypePro), name);
+                Assert.True(ChipFactoryHelper.IsChipExists(chip.ChipName, chip.ChipCode, false), name);
+            }
+            foreach (ChipConfig decoder in ArrayChipMarker.Instance.GetDecodeChipInfo().Where(c => c.ChipCode != 0))
+            {
+                Assert.NotNull(CodeChipFactoryHelper.GetDecodeChip(decoder.ChipName));
+            }
+            Assert.Equal(2, ArrayChipMarker.Instance.GetDecodeChipInfo().Count(c => c.ChipCode != 0));
+            // A code the catalogue does not list is no chip.
+            Assert.False(ChipFactoryHelper.IsChipExists(9999, 1));
+        }
+
+        [Fact]
         public void Plugin_folder_without_a_dll_gives_no_decoder_chip()
         {
             string folder = Path.Combine(ConstValue.CodeChipDllPath, "H5EMPTY_Dic");
