@@ -16,6 +16,7 @@ using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
+using Nova.DMLayer.Object.XxController;
 using Xunit;
 
 namespace Program.Tests
@@ -77,18 +78,23 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Plugin_folder_without_a_dll_gives_no_decoder_chip()
+        public void Plugin_folder_without_a_dll_gives_no_chip()
         {
             string folder = Path.Combine(ConstValue.CodeChipDllPath, "H5EMPTY_Dic");
+            string driverFolder = Path.Combine(ConstValue.ChipDllPath, "H5EMPTY_Dic");
             Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(driverFolder);
             File.WriteAllText(Path.Combine(folder, "readme.txt"), "no plug-in here");
+            File.WriteAllText(Path.Combine(driverFolder, "readme.txt"), "no plug-in here");
             try
             {
                 Assert.Null(CodeChipFactoryHelper.GetDecodeChip("Chip_H5EMPTY"));
+                Assert.False(ChipFactoryHelper.IsChipExists("Chip_H5EMPTY", 0, false));
             }
             finally
             {
                 Directory.Delete(folder, true);
+                Directory.Delete(driverFolder, true);
             }
         }
 
@@ -113,14 +119,11 @@ namespace Program.Tests
             Assert.Equal(0x00F5u, card.ConstData.ChipRegisterGroups[1].VRed);
         }
 
-        // ---- 013 DP3378S: the capability's figures through its calculator (Chip_DP_CaculatorBase) ----
+        // ---- 013 DP3378S's capability and 066's helpers through a loaded plug-in (the chip selected as ConstValue.NowSelectChipCommon) ----
 
-        [Fact]
-        public void Dp3378s_capability_figures_for_two_frame_rates()
+        /// <summary>A card with one 16-scan module, DCLK cycle 8, 320 shift units, blank 32 ticks and 96 register groups.</summary>
+        private static ReceiverCard PluginCard()
         {
-            ReceiverCard saved = CommonConstValue.Instance.ReceiverCardInstance;
-            // One 16-scan module, DCLK cycle 8 (15.63 MHz), 320 shift units, blank 32 ticks (4 DCLKs),
-            // blank preset 4 µs, 256 GCLKs a line (the card names none), 96 register groups.
             ReceiverCard card = new ReceiverCard();
             card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
             card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 96).Select(i => new RegValueGroup()).ToArray();
@@ -128,14 +131,39 @@ namespace Program.Tests
             card.ConstData.CapabilityParam.ShiftUnitCount = 320;
             card.ConstData.CapabilityParam.BlankOptPreSet = 4;
             card.ConstData.DecodeParamCBB.BlankTime = 32;
+            return card;
+        }
+
+        /// <summary>Runs the action with the chip of the plug-in folder (its class of the version) made and initialised on that card, as the selected chip.</summary>
+        private static void WithPlugin(string chipName, FreVerionEnum version, ReceiverCard card, Action<IChipCommon> action)
+        {
+            ReceiverCard savedCard = CommonConstValue.Instance.ReceiverCardInstance;
+            IChipCommon savedChip = ConstValue.NowSelectChipCommon;
             CommonConstValue.Instance.ReceiverCardInstance = card;
             try
             {
-                string folder = Path.Combine(ConstValue.ChipDllPath, "DP3378S_Dic");
-                Type type = ChipFactoryHelper.RetrunFrequency(Assembly.Load(File.ReadAllBytes(Directory.GetFiles(folder, "*.dll").Single())), FreVerionEnum.Ver_V2_0, null);
+                string folder = Path.Combine(ConstValue.ChipDllPath, chipName + "_Dic");
+                Type type = ChipFactoryHelper.RetrunFrequency(Assembly.Load(File.ReadAllBytes(Directory.GetFiles(folder, "*.dll").Single())), version, null);
                 var chip = (IChipCommon)Activator.CreateInstance(type);
                 chip.InitParam(TransferState.New);
-                dynamic capability = ((System.Collections.IList)type.GetProperty("CardParam").GetValue(chip))[0];
+                ConstValue.NowSelectChipCommon = chip;
+                action(chip);
+            }
+            finally
+            {
+                ConstValue.NowSelectChipCommon = savedChip;
+                CommonConstValue.Instance.ReceiverCardInstance = savedCard;
+            }
+        }
+
+        [Fact]
+        public void Dp3378s_capability_figures_for_two_frame_rates()
+        {
+            // The card of PluginCard: 256 GCLKs a line (the card names none), blank 32 ticks = 4 DCLKs.
+            ReceiverCard card = PluginCard();
+            WithPlugin("DP3378S", FreVerionEnum.Ver_V2_0, card, chip =>
+            {
+                dynamic capability = ((System.Collections.IList)chip.GetType().GetProperty("CardParam").GetValue(chip))[0];
 
                 // 60 Hz: useful ticks 125·(16.667 − 0.004 − 0.1)·1000 − 320·8 = 2 067 773; one refresh
                 // (256 + 4)·16·8 + 2·8 = 33 296 ticks: 62 refreshes, 3720 Hz; 62·256 = 15 872 levels: 14 bits;
@@ -153,10 +181,55 @@ namespace Program.Tests
                 Assert.Equal(13, (int)capability.GrayDepth);
                 Assert.Equal(94.37, (double)capability.BrightEfficiency, 2);
                 Assert.Equal(29u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
+            });
+        }
+
+        [Fact]
+        public void Gain_helper_sets_and_reads_the_selected_chips_gain_through_its_view_model()
+        {
+            WithPlugin("DP3378S", FreVerionEnum.Ver_V2_0, PluginCard(), chip =>
+            {
+                Assert.True(LCTDataContext.ChipGainHelper.SetGainInfo(new GainInfo { RGain = 40, GGain = 50, BGain = 60 }));
+                GainInfo gain = LCTDataContext.ChipGainHelper.GetGainInfo();
+                Assert.Equal(new uint[] { 40, 50, 60 }, new[] { gain.RGain, gain.GGain, gain.BGain });
+                Assert.Equal(108, LCTDataContext.ChipGainHelper.CreateDefineCurrentGainStepInfo().TotalStep);
+                Assert.Equal(63, LCTDataContext.ChipGainHelper.GetDefaultGain().RLevel);
+            });
+            // No chip selected: nothing to set.
+            Assert.False(LCTDataContext.ChipGainHelper.SetGainInfo(new GainInfo()));
+        }
+
+        [Fact]
+        public void Point_detect_helper_finds_no_point_detection_in_a_chip_without_it()
+        {
+            // DP3378S's view model has no point detection: no parameters and no packages. (ICND1088's,
+            // the one that has, cannot be initialised under Mono: see README.)
+            WithPlugin("DP3378S", FreVerionEnum.Ver_V2_0, PluginCard(), chip =>
+            {
+                Assert.Null(LCTDataContext.ChipPointDetectHelper.GetPointDetectParameters());
+                Assert.Empty(LCTDataContext.ChipPointDetectHelper.GetReadPackages());
+            });
+        }
+
+        [Fact]
+        public void Chips_version_helper_lists_the_catalogue_versions_of_a_chip()
+        {
+            ChipConfig chip = ArrayChipMarker.Instance.GetChipInfo().Single(c => c.ChipName == "Chip_DP3378S");
+            chip.ChipVersion = new ChipVersion { ChipID = chip.ChipCode, Version = MainVersion.ScanCBB, SubVers = new List<SubVersionInfo> { new SubVersionInfo { Version = 1, Revision = 2, Notice = "no_such_notice" } } };
+            try
+            {
+                ChipsVersionInfo info = LCTDataContext.ChipsVersionHelper.GetChipsVersionInfo(chip.ChipCode);
+                Assert.True(info.IsSupport);
+                ChipVersion version = Assert.Single(info.ChipsVersion);
+                Assert.Equal(MainVersion.ScanCBB, version.Version);
+                SubVersionInfo sub = Assert.Single(version.SubVers);
+                Assert.Equal(new object[] { 1, 2, "" }, new object[] { sub.Version, sub.Revision, sub.Notice });
+                // A code the catalogue does not list is not supported.
+                Assert.False(LCTDataContext.ChipsVersionHelper.GetChipsVersionInfo(9999).IsSupport);
             }
             finally
             {
-                CommonConstValue.Instance.ReceiverCardInstance = saved;
+                chip.ChipVersion = null;
             }
         }
     }
