@@ -276,6 +276,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         /// that raises nothing, so replacing that collection after binding does not reach bound
         /// views.
         /// </summary>
+        ObservableCollection<KeyAndValue> _couplingModes = new ObservableCollection<KeyAndValue>();
 
         /// <summary>
         /// 获取或设置耦合模式选项

@@ -780,7 +780,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 
         private bool _coupledOptimization2EnableG;
         private bool _coupledOptimization2EnableB;
-        private ObservableCollection<KeyAndValue> _couplingModes = new ObservableCollection<KeyAndValue>();
 
         private bool _isExternalResistorEnable;
 
