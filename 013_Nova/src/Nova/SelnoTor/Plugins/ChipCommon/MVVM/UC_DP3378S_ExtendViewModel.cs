@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
-using ChipCommon.GammaAlgorithm;
 using ChipCommon.Helper;
-using ChipCommon.Helpers;
 using ChipCommon.Interfaces;
-using ChipCommon.Manager;
 using ChipCommon.Model;
-using ChipCommon.MODE;
-using ChipCommon.ViewModel;
-using ChipsID;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Ioc;
@@ -23,29 +17,11 @@ using Nova.DMLayer.Object.ArrayOfDPChipsSetting;
 using Nova.DMLayer.Object.ChipCommonData;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.DMLayer.Object.XxController;
-using Nova.SelnoTor.Plugins.ChipCommon.Control;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.SelnoTor.Plugins.ChipCommon.Model;
 using Nova.SelnoTor.Plugins.ChipCommon.MVVM;
-using Nova.SelnoTor.Plugins.ChipCommon.UIController;
-using Nova.SelnoTor.Plugins.ChipCommon.ViewModel;
-using Nova.SampleFrameWork.UI.Wpf.Context;
-using Nova.SampleFrameWork.UI.Wpf.MVVM;
 using Nova.SILayer.HardwareWrapper;
-using Nova.WPF.UI.Controller.DialogService.DialogViews.BaseDialog;
-using Nova.WPF.UI.Controller.DialogService.Intefaces;
 using ProtocalLibComomon;
-using ScanBoardLibProtocal.Enums;
-using ScanBoardLibProtocal.Helper;
-using ScbAccessor.Model;
-using SettingFile;
 using SI.ControllerMode;
-using ThirdGenProtocolLib.LineTransfer.Helper;
-using ThirdGenProtocolLib.Model;
-using ThirdGenProtocolLib.Reg.Helper;
-using Xaml.MessageBox;
-using XxController.UIController;
-using XxController.UIController.ModuleData;
 
 namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 {
@@ -804,7 +780,6 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 
         private bool _coupledOptimization2EnableG;
         private bool _coupledOptimization2EnableB;
-        private ObservableCollection<KeyAndValue> _couplingModes = new ObservableCollection<KeyAndValue>();
 
         private bool _isExternalResistorEnable;
 
