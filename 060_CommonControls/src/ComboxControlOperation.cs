@@ -9,7 +9,7 @@ namespace Common.Controls
     /// </summary>
     public static class ComboxControlOperation
     {
-        public static void SetControlEnableValue(NovaComboBox control, bool isEnabled)
+        public static void SetControlEnableValue(this NovaComboBox control, bool isEnabled)
         {
             if (control != null)
             {

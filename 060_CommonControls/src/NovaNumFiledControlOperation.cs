@@ -6,7 +6,7 @@ namespace Common.Controls
     /// </summary>
     public static class NovaNumFiledControlOperation
     {
-        public static void SetControlMaxValue(NovaNumberField control, decimal maxValue)
+        public static void SetControlMaxValue(this NovaNumberField control, decimal maxValue)
         {
             if (control != null)
             {
@@ -22,7 +22,7 @@ namespace Common.Controls
             }
         }
 
-        public static void SetControlEnableValue(NovaNumberField control, bool isEnabled)
+        public static void SetControlEnableValue(this NovaNumberField control, bool isEnabled)
         {
             if (control != null)
             {

@@ -18,11 +18,7 @@ using Nova.DMLayer.Object.ModuleFlash;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SILayer.HardwareWrapper;
 using Common.Params;
-using Nova.SampleFrameWork.UI.Wpf.Control;
 using System.Windows.Controls;
-using Common.Public.Interfaces;
-using Chip_ICND3065S_ND_Pro.Common.Extend;
-using ChipCommon.Common.Extends;
 using Common.Controls;
 using Nova.SampleFrameWork.Common;
 

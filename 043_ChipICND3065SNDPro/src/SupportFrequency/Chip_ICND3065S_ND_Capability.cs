@@ -1,30 +1,19 @@
 using System;
 using Chip_ICND3065S_ND_Pro.SupportFrequency2_1;
-using ChipCommon.Ex.Extend;
 using ChipCommon.Helper;
 using ChipCommon.Model;
 using ChipCommon.Interfaces;
 using ChipCommon.Attributes;
-using Common.Log.Extend;
-using Common.SmartSetting.Model;
 using ChipCommon.Enums;
 using Common.Params;
 using Common.Public.Enums;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.ExtendMethod;
-using Nova.DMLayer.Common.Interface;
-using Nova.DMLayer.Common.Extend.CustomEnum;
-using Nova.DMLayer.Common.Extend.Module;
-using Nova.DMLayer.ExtendMethod.Base;
 using Nova.DMLayer.Object;
 using Nova.SelnoTor.Plugins;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
-using Nova.SelnoTor.Plugins.ChipCommon.Enums;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
-using Nova.SelnoTor.Plugins.ChipCommon.Model;
 using Nova.SampleFrameWork.UI.Wpf.Controls;
-using Nova.SampleFrameWork.UI.Wpf.Extention;
 using System.Windows;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -283,7 +272,7 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency
                 InitDclkPhaseItemList();
 
                 UpdateCapability();
-                CapParamChangeComplete(ReceiverParamEnum.DclkClock, MessengerToken.APPLY_DCLK_CHANGE);
+                CapParamChangeComplete(ReceiverParamEnum.DclkClock, MessengerToken.RefreshEndChanged);
             }
         }
 
@@ -315,7 +304,7 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency
                 }
 
                 UpdateCapability();
-                CapParamChangeComplete(ReceiverParamEnum.DrivedDclkMode, MessengerToken.APPLY_DRIVE_DCLK_MODE_CHANGE);
+                CapParamChangeComplete(ReceiverParamEnum.DrivedDclkMode, MessengerToken.UpdateDriverDclkMode);
             }
         }
         public string GclkFreq

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Chip_ICND3065S_ND_Pro.ExtendProperties;
-using SI.Controller;
 using System.Windows.Controls.Primitives;
-using Chip_ICND3065S_ND_Pro.Config;
 using Common.Params;
 using Common.Controls;
 

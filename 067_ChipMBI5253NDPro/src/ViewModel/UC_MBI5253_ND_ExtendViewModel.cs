@@ -1423,9 +1423,9 @@ namespace Chip_MBI5253_ND_Pro.ViewModel
             packageRequestV4.ScanboardAddr = 16777370u;
             packageRequestV4.DataThree = new byte[1] { 1 };
             PackageRequestV3 package = packageRequestV3;
-            // The result is not checked inside the call. A non-zero result is treated as failure
-            // below. The call waits up to 30000 ms.
-            packageResult = accessor.SendData(package, true, null, isCheckResult: false, 30000);
+            // Not broadcast (IDataAccessor's fourth parameter). A non-zero result is treated as
+            // failure below. The call waits up to 30000 ms.
+            packageResult = accessor.SendData(package, true, null, false, 30000);
             if (packageResult != 0)
             {
                 Splasher.Status = ModeBase.GetLangStrEx("发送失败，请检查设备连接状态！", "Device_SendFialPleaseLink");

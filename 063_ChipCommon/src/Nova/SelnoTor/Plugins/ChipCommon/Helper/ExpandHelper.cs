@@ -14,7 +14,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
         public static Func<FreqyencyGroupEnum, string, System.Windows.Controls.Control> FindControl { get; set; }
 
         /// <summary>The control bound to the property in the group, or null.</summary>
-        public static System.Windows.Controls.Control FindFrequencyControl(string propertyName, FreqyencyGroupEnum group)
+        public static System.Windows.Controls.Control FindFrequencyControl(this string propertyName, FreqyencyGroupEnum group)
         {
             return FindControl?.Invoke(group, propertyName);
         }
