@@ -30,9 +30,8 @@ namespace Program.Tests
     /// then holds the chip's bytes; the length checks of their code.
     /// </summary>
     [Collection("XController")]
-    public class ChipPluginJobsP1Tests : IDisposable
+    public class ChipPluginJobsP1Tests : ChipPluginJobs
     {
-        private const ulong CabinetId = 1;
         private const uint CbbAddress = 0x02000800;
 
         /// <summary>
@@ -42,58 +41,17 @@ namespace Program.Tests
         /// </summary>
         private const int TestChipCode = 4111;
 
-        private readonly ControllerFixture _fixture;
-        private readonly ReceiverCard _savedCard;
-
-        public ChipPluginJobsP1Tests(ControllerFixture fixture)
+        public ChipPluginJobsP1Tests(ControllerFixture fixture) : base(fixture)
         {
-            _fixture = fixture;
-            ControllerFixture.Register(fixture.Server.Port);
-            _fixture.Server.AnswerBadBase64 = false;
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.XControllerConnect;
-            SelectedEquipmentManager.Instance.IsPortMode = false;
-            SelectedEquipmentManager.Instance.IsMultiCard = false;
-            var equipment = new MxControllerEquipment { Id = CabinetId, IpAddress = ControllerFixture.Ip, OutputId = 0, Index = 0 };
-            equipment.CabinetInfo.OutputCardID = 1;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
-            SendScanBoardParameters.Instance.SetCommand(equipment);
-            _savedCard = CommonConstValue.Instance.ReceiverCardInstance;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            CommonConstValue.Instance.ReceiverCardInstance = _savedCard;
             File.Delete(Path.Combine(ChipManager.ScriptFolder, TestChipCode + ".js"));
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
+            base.Dispose();
         }
 
         // ---- helpers ----
-
-        private static string PluginDll(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            return Directory.GetFiles(Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic"), "*.dll").Single();
-        }
-
-        /// <summary>The plug-in assembly, loaded from its bytes as ChipFactoryHelper loads it.</summary>
-        private static Assembly LoadPlugin(string chip)
-        {
-            return Assembly.Load(File.ReadAllBytes(PluginDll(chip)));
-        }
-
-        /// <summary>The plug-in class as the factory picks it, created on the shared card as GetChip does.</summary>
-        private static object CreateChip(string chip, FreVerionEnum version)
-        {
-            Type type = ChipFactoryHelper.RetrunFrequency(LoadPlugin(chip), version, null);
-            Assert.NotNull(type);
-            return Activator.CreateInstance(type);
-        }
 
         /// <summary>
         /// A card as one read from a device has it: one module (RGB code 0,1,2,3, 16 scans, the test chip) whose
@@ -105,16 +63,7 @@ namespace Program.Tests
             var card = new ReceiverCard();
             var module = new ModuleInfo();
             card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { module };
-            foreach (object part in new object[] { module, card.Scanboard02Info, card.ConstData.CapabilityParam })
-            {
-                foreach (var property in part.GetType().GetProperties())
-                {
-                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null)
-                    {
-                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
-                    }
-                }
-            }
+            ChipPlugin.FillArrays(card);
             // The CBB blocks are the chip's to build: none yet.
             card.Scanboard02Info.SendDataDisplay = card.Scanboard02Info.SendDataPowerOn = null;
             card.Scanboard02Info.SendDataBadPoint = card.Scanboard02Info.SendDataPointDtect = null;
@@ -137,9 +86,8 @@ namespace Program.Tests
         /// <summary>The CBB block to the card as 028's SendScanBordSmartParam sends it; the stand-in's copy back.</summary>
         private byte[] SendAndHeld(byte[] block)
         {
-            var result = SendScanBoardParameters.Instance.Accessor.SendData(new PackageRequestV3 { ScanboardAddr = CbbAddress, DataThree = block });
-            Assert.Equal(PackageResult.Success, result);
-            return _fixture.Server.Memory.Read(CabinetId, CbbAddress, block.Length);
+            Assert.Equal(PackageResult.Success, Send(CbbAddress, block));
+            return Held(CbbAddress, block.Length);
         }
 
         // ---- loading ----
@@ -151,14 +99,14 @@ namespace Program.Tests
             Assert.True(ChipFactoryHelper.IsChipExists("CFD325S", 0, false));
 
             // 017 declares FreVerionEnum.Normal (V2.1), 030 FreVerionEnum.V3 (V3.0).
-            Assembly hx8066 = LoadPlugin("HX8066");
+            Assembly hx8066 = ChipPlugin.Load("HX8066");
             Type chip = ChipFactoryHelper.RetrunFrequency(hx8066, FreVerionEnum.Ver_V2_1, null);
             Assert.Equal("Chip_HX8066_Pro.SupportFrequency2_1.Chip_HX8066", chip?.FullName);
             Assert.True(typeof(IChipCommon).IsAssignableFrom(chip));
             Assert.True(typeof(ICommonCbbInterface).IsAssignableFrom(chip));
             Assert.Null(ChipFactoryHelper.RetrunFrequency(hx8066, FreVerionEnum.Ver_V3_1, null));
 
-            Assembly cfd325s = LoadPlugin("CFD325S");
+            Assembly cfd325s = ChipPlugin.Load("CFD325S");
             chip = ChipFactoryHelper.RetrunFrequency(cfd325s, FreVerionEnum.Ver_V3_0, null);
             Assert.Equal("Chip_CFD325S_Pro.SupportFrequency.Chip_CFD325S", chip?.FullName);
             Assert.True(typeof(ICommunication2).IsAssignableFrom(chip));
@@ -175,7 +123,7 @@ namespace Program.Tests
         public void Hx8066_bad_point_blocks_reach_the_controller_with_the_chip_bytes()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
 
             chip.SetRegisterBadPoint(false);
 
@@ -202,7 +150,7 @@ namespace Program.Tests
         public void Hx8066_short_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
 
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
@@ -218,7 +166,7 @@ namespace Program.Tests
         public void Hx8066_02_block_marks_bad_point_removal_off()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
             byte[] block02 = Enumerable.Repeat((byte)0xFF, 512).ToArray();
 
             ((IReplace02Address)chip).IReplace02Address(ref block02, false);
@@ -234,7 +182,7 @@ namespace Program.Tests
         public void Cfd325s_bad_point_blocks_reach_the_controller_with_the_chip_bytes()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
 
             chip.SetRegisterBadPoint(false);
 
@@ -266,7 +214,7 @@ namespace Program.Tests
         public void Cfd325s_short_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
 
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
@@ -287,7 +235,7 @@ namespace Program.Tests
         {
             Assert.True(ChipFactoryHelper.IsChipExists("ICND1088", 0, false));
             // 001 declares FreVerionEnum.V2_2, one of the names of V2.0.
-            Assembly icnd1088 = LoadPlugin("ICND1088");
+            Assembly icnd1088 = ChipPlugin.Load("ICND1088");
             Type chip = ChipFactoryHelper.RetrunFrequency(icnd1088, FreVerionEnum.Ver_V2_0, null);
             Assert.Equal("Chip_ICND1088_Pro.SupportFrequency.Chip_ICND1088", chip?.FullName);
             Assert.True(typeof(ICommonCbbInterface).IsAssignableFrom(chip));
@@ -298,7 +246,7 @@ namespace Program.Tests
         public void Icnd1088_bad_point_registers_and_blocks_reach_the_controller()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
 
             chip.SetRegisterBadPoint(false);
 
@@ -326,7 +274,7 @@ namespace Program.Tests
         public void Icnd1088_short_cbb_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
             Assert.All(cbb, b => Assert.Equal(0, b));

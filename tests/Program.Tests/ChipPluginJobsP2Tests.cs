@@ -26,47 +26,12 @@ namespace Program.Tests
     /// cases their code checks.
     /// </summary>
     [Collection("XController")]
-    public class ChipPluginJobsP2Tests : IDisposable
+    public class ChipPluginJobsP2Tests : ChipPluginJobs
     {
-        private const ulong CabinetId = 1;
         private const uint CbbBlock = 0x02000800;
 
-        private readonly ControllerFixture _fixture;
-        private readonly ReceiverCard _before;
-
-        public ChipPluginJobsP2Tests(ControllerFixture fixture)
+        public ChipPluginJobsP2Tests(ControllerFixture fixture) : base(fixture)
         {
-            _fixture = fixture;
-            ControllerFixture.Register(fixture.Server.Port);
-            _fixture.Server.AnswerBadBase64 = false;
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.XControllerConnect;
-            SelectedEquipmentManager.Instance.IsPortMode = false;
-            SelectedEquipmentManager.Instance.IsMultiCard = false;
-            var equipment = new MxControllerEquipment { Id = CabinetId, IpAddress = ControllerFixture.Ip, OutputId = 0, Index = 0 };
-            equipment.CabinetInfo.OutputCardID = 1;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
-            SendScanBoardParameters.Instance.SetCommand(equipment);
-            _before = CommonConstValue.Instance.ReceiverCardInstance;
-        }
-
-        public void Dispose()
-        {
-            CommonConstValue.Instance.ReceiverCardInstance = _before;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
-        }
-
-        private static Assembly LoadPlugin(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
         }
 
         /// <summary>A card with one 16-scan module and six zero register groups, made the global card the plug-in takes when made.</summary>
@@ -85,17 +50,8 @@ namespace Program.Tests
 
         private static ICommonCbbInterface NewChip(string chip, FreVerionEnum version)
         {
-            Type type = ChipFactoryHelper.RetrunFrequency(LoadPlugin(chip), version, null);
-            return (ICommonCbbInterface)Activator.CreateInstance(type);
+            return (ICommonCbbInterface)ChipPlugin.CreateChip(chip, version);
         }
-
-        /// <summary>The block sent as the program sends a chip's register blocks (the view models' way, blocking, with the poll).</summary>
-        private static PackageResult Send(uint address, byte[] data)
-        {
-            return SendScanBoardParameters.Instance.Accessor.SendData(new PackageRequestV3 { ScanboardAddr = address, DataThree = data }, true, null, false, 30000, false, true);
-        }
-
-        private byte[] Held(uint address, int length) => _fixture.Server.Memory.Read(CabinetId, address, length);
 
         [Fact]
         public void Plugins_are_found_in_their_folders_by_their_framework_version()
@@ -107,9 +63,9 @@ namespace Program.Tests
             // Mono cannot load, so the question is put to RetrunFrequency directly.
             // The factory picks the class by its [ChipPlugin] version: 022's 2.1 class (FreVerion_3 = V2.1),
             // 039's (VERSION_TWENTY_ONE = V2.1).
-            Assembly cfd455j = LoadPlugin("CFD455J_ND");
+            Assembly cfd455j = ChipPlugin.Load("CFD455J_ND");
             Assert.Equal("Chip_CFD455J_ND_Pro.SupportFrequency2_1.Chip_CFD455J_ND", ChipFactoryHelper.RetrunFrequency(cfd455j, FreVerionEnum.Ver_V2_1, null)?.FullName);
-            Assembly xm18160g = LoadPlugin("XM18160G");
+            Assembly xm18160g = ChipPlugin.Load("XM18160G");
             Type xm = ChipFactoryHelper.RetrunFrequency(xm18160g, FreVerionEnum.Ver_V2_1, null);
             Assert.Equal("Chip_XM18160G_Pro.SupportFrequency.Chip_XM18160G", xm?.FullName);
             Assert.True(typeof(ChipCommon.Interfaces.IChipCommon).IsAssignableFrom(xm));

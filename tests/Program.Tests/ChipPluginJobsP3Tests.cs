@@ -23,57 +23,10 @@ namespace Program.Tests
     /// XController stand-in, which then holds them.
     /// </summary>
     [Collection("XController")]
-    public class ChipPluginJobsP3Tests : IDisposable
+    public class ChipPluginJobsP3Tests : ChipPluginJobs
     {
-        private const ulong CabinetId = 1;
-
-        private readonly ControllerFixture _fixture;
-        private readonly ReceiverCard _savedInstance;
-
-        public ChipPluginJobsP3Tests(ControllerFixture fixture)
+        public ChipPluginJobsP3Tests(ControllerFixture fixture) : base(fixture)
         {
-            _fixture = fixture;
-            ControllerFixture.Register(fixture.Server.Port);
-            _fixture.Server.AnswerBadBase64 = false;
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.XControllerConnect;
-            SelectedEquipmentManager.Instance.IsPortMode = false;
-            SelectedEquipmentManager.Instance.IsMultiCard = false;
-            var card = new MxControllerEquipment { Id = CabinetId, IpAddress = ControllerFixture.Ip, OutputId = 0, Index = 0 };
-            card.CabinetInfo.OutputCardID = 1;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { card };
-            SendScanBoardParameters.Instance.SetCommand(card);
-            _savedInstance = CommonConstValue.Instance.ReceiverCardInstance;
-        }
-
-        public void Dispose()
-        {
-            CommonConstValue.Instance.ReceiverCardInstance = _savedInstance;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
-        }
-
-        private static Assembly LoadPlugin(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
-
-        private static object Call(Type type, string method, params object[] args)
-        {
-            try
-            {
-                return type.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
         }
 
         private static ReceiverCard Card(int registerGroups)
@@ -86,14 +39,12 @@ namespace Program.Tests
 
         private static byte[] Flatten(IEnumerable<byte[]> parts) => parts.SelectMany(p => p).ToArray();
 
-        private byte[] Held(uint address, int length) => _fixture.Server.Memory.Read(CabinetId, address, length);
-
         // ---- 067 MBI5253_ND: ChipHelper ----
 
         [Fact]
         public void Mbi5253nd_cbb_block_takes_the_cards_timing_and_a_short_block_is_left_alone()
         {
-            Type helper = LoadPlugin("MBI5253_ND").GetType("Chip_MBI5253_ND_Pro.ChipHelper", true);
+            Type helper = ChipPlugin.Load("MBI5253_ND").GetType("Chip_MBI5253_ND_Pro.ChipHelper", true);
             ReceiverCard card = Card(8);
             var cap = card.ConstData.CapabilityParam;
             cap.ShiftUnitCount = 0x0123;
@@ -110,7 +61,7 @@ namespace Program.Tests
             card.ConstData.DecodeParamCBB.BlankTime = 100;
 
             byte[] block = Enumerable.Repeat((byte)0xEE, 1024).ToArray();
-            Call(helper, "IReplacecbbData", block, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
             Assert.Equal(7, block[56]);
             Assert.Equal(new byte[] { 0x23, 0x01 }, block.Skip(62).Take(2).ToArray());
             // Blank time 100 over GCLK unit 8 = 12.5, rounded up to 13.
@@ -136,27 +87,27 @@ namespace Program.Tests
             // GCLK multiplier set: 512 GCLKs a scan; a GCLK count above the total clamps the extension at 0.
             card.ConstData.ChipRegisterGroups[0].Red = 0x40;
             cap.GclkCountPerScan = 80;
-            Call(helper, "IReplacecbbData", block, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
             Assert.Equal(new byte[] { 0x00, 0x02 }, block.Skip(91).Take(2).ToArray());
             Assert.Equal(new byte[] { 6, 0 }, block.Skip(95).Take(2).ToArray());
 
             byte[] shortBlock = Enumerable.Repeat((byte)0xEE, 1015).ToArray();
-            Call(helper, "IReplacecbbData", shortBlock, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", shortBlock, card);
             Assert.All(shortBlock, b => Assert.Equal(0xEE, b));
-            Call(helper, "IReplacecbbData", null, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", null, card);
         }
 
         [Fact]
         public void Mbi5253nd_bad_point_registers_reach_the_stand_in_and_empty_blocks_are_left_alone()
         {
-            Type helper = LoadPlugin("MBI5253_ND").GetType("Chip_MBI5253_ND_Pro.ChipHelper", true);
+            Type helper = ChipPlugin.Load("MBI5253_ND").GetType("Chip_MBI5253_ND_Pro.ChipHelper", true);
             ReceiverCard card = Card(8);
             card.ConstData.ChipRegisterGroups[0] = new RegValueGroup { Red = 0x0105, Green = 0x0001, Blue = 0x2002 };
             card.ConstData.ChipRegisterGroups[2] = new RegValueGroup { Red = 0x8123, Green = 0x7FFF, Blue = 0xFFFF };
             card.ConstData.ChipRegisterGroups[3] = new RegValueGroup { Red = 0x8000, Green = 0x0456, Blue = 0x1234 };
             CommonConstValue.Instance.ReceiverCardInstance = card;
 
-            var points = (List<byte[]>)Call(helper, "GetBadPoint");
+            var points = (List<byte[]>)ChipPlugin.Call(helper, "GetBadPoint");
             Assert.Equal(3, points.Count);
             // Group 0 gets bit 13 (FailureLEDEliminationEn); groups 2 and 3 lose bit 15.
             Assert.Equal(new byte[] { 0x05, 0x21, 0x01, 0x20, 0x02, 0x20, 0, 0 }, points[0]);
@@ -170,18 +121,18 @@ namespace Program.Tests
 
             // The bad-point block takes them as register groups, in the order 0, 2, 3.
             card.ConstData.ChipRegisterBadPoint = Enumerable.Range(0, 3).Select(i => new RegValueGroup()).ToArray();
-            Call(helper, "SetBadPointRegiser", card);
+            ChipPlugin.Call(helper, "SetBadPointRegiser", card);
             Assert.Equal(0x2105u, card.ConstData.ChipRegisterBadPoint[0].Red);
             Assert.Equal(0x0123u, card.ConstData.ChipRegisterBadPoint[1].Red);
             Assert.Equal(0x1234u, card.ConstData.ChipRegisterBadPoint[2].Blue);
 
             // No bad-point or power-on block: nothing is written and nothing fails.
             ReceiverCard bare = Card(8);
-            Call(helper, "SetBadPointRegiser", bare);
-            Call(helper, "SetPowerOnRegister", bare);
+            ChipPlugin.Call(helper, "SetBadPointRegiser", bare);
+            ChipPlugin.Call(helper, "SetPowerOnRegister", bare);
             Assert.Null(bare.ConstData.ChipRegisterBadPoint);
             Assert.Null(bare.ConstData.ChipRegisterLatPower);
-            Call(helper, "SetBadPointRegiser", new object[] { null });
+            ChipPlugin.Call(helper, "SetBadPointRegiser", new object[] { null });
         }
 
         // ---- 062 SM16380SK: PackageBuilder ----
@@ -189,21 +140,21 @@ namespace Program.Tests
         [Fact]
         public void Sm16380sk_latram_images_and_power_on_registers_are_built_and_sent_to_the_stand_in()
         {
-            Type builder = LoadPlugin("SM16380SK").GetType("Chip_SM16380SK_Pro.Utils.PackageBuilder", true);
+            Type builder = ChipPlugin.Load("SM16380SK").GetType("Chip_SM16380SK_Pro.Utils.PackageBuilder", true);
             ReceiverCard card = Card(26);
             for (int i = 0; i < 26; i++)
             {
                 card.ConstData.ChipRegisterGroups[i] = new RegValueGroup { Red = (uint)i, Green = (uint)i, Blue = (uint)i };
             }
 
-            Call(builder, "SetLatRamDisplay", card);
-            Call(builder, "SetLatRamPowerOn", card);
-            Call(builder, "SetLatRamBadPoint", card);
+            ChipPlugin.Call(builder, "SetLatRamDisplay", card);
+            ChipPlugin.Call(builder, "SetLatRamPowerOn", card);
+            ChipPlugin.Call(builder, "SetLatRamBadPoint", card);
             Assert.Equal(new byte[] { 8, 10, 12, 18, 20, 22 }, card.ConstData.LatRamDisplay.Take(6).ToArray());
             Assert.Equal(20, card.ConstData.LatRamPowerOn.Length);
             Assert.NotNull(card.ConstData.LatRamBadPoint);
 
-            Call(builder, "SetPowerOnRegisters", card);
+            ChipPlugin.Call(builder, "SetPowerOnRegisters", card);
             RegValueGroup[] power = card.ConstData.ChipRegisterLatPower;
             // Groups 0, 20 (power-on value 0x163F), 24 (bit 7 set), the card's own group 20, then the rest.
             Assert.Equal(27, power.Length);
@@ -223,31 +174,31 @@ namespace Program.Tests
 
             // Too few register groups: no power-on block; no card: nothing built.
             ReceiverCard small = Card(24);
-            Call(builder, "SetPowerOnRegisters", small);
+            ChipPlugin.Call(builder, "SetPowerOnRegisters", small);
             Assert.Null(small.ConstData.ChipRegisterLatPower);
-            Call(builder, "SetLatRamDisplay", new object[] { null });
+            ChipPlugin.Call(builder, "SetLatRamDisplay", new object[] { null });
         }
 
         [Fact]
         public void Sm16380sk_blocks_below_their_length_are_left_alone()
         {
-            Type builder = LoadPlugin("SM16380SK").GetType("Chip_SM16380SK_Pro.Utils.PackageBuilder", true);
+            Type builder = ChipPlugin.Load("SM16380SK").GetType("Chip_SM16380SK_Pro.Utils.PackageBuilder", true);
             ReceiverCard card = Card(26);
             card.ConstData.CapabilityParam.DclkUnitCycle = 8;
 
             byte[] cbb = Enumerable.Repeat((byte)0xEE, 1024).ToArray();
-            Call(builder, "ReplaceCbbData", cbb, card);
+            ChipPlugin.Call(builder, "ReplaceCbbData", cbb, card);
             // LED open-circuit detect parameters at 0x20 and memory reset at 0x28/0x30.
             Assert.Equal(new byte[] { 0x00, 0xF0, 0x00, 0xF0, 0x00, 0xF0 }, cbb.Skip(0x20).Take(6).ToArray());
             Assert.Equal(new byte[] { 0x55, 0x00, 0x55, 0x00, 0x55, 0x00 }, cbb.Skip(0x28).Take(6).ToArray());
             Assert.Equal(new byte[] { 0x55, 0x01, 0x55, 0x01, 0x55, 0x01 }, cbb.Skip(0x30).Take(6).ToArray());
 
             byte[] shortCbb = Enumerable.Repeat((byte)0xEE, 100).ToArray();
-            Call(builder, "ReplaceCbbData", shortCbb, card);
-            Call(builder, "Replace02Data", shortCbb, card);
-            Call(builder, "SetPowerOnParams", shortCbb.Take(37).ToArray());
+            ChipPlugin.Call(builder, "ReplaceCbbData", shortCbb, card);
+            ChipPlugin.Call(builder, "Replace02Data", shortCbb, card);
+            ChipPlugin.Call(builder, "SetPowerOnParams", shortCbb.Take(37).ToArray());
             Assert.All(shortCbb, b => Assert.Equal(0xEE, b));
-            Call(builder, "ReplaceCbbData", null, card);
+            ChipPlugin.Call(builder, "ReplaceCbbData", null, card);
         }
     }
 }

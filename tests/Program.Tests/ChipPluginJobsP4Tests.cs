@@ -31,28 +31,12 @@ namespace Program.Tests
     /// out through SendScanBoardParameters to the controller stand-in, which then holds the bytes.
     /// </summary>
     [Collection("XController")]
-    public class ChipPluginJobsP4Tests : IDisposable
+    public class ChipPluginJobsP4Tests : ChipPluginJobs
     {
-        private const ulong CabinetId = 1;
-
         private static readonly Dictionary<string, Assembly> Loaded = new Dictionary<string, Assembly>();
 
-        private readonly ControllerFixture _fixture;
-        private readonly ReceiverCard _savedCard;
-
-        public ChipPluginJobsP4Tests(ControllerFixture fixture)
+        public ChipPluginJobsP4Tests(ControllerFixture fixture) : base(fixture)
         {
-            _fixture = fixture;
-            ControllerFixture.Register(fixture.Server.Port);
-            _fixture.Server.AnswerBadBase64 = false;
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.XControllerConnect;
-            SelectedEquipmentManager.Instance.IsPortMode = false;
-            SelectedEquipmentManager.Instance.IsMultiCard = false;
-            var equipment = new MxControllerEquipment { Id = CabinetId, IpAddress = ControllerFixture.Ip, OutputId = 0, Index = 0 };
-            equipment.CabinetInfo.OutputCardID = 1;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
-            SendScanBoardParameters.Instance.SetCommand(equipment);
-            _savedCard = CommonConstValue.Instance.ReceiverCardInstance;
             // The card's driver chip gets a chip script (as ChipManager reads one beside the program),
             // so that 028 builds its CBB block for it.
             Directory.CreateDirectory(ChipManager.ScriptFolder);
@@ -63,38 +47,13 @@ namespace Program.Tests
 
         private static string ScriptPath => Path.Combine(ChipManager.ScriptFolder, ChipCode + ".js");
 
-        public void Dispose()
+        public override void Dispose()
         {
-            CommonConstValue.Instance.ReceiverCardInstance = _savedCard;
             File.Delete(ScriptPath);
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
+            base.Dispose();
         }
 
-        private static Assembly LoadPlugin(string chip)
-        {
-            lock (Loaded)
-            {
-                if (!Loaded.TryGetValue(chip, out Assembly assembly))
-                {
-                    string dir = AppDomain.CurrentDomain.BaseDirectory;
-                    while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-                    {
-                        dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-                    }
-                    string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-                    // The folder holds the chip's dll alone: the factory takes its first .dll.
-                    assembly = Assembly.Load(File.ReadAllBytes(Directory.GetFiles(folder, "*.dll").Single()));
-                    Loaded[chip] = assembly;
-                }
-                return assembly;
-            }
-        }
-
-        private byte[] Held(uint address, int length)
-        {
-            return _fixture.Server.Memory.Read(CabinetId, address, length);
-        }
+        private static Assembly LoadPlugin(string chip) => ChipPlugin.LoadOnce(Loaded, chip);
 
         /// <summary>
         /// A card as the reading code makes one: one 16-scan module, 8-cycle DCLK units, 320 shift
@@ -104,16 +63,7 @@ namespace Program.Tests
         {
             var card = new ReceiverCard();
             card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            foreach (object part in new object[] { card.ConstData.CabinetConstructionInfo.ModuleInfos[0], card.Scanboard02Info, card.ConstData.CapabilityParam })
-            {
-                foreach (var property in part.GetType().GetProperties())
-                {
-                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null && property.PropertyType.GetElementType().IsValueType)
-                    {
-                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
-                    }
-                }
-            }
+            ChipPlugin.FillArrays(card);
             card.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType = (ModuleScanType)16;
             card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = ChipCode;
             card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 32).Select(i => new RegValueGroup()).ToArray();
@@ -126,14 +76,7 @@ namespace Program.Tests
         }
 
         /// <summary>Sends a block as the host's SetSetp1 does: its data to its register address.</summary>
-        private static PackageResult Send(Block block)
-        {
-            return SendScanBoardParameters.Instance.Accessor.SendData(new PackageRequestV3
-            {
-                ScanboardAddr = block.RegisterAddr,
-                DataThree = block.Data
-            }, true, null, false, 30000, false, true);
-        }
+        private static PackageResult Send(Block block) => Send(block.RegisterAddr, block.Data);
 
         // ---- 058 DP3366s_CBB ----
 
@@ -302,7 +245,7 @@ namespace Program.Tests
         [Fact]
         public void Cfd335b_refuses_a_card_without_register_arrays_and_sends_nothing()
         {
-            _fixture.Server.Memory.Write(CabinetId, 0x37204C00, new byte[8]);
+            Fixture.Server.Memory.Write(CabinetId, 0x37204C00, new byte[8]);
             Assert.Equal(PackageResult.ParametersError, SetBadPointRegiserAndSend(null));
             ReceiverCard card = Card();
             card.ConstData.ChipRegisterBadPoint = null;

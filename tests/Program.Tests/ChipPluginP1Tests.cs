@@ -18,24 +18,6 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginP1Tests
     {
-        private static Assembly LoadPlugin(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll, from memory.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
-
-        private static object Create(string chip, string type)
-        {
-            return Activator.CreateInstance(LoadPlugin(chip).GetType(type, true), true);
-        }
-
         /// <summary>
         /// A card as the reading code makes one: 16 scans, DCLK unit 8, CBB blank time 32,
         /// 4 µs blank preset, one module whose single data group carries <paramref name="points"/> points.
@@ -85,7 +67,7 @@ namespace Program.Tests
         [Fact]
         public void Icnd1088_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
         {
-            IUpdateCapability caculator = (IUpdateCapability)Create("ICND1088", Icnd1088Caculator);
+            IUpdateCapability caculator = (IUpdateCapability)ChipPlugin.Create("ICND1088", Icnd1088Caculator);
             ReceiverCard card = Icnd1088Card();
 
             // Worked by hand at 60 Hz (field 16.667 ms, wait 0.1 ms, 16 scans, DCLK 8, r 2):
@@ -121,7 +103,7 @@ namespace Program.Tests
         [Fact]
         public void Icnd1088_low_frame_rate_caps_refreshes_at_256_and_gamma_at_its_interval()
         {
-            IUpdateCapability caculator = (IUpdateCapability)Create("ICND1088", Icnd1088Caculator);
+            IUpdateCapability caculator = (IUpdateCapability)ChipPlugin.Create("ICND1088", Icnd1088Caculator);
             ReceiverCard card = Icnd1088Card();
 
             // 10 Hz would fit ⌊(125·99.9·1000 − 176)/10880⌋ = 1147 refreshes: held to 256,
@@ -141,7 +123,7 @@ namespace Program.Tests
         [Fact]
         public void Icnd1088_minimum_dclk_takes_a_missing_frame_rate_as_60_Hz()
         {
-            object caculator = Create("ICND1088", Icnd1088Caculator);
+            object caculator = ChipPlugin.Create("ICND1088", Icnd1088Caculator);
             ReceiverCard card = Icnd1088Card();
             ((IUpdateCapability)caculator).UpdateCapability<ModuleChipType>(card, 60f);
             MethodInfo dclkMin = caculator.GetType().GetMethod("GetDclkFreMin", new[] { typeof(ReceiverCard), typeof(float) });
@@ -174,7 +156,7 @@ namespace Program.Tests
         [Fact]
         public void Hx8066_calculator_gives_the_figures_of_its_formulas_at_60_and_120_Hz()
         {
-            IUpdateCapability caculator = (IUpdateCapability)Create("HX8066", Hx8066Caculator);
+            IUpdateCapability caculator = (IUpdateCapability)ChipPlugin.Create("HX8066", Hx8066Caculator);
             ReceiverCard card = Hx8066Card();
 
             // Worked by hand at 60 Hz (field 16.667 ms, wait 0.1 ms, preset 0.004 ms, 16 scans, DCLK 8,
@@ -211,7 +193,7 @@ namespace Program.Tests
         [Fact]
         public void Hx8066_refresh_count_in_register_11_is_taken_only_within_3_and_the_computed_limit()
         {
-            IUpdateCapability caculator = (IUpdateCapability)Create("HX8066", Hx8066Caculator);
+            IUpdateCapability caculator = (IUpdateCapability)ChipPlugin.Create("HX8066", Hx8066Caculator);
             ReceiverCard card = Hx8066Card();
             var figures = card.ConstData.CapabilityParam;
 
@@ -233,7 +215,7 @@ namespace Program.Tests
         [Fact]
         public void Hx8066_calculator_refuses_a_call_without_frame_rate_and_a_rate_too_high_for_one_refresh()
         {
-            IUpdateCapability caculator = (IUpdateCapability)Create("HX8066", Hx8066Caculator);
+            IUpdateCapability caculator = (IUpdateCapability)ChipPlugin.Create("HX8066", Hx8066Caculator);
             ReceiverCard card = Hx8066Card();
             Assert.Null(caculator.UpdateCapability<ModuleChipType>(card));
             Assert.Equal(0u, card.ConstData.CapabilityParam.RefNumPerVs);
@@ -248,21 +230,16 @@ namespace Program.Tests
             Assert.Equal(0u, figures.MaxGamma);
         }
     
-        private static void Invoke(object target, Type type, string method, params object[] args)
-        {
-            type.GetMethod(method, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).Invoke(target, args);
-        }
-
         [Fact]
         public void Icnd1088_cbb_block_takes_the_calculated_figures_and_a_short_block_is_left_alone()
         {
-            Assembly plugin = LoadPlugin("ICND1088");
+            Assembly plugin = ChipPlugin.Load("ICND1088");
             ReceiverCard card = Icnd1088Card();
             ((IUpdateCapability)Activator.CreateInstance(plugin.GetType(Icnd1088Caculator, true), true)).UpdateCapability<ModuleChipType>(card, 60f);
             Type helper = plugin.GetType("Chip_ICND1088_Pro.ChipHelper", true);
 
             byte[] block = new byte[1016];
-            Invoke(null, helper, "IReplacecbbData", block, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
             // Shift units 96 (offsets 62, 76), blank units ⌈32/8⌉ = 4 (64, 117), GCLK units 81 (91, 111),
             // line-open units max(4 − (3 + 4/2), 2) = 2 (93, 105), DCG offset ⌈1/1·40⌉ = 40 (95),
             // data delay 8 − 0 = 8 (138), indicator width 96·5 + 54 = 534 = 0x216 with bit 15 set (179, 180).
@@ -277,21 +254,21 @@ namespace Program.Tests
             Assert.Equal(1, block[217]);
 
             byte[] shortBlock = new byte[1015];
-            Invoke(null, helper, "IReplacecbbData", shortBlock, card);
+            ChipPlugin.Call(helper, "IReplacecbbData", shortBlock, card);
             Assert.All(shortBlock, b => Assert.Equal(0, b));
         }
 
         [Fact]
         public void Hx8066_cbb_block_takes_the_calculated_figures_and_a_short_block_is_left_alone()
         {
-            Assembly plugin = LoadPlugin("HX8066");
+            Assembly plugin = ChipPlugin.Load("HX8066");
             ReceiverCard card = Hx8066Card();
             card.ConstData.CabinetConstructionInfo.ModuleInfos[0].RgbCode = new byte[] { 0, 1, 2, 3 };
             ((IUpdateCapability)Activator.CreateInstance(plugin.GetType(Hx8066Caculator, true), true)).UpdateCapability<ModuleChipType>(card, 60f);
             Type builder = plugin.GetType("Chip_HX8066_Pro.Utils.PackageBuilder", true);
 
             byte[] block = new byte[1016];
-            Invoke(null, builder, "IReplacecbbData", block, card);
+            ChipPlugin.Call(builder, "IReplacecbbData", block, card);
             // Shift units 240 (62, 76), blank units 4 (64, 78, 93, 105), GCLK units 217 (91, 111),
             // refreshes 73 (141: register 11 holds no valid count), colour codes 0|1<<2|2<<4|3<<6 = 0xE4 (174).
             Assert.Equal(new byte[] { 240, 0, 4, 0 }, block.Skip(62).Take(4).ToArray());
@@ -304,18 +281,18 @@ namespace Program.Tests
 
             // A valid count stored in register 11 goes to the block instead.
             card.ConstData.ChipRegisterGroups[11].Red = 50;
-            Invoke(null, builder, "IReplacecbbData", block, card);
+            ChipPlugin.Call(builder, "IReplacecbbData", block, card);
             Assert.Equal(50, block[141]);
 
             byte[] shortBlock = new byte[1015];
-            Invoke(null, builder, "IReplacecbbData", shortBlock, card);
+            ChipPlugin.Call(builder, "IReplacecbbData", shortBlock, card);
             Assert.All(shortBlock, b => Assert.Equal(0, b));
         }
 
         [Fact]
         public void Hx8066_bad_point_registers_take_the_gains_of_groups_2_to_4_or_the_default()
         {
-            Type builder = LoadPlugin("HX8066").GetType("Chip_HX8066_Pro.Utils.PackageBuilder", true);
+            Type builder = ChipPlugin.Load("HX8066").GetType("Chip_HX8066_Pro.Utils.PackageBuilder", true);
             MethodInfo rewrite = builder.GetMethod("ApplyBadPointRegisterRewrite");
 
             RegValueGroup[] normal = Enumerable.Range(0, 16).Select(i => new RegValueGroup()).ToArray();
@@ -337,7 +314,7 @@ namespace Program.Tests
         [Fact]
         public void Hx8066_smart_setting_fills_the_driver_defaults_recalculates_at_20_Hz_and_saves_the_scan_count()
         {
-            Type smart = LoadPlugin("HX8066").GetType("Chip_HX8066_Pro.Utils.SmartSetting", true);
+            Type smart = ChipPlugin.Load("HX8066").GetType("Chip_HX8066_Pro.Utils.SmartSetting", true);
             MethodInfo fill = smart.GetMethod("FilledModuleInfoToScanBoardProperty");
 
             Assert.False((bool)fill.Invoke(null, new object[] { new ReceiverCard() }));

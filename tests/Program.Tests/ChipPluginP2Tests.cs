@@ -19,22 +19,9 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginP2Tests
     {
-        private static Assembly LoadPlugin(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
-
         private static IUpdateCapability Caculator(string chip, string type)
         {
-            return (IUpdateCapability)Activator.CreateInstance(LoadPlugin(chip).GetType(type), true);
+            return (IUpdateCapability)Activator.CreateInstance(ChipPlugin.Load(chip).GetType(type), true);
         }
 
         /// <summary>A card as the reading code makes one: 16 scans, 8-tick DCLK, 320 shift units, 4 µs blank preset, 32 ns blank.</summary>
@@ -241,7 +228,7 @@ namespace Program.Tests
         [Fact]
         public void Xm18160g_smart_setting_fills_the_module_figures_and_writes_the_scan_count_register()
         {
-            Type smart = LoadPlugin("XM18160G").GetType("Chip_XM18160G_Pro.SmartSettings.Chip_XM18160G_AutoSetProperty");
+            Type smart = ChipPlugin.Load("XM18160G").GetType("Chip_XM18160G_Pro.SmartSettings.Chip_XM18160G_AutoSetProperty");
             MethodInfo fill = smart.GetMethod("FilledModuleInfoToScanBoardProperty");
 
             ReceiverCard noModules = XmCard();

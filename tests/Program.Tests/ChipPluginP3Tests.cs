@@ -17,22 +17,9 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginP3Tests
     {
-        private static Assembly LoadChip(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
-
         private static IUpdateCapability Icnd3065sCaculator()
         {
-            Type type = LoadChip("ICND3065S_ND").GetType("Chip_ICND3065S_ND_Pro.SupportFrequency2_1.Chip_ICND3065S_ND_Caculator");
+            Type type = ChipPlugin.Load("ICND3065S_ND").GetType("Chip_ICND3065S_ND_Pro.SupportFrequency2_1.Chip_ICND3065S_ND_Caculator");
             return (IUpdateCapability)Activator.CreateInstance(type, true);
         }
 

@@ -20,31 +20,7 @@ namespace Program.Tests
         private static readonly System.Collections.Generic.Dictionary<string, Assembly> Loaded = new System.Collections.Generic.Dictionary<string, Assembly>();
 
         /// <summary>The chip's plug-in assembly, loaded once (as the factory keeps what it loaded).</summary>
-        private static Assembly LoadPlugin(string chip)
-        {
-            lock (Loaded)
-            {
-                if (!Loaded.TryGetValue(chip, out Assembly assembly))
-                {
-                    assembly = LoadPluginFromFolder(chip);
-                    Loaded[chip] = assembly;
-                }
-                return assembly;
-            }
-        }
-
-        private static Assembly LoadPluginFromFolder(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
+        private static Assembly LoadPlugin(string chip) => ChipPlugin.LoadOnce(Loaded, chip);
 
         private static IUpdateCapability Caculator(string chip, string typeName)
         {

@@ -23,35 +23,9 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginP5Tests
     {
-        private static readonly string Root = FindRoot();
-
-        private static string FindRoot()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            return dir;
-        }
-
         private static readonly Dictionary<string, Assembly> Loaded = new Dictionary<string, Assembly>();
 
-        private static Assembly LoadDecoder(string chip)
-        {
-            lock (Loaded)
-            {
-                if (!Loaded.TryGetValue(chip, out Assembly assembly))
-                {
-                    string folder = Path.Combine(Root, "out", "Resource", "CodeChipLib", chip + "_Dic");
-                    // The folder holds the chip's dll alone: the factory takes its first .dll.
-                    string dll = Directory.GetFiles(folder, "*.dll").Single();
-                    assembly = Assembly.Load(File.ReadAllBytes(dll));
-                    Loaded[chip] = assembly;
-                }
-                return assembly;
-            }
-        }
+        private static Assembly LoadDecoder(string chip) => ChipPlugin.LoadOnce(Loaded, chip, "CodeChipLib");
 
         private static readonly object CardLock = new object();
 
@@ -342,16 +316,7 @@ namespace Program.Tests
 
         private static MethodInfo Dp3378sHelper(string name)
         {
-            string dll = Directory.GetFiles(Path.Combine(Root, "out", "Resource", "ChipLib", "DP3378S_Dic"), "*.dll").Single();
-            Assembly assembly;
-            lock (Loaded)
-            {
-                if (!Loaded.TryGetValue("DP3378S", out assembly))
-                {
-                    assembly = Assembly.Load(File.ReadAllBytes(dll));
-                    Loaded["DP3378S"] = assembly;
-                }
-            }
+            Assembly assembly = ChipPlugin.LoadOnce(Loaded, "DP3378S");
             return assembly.GetType("Chip_DP3378S_Pro.Utils.Helper").GetMethod(name);
         }
 

@@ -25,18 +25,7 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginTests
     {
-        private static Assembly LoadCfd325s()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", "CFD325S_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
+        private static Assembly LoadCfd325s() => ChipPlugin.Load("CFD325S");
 
         /// <summary>A card as the reading code makes one: new, then its modules, register groups and timing filled.</summary>
         private static ReceiverCard Card()
