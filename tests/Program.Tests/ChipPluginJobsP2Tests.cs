@@ -11,10 +11,6 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SILayer.HardwareWrapper;
 using ProtocalLibComomon;
-using ScanBoardAccessor;
-using SI.ControllerMode;
-using SI.ControllerMode.Equipment;
-using ThirdGenProtocolLib;
 using Xunit;
 
 namespace Program.Tests

@@ -9,8 +9,6 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using ProtocalLibComomon;
 using ScanBoardAccessor;
-using SI.ControllerMode;
-using SI.ControllerMode.Equipment;
 using Xunit;
 
 namespace Program.Tests
