@@ -19,7 +19,8 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The jobs of the plug-in classes of 001 (ICND1088), 017 (HX8066) and 030 (CFD325S), now that 028 is in the
+    /// The jobs of the plug-in classes of 001 (ICND1088), 017 (HX8066), 030 (CFD325S), 043 (ICND3065S_ND) and
+    /// 062 (SM16380SK), now that 028 is in the
     /// build: the factory finds each in its folder by its [ChipPlugin] version; the chip's CBB
     /// blocks (SetRegisterBadPoint, IReplacecbbAddress) go out through SendScanBoardParameters to
     /// the controller stand-in as 028's smart send does (block to 0x02000800), and the stand-in
@@ -271,6 +272,62 @@ namespace Program.Tests
         {
             SharedCard();
             var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            byte[] cbb = new byte[1023];
+            chip.IReplacecbbAddress(cbb, false);
+            Assert.All(cbb, b => Assert.Equal(0, b));
+        }
+    
+        // ---- 062 SM16380SK, 043 ICND3065S_ND ----
+
+        [Fact]
+        public void Sm16380sk_plugin_is_found_by_its_version_and_its_blocks_reach_the_controller()
+        {
+            Assert.True(ChipFactoryHelper.IsChipExists("SM16380SK", 0, false));
+            ReceiverCard card = SharedCard();
+            card.ConstData.ChipRegisterGroups[20].Red = 0x1234;
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("SM16380SK", FreVerionEnum.Ver_V2_1);
+
+            chip.SetRegisterBadPoint(false);
+
+            // The power-on registers: group 0, power-on value 0x163F, group 24 with bit 7, the card's group 20.
+            Assert.Equal(0x163Fu, card.ConstData.ChipRegisterLatPower[1].Red);
+            Assert.Equal(0x1234u, card.ConstData.ChipRegisterLatPower[3].Red);
+            Assert.NotNull(card.ConstData.LatRamBadPoint);
+            byte[] held = SendAndHeld(card.Scanboard02Info.SendDataDisplay);
+            Assert.Equal(1024, held.Length);
+            // Short-circuit detect (G, B) at 0x08/0x10 and memory reset at 0x28.
+            Assert.Equal(new byte[] { 0xAA, 0, 0xAA, 0, 0xAA, 0 }, held.Skip(0x08).Take(6).ToArray());
+            Assert.Equal(new byte[] { 0xAA, 1, 0xAA, 1, 0xAA, 1 }, held.Skip(0x10).Take(6).ToArray());
+            Assert.Equal(new byte[] { 0x55, 0, 0x55, 0, 0x55, 0 }, held.Skip(0x28).Take(6).ToArray());
+        }
+
+        [Fact]
+        public void Icnd3065s_plugin_is_found_by_its_version_and_its_blocks_reach_the_controller()
+        {
+            Assert.True(ChipFactoryHelper.IsChipExists("ICND3065S_ND", 0, false));
+            ReceiverCard card = SharedCard();
+            card.ConstData.CapabilityParam.ShiftUnitCount = 300;
+            // The chip's bad-point rows read register groups up to 67.
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 68).Select(i => new RegValueGroup()).ToArray();
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND3065S_ND", FreVerionEnum.Ver_V2_1);
+
+            chip.SetRegisterBadPoint(false);
+
+            // The bad-point registers: 26 groups, with the fixed telemetry rows 170/426/85/341.
+            Assert.Equal(26, card.ConstData.ChipRegisterBadPoint.Length);
+            Assert.Equal(new short[] { 426, 426, 426, 0 }, card.Scanboard02Info.SecondConfigRegister);
+            // Bad-point block: mode 0x1A at 56 and 123, blank time 100 over DCLK unit 8 rounded up = 13 at 64.
+            byte[] bad = card.Scanboard02Info.SendDataBadPoint;
+            Assert.Equal(new byte[] { 0x1A, 0x1A, 13, 1 }, new[] { bad[56], bad[123], bad[64], bad[134] });
+            Assert.Equal(0x5B, card.Scanboard02Info.SendDataPowerOn[56]);
+
+            byte[] held = SendAndHeld(card.Scanboard02Info.SendDataDisplay);
+            // Display block: mode 91 at 56 and 123, shift units 300 (0x012C) at 62 and 76, 64 at 64, 7 at 140.
+            Assert.Equal(new byte[] { 91, 0, 0, 0, 0, 0, 0x2C, 1, 64 }, held.Skip(56).Take(9).ToArray());
+            Assert.Equal(new byte[] { 0x2C, 1 }, held.Skip(76).Take(2).ToArray());
+            Assert.Equal(new byte[] { 91, 7 }, new[] { held[123], held[140] });
+
+            // A block shorter than 1024 bytes is left as it is.
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
             Assert.All(cbb, b => Assert.Equal(0, b));

@@ -30,6 +30,13 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency
     {
         private ReceiverCard _receiverCard;
 
+        public Chip_ICND3065S_ND() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
         public override float VsFreqVersion
         {
             get { return 2f; }

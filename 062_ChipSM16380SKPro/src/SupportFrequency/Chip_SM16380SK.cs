@@ -32,6 +32,13 @@ namespace Chip_SM16380SK_Pro.SupportFrequency
         /// </summary>
         private ReceiverCard _receiverCard;
 
+        public Chip_SM16380SK() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance;
+        }
+
         /// <summary>
         /// 场频版本
         /// </summary>
