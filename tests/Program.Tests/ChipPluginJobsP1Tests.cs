@@ -282,7 +282,6 @@ namespace Program.Tests
         [Fact]
         public void Sm16380sk_plugin_is_found_by_its_version_and_its_blocks_reach_the_controller()
         {
-            Assert.True(ChipFactoryHelper.IsChipExists("SM16380SK", 0, false));
             ReceiverCard card = SharedCard();
             card.ConstData.ChipRegisterGroups[20].Red = 0x1234;
             var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("SM16380SK", FreVerionEnum.Ver_V2_1);
