@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using ChipCommon.Interfaces;
+using Common.Public.Enums;
+using Common.SmartSetting.Interface;
 using Nova.DMLayer.Common;
+using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
@@ -125,6 +128,31 @@ namespace Program.Tests
             Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f));
             Assert.Equal(0f, card.ConstData.CapabilityParam.BrightEfficiency);
             Assert.Equal(30u, card.ConstData.CapabilityParam.RefNumPerVs);
+        }
+    
+        [Fact]
+        public void Icnd3065s_smart_setting_step_recalculates_at_20_Hz_and_saves_the_scan_count()
+        {
+            ReceiverCard saved = CommonConstValue.Instance.ReceiverCardInstance;
+            ReceiverCard card = Icnd3065sCard();
+            CommonConstValue.Instance.ReceiverCardInstance = card;
+            try
+            {
+                var chip = (IChipSmartSettingStepFactory)ChipPlugin.CreateChip("ICND3065S_ND", FreVerionEnum.Ver_V2_1);
+                Assert.True(chip.FilledModuleInfoToScanBoardProperty());
+                // At 20 Hz (field 50 ms): ⌊(125·49.9·1000 − 680)/68 368⌋ = 91 refreshes; 32 scans − 1 in register 0 bits 6..0.
+                Assert.Equal(91u, card.ConstData.CapabilityParam.RefNumPerVs);
+                Assert.Equal(31u, card.ConstData.ChipRegisterGroups[0].Red & 0x7F);
+                Assert.Equal(31u, card.ConstData.ChipRegisterGroups[0].Blue & 0x7F);
+
+                // A card without modules is refused.
+                card.ConstData.CabinetConstructionInfo.ModuleInfos = new ModuleInfo[0];
+                Assert.False(chip.FilledModuleInfoToScanBoardProperty());
+            }
+            finally
+            {
+                CommonConstValue.Instance.ReceiverCardInstance = saved;
+            }
         }
     }
 }
