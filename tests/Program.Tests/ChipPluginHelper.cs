@@ -5,7 +5,10 @@ using System.Linq;
 using System.Reflection;
 using ChipCommon.Factory;
 using Common.Public.Enums;
+using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
+using Nova.DMLayer.Object.CabinetConstruction;
+using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SILayer.HardwareWrapper;
 using ProtocalLibComomon;
@@ -85,6 +88,24 @@ namespace Program.Tests
             {
                 throw e.InnerException;
             }
+        }
+
+        /// <summary>
+        /// A card as the reading code makes one: one 16-scan module, <paramref name="registerGroups"/> zero
+        /// register groups, DCLK unit 8, GCLK unit <paramref name="gclkUnit"/>, 320 shift units, 4 µs blank
+        /// preset, blank time 32.
+        /// </summary>
+        public static ReceiverCard Card(int registerGroups, uint gclkUnit = 0)
+        {
+            ReceiverCard card = new ReceiverCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, registerGroups).Select(i => new RegValueGroup()).ToArray();
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.CapabilityParam.GclkUnitCycle = gclkUnit;
+            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
+            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
+            card.ConstData.DecodeParamCBB.BlankTime = 32;
+            return card;
         }
 
         /// <summary>Gives the card's module, 02 block and capability figures the arrays a card read from a device has.</summary>

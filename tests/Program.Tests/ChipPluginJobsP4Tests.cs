@@ -57,17 +57,10 @@ namespace Program.Tests
         /// </summary>
         private static ReceiverCard Card()
         {
-            var card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
+            var card = ChipPlugin.Card(32);
             ChipPlugin.FillArrays(card);
-            card.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType = (ModuleScanType)16;
             card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = ChipCode;
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 32).Select(i => new RegValueGroup()).ToArray();
             card.ConstData.ChipRegisterBadPoint = new RegValueGroup[0];
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
             return card;
         }
 

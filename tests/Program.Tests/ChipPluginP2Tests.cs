@@ -25,17 +25,7 @@ namespace Program.Tests
         }
 
         /// <summary>A card as the reading code makes one: 16 scans, 8-tick DCLK, 320 shift units, 4 µs blank preset, 32 ns blank.</summary>
-        private static ReceiverCard Card(int registerGroups)
-        {
-            ReceiverCard card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, registerGroups).Select(i => new RegValueGroup()).ToArray();
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
-            return card;
-        }
+        private static ReceiverCard Card(int registerGroups) => ChipPlugin.Card(registerGroups);
 
         private static void SetRgb(ReceiverCard card, int group, uint value)
         {

@@ -32,18 +32,7 @@ namespace Program.Tests
         /// A card as the reading code makes one: 16 scans, 8-cycle DCLK units, 320 shift units,
         /// blank preset 4 µs, blank time 32 (4 DCLK units), and <paramref name="groups"/> register groups.
         /// </summary>
-        private static ReceiverCard Card(int groups = 32)
-        {
-            ReceiverCard card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, groups).Select(i => new RegValueGroup()).ToArray();
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.GclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
-            return card;
-        }
+        private static ReceiverCard Card(int groups = 32) => ChipPlugin.Card(groups, 8);
 
         // ---- 062 SM16380SK ----
 

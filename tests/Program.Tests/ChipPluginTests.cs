@@ -28,18 +28,7 @@ namespace Program.Tests
         private static Assembly LoadCfd325s() => ChipPlugin.Load("CFD325S");
 
         /// <summary>A card as the reading code makes one: new, then its modules, register groups and timing filled.</summary>
-        private static ReceiverCard Card()
-        {
-            ReceiverCard card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 4).Select(i => new RegValueGroup()).ToArray();
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.GclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
-            return card;
-        }
+        private static ReceiverCard Card() => ChipPlugin.Card(4, 8);
 
         private static IUpdateCapability Caculator(Assembly plugin)
         {
