@@ -14,25 +14,21 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SILayer.HardwareWrapper;
 using ProtocalLibComomon;
-using ScanBoardAccessor;
-using SI.ControllerMode;
-using SI.ControllerMode.Equipment;
-using ThirdGenProtocolLib;
 using Xunit;
 
 namespace Program.Tests
 {
     /// <summary>
-    /// The jobs of the plug-in classes of 001 (ICND1088), 017 (HX8066) and 030 (CFD325S), now that 028 is in the
+    /// The jobs of the plug-in classes of 001 (ICND1088), 017 (HX8066), 030 (CFD325S), 043 (ICND3065S_ND) and
+    /// 062 (SM16380SK), now that 028 is in the
     /// build: the factory finds each in its folder by its [ChipPlugin] version; the chip's CBB
     /// blocks (SetRegisterBadPoint, IReplacecbbAddress) go out through SendScanBoardParameters to
     /// the controller stand-in as 028's smart send does (block to 0x02000800), and the stand-in
     /// then holds the chip's bytes; the length checks of their code.
     /// </summary>
     [Collection("XController")]
-    public class ChipPluginJobsP1Tests : IDisposable
+    public class ChipPluginJobsP1Tests : ChipPluginJobs
     {
-        private const ulong CabinetId = 1;
         private const uint CbbAddress = 0x02000800;
 
         /// <summary>
@@ -42,58 +38,17 @@ namespace Program.Tests
         /// </summary>
         private const int TestChipCode = 4111;
 
-        private readonly ControllerFixture _fixture;
-        private readonly ReceiverCard _savedCard;
-
-        public ChipPluginJobsP1Tests(ControllerFixture fixture)
+        public ChipPluginJobsP1Tests(ControllerFixture fixture) : base(fixture)
         {
-            _fixture = fixture;
-            ControllerFixture.Register(fixture.Server.Port);
-            _fixture.Server.AnswerBadBase64 = false;
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.XControllerConnect;
-            SelectedEquipmentManager.Instance.IsPortMode = false;
-            SelectedEquipmentManager.Instance.IsMultiCard = false;
-            var equipment = new MxControllerEquipment { Id = CabinetId, IpAddress = ControllerFixture.Ip, OutputId = 0, Index = 0 };
-            equipment.CabinetInfo.OutputCardID = 1;
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { equipment };
-            SendScanBoardParameters.Instance.SetCommand(equipment);
-            _savedCard = CommonConstValue.Instance.ReceiverCardInstance;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            CommonConstValue.Instance.ReceiverCardInstance = _savedCard;
             File.Delete(Path.Combine(ChipManager.ScriptFolder, TestChipCode + ".js"));
-            SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
-            SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
+            base.Dispose();
         }
 
         // ---- helpers ----
-
-        private static string PluginDll(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            return Directory.GetFiles(Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic"), "*.dll").Single();
-        }
-
-        /// <summary>The plug-in assembly, loaded from its bytes as ChipFactoryHelper loads it.</summary>
-        private static Assembly LoadPlugin(string chip)
-        {
-            return Assembly.Load(File.ReadAllBytes(PluginDll(chip)));
-        }
-
-        /// <summary>The plug-in class as the factory picks it, created on the shared card as GetChip does.</summary>
-        private static object CreateChip(string chip, FreVerionEnum version)
-        {
-            Type type = ChipFactoryHelper.RetrunFrequency(LoadPlugin(chip), version, null);
-            Assert.NotNull(type);
-            return Activator.CreateInstance(type);
-        }
 
         /// <summary>
         /// A card as one read from a device has it: one module (RGB code 0,1,2,3, 16 scans, the test chip) whose
@@ -105,16 +60,7 @@ namespace Program.Tests
             var card = new ReceiverCard();
             var module = new ModuleInfo();
             card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { module };
-            foreach (object part in new object[] { module, card.Scanboard02Info, card.ConstData.CapabilityParam })
-            {
-                foreach (var property in part.GetType().GetProperties())
-                {
-                    if (property.CanWrite && property.PropertyType.IsArray && property.GetValue(part) == null)
-                    {
-                        property.SetValue(part, Array.CreateInstance(property.PropertyType.GetElementType(), 64));
-                    }
-                }
-            }
+            ChipPlugin.FillArrays(card);
             // The CBB blocks are the chip's to build: none yet.
             card.Scanboard02Info.SendDataDisplay = card.Scanboard02Info.SendDataPowerOn = null;
             card.Scanboard02Info.SendDataBadPoint = card.Scanboard02Info.SendDataPointDtect = null;
@@ -137,9 +83,8 @@ namespace Program.Tests
         /// <summary>The CBB block to the card as 028's SendScanBordSmartParam sends it; the stand-in's copy back.</summary>
         private byte[] SendAndHeld(byte[] block)
         {
-            var result = SendScanBoardParameters.Instance.Accessor.SendData(new PackageRequestV3 { ScanboardAddr = CbbAddress, DataThree = block });
-            Assert.Equal(PackageResult.Success, result);
-            return _fixture.Server.Memory.Read(CabinetId, CbbAddress, block.Length);
+            Assert.Equal(PackageResult.Success, Send(CbbAddress, block));
+            return Held(CbbAddress, block.Length);
         }
 
         // ---- loading ----
@@ -151,14 +96,14 @@ namespace Program.Tests
             Assert.True(ChipFactoryHelper.IsChipExists("CFD325S", 0, false));
 
             // 017 declares FreVerionEnum.Normal (V2.1), 030 FreVerionEnum.V3 (V3.0).
-            Assembly hx8066 = LoadPlugin("HX8066");
+            Assembly hx8066 = ChipPlugin.Load("HX8066");
             Type chip = ChipFactoryHelper.RetrunFrequency(hx8066, FreVerionEnum.Ver_V2_1, null);
             Assert.Equal("Chip_HX8066_Pro.SupportFrequency2_1.Chip_HX8066", chip?.FullName);
             Assert.True(typeof(IChipCommon).IsAssignableFrom(chip));
             Assert.True(typeof(ICommonCbbInterface).IsAssignableFrom(chip));
             Assert.Null(ChipFactoryHelper.RetrunFrequency(hx8066, FreVerionEnum.Ver_V3_1, null));
 
-            Assembly cfd325s = LoadPlugin("CFD325S");
+            Assembly cfd325s = ChipPlugin.Load("CFD325S");
             chip = ChipFactoryHelper.RetrunFrequency(cfd325s, FreVerionEnum.Ver_V3_0, null);
             Assert.Equal("Chip_CFD325S_Pro.SupportFrequency.Chip_CFD325S", chip?.FullName);
             Assert.True(typeof(ICommunication2).IsAssignableFrom(chip));
@@ -175,7 +120,7 @@ namespace Program.Tests
         public void Hx8066_bad_point_blocks_reach_the_controller_with_the_chip_bytes()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
 
             chip.SetRegisterBadPoint(false);
 
@@ -202,7 +147,7 @@ namespace Program.Tests
         public void Hx8066_short_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
 
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
@@ -218,7 +163,7 @@ namespace Program.Tests
         public void Hx8066_02_block_marks_bad_point_removal_off()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("HX8066", FreVerionEnum.Ver_V2_1);
             byte[] block02 = Enumerable.Repeat((byte)0xFF, 512).ToArray();
 
             ((IReplace02Address)chip).IReplace02Address(ref block02, false);
@@ -234,7 +179,7 @@ namespace Program.Tests
         public void Cfd325s_bad_point_blocks_reach_the_controller_with_the_chip_bytes()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
 
             chip.SetRegisterBadPoint(false);
 
@@ -266,7 +211,7 @@ namespace Program.Tests
         public void Cfd325s_short_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("CFD325S", FreVerionEnum.Ver_V3_0);
 
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
@@ -287,7 +232,7 @@ namespace Program.Tests
         {
             Assert.True(ChipFactoryHelper.IsChipExists("ICND1088", 0, false));
             // 001 declares FreVerionEnum.V2_2, one of the names of V2.0.
-            Assembly icnd1088 = LoadPlugin("ICND1088");
+            Assembly icnd1088 = ChipPlugin.Load("ICND1088");
             Type chip = ChipFactoryHelper.RetrunFrequency(icnd1088, FreVerionEnum.Ver_V2_0, null);
             Assert.Equal("Chip_ICND1088_Pro.SupportFrequency.Chip_ICND1088", chip?.FullName);
             Assert.True(typeof(ICommonCbbInterface).IsAssignableFrom(chip));
@@ -298,7 +243,7 @@ namespace Program.Tests
         public void Icnd1088_bad_point_registers_and_blocks_reach_the_controller()
         {
             ReceiverCard card = SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
 
             chip.SetRegisterBadPoint(false);
 
@@ -326,7 +271,62 @@ namespace Program.Tests
         public void Icnd1088_short_cbb_blocks_are_left_as_they_are()
         {
             SharedCard();
-            var chip = (ICommonCbbInterface)CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND1088", FreVerionEnum.Ver_V2_0);
+            byte[] cbb = new byte[1023];
+            chip.IReplacecbbAddress(cbb, false);
+            Assert.All(cbb, b => Assert.Equal(0, b));
+        }
+    
+        // ---- 062 SM16380SK, 043 ICND3065S_ND ----
+
+        [Fact]
+        public void Sm16380sk_plugin_is_found_by_its_version_and_its_blocks_reach_the_controller()
+        {
+            ReceiverCard card = SharedCard();
+            card.ConstData.ChipRegisterGroups[20].Red = 0x1234;
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("SM16380SK", FreVerionEnum.Ver_V2_1);
+
+            chip.SetRegisterBadPoint(false);
+
+            // The power-on registers: group 0, power-on value 0x163F, group 24 with bit 7, the card's group 20.
+            Assert.Equal(0x163Fu, card.ConstData.ChipRegisterLatPower[1].Red);
+            Assert.Equal(0x1234u, card.ConstData.ChipRegisterLatPower[3].Red);
+            Assert.NotNull(card.ConstData.LatRamBadPoint);
+            byte[] held = SendAndHeld(card.Scanboard02Info.SendDataDisplay);
+            Assert.Equal(1024, held.Length);
+            // Short-circuit detect (G, B) at 0x08/0x10 and memory reset at 0x28.
+            Assert.Equal(new byte[] { 0xAA, 0, 0xAA, 0, 0xAA, 0 }, held.Skip(0x08).Take(6).ToArray());
+            Assert.Equal(new byte[] { 0xAA, 1, 0xAA, 1, 0xAA, 1 }, held.Skip(0x10).Take(6).ToArray());
+            Assert.Equal(new byte[] { 0x55, 0, 0x55, 0, 0x55, 0 }, held.Skip(0x28).Take(6).ToArray());
+        }
+
+        [Fact]
+        public void Icnd3065s_plugin_is_found_by_its_version_and_its_blocks_reach_the_controller()
+        {
+            Assert.True(ChipFactoryHelper.IsChipExists("ICND3065S_ND", 0, false));
+            ReceiverCard card = SharedCard();
+            card.ConstData.CapabilityParam.ShiftUnitCount = 300;
+            // The chip's bad-point rows read register groups up to 67.
+            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 68).Select(i => new RegValueGroup()).ToArray();
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("ICND3065S_ND", FreVerionEnum.Ver_V2_1);
+
+            chip.SetRegisterBadPoint(false);
+
+            // The bad-point registers: 26 groups, with the fixed telemetry rows 170/426/85/341.
+            Assert.Equal(26, card.ConstData.ChipRegisterBadPoint.Length);
+            Assert.Equal(new short[] { 426, 426, 426, 0 }, card.Scanboard02Info.SecondConfigRegister);
+            // Bad-point block: mode 0x1A at 56 and 123, blank time 100 over DCLK unit 8 rounded up = 13 at 64.
+            byte[] bad = card.Scanboard02Info.SendDataBadPoint;
+            Assert.Equal(new byte[] { 0x1A, 0x1A, 13, 1 }, new[] { bad[56], bad[123], bad[64], bad[134] });
+            Assert.Equal(0x5B, card.Scanboard02Info.SendDataPowerOn[56]);
+
+            byte[] held = SendAndHeld(card.Scanboard02Info.SendDataDisplay);
+            // Display block: mode 91 at 56 and 123, shift units 300 (0x012C) at 62 and 76, 64 at 64, 7 at 140.
+            Assert.Equal(new byte[] { 91, 0, 0, 0, 0, 0, 0x2C, 1, 64 }, held.Skip(56).Take(9).ToArray());
+            Assert.Equal(new byte[] { 0x2C, 1 }, held.Skip(76).Take(2).ToArray());
+            Assert.Equal(new byte[] { 91, 7 }, new[] { held[123], held[140] });
+
+            // A block shorter than 1024 bytes is left as it is.
             byte[] cbb = new byte[1023];
             chip.IReplacecbbAddress(cbb, false);
             Assert.All(cbb, b => Assert.Equal(0, b));

@@ -20,31 +20,7 @@ namespace Program.Tests
         private static readonly System.Collections.Generic.Dictionary<string, Assembly> Loaded = new System.Collections.Generic.Dictionary<string, Assembly>();
 
         /// <summary>The chip's plug-in assembly, loaded once (as the factory keeps what it loaded).</summary>
-        private static Assembly LoadPlugin(string chip)
-        {
-            lock (Loaded)
-            {
-                if (!Loaded.TryGetValue(chip, out Assembly assembly))
-                {
-                    assembly = LoadPluginFromFolder(chip);
-                    Loaded[chip] = assembly;
-                }
-                return assembly;
-            }
-        }
-
-        private static Assembly LoadPluginFromFolder(string chip)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", chip + "_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
+        private static Assembly LoadPlugin(string chip) => ChipPlugin.LoadOnce(Loaded, chip);
 
         private static IUpdateCapability Caculator(string chip, string typeName)
         {
@@ -56,18 +32,7 @@ namespace Program.Tests
         /// A card as the reading code makes one: 16 scans, 8-cycle DCLK units, 320 shift units,
         /// blank preset 4 µs, blank time 32 (4 DCLK units), and <paramref name="groups"/> register groups.
         /// </summary>
-        private static ReceiverCard Card(int groups = 32)
-        {
-            ReceiverCard card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, groups).Select(i => new RegValueGroup()).ToArray();
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.GclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
-            return card;
-        }
+        private static ReceiverCard Card(int groups = 32) => ChipPlugin.Card(groups, 8);
 
         // ---- 062 SM16380SK ----
 

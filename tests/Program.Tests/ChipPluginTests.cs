@@ -25,32 +25,10 @@ namespace Program.Tests
     /// </summary>
     public class ChipPluginTests
     {
-        private static Assembly LoadCfd325s()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string folder = Path.Combine(dir, "out", "Resource", "ChipLib", "CFD325S_Dic");
-            // The folder holds the chip's dll alone: the factory takes its first .dll.
-            string dll = Directory.GetFiles(folder, "*.dll").Single();
-            return Assembly.Load(File.ReadAllBytes(dll));
-        }
+        private static Assembly LoadCfd325s() => ChipPlugin.Load("CFD325S");
 
         /// <summary>A card as the reading code makes one: new, then its modules, register groups and timing filled.</summary>
-        private static ReceiverCard Card()
-        {
-            ReceiverCard card = new ReceiverCard();
-            card.ConstData.CabinetConstructionInfo.ModuleInfos = new[] { new ModuleInfo { ScanType = (ModuleScanType)16 } };
-            card.ConstData.ChipRegisterGroups = Enumerable.Range(0, 4).Select(i => new RegValueGroup()).ToArray();
-            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.GclkUnitCycle = 8;
-            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
-            card.ConstData.CapabilityParam.BlankOptPreSet = 4;
-            card.ConstData.DecodeParamCBB.BlankTime = 32;
-            return card;
-        }
+        private static ReceiverCard Card() => ChipPlugin.Card(4, 8);
 
         private static IUpdateCapability Caculator(Assembly plugin)
         {

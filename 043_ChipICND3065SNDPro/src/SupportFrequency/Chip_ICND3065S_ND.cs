@@ -18,11 +18,7 @@ using Nova.DMLayer.Object.ModuleFlash;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SILayer.HardwareWrapper;
 using Common.Params;
-using Nova.SampleFrameWork.UI.Wpf.Control;
 using System.Windows.Controls;
-using Common.Public.Interfaces;
-using Chip_ICND3065S_ND_Pro.Common.Extend;
-using ChipCommon.Common.Extends;
 using Common.Controls;
 using Nova.SampleFrameWork.Common;
 
@@ -33,6 +29,13 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency
     public class Chip_ICND3065S_ND : ChipAbstract2<Chip_ICND3065S_ND_Capability>, ICommunication2, IConvertChipReadDataFromScanBoard, ICommonCbbInterface
     {
         private ReceiverCard _receiverCard;
+
+        public Chip_ICND3065S_ND() : base()
+        {
+            // Mended: the card was never assigned, so every chip step failed on it. Taken once from
+            // the shared instance, as 025 and 030 do.
+            _receiverCard = CommonConstValue.Instance.ReceiverCardInstance;
+        }
 
         public override float VsFreqVersion
         {
