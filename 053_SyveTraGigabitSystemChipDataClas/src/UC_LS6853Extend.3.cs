@@ -128,7 +128,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 PackageRequestWriteFile requestWriteGammaFile = TGProtocolParser.SetRedGammaTable(SelectedPortName,
                      SystemAddress.SENDER_BROADCAST_ADDRESS, SystemAddress.PORT_BROADCAST_ADDRESS,
                      SystemAddress.SCANBOARD_BROADCAST_ADDRESS, CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT,
-                     this._completedTag, false, ConstValue.TEMP_GAMMA_FILE, 0, null, this.OnWriteCompleteRequest);
+                     _completedTag, false, ConstValue.TEMP_GAMMA_FILE, 0, null, this.OnWriteCompleteRequest);
                 // This is the only request carrying _completedTag and a completion handler. The
                 // success or failure message and the closing of the progress form depend on this
                 // one write alone. The data requests above and the green and blue files below

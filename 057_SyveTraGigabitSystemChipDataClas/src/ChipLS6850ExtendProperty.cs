@@ -1133,6 +1133,16 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             RefreshMaxRefreshRateListKeepCurrent();
         }
 
+        /// <summary>Encoder position the library takes; 0 when bridged by software.</summary>
+        public int EncoderPosition { get; set; }
+
+        /// <summary>Puts the chip's sub-field, GCLK and gamma figures into the card's property.</summary>
+        public void RefreshScanBoardProperty(ref ScanBoardProperty scanProperty)
+        {
+            SyncScanBoardSubFieldParams(scanProperty);
+            SetGammaMaxAndGrayDepth(scanProperty);
+        }
+
         public void SyncScanBoardSubFieldParams(ScanBoardProperty scanProperty)
         {
             if (scanProperty == null)

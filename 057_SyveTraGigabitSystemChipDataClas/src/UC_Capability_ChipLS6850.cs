@@ -19,6 +19,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
     {
         private ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
+        /// <summary>Guards the chip property while the extend panel changes it from a worker.</summary>
+        public static readonly object lockPropey = new object();
+
         private bool _isIntialUI = false;
         private bool _isChange = false;
         /// <summary>
@@ -740,7 +743,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
         private void UpdateDclkFrequencyValidation(double dclk)
         {
-            SetParametesValid(UC_Capability_Base.SBCapNameType.ShiftClock, comboBox_ShiftClock, dclk >= MinDclkFrequency6850);
+            SetParametesValid(SBCapNameType.ShiftClock, comboBox_ShiftClock, dclk >= MinDclkFrequency6850);
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using Nova.Equipment.Protocol.TGProtocol;
 using SyveTra.GigabitSystem;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.GigabitSystem.UI.NewChip;
-using SyveTra.GigabitSystem.CommonUI;
 using SyveTra.GigabitSystem.ProtocolEnum;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.Files;
@@ -300,7 +299,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
             // Data longer than Scanner_DmThirdOccupancy is cut to that length and the rest is
             // dropped. Shorter data goes out at its own length.
-            int occupancy = TGProtocol.AddressMapping.Scanner_DmThirdOccupancy;
+            int occupancy = AddressMapping.Scanner_DmThirdOccupancy;
             byte[] data = dmSecondData;
             if (dmSecondData.Length > occupancy)
             {
@@ -310,8 +309,8 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
             // The 32-bit register address is split into two 16-bit halves, e.g. 0x00123456 gives
             // high 0x0012 and low 0x3456.
-            ushort offsetHigh = (ushort)(TGProtocol.AddressMapping.Scanner_DmThirdAAddr >> 16);
-            ushort offsetLow = (ushort)(TGProtocol.AddressMapping.Scanner_DmThirdAAddr);
+            ushort offsetHigh = (ushort)(AddressMapping.Scanner_DMThirdAddr >> 16);
+            ushort offsetLow = (ushort)(AddressMapping.Scanner_DMThirdAddr & 0xFFFF);
             return new PackageRequestWriteData(
                 SelectedPortName,
                 254,

@@ -655,7 +655,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             int delta = GetExtendTabShiftDelta();
             // Moves the left column down by delta to free the top rows. Controls at X >= 320
             // (right column) and at Y < 8 (top edge) stay where they are.
-            foreach (Control c in tabPage_Extend.Controls)
+            foreach (System.Windows.Forms.Control c in tabPage_Extend.Controls)
             {
                 if (c.Location.X >= 320)
                     continue;
@@ -705,7 +705,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
             // Every control at or below the threshold moves down 31 pixels. The group box grows by
             // the same 31, so its lowest controls stay visible and the new row at Y 294 has room.
-            foreach (Control c in groupBox_AnotherConfig.Controls)
+            foreach (System.Windows.Forms.Control c in groupBox_AnotherConfig.Controls)
             {
                 if (c.Location.Y >= AnotherConfigShiftThresholdY)
                     c.Location = new System.Drawing.Point(c.Location.X, c.Location.Y + 31);

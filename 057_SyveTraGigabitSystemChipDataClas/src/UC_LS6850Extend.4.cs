@@ -1,17 +1,11 @@
-using Nova.Adapters.Localization;
 using System;
 using System.Windows.Forms;
-using SyveTra.GigabitSystem.UI.Common;
 using SyveTra.GigabitSystem.ProtocolEnum;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI.NewChip;
-using SyveTra.GigabitSystem.Service;
 using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.HardwareFiles;
 using Nova.Control;
-using SyveTra.GigabitSystem.ProtocolEnum.Enum;
 using SyveTra.GigabitSystem.DataClass;
-using EntryType = SyveTra.GigabitSystem.ProtocolEnum.EntryType;
 
 namespace SyveTra.GigabitSystem.ChipDataClass
 {

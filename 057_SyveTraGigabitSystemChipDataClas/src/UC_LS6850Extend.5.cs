@@ -4,18 +4,12 @@ using System.Windows.Forms;
 
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.HWConfigAccessor;
-using SyveTra.GigabitSystem.AddressHandle;
 using Nova.Message.Common;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.IO.Port;
 using SyveTra.GigabitSystem.ProtocolEnum;
 using SyveTra.GigabitSystem.DataClass;
-using SyveTra.LEDDataClass.UI;
-using SyveTra.GigabitSystem.CabinetProperty;
 using SyveTra.GigabitSystem.UI.NewChip;
-using SyveTra.GigabitSystem.RegisterConfig;
-using SyveTra.GigabitSystem.UI.Common;
-using SyveTra.GigabitSystem.CommonClass;
 
 namespace SyveTra.GigabitSystem.ChipDataClass
 {

@@ -29,6 +29,11 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>OE table file of the smart setting (as Common.Params.ConstPathValue.TEMP_OE_FILE).</summary>
         public static string TEMP_OE_FILE => TEMP_FOLDER + "TempOEFile.tmp";
+
+        /// <summary>Red, green and blue gamma table files the LS panels send (as ConstPathValue's).</summary>
+        public static string TEMP_GAMMA_FILE => TEMP_FOLDER + "TempGamma.tmp";
+        public static string TEMP_GREEN_GAMMA_FILE => TEMP_FOLDER + "TempGreenGamma.tmp";
+        public static string TEMP_BLUE_GAMMA_FILE => TEMP_FOLDER + "TempBlueGamma.tmp";
         public static readonly string MYDOCUMENT_PATH =
             Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).TrimEnd('\\', '/') + "\\SyveTra\\";
         /// <summary>User-defined command files of the user-command menu.</summary>

@@ -430,6 +430,10 @@ namespace SyveTra.GigabitSystem.Common
             des.DrivedDclkMode = DrivedDclkMode;
             des.DrivedDclkModeContinuation = DrivedDclkModeContinuation;
             des.Enable18BitModel = Enable18BitModel;
+            des.Enable22BitModel = Enable22BitModel;
+            des.isSupportMulticolorGamma = isSupportMulticolorGamma;
+            des.AshValue = AshValue;
+            des.StepValue = StepValue;
             des.GclkFreqP = GclkFreqP;
             des.GclkFreqM = GclkFreqM;
             des.GclkFreqN = GclkFreqN;
@@ -470,6 +474,16 @@ namespace SyveTra.GigabitSystem.Common
     
         /// <summary>Whether the card shows 18-bit colour (two more gray bits).</summary>
         public bool Enable18BitModel { get; set; }
+
+        public bool Enable22BitModel { get; set; }
+
+        /// <summary>Whether the card takes separate green and blue gamma tables.</summary>
+        public bool isSupportMulticolorGamma { get; set; }
+
+        /// <summary>Gamma table start (the LS chips' gamma start value) and step.</summary>
+        public int AshValue { get; set; }
+
+        public int StepValue { get; set; }
     
         /// <summary>Gray-clock divider P, M, N of a PWM chip (gray clock = P / (M * N) of the base clock).</summary>
         public byte GclkFreqP { get; set; }

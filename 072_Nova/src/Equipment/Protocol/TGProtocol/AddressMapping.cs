@@ -53,6 +53,9 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         public const uint Scanner_DMThirdAddr = 0x37000800;
 
+        /// <summary>Room of the third table: up to the next one.</summary>
+        public const int Scanner_DmThirdOccupancy = (int)(Scanner_DMWSPAddr - Scanner_DMThirdAddr);
+
         public const uint Scanner_DMWSPAddr = 0x37000C00;
 
         /// <summary>Receiving card: red, green and blue gamma tables.</summary>

@@ -179,10 +179,11 @@ namespace Nova.Equipment.Protocol.TGProtocol
         }
 
         public static PackageRequestWriteData SetSubField(string portName, byte senderIndex, byte portIndex, ushort scanBoardIndex,
-            int timeout, string tag, bool isVerify, int subFields, int subFieldPart, EventHandler beforeSendHandler, CompletePackageRequestEventHandler completeHandler)
+            int timeout, string tag, bool isVerify, int subFields, byte[] subFieldPart, EventHandler beforeSendHandler, CompletePackageRequestEventHandler completeHandler)
         {
+            // One part byte in the register: the card's first (the LS panels give every part the same bits).
             return Scanner(portName, senderIndex, portIndex, scanBoardIndex, AddressMapping.SubFieldAddr, timeout, tag, isVerify,
-                new[] { ToByte(subFields, "subFields"), ToByte(subFieldPart, "subFieldPart") }, beforeSendHandler, completeHandler);
+                new[] { ToByte(subFields, "subFields"), subFieldPart[0] }, beforeSendHandler, completeHandler);
         }
 
         public static PackageRequestWriteData SetRefNumPerVs(string portName, byte senderIndex, byte portIndex, ushort scanBoardIndex,

@@ -85,6 +85,41 @@ namespace SyveTra.GigabitSystem.UI.NewChip
             }
         }
 
+        private Form_ProcessingEx _processForm;
+
+        /// <summary>Shows the modal progress box over the panel's form until CloseProcessForm.</summary>
+        protected void ShowProcessForm(string msg, bool isShowCancelButton)
+        {
+            if (InvokeRequired)
+            {
+                Invoke((Action)(() => ShowProcessForm(msg, isShowCancelButton)));
+                return;
+            }
+            if (_processForm == null || _processForm.IsDisposed)
+            {
+                _processForm = new Form_ProcessingEx();
+            }
+            _processForm.StartPosition = FormStartPosition.CenterParent;
+            _processForm.IsShowCancelButton = isShowCancelButton;
+            _processForm.ProcessText = msg;
+            _processForm.ShowDialog(FindForm());
+        }
+
+        /// <summary>Closes the progress box.</summary>
+        protected void CloseProcessForm()
+        {
+            if (InvokeRequired)
+            {
+                Invoke((Action)CloseProcessForm);
+                return;
+            }
+            if (_processForm != null && !_processForm.IsDisposed)
+            {
+                _processForm.Close();
+                _processForm.Dispose();
+            }
+        }
+
         /// <summary>Tells the result of a write (SendCompleted) and, on a form, shows it.</summary>
         protected virtual void CompleteRequestDealing(object sender, CompletePackageRequestEventArgs e)
         {
