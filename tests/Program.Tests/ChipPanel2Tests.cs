@@ -132,7 +132,7 @@ namespace Program.Tests
         }
 
         /// <summary>Shows the panel for a card with chip, clicks its send and reads the group back from the stand-in.</summary>
-        private static void SendAndRead(Type panelType, ChipBaseExtendPropey chip, string sendHandler, uint address, Func<ChipBaseExtendPropey, byte[]> group)
+        internal static void SendAndRead(Type panelType, ChipBaseExtendPropey chip, string sendHandler, uint address, Func<ChipBaseExtendPropey, byte[]> group)
         {
             ChipPanelTests.WithService(proxy =>
             {
@@ -157,7 +157,8 @@ namespace Program.Tests
                     form.Controls.Add(panel);
                     form.Show();
                     Application.DoEvents();
-                    panelType.GetMethod(sendHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { panel, EventArgs.Empty });
+                    MethodInfo send = panelType.GetMethod(sendHandler, BindingFlags.NonPublic | BindingFlags.Instance);
+                    send.Invoke(panel, send.GetParameters().Length == 0 ? null : new object[] { panel, EventArgs.Empty });
                     byte[] expected = group(panel.ScanBdProp.ChipPropey);
                     Assert.Contains(expected, b => b != 0);
                     // The panels tell each result on the UI thread (Invoke): read from another

@@ -1,0 +1,56 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using SyveTra.GigabitSystem.ChipDataClass;
+using SyveTra.GigabitSystem.Common;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The LS6850 (057) and LS6853 (053) panels: the capability panels (the native library is not here,
+    /// so no card's parameters are read into them), the LS6850 extend panel's send reaching the stand-in.
+    /// </summary>
+    [Collection("Device service")]
+    public class ChipPanelLSTests
+    {
+        [Theory]
+        [InlineData(typeof(UC_Capability_ChipLS6850), DecodeType.DecType_2738m1, DecodeType.DecType_2738)]
+        [InlineData(typeof(UC_Capability_ChipLS6853), DecodeType.DecodeType_MBI5026, DecodeType.DecodeType_MBI5053)]
+        public void LSCapabilityPanelTakesTheSdkLimitsAndShowsTheModesOfTheDecodeType(Type panelType, DecodeType threeModes, DecodeType oneMode)
+        {
+            using (Form form = new Form())
+            using (UserControl panel = (UserControl)Activator.CreateInstance(panelType))
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                Application.DoEvents();
+                // Row shadow limits of the SDK's table (9~65535).
+                NumericUpDown lineShadow = (NumericUpDown)Field(panel, "numericUpDown_LineShadow");
+                Assert.Equal(9m, lineShadow.Minimum);
+                Assert.Equal(65535m, lineShadow.Maximum);
+                // Three row-eliminate modes for some decoders, one for their siblings.
+                MethodInfo byDecodeType = panelType.GetMethod("UpdateUIShowByDecodeType");
+                ComboBox modeTwo = (ComboBox)Field(panel, "comboBox_RowEliminateModeTwo");
+                byDecodeType.Invoke(panel, new object[] { threeModes });
+                Assert.True(modeTwo.Visible);
+                byDecodeType.Invoke(panel, new object[] { oneMode });
+                Assert.False(modeTwo.Visible);
+            }
+        }
+
+        [Fact]
+        public void LS6850ExtendPanelSendWritesTheGclkToTheCards()
+        {
+            // The send after the library's recalculation (the library is not here): GCLK phase, then high, at 0x01000020.
+            ChipLS6850ExtendProperty chip = new ChipLS6850ExtendProperty { PositiveScan = 7, NegetiveScan = 3 };
+            ChipPanel2Tests.SendAndRead(typeof(UC_LS6850Extend), chip, "SendData", 0x01000020,
+                sent => new[] { (byte)((ChipLS6850ExtendProperty)sent).PositiveScan, (byte)((ChipLS6850ExtendProperty)sent).NegetiveScan });
+        }
+
+        private static object Field(object panel, string name)
+        {
+            return panel.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(panel);
+        }
+    }
+}
