@@ -9,7 +9,7 @@ namespace ChipCommon.Native
     /// catch and log. Every function returns the SDK's status code (int); out values come back
     /// through the pointer arguments.
     /// </summary>
-    public static unsafe class ConfigDll6619Sdk
+    public unsafe class ConfigDll6619Sdk
     {
         /// <summary>File name of the native SDK, looked up beside the program.</summary>
         public const string DllName = "ConfigDll6619Sdk.dll";

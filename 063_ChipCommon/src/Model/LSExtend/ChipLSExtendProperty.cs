@@ -426,7 +426,7 @@ namespace ChipCommon.Model.LSExtend
         /// named after the chip. Each table starts at the sum of the lengths before it. Lengths
         /// 4096, 1024, 1024, 1024 give offsets 0, 4096, 5120 and 6144.
         /// </summary>
-        public void SetPMDMData()
+        public virtual void SetPMDMData()
         {
             Int32[] bufOffset = new Int32[4];
             Int32 len = 0;
