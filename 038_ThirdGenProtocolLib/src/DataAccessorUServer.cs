@@ -1,134 +1,30 @@
-using DeviceLogHelper;
-using ProtocalLibComomon;
 using SI.ControllerMode.Equipment;
 using SI.ControllerMode.XxController;
 using SI.ControllerNetworkLayer;
 using Singleton;
-using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace ThirdGenProtocolLib
 {
     /// <summary>
-    /// Sends and reads PackageRequestV3 packages through U-Server (the local device service that fronts the controllers), card by card; any other package
-    /// gets ProtocolUnSupported. isPublicDevice picks the current selection, otherwise the
-    /// caller's equipment.
+    /// Sends and reads PackageRequestV3 packages through U-Server (the local device service that
+    /// fronts the controllers), card by card.
     /// </summary>
-    public class DataAccessorUServer : AbstractService<DataAccessorUServer>
+    public class DataAccessorUServer : DataAccessorServerBase<DataAccessorUServer>
     {
-        public PackageResult SendData(IPackage iPackage, bool isPublicDevice = true, List<AbstractEquipment> listEquipment = null, bool isBroadcast = false, int clientTimeout = 30000, bool isSingleCardBoardCast = false, bool isPolling = true)
+        protected override bool WriteCard(AbstractEquipment equipment, PackageRequestV3 package, int subCardId, bool isBroadcast, int clientTimeout)
         {
-            PackageRequestV3 package = iPackage as PackageRequestV3;
-            if (package == null)
-            {
-                return PackageResult.ProtocolUnSupported;
-            }
-            List<AbstractEquipment> equipments = Targets(isPublicDevice, listEquipment);
-            if (equipments.Count == 0)
-            {
-                DeviceLog.LogResult(PackageResult.ParameterError);
-                return PackageResult.ParameterError;
-            }
-            // A broadcast goes once, through the first equipment, to every card (sub-card 255
-            // unless only the single card board is meant).
-            if (isBroadcast)
-            {
-                equipments = equipments.Take(1).ToList();
-            }
-            PackageResult result = PackageResult.Success;
-            foreach (AbstractEquipment equipment in equipments)
-            {
-                int subCardId = isBroadcast && !isSingleCardBoardCast ? 255 : SubCardIdOf(package, equipment);
-                if (!NormalSingleton<UServerService>.Instance.WriteData(equipment.IpAddress, new SelfTestWriteUServer((int)equipment.OutputId, (int)equipment.Index, (int)package.ScanboardAddr, subCardId, package.DataThree), clientTimeout))
-                {
-                    result = PackageResult.CommunicationError;
-                    break;
-                }
-            }
-            DeviceLog.LogResult(result);
-            return result;
+            return NormalSingleton<UServerService>.Instance.WriteData(equipment.IpAddress, new SelfTestWriteUServer((int)equipment.OutputId, (int)equipment.Index, (int)package.ScanboardAddr, subCardId, package.DataThree), clientTimeout);
         }
 
-        /// <summary>
-        /// The bin package goes in one call, addressed to the first equipment, for the ids of all
-        /// of them; its data travels as Base64.
-        /// </summary>
-        public PackageResult SendBinData(IPackage iPackage, bool isPublicDevice = true, List<AbstractEquipment> listEquipment = null, bool isBroadcast = false, bool isPolling = true)
+        protected override bool PutBin(string ip, List<ulong> idList, string bin)
         {
-            PackageRequestV3 package = iPackage as PackageRequestV3;
-            if (package == null || package.DataThree == null || package.DataThree.Length == 0)
-            {
-                return PackageResult.ProtocolUnSupported;
-            }
-            List<AbstractEquipment> equipments = Targets(isPublicDevice, listEquipment);
-            if (equipments.Count == 0)
-            {
-                DeviceLog.LogResult(PackageResult.ParameterError);
-                return PackageResult.ParameterError;
-            }
-            List<ulong> idList = equipments.Select(c => c.Id).ToList();
-            bool sent = NormalSingleton<UServerService>.Instance.MxPutBinAsyncUServer(equipments[0].IpAddress, idList, Convert.ToBase64String(package.DataThree), true);
-            DeviceLog.LogResult(sent);
-            return sent ? PackageResult.Success : PackageResult.CommunicationError;
+            return NormalSingleton<UServerService>.Instance.MxPutBinAsyncUServer(ip, idList, bin, true);
         }
 
-        /// <summary>
-        /// Reads Length bytes at ScanboardAddr of one equipment; the answer is Base64 text.
-        /// </summary>
-        public PackageReadResult ReadData(IPackage iPackage, bool isPublicDevice = true, AbstractEquipment Equipment = null, int clientTimeout = 30000)
+        protected override string ReadCard(AbstractEquipment equipment, PackageRequestV3 package, int subCardId)
         {
-            var readResult = new PackageReadResult();
-            PackageRequestV3 package = iPackage as PackageRequestV3;
-            if (package == null || package.Length == 0)
-            {
-                readResult.State = PackageResult.ProtocolUnSupported;
-                return readResult;
-            }
-            AbstractEquipment equipment = isPublicDevice ? SelectedEquipmentManager.Instance.SelectedEquipmentList?.FirstOrDefault() : Equipment;
-            if (equipment == null)
-            {
-                readResult.State = PackageResult.ParameterError;
-                DeviceLog.LogResult(readResult);
-                return readResult;
-            }
-            string text = NormalSingleton<UServerService>.Instance.GetData(equipment.IpAddress, new SelfTestReadUServer((int)equipment.OutputId, (int)equipment.Index, (int)package.ScanboardAddr, SubCardIdOf(package, equipment), package.Length));
-            if (string.IsNullOrEmpty(text))
-            {
-                readResult.State = PackageResult.CommunicationError;
-            }
-            else
-            {
-                try
-                {
-                    readResult.Data = Convert.FromBase64String(text);
-                    readResult.State = PackageResult.Success;
-                }
-                catch (FormatException)
-                {
-                    readResult.State = PackageResult.CommonDataError;
-                }
-            }
-            DeviceLog.LogResult(readResult);
-            return readResult;
-        }
-
-        private static List<AbstractEquipment> Targets(bool isPublicDevice, List<AbstractEquipment> listEquipment)
-        {
-            List<AbstractEquipment> list = isPublicDevice ? SelectedEquipmentManager.Instance.SelectedEquipmentList : listEquipment;
-            return list == null ? new List<AbstractEquipment>() : list.Where(c => c != null).ToList();
-        }
-
-        /// <summary>
-        /// A card package names its sub-card; otherwise it is the cabinet's output card.
-        /// </summary>
-        private static int SubCardIdOf(PackageRequestV3 package, AbstractEquipment equipment)
-        {
-            if (package is PackageRequestCardV3 card)
-            {
-                return card.SubCardID;
-            }
-            return (equipment as MxControllerEquipment)?.CabinetInfo?.OutputCardID ?? 0;
+            return NormalSingleton<UServerService>.Instance.GetData(equipment.IpAddress, new SelfTestReadUServer((int)equipment.OutputId, (int)equipment.Index, (int)package.ScanboardAddr, subCardId, package.Length));
         }
     }
 }
