@@ -14,18 +14,20 @@ namespace SyveTra.GigabitSystem.UI
     /// Program loading (service page): sends a program file chosen by the user to a card (port,
     /// card, hex address) through the device service and logs the outcome.
     /// </summary>
-    public class Frm_LoadProgram : Form
+    public class Frm_LoadProgram : DeviceLogForm
     {
         public Frm_LoadProgram()
+            : this("Load program", string.Empty)
         {
-            Text = "Load program";
-            Size = new Size(720, 420);
-            _textLog = new TextBox { Name = "textBox_log", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
-            Controls.Add(_textLog);
+        }
 
+        /// <summary>The window with its title and the program file first shown.</summary>
+        protected Frm_LoadProgram(string text, string programFile)
+            : base(text, 720, 420)
+        {
             FlowLayoutPanel top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             _comboPort = new ComboBox { Name = "comboBox_port", DropDownStyle = ComboBoxStyle.DropDownList, Width = 110 };
-            _textFile = new TextBox { Name = "textBox_file", Width = 220 };
+            _textFile = new TextBox { Name = "textBox_file", Width = 220, Text = programFile ?? string.Empty };
             Button buttonBrowse = new Button { Name = "button_browse", Text = "...", Width = 30 };
             _textAddress = new TextBox { Name = "textBox_address", Text = "00000000", Width = 80 };
             _numericCard = new NumericUpDown { Name = "numericUpDown_card", Maximum = 65535, Width = 70 };
@@ -51,7 +53,6 @@ namespace SyveTra.GigabitSystem.UI
         private readonly TextBox _textFile;
         private readonly TextBox _textAddress;
         private readonly NumericUpDown _numericCard;
-        private readonly TextBox _textLog;
 
         public ILCTServerBaseProxy LCTServerProxy { get; set; }
 
@@ -86,36 +87,26 @@ namespace SyveTra.GigabitSystem.UI
                 AddLog("Choose a connected port, an existing file and a hex address");
                 return;
             }
-
+            OnUpdateProgram(port, true);
             PackageRequestWriteFile request = new PackageRequestWriteFile(port, 0xFE, 0, 0, 0, (ushort)_numericCard.Value,
                 (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, UpdateTimeout, "UpdateProgram", true, _textFile.Text, null,
                 (s, e) =>
                 {
                     bool ok = e.Request.PackResult == PackageResults.PackWithoutErr && e.Request.CommResult == CommResults.CommunicationOK && e.Request.AckCode == 0;
                     AddLog(port + ": " + (ok ? "updated" : "update failed"));
-
+                    OnUpdateProgram(port, false);
                 });
             AddLog(port + ": sending " + System.IO.Path.GetFileName(_textFile.Text));
             if (!LCTServerProxy.SendRequestWriteFile(request))
             {
                 AddLog(port + ": the device service did not take the request");
-
+                OnUpdateProgram(port, false);
             }
         }
 
-        /// <summary>Adds one time-stamped line to the log; may be called from any thread.</summary>
-        private void AddLog(string line)
+        /// <summary>The update of a port begins (true) or ends (false); nothing is told here.</summary>
+        protected virtual void OnUpdateProgram(string port, bool begins)
         {
-            if (IsDisposed)
-            {
-                return;
-            }
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action<string>(AddLog), line);
-                return;
-            }
-            _textLog.AppendText(DateTime.Now.ToString("HH:mm:ss.fff") + "  " + line + Environment.NewLine);
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
@@ -131,7 +122,7 @@ namespace SyveTra.GigabitSystem.UI
             }
         }
 
-        private void OnLoadJob()
+        protected virtual void OnLoadJob()
         {
             FillPorts();
         }

@@ -20,23 +20,19 @@ namespace SyveTra.GigabitSystem.UI
     /// 0); "#" starts a comment. Addresses are hex. The commands go to the port handed over, or to
     /// every connected port when it is empty.
     /// </summary>
-    public class SelfTest : Form
+    public class SelfTest : DeviceLogForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly string _selectedPortName;
         private readonly bool _isDemoMode;
 
         public SelfTest(ILCTServerBaseProxy proxy, string selectedPortName, bool isDemoMode)
+            : base("Self test", 720, 460)
         {
             _proxy = proxy;
             _selectedPortName = selectedPortName;
             _isDemoMode = isDemoMode;
-            Text = "Self test";
-            Size = new Size(720, 460);
             ServerProxy = proxy;
-
-            _textLog = new TextBox { Name = "textBox_log", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
-            Controls.Add(_textLog);
 
             Button buttonRun = new Button { Name = "button_run", Text = "Run command file...", Dock = DockStyle.Bottom, Height = 30 };
             buttonRun.Click += (s, e) =>
@@ -51,9 +47,6 @@ namespace SyveTra.GigabitSystem.UI
             };
             Controls.Add(buttonRun);
         }
-
-        private const int RequestTimeout = 3000;
-        private readonly TextBox _textLog;
 
         /// <summary>The screens of every port (shown in the log header).</summary>
         public Dictionary<string, List<ILEDDisplayInfo>> AllLedDisplayDic { get; set; }
@@ -117,12 +110,12 @@ namespace SyveTra.GigabitSystem.UI
                         if (command == "W")
                         {
                             byte[] data = ParseHexBytes(string.Join(" ", parts, next + 1, parts.Length - next - 1));
-                            AddLog(string.Format("{0} W @{1} 0x{2:X8} {3}: {4}", port, card, address, ToHex(data), WriteRegister(port, card, address, data) ? "OK" : "failed"));
+                            AddLog(string.Format("{0} W @{1} 0x{2:X8} {3}: {4}", port, card, address, ToHex(data), WriteRegister(ServerProxy, port, card, address, data) ? "OK" : "failed"));
                         }
                         else if (command == "R")
                         {
                             int length = int.Parse(parts[next + 1]);
-                            AddLog(string.Format("{0} R @{1} 0x{2:X8} {3}: {4}", port, card, address, length, ToHex(ReadRegister(port, card, address, length))));
+                            AddLog(string.Format("{0} R @{1} 0x{2:X8} {3}: {4}", port, card, address, length, ToHex(ReadRegister(ServerProxy, port, card, address, length))));
                         }
                         else
                         {
@@ -137,83 +130,6 @@ namespace SyveTra.GigabitSystem.UI
                 }
             }
             AddLog("Done");
-        }
-
-        /// <summary>Adds one time-stamped line to the log; may be called from any thread.</summary>
-        private void AddLog(string line)
-        {
-            if (IsDisposed)
-            {
-                return;
-            }
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action<string>(AddLog), line);
-                return;
-            }
-            _textLog.AppendText(DateTime.Now.ToString("HH:mm:ss.fff") + "  " + line + Environment.NewLine);
-        }
-
-        /// <summary>Reads length bytes at a receiving-card address through the device service; waits for the reply.</summary>
-        private byte[] ReadRegister(string portName, ushort cardIndex, uint address, int length)
-        {
-            byte[] result = null;
-            using (AutoResetEvent done = new AutoResetEvent(false))
-            {
-                PackageRequestReadData request = new PackageRequestReadData(portName, 0xFE, 0, 0, 0, cardIndex,
-                    (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, RequestTimeout, "Read", length, null,
-                    (s, e) =>
-                    {
-                        PackageRequestReadData reply = e.Request as PackageRequestReadData;
-                        if (reply != null && reply.PackResult == PackageResults.PackWithoutErr && reply.CommResult == CommResults.CommunicationOK && reply.AckCode == 0)
-                        {
-                            result = reply.Data;
-                        }
-                        done.Set();
-                    });
-                if (ServerProxy == null || !ServerProxy.SendRequestReadData(request) || !done.WaitOne(RequestTimeout * 2))
-                {
-                    return null;
-                }
-            }
-            return result;
-        }
-
-        /// <summary>Writes bytes at a receiving-card address through the device service; waits for the reply.</summary>
-        private bool WriteRegister(string portName, ushort cardIndex, uint address, byte[] data)
-        {
-            bool ok = false;
-            using (AutoResetEvent done = new AutoResetEvent(false))
-            {
-                PackageRequestWriteData request = new PackageRequestWriteData(portName, 0xFE, 0, 0, 0, cardIndex,
-                    (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, RequestTimeout, "Write", false, data, data.Length, null,
-                    (s, e) =>
-                    {
-                        ok = e.Request.PackResult == PackageResults.PackWithoutErr && e.Request.CommResult == CommResults.CommunicationOK && e.Request.AckCode == 0;
-                        done.Set();
-                    });
-                if (ServerProxy == null || !ServerProxy.SendRequestWriteData(request) || !done.WaitOne(RequestTimeout * 2))
-                {
-                    return false;
-                }
-            }
-            return ok;
-        }
-
-        private static string ToHex(byte[] data)
-        {
-            return data == null ? "(no reply)" : BitConverter.ToString(data).Replace("-", " ");
-        }
-
-        private static byte[] ParseHexBytes(string text)
-        {
-            string[] parts = (text ?? string.Empty).Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
-            byte[] data = new byte[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
-            {
-                data[i] = Convert.ToByte(parts[i].Replace("0x", string.Empty).Replace("0X", string.Empty), 16);
-            }
-            return data;
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

@@ -14,18 +14,14 @@ namespace SyveTra.GigabitSystem.UI
     /// entered by the user) through the device service from every connected port and shows it as
     /// hex.
     /// </summary>
-    public class SoftSpaceTest : Form
+    public class SoftSpaceTest : DeviceLogForm
     {
         private readonly ILCTServerBaseProxy _proxy;
 
         public SoftSpaceTest(ILCTServerBaseProxy proxy)
+            : base("Software space test", 720, 460)
         {
             _proxy = proxy;
-            Text = "Software space test";
-            Size = new Size(720, 460);
-            _textLog = new TextBox { Name = "textBox_log", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
-            Controls.Add(_textLog);
-
             FlowLayoutPanel top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             _textAddress = new TextBox { Name = "textBox_address", Text = "00000000", Width = 100 };
             _numericCard = new NumericUpDown { Name = "numericUpDown_card", Maximum = 65535, Width = 80 };
@@ -35,9 +31,7 @@ namespace SyveTra.GigabitSystem.UI
             Controls.Add(top);
         }
 
-        private const int RequestTimeout = 3000;
         private const int SoftSpaceLength = 512;
-        private readonly TextBox _textLog;
         private readonly TextBox _textAddress;
         private readonly NumericUpDown _numericCard;
 
@@ -60,7 +54,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 foreach (string port in ports)
                 {
-                    byte[] data = ReadRegister(port, card, address, SoftSpaceLength);
+                    byte[] data = ReadRegister(_proxy, port, card, address, SoftSpaceLength);
                     AddLog(string.Format("{0} card {1} 0x{2:X8}:", port, card, address));
                     for (int offset = 0; data != null && offset < data.Length; offset += 16)
                     {
@@ -72,46 +66,6 @@ namespace SyveTra.GigabitSystem.UI
                     }
                 }
             });
-        }
-
-        /// <summary>Adds one time-stamped line to the log; may be called from any thread.</summary>
-        private void AddLog(string line)
-        {
-            if (IsDisposed)
-            {
-                return;
-            }
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action<string>(AddLog), line);
-                return;
-            }
-            _textLog.AppendText(DateTime.Now.ToString("HH:mm:ss.fff") + "  " + line + Environment.NewLine);
-        }
-
-        /// <summary>Reads length bytes at a receiving-card address through the device service; waits for the reply.</summary>
-        private byte[] ReadRegister(string portName, ushort cardIndex, uint address, int length)
-        {
-            byte[] result = null;
-            using (AutoResetEvent done = new AutoResetEvent(false))
-            {
-                PackageRequestReadData request = new PackageRequestReadData(portName, 0xFE, 0, 0, 0, cardIndex,
-                    (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, RequestTimeout, "Read", length, null,
-                    (s, e) =>
-                    {
-                        PackageRequestReadData reply = e.Request as PackageRequestReadData;
-                        if (reply != null && reply.PackResult == PackageResults.PackWithoutErr && reply.CommResult == CommResults.CommunicationOK && reply.AckCode == 0)
-                        {
-                            result = reply.Data;
-                        }
-                        done.Set();
-                    });
-                if (_proxy == null || !_proxy.SendRequestReadData(request) || !done.WaitOne(RequestTimeout * 2))
-                {
-                    return null;
-                }
-            }
-            return result;
         }
     }
 }
