@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
+using Nova.GigabitController;
 using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
-using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.Message.Client;
 
@@ -15,25 +13,15 @@ namespace Nova.FuncCard.UI
     /// their function cards); while the custom power thread runs the list is read again every few
     /// seconds so the power state shown stays current.
     /// </summary>
-    public class Frm_FuncCardManagement : Form
+    public class Frm_FuncCardManagement : SenderListForm
     {
         private readonly LCTServerMessageProxy _proxy;
-        private readonly DataGridView _gridSenders;
         private readonly System.Windows.Forms.Timer _timerPower;
 
         public Frm_FuncCardManagement(LCTServerMessageProxy proxy)
+            : base("Function cards", proxy)
         {
             _proxy = proxy;
-            Text = "Function cards";
-            Size = new Size(640, 400);
-            _gridSenders = new DataGridView { Name = "dataGridView_senders", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
-            _gridSenders.Columns.Add("Column_Port", "Port");
-            _gridSenders.Columns.Add("Column_Name", "Sending card");
-            _gridSenders.Columns.Add("Column_Model", "Model");
-            _gridSenders.Columns.Add("Column_SN", "Serial number");
-            _gridSenders.Columns.Add("Column_Cards", "Receiving cards");
-            Controls.Add(_gridSenders);
-
             _timerPower = new System.Windows.Forms.Timer { Interval = 5000 };
             _timerPower.Tick += (s, e) => FillSenderList(_proxy);
             FormClosing += (s, e) =>
@@ -45,7 +33,6 @@ namespace Nova.FuncCard.UI
                     Hide();
                 }
             };
-            Load += (s, e) => OnLoadJob();
         }
 
         public SystemType CurSystemType { get; set; }
@@ -78,44 +65,6 @@ namespace Nova.FuncCard.UI
         public void StopCustomPowerThread()
         {
             _timerPower.Stop();
-        }
-
-        /// <summary>One row per sending card the device service holds.</summary>
-        private void FillSenderList(ILCTServerBaseProxy proxy)
-        {
-            _gridSenders.Rows.Clear();
-            if (proxy == null || proxy.EquipmentTable == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, EquipmentInfo> item in proxy.EquipmentTable)
-            {
-                EquipmentInfo info = item.Value;
-                if (info == null)
-                {
-                    _gridSenders.Rows.Add(item.Key);
-                    continue;
-                }
-                _gridSenders.Rows.Add(item.Key, info.SenderName, "0x" + info.ModuleID.ToString("X4"), info.FirstSenderSN, info.EquipTypeCount);
-            }
-        }
-
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
-        private void OnLoadJob()
-        {
-            FillSenderList(_proxy);
         }
     }
 }

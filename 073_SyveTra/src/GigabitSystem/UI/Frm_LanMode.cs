@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Nova.Message.Common;
 using Nova.Resource.Language;
+using Nova.GigabitController;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
@@ -12,22 +13,12 @@ namespace SyveTra.GigabitSystem.UI
     /// Device communication: lists the sending cards the device service is connected to and
     /// reconnects them on request.
     /// </summary>
-    public class Frm_LanMode : Form
+    public class Frm_LanMode : SenderListForm
     {
-        private readonly DataGridView _gridSenders;
 
         public Frm_LanMode()
+            : base("Device communication", null)
         {
-            Text = "Device communication";
-            Size = new Size(640, 400);
-            _gridSenders = new DataGridView { Name = "dataGridView_senders", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
-            _gridSenders.Columns.Add("Column_Port", "Port");
-            _gridSenders.Columns.Add("Column_Name", "Sending card");
-            _gridSenders.Columns.Add("Column_Model", "Model");
-            _gridSenders.Columns.Add("Column_SN", "Serial number");
-            _gridSenders.Columns.Add("Column_Cards", "Receiving cards");
-            Controls.Add(_gridSenders);
-
             Button buttonReconnect = new Button { Name = "button_reconnect", Text = "Reconnect", Dock = DockStyle.Bottom, Height = 30 };
             buttonReconnect.Click += (s, e) =>
             {
@@ -38,7 +29,6 @@ namespace SyveTra.GigabitSystem.UI
                 FillSenderList(ServerProxy);
             };
             Controls.Add(buttonReconnect);
-            Load += (s, e) => OnLoadJob();
         }
 
         public ILCTServerBaseProxy ServerProxy { get; set; }
@@ -46,32 +36,7 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>The main window's language file.</summary>
         public string FrmMainLangFile { get; set; }
 
-        /// <summary>One row per sending card the device service holds.</summary>
-        private void FillSenderList(ILCTServerBaseProxy proxy)
-        {
-            _gridSenders.Rows.Clear();
-            if (proxy == null || proxy.EquipmentTable == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, EquipmentInfo> item in proxy.EquipmentTable)
-            {
-                EquipmentInfo info = item.Value;
-                if (info == null)
-                {
-                    _gridSenders.Rows.Add(item.Key);
-                    continue;
-                }
-                _gridSenders.Rows.Add(item.Key, info.SenderName, "0x" + info.ModuleID.ToString("X4"), info.FirstSenderSN, info.EquipTypeCount);
-            }
-        }
-
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        private void OnLoadJob()
+        protected override void OnLoadJob()
         {
             FillSenderList(ServerProxy);
         }

@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
-using Nova.Message.Common;
-using Nova.Resource.Language;
+using Nova.GigabitController;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
@@ -12,57 +8,22 @@ namespace SyveTra.GigabitSystem.UI
     /// Voltage detection settings: lists the sending cards of the device service in the context,
     /// the selected port marked, whose receiving cards report their supply voltage.
     /// </summary>
-    public class Frm_VoltageDetectionSet : Form
+    public class Frm_VoltageDetectionSet : SenderListForm
     {
         private readonly VoltageDetectionContext _context;
-        private readonly DataGridView _gridSenders;
 
         public Frm_VoltageDetectionSet(VoltageDetectionContext context)
+            : base("Voltage detection", null)
         {
             _context = context;
-            Text = "Voltage detection";
-            Size = new Size(640, 400);
-            _gridSenders = new DataGridView { Name = "dataGridView_senders", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
-            _gridSenders.Columns.Add("Column_Port", "Port");
-            _gridSenders.Columns.Add("Column_Name", "Sending card");
-            _gridSenders.Columns.Add("Column_Model", "Model");
-            _gridSenders.Columns.Add("Column_SN", "Serial number");
-            _gridSenders.Columns.Add("Column_Cards", "Receiving cards");
-            Controls.Add(_gridSenders);
-            Load += (s, e) => OnLoadJob();
         }
 
-        /// <summary>One row per sending card the device service holds.</summary>
-        private void FillSenderList(ILCTServerBaseProxy proxy)
-        {
-            _gridSenders.Rows.Clear();
-            if (proxy == null || proxy.EquipmentTable == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, EquipmentInfo> item in proxy.EquipmentTable)
-            {
-                EquipmentInfo info = item.Value;
-                if (info == null)
-                {
-                    _gridSenders.Rows.Add(item.Key);
-                    continue;
-                }
-                _gridSenders.Rows.Add(item.Key, info.SenderName, "0x" + info.ModuleID.ToString("X4"), info.FirstSenderSN, info.EquipTypeCount);
-            }
-        }
-
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        private void OnLoadJob()
+        protected override void OnLoadJob()
         {
             FillSenderList(_context == null ? null : _context.ServerProxy);
             if (_context != null && !string.IsNullOrEmpty(_context.SelectedPortName))
             {
-                foreach (DataGridViewRow row in _gridSenders.Rows)
+                foreach (DataGridViewRow row in GridSenders.Rows)
                 {
                     row.Selected = Equals(row.Cells[0].Value, _context.SelectedPortName);
                 }
