@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
 
 namespace Nova.GigabitController.LightspotCorrectionTool
@@ -13,29 +14,21 @@ namespace Nova.GigabitController.LightspotCorrectionTool
     /// the main window (it saves and restores the brightness around the correction), and Apply sets
     /// the brightness of the chosen screen through setScreenLum.
     /// </summary>
-    public class Form_LightspotCorrection : Form
+    public class Form_LightspotCorrection : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic;
         private readonly List<PhysicalDisplayInfo> _physicalDisplayInfoList;
         private readonly string _selectedPortName;
-        private readonly ListView _listScreens;
         private readonly NumericUpDown _numericLum;
 
         public Form_LightspotCorrection(ILCTServerBaseProxy proxy, Dictionary<string, List<ILEDDisplayInfo>> allCommPortLedDisplayDic, List<PhysicalDisplayInfo> physicalDisplayInfoList, string selectedPortName)
+            : base("Light-spot correction")
         {
             _proxy = proxy;
             _allCommPortLedDisplayDic = allCommPortLedDisplayDic;
             _physicalDisplayInfoList = physicalDisplayInfoList;
             _selectedPortName = selectedPortName;
-            Text = "Light-spot correction";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 };
             _numericLum = new NumericUpDown { Name = "numericUpDown_lum", Maximum = 255, Value = 255, Width = 70 };
@@ -44,9 +37,9 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             Button buttonClose = new Button { Name = "button_close", Text = "Close", Width = 80 };
             buttonApply.Click += (s, e) =>
             {
-                if (setScreenLum != null && _listScreens.SelectedIndices.Count > 0)
+                if (setScreenLum != null && ListScreens.SelectedIndices.Count > 0)
                 {
-                    setScreenLum(_listScreens.SelectedIndices[0], (int)_numericLum.Value);
+                    setScreenLum(ListScreens.SelectedIndices[0], (int)_numericLum.Value);
                 }
             };
             buttonStart.Click += (s, e) =>
@@ -79,33 +72,6 @@ namespace Nova.GigabitController.LightspotCorrectionTool
 
         /// <summary>Called when the window closes.</summary>
         public event Action CloseCorrectionhandle;
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
         {

@@ -13,27 +13,19 @@ namespace SyveTra.GigabitSystem.UI
     /// from (driver chip, scan type, GCLK cycle, sub-fields, refreshes per frame, frame rate)
     /// handed over by the main window.
     /// </summary>
-    public class Form_AdjustLines : Form
+    public class Form_AdjustLines : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic;
         private readonly Dictionary<string, SenderProperty> _senderPropDict;
-        private readonly ListView _listScreens;
         private readonly Label _labelTiming;
 
         public Form_AdjustLines(ILCTServerBaseProxy proxy, Dictionary<string, List<ILEDDisplayInfo>> allCommPortLedDisplayDic, Dictionary<string, SenderProperty> senderPropDict)
+            : base("Bright and dark lines")
         {
             _proxy = proxy;
             _allCommPortLedDisplayDic = allCommPortLedDisplayDic;
             _senderPropDict = senderPropDict;
-            Text = "Bright and dark lines";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
 
             _labelTiming = new Label { Name = "label_timing", Dock = DockStyle.Bottom, Height = 24 };
             Controls.Add(_labelTiming);
@@ -51,33 +43,6 @@ namespace SyveTra.GigabitSystem.UI
         public int refNumPerVs { get; set; }
 
         public int FieldRate { get; set; }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
         {

@@ -13,20 +13,11 @@ namespace SyveTra.GigabitSystem.UI
     /// Initialize, each with its port; SetReLoadFileStr keeps the language files used when it
     /// reloads.
     /// </summary>
-    public class Form_ScreenEffectAdjust : Form
+    public class Form_ScreenEffectAdjust : ScreenListForm
     {
-        private readonly ListView _listScreens;
-
         public Form_ScreenEffectAdjust()
+            : base("Screen effect")
         {
-            Text = "Screen effect";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
         }
 
         private ILCTServerBaseProxy _proxy;
@@ -40,29 +31,7 @@ namespace SyveTra.GigabitSystem.UI
         {
             _proxy = proxy;
             _senderPropDict = senderPropDict;
-            Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
-            if (physicalDisplayInfoList != null)
-            {
-                foreach (PhysicalDisplayInfo physical in physicalDisplayInfoList)
-                {
-                    if (physical == null || physical.LedInfoDic == null)
-                    {
-                        continue;
-                    }
-                    foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in physical.LedInfoDic)
-                    {
-                        if (!displays.ContainsKey(port.Key))
-                        {
-                            displays.Add(port.Key, new List<ILEDDisplayInfo>());
-                        }
-                        if (port.Value != null)
-                        {
-                            displays[port.Key].AddRange(port.Value);
-                        }
-                    }
-                }
-            }
-            FillScreenList(displays);
+            FillScreenList(ScreensOf(physicalDisplayInfoList));
         }
 
         /// <summary>The language files and language flag used when the window reloads its texts.</summary>
@@ -71,33 +40,6 @@ namespace SyveTra.GigabitSystem.UI
             _reloadLangFile = langFile;
             _reloadProtocolLangFile = protocolLangFile;
             _langFlag = langFlag;
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

@@ -14,7 +14,7 @@ namespace SyveTra.GigabitSystem.UI
     /// window hands over; closing it tells the main window (ColseDisplayAdjustFormEvent). The
     /// custom gamma page is hidden for plain users.
     /// </summary>
-    public class FrmMain_DisplayAdjustment : Form
+    public class FrmMain_DisplayAdjustment : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly ScanBoardProperty _scanBoardProp;
@@ -24,10 +24,10 @@ namespace SyveTra.GigabitSystem.UI
         private readonly Dictionary<ChipType, ChipInfo> _chipInherentPropertyDict;
         private readonly Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic;
         private readonly Dictionary<string, SenderProperty> _senderPropDict;
-        private readonly ListView _listScreens;
         private readonly CheckBox _checkCustomGamma;
 
         public FrmMain_DisplayAdjustment(ILCTServerBaseProxy proxy, ScanBoardProperty scanBoardProp, SenderProperty senderProp, NSCardType hwCardType, List<PhysicalDisplayInfo> physicalDisplayInfoList, Dictionary<ChipType, ChipInfo> chipInherentPropertyDict, Dictionary<string, List<SenderRedundancyInfo>> senderRedundancyDic, Dictionary<string, SenderProperty> senderPropDict)
+            : base("Display adjustment")
         {
             _proxy = proxy;
             _scanBoardProp = scanBoardProp;
@@ -37,14 +37,6 @@ namespace SyveTra.GigabitSystem.UI
             _chipInherentPropertyDict = chipInherentPropertyDict;
             _senderRedundancyDic = senderRedundancyDic;
             _senderPropDict = senderPropDict;
-            Text = "Display adjustment";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
 
             _checkCustomGamma = new CheckBox { Name = "checkBox_customGamma", Text = "Custom gamma", Dock = DockStyle.Bottom, Height = 24 };
             Controls.Add(_checkCustomGamma);
@@ -78,62 +70,6 @@ namespace SyveTra.GigabitSystem.UI
         public void HideCustomGamma(bool hide)
         {
             _checkCustomGamma.Visible = !hide;
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
-
-        /// <summary>The screens of every physical display, grouped by port.</summary>
-        private static Dictionary<string, List<ILEDDisplayInfo>> ScreensOf(List<PhysicalDisplayInfo> physicalDisplays)
-        {
-            Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
-            if (physicalDisplays == null)
-            {
-                return displays;
-            }
-            foreach (PhysicalDisplayInfo physical in physicalDisplays)
-            {
-                if (physical == null || physical.LedInfoDic == null)
-                {
-                    continue;
-                }
-                foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in physical.LedInfoDic)
-                {
-                    if (!displays.ContainsKey(port.Key))
-                    {
-                        displays.Add(port.Key, new List<ILEDDisplayInfo>());
-                    }
-                    if (port.Value != null)
-                    {
-                        displays[port.Key].AddRange(port.Value);
-                    }
-                }
-            }
-            return displays;
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

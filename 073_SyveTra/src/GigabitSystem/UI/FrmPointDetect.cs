@@ -13,20 +13,11 @@ namespace SyveTra.GigabitSystem.UI
     /// LEDs, with the chip data and detection settings the main window sets; it tells the main
     /// window when a detection begins and ends (monitoring pauses meanwhile).
     /// </summary>
-    public class FrmPointDetect : Form
+    public class FrmPointDetect : ScreenListForm
     {
-        private readonly ListView _listScreens;
-
         public FrmPointDetect()
+            : base("Point detection")
         {
-            Text = "Point detection";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
             FormClosing += (s, e) => e.Cancel = !IsCloseWindow && !IsAllowCloseWin;
             Load += (s, e) => OnLoadJob();
         }
@@ -59,33 +50,6 @@ namespace SyveTra.GigabitSystem.UI
         public bool IsCloseWindow { get; set; }
 
         private bool _isDetecting;
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
         {

@@ -12,22 +12,13 @@ namespace SyveTra.GigabitSystem.UI
     /// Picture pre-store: lists the screens of every port and the pre-store settings of the program
     /// configuration (one line each).
     /// </summary>
-    public class FrmStoreSetting : Form
+    public class FrmStoreSetting : ScreenListForm
     {
-        private readonly ListView _listScreens;
         private readonly ListBox _listSettings;
 
         public FrmStoreSetting()
+            : base("Picture pre-store")
         {
-            Text = "Picture pre-store";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
-
             _listSettings = new ListBox { Name = "listBox_settings", Dock = DockStyle.Bottom, Height = 100 };
             Controls.Add(_listSettings);
             Load += (s, e) => OnLoadJob();
@@ -46,33 +37,6 @@ namespace SyveTra.GigabitSystem.UI
         public bool IsAllowCloseWin
         {
             get { return true; }
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

@@ -12,60 +12,25 @@ namespace SyveTra.GigabitSystem.UI
     /// Combined displays: lists the screens of every port and, below, the combined (super) displays
     /// with the number of screens each joins, and the serial number of each port's sending card.
     /// </summary>
-    public class Frm_ConfigCombineDisplay : Form
+    public class Frm_ConfigCombineDisplay : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic;
         private readonly List<SupperDisplayInfo> _supperDisplayInfoList;
         private readonly Dictionary<string, string> _commPortSNDic;
-        private readonly ListView _listScreens;
         private readonly ListBox _listCombined;
 
         public Frm_ConfigCombineDisplay(ILCTServerBaseProxy proxy, Dictionary<string, List<ILEDDisplayInfo>> allCommPortLedDisplayDic, List<SupperDisplayInfo> supperDisplayInfoList, Dictionary<string, string> commPortSNDic)
+            : base("Combined displays", 680, 460)
         {
             _proxy = proxy;
             _allCommPortLedDisplayDic = allCommPortLedDisplayDic;
             _supperDisplayInfoList = supperDisplayInfoList;
             _commPortSNDic = commPortSNDic;
-            Text = "Combined displays";
-            Size = new Size(680, 460);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
 
             _listCombined = new ListBox { Name = "listBox_combined", Dock = DockStyle.Bottom, Height = 110 };
             Controls.Add(_listCombined);
             Load += (s, e) => OnLoadJob();
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

@@ -14,30 +14,21 @@ namespace SyveTra.GigabitSystem.UI
     /// coefficients are switched and uploaded; it reports switch changes and automatic upload
     /// settings to the main window through its two events.
     /// </summary>
-    public class Frm_CorrectionConfig : Form
+    public class Frm_CorrectionConfig : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly List<ILEDDisplayInfo> _ledDisplayInfoList;
         private readonly NSCardType _hwCardType;
         private readonly string _selectedPortName;
-        private readonly ListView _listScreens;
 
         public Frm_CorrectionConfig(ILCTServerBaseProxy proxy, List<ILEDDisplayInfo> ledDisplayInfoList, NSCardType hwCardType, string selectedPortName)
+            : base("Calibration")
         {
             _proxy = proxy;
             _ledDisplayInfoList = ledDisplayInfoList;
             _hwCardType = hwCardType;
             _selectedPortName = selectedPortName;
-            Text = "Calibration";
-            Size = new Size(640, 400);
             ServerProxy = proxy;
-
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
             Load += (s, e) => OnLoadJob();
         }
 
@@ -79,62 +70,6 @@ namespace SyveTra.GigabitSystem.UI
             }
             FillScreenList(displays);
             IsInitialize = true;
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
-
-        /// <summary>The screens of every physical display, grouped by port.</summary>
-        private static Dictionary<string, List<ILEDDisplayInfo>> ScreensOf(List<PhysicalDisplayInfo> physicalDisplays)
-        {
-            Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
-            if (physicalDisplays == null)
-            {
-                return displays;
-            }
-            foreach (PhysicalDisplayInfo physical in physicalDisplays)
-            {
-                if (physical == null || physical.LedInfoDic == null)
-                {
-                    continue;
-                }
-                foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in physical.LedInfoDic)
-                {
-                    if (!displays.ContainsKey(port.Key))
-                    {
-                        displays.Add(port.Key, new List<ILEDDisplayInfo>());
-                    }
-                    if (port.Value != null)
-                    {
-                        displays[port.Key].AddRange(port.Value);
-                    }
-                }
-            }
-            return displays;
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

@@ -12,53 +12,17 @@ namespace SyveTra.GigabitSystem.UI
     /// Receiving card relay: lists the screens of every port whose receiving cards switch their
     /// relays.
     /// </summary>
-    public class Frm_ScanBdRelay : Form
+    public class Frm_ScanBdRelay : ScreenListForm
     {
-        private readonly ListView _listScreens;
-
         public Frm_ScanBdRelay()
+            : base("Receiving card relay")
         {
-            Text = "Receiving card relay";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
             Load += (s, e) => OnLoadJob();
         }
 
         public Dictionary<string, List<ILEDDisplayInfo>> AllCommPortLedDisplayDic { get; set; }
 
         public ILCTServerBaseProxy ServerProxy { get; set; }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
-        }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
         {

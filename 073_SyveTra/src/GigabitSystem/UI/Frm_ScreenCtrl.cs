@@ -13,30 +13,21 @@ namespace SyveTra.GigabitSystem.UI
     /// type, receiving cards, position) the main window hands over; ReLoadUI shows the current list
     /// again.
     /// </summary>
-    public class Frm_ScreenCtrl : Form
+    public class Frm_ScreenCtrl : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly NSCardType _hwCardType;
         private readonly List<PhysicalDisplayInfo> _physicalDisplayInfoList;
         private readonly Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic;
-        private readonly ListView _listScreens;
 
         public Frm_ScreenCtrl(ILCTServerBaseProxy proxy, NSCardType hwCardType, List<PhysicalDisplayInfo> physicalDisplayInfoList, Dictionary<string, List<SenderRedundancyInfo>> senderRedundancyDic)
+            : base("Picture control")
         {
             _proxy = proxy;
             _hwCardType = hwCardType;
             _physicalDisplayInfoList = physicalDisplayInfoList;
             _senderRedundancyDic = senderRedundancyDic;
-            Text = "Picture control";
-            Size = new Size(640, 400);
             PhysicalDisplayInfoList = physicalDisplayInfoList;
-
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
             Load += (s, e) => OnLoadJob();
         }
 
@@ -46,58 +37,7 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>Shows PhysicalDisplayInfoList again.</summary>
         public void ReLoadUI()
         {
-            Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
-            if (PhysicalDisplayInfoList != null)
-            {
-                foreach (PhysicalDisplayInfo physical in PhysicalDisplayInfoList)
-                {
-                    if (physical == null || physical.LedInfoDic == null)
-                    {
-                        continue;
-                    }
-                    foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in physical.LedInfoDic)
-                    {
-                        List<ILEDDisplayInfo> list;
-                        if (!displays.TryGetValue(port.Key, out list))
-                        {
-                            list = new List<ILEDDisplayInfo>();
-                            displays.Add(port.Key, list);
-                        }
-                        if (port.Value != null)
-                        {
-                            list.AddRange(port.Value);
-                        }
-                    }
-                }
-            }
-            FillScreenList(displays);
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
+            FillScreenList(ScreensOf(PhysicalDisplayInfoList));
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)

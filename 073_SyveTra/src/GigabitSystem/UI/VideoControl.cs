@@ -12,52 +12,17 @@ namespace SyveTra.GigabitSystem.UI
     /// Video control: lists the screens of every port (the video source each shows is set per
     /// screen).
     /// </summary>
-    public class VideoControl : Form
+    public class VideoControl : ScreenListForm
     {
         private readonly ILCTServerBaseProxy _proxy;
         private readonly Dictionary<string, List<ILEDDisplayInfo>> _allCommPortLedDisplayDic;
-        private readonly ListView _listScreens;
 
         public VideoControl(ILCTServerBaseProxy proxy, Dictionary<string, List<ILEDDisplayInfo>> allCommPortLedDisplayDic)
+            : base("Video control")
         {
             _proxy = proxy;
             _allCommPortLedDisplayDic = allCommPortLedDisplayDic;
-            Text = "Video control";
-            Size = new Size(640, 400);
-            _listScreens = new ListView { Name = "listView_screens", Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, GridLines = true };
-            foreach (string column in new[] { "Port", "Screen", "Type", "Receiving cards", "Position" })
-            {
-                _listScreens.Columns.Add(column, 110);
-            }
-            Controls.Add(_listScreens);
             Load += (s, e) => OnLoadJob();
-        }
-
-        /// <summary>One row per screen of each port: port, screen number, type, receiving cards, position.</summary>
-        private void FillScreenList(Dictionary<string, List<ILEDDisplayInfo>> displays)
-        {
-            _listScreens.Items.Clear();
-            if (displays == null)
-            {
-                return;
-            }
-            foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
-            {
-                if (port.Value == null)
-                {
-                    continue;
-                }
-                for (int i = 0; i < port.Value.Count; i++)
-                {
-                    ILEDDisplayInfo info = port.Value[i];
-                    if (info == null)
-                    {
-                        continue;
-                    }
-                    Point position = info.GetScreenPosition();
-                    _listScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
-                }
-            }
         }
 
         public void UpdateLanguage(string langFile, string protocolLangFile)
