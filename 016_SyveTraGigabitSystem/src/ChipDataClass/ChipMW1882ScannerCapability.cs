@@ -11,11 +11,22 @@ namespace SyveTra.GigabitSystem.ChipDataClass
     /// </summary>
     public class ChipMW1882ScannerCapability : IScanBoardNewCapability
     {
-        private readonly ICommonCaculator _caculator = new ChipMW1882Caculator();
+        private readonly ICommonCaculator _caculator;
         private int _gclkNumPerRef;
         private int _totalGclkUnitNumPerScan;
         private int _lightTimePerSubField;
         private float _brightEfficiency;
+
+        public ChipMW1882ScannerCapability()
+            : this(new ChipMW1882Caculator())
+        {
+        }
+
+        /// <summary>The same figures from another RZ chip's calculator (ChipKXRSL9838BScannerCapability).</summary>
+        protected ChipMW1882ScannerCapability(ICommonCaculator caculator)
+        {
+            _caculator = caculator;
+        }
 
         public int TotalUnitNumPerSubField
         {

@@ -1,62 +1,14 @@
-using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
-using SyveTra.GigabitSystem.Common;
-
 namespace SyveTra.GigabitSystem.ChipDataClass
 {
     /// <summary>
-    /// Capability figures of an RZ single-wire chip (ChipInfo.ScanBdCap). The slice gives no
-    /// capability formula (its panels only show the RZ timing, 8 ns a step); the figures are the
-    /// fixed gray clocks of the chip's calculator (ChipKXRSL9838BCaculator): 257 clocks a scan, 256 valid and lit,
-    /// whatever the frame rate. Units of a sub-field: no formula, left 0.
+    /// Capability figures of an RZ single-wire chip (ChipInfo.ScanBdCap), as ChipMW1882ScannerCapability
+    /// works them, from this chip's calculator (ChipKXRSL9838BCaculator).
     /// </summary>
-    public class ChipKXRSL9838BScannerCapability : IScanBoardNewCapability
+    public class ChipKXRSL9838BScannerCapability : ChipMW1882ScannerCapability
     {
-        private readonly ICommonCaculator _caculator = new ChipKXRSL9838BCaculator();
-        private int _gclkNumPerRef;
-        private int _totalGclkUnitNumPerScan;
-        private int _lightTimePerSubField;
-        private float _brightEfficiency;
-
-        public int TotalUnitNumPerSubField
+        public ChipKXRSL9838BScannerCapability()
+            : base(new ChipKXRSL9838BCaculator())
         {
-            get { return 0; }
-        }
-
-        public int GclkNumPerRef
-        {
-            get { return _gclkNumPerRef; }
-        }
-
-        public int TotalGclkUnitNumPerScan
-        {
-            get { return _totalGclkUnitNumPerScan; }
-        }
-
-        public int LightTimePerSubField
-        {
-            get { return _lightTimePerSubField; }
-        }
-
-        /// <summary>Lit clocks over the clocks of a scan.</summary>
-        public float BrightEfficiency
-        {
-            get { return _brightEfficiency; }
-        }
-
-        /// <summary>Takes the calculator's gray clocks; false without a card or with no frame rate.</summary>
-        public bool UpdateParameters(ScanBoardProperty scanBdProp, float vsFreq)
-        {
-            if (scanBdProp == null || vsFreq <= 0)
-            {
-                return false;
-            }
-            int gclkNumPerScan, validGclkNumPerScan, brightGclkNumPerScan;
-            _caculator.GetGclkInfoByPartNumPerRef(scanBdProp, out gclkNumPerScan, out validGclkNumPerScan, out brightGclkNumPerScan);
-            _gclkNumPerRef = validGclkNumPerScan;
-            _totalGclkUnitNumPerScan = gclkNumPerScan;
-            _lightTimePerSubField = brightGclkNumPerScan;
-            _brightEfficiency = gclkNumPerScan == 0 ? 0 : (float)brightGclkNumPerScan / gclkNumPerScan;
-            return true;
         }
     }
 }
