@@ -43,18 +43,7 @@ namespace Nova.SampleFrameWork.Utilities
                 {
                     return false;
                 }
-                string root = Path.GetFullPath(outFolder);
-                Directory.CreateDirectory(root);
-                foreach (var entry in entries)
-                {
-                    string path = Path.GetFullPath(Path.Combine(root, entry.Key.Replace('\\', '/')));
-                    if (!path.StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
-                    {
-                        continue;
-                    }
-                    Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.WriteAllBytes(path, entry.Value);
-                }
+                ZipUtils.WriteEntries(entries, outFolder);
                 return true;
             }
             catch (Exception ex)

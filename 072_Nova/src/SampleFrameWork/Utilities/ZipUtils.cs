@@ -66,19 +66,7 @@ namespace Nova.SampleFrameWork.Utilities
                 {
                     return false;
                 }
-                string root = Path.GetFullPath(targetFolder);
-                Directory.CreateDirectory(root);
-                foreach (var entry in entries)
-                {
-                    string path = Path.GetFullPath(Path.Combine(root, entry.Key.Replace('\\', '/')));
-                    // Entries that would land outside the target folder are skipped.
-                    if (!path.StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
-                    {
-                        continue;
-                    }
-                    Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.WriteAllBytes(path, entry.Value);
-                }
+                WriteEntries(entries, targetFolder);
                 return true;
             }
             catch (Exception)
@@ -109,6 +97,23 @@ namespace Nova.SampleFrameWork.Utilities
                     zip.Finish();
                 }
                 return ms.ToArray();
+            }
+        }
+
+        /// <summary>Writes archive entries into a folder (created when missing); entries that would land outside it are skipped.</summary>
+        internal static void WriteEntries(IEnumerable<KeyValuePair<string, byte[]>> entries, string targetFolder)
+        {
+            string root = Path.GetFullPath(targetFolder);
+            Directory.CreateDirectory(root);
+            foreach (var entry in entries)
+            {
+                string path = Path.GetFullPath(Path.Combine(root, entry.Key.Replace('\\', '/')));
+                if (!path.StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllBytes(path, entry.Value);
             }
         }
 
