@@ -9,7 +9,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// The LS6850 (057) and LS6853 (053) panels: the capability panels (the native library is not here,
-    /// so no card's parameters are read into them), the LS6850 extend panel's send reaching the stand-in.
+    /// so no card's parameters are read into them), the extend panels' send reaching the stand-in.
     /// </summary>
     [Collection("Device service")]
     public class ChipPanelLSTests
@@ -39,13 +39,17 @@ namespace Program.Tests
             }
         }
 
-        [Fact]
-        public void LS6850ExtendPanelSendWritesTheGclkToTheCards()
+        [Theory]
+        [InlineData(typeof(UC_LS6850Extend), typeof(ChipLS6850ExtendProperty))]
+        [InlineData(typeof(UC_LS6853Extend), typeof(ChipLS6853ExtendProperty))]
+        public void LSExtendPanelSendWritesTheGclkToTheCards(Type panelType, Type chipType)
         {
             // The send after the library's recalculation (the library is not here): GCLK phase, then high, at 0x01000020.
-            ChipLS6850ExtendProperty chip = new ChipLS6850ExtendProperty { PositiveScan = 7, NegetiveScan = 3 };
-            ChipPanel2Tests.SendAndRead(typeof(UC_LS6850Extend), chip, "SendData", 0x01000020,
-                sent => new[] { (byte)((ChipLS6850ExtendProperty)sent).PositiveScan, (byte)((ChipLS6850ExtendProperty)sent).NegetiveScan });
+            ChipLSExtendProperty chip = (ChipLSExtendProperty)Activator.CreateInstance(chipType);
+            chip.PositiveScan = 7;
+            chip.NegetiveScan = 3;
+            ChipPanel2Tests.SendAndRead(panelType, chip, "SendData", 0x01000020,
+                sent => new[] { (byte)((ChipLSExtendProperty)sent).PositiveScan, (byte)((ChipLSExtendProperty)sent).NegetiveScan });
         }
 
         private static object Field(object panel, string name)
