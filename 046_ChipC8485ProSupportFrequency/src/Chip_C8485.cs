@@ -11,22 +11,18 @@ using Common.Public.Enums;
 using Common.SmartSetting.CommonData;
 using GalaSoft.MvvmLight;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.Common.Data;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.Cabinet;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.ScanBoard;
+using RegValue = Nova.DMLayer.Object.RegValue;
 using SelnoTor.Bin;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
-using Nova.SelnoTor.Plugins.ChipCommon.UI;
 using Nova.SampleFrameWork.Common;
-using Nova.SampleFrameWork.Common.Data;
-using Nova.SampleFrameWork.LanguageStrings.Properties;
 using Nova.SILayer.HardwareWrapper;
-using SelnoTor.DeviceCommon.ViewModel;
 using ScanBoardAccessor;
-using Service.CommonAccessor.CommonData;
+using Singleton;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -226,7 +222,7 @@ namespace Chip_C8485_Pro.SupportFrequency
 			// This relies on base.AddItem having appended to both CardParam and FrequencyDefaults,
 			// so the last entries line up. The new profile starts from the selected profile's
 			// registers.
-			base.CardParam[base.CardParam.Count - 1].Init(this,base.Register[base.SelectIndex].Registers, base.FrequencyDefaults[base.CardParam.Count - 1],isAdd: true);
+			base.CardParam[base.CardParam.Count - 1].Init(this,base.Register[base.SelectIndex].Registers, base.FrequencyDefaults[base.CardParam.Count - 1],isFirst: true);
 			UpdateGrainSync();
 		}
 		public override void EditItem(AddFrequencyModel addFrequencyModel)
@@ -293,7 +289,7 @@ namespace Chip_C8485_Pro.SupportFrequency
 				Array.Copy(array3, 0, array4, 1024, (array3.Length >= 1024) ? 1024 : array3.Length);
 				if (typeof(TSource) == typeof(PackageRequest))
 				{
-					list2.Add((TSource)(object)base.GetPackage(new PackageRequest
+					list2.Add((TSource)(object)GetPackage(new PackageRequest
 					{
 						TagAddr = 169u,
 						DataFour = array4,
@@ -302,7 +298,7 @@ namespace Chip_C8485_Pro.SupportFrequency
 					}));
 					continue;
 				}
-				list2.Add((TSource)(object)base.GetPackage(SendPackage.GetBlock(array4, 922746880u + num, packageSendTime)));
+				list2.Add((TSource)(object)GetPackage(SendPackage.GetBlock(array4, 922746880u + num, packageSendTime)));
 			}
 			List<TSource> colorGamutPackageList = ImageEngineHelper.GetColorGamutPackageList<TSource>(list);
 			// After all profile blocks come a single-byte write of 5 and then a timed step. Colour
@@ -310,13 +306,13 @@ namespace Chip_C8485_Pro.SupportFrequency
 			// same sequence.
 			if (typeof(TSource) == typeof(PackageRequest))
 			{
-				list2.Add((TSource)(object)base.GetPackage(new PackageRequest
+				list2.Add((TSource)(object)GetPackage(new PackageRequest
 				{
 					TagAddr = 160u,
 					DataFour = new byte[1] { 5 },
 					Offset = 130
 				}));
-				list2.Add((TSource)(object)base.GetPackage(new PackageRequest
+				list2.Add((TSource)(object)GetPackage(new PackageRequest
 				{
 					TagAddr = 163u,
 					DataFour = new byte[1],
@@ -331,8 +327,8 @@ namespace Chip_C8485_Pro.SupportFrequency
 			}
 			else
 			{
-				list2.Add((TSource)(object)base.GetPackage(SendPackage.GetBlock(new byte[1] { 5 }, 33554562u)));
-				list2.Add((TSource)(object)base.GetPackage(SendPackage.GetBlock(new byte[1], 16777409u, 0, 5000, 100)));
+				list2.Add((TSource)(object)GetPackage(SendPackage.GetBlock(new byte[1] { 5 }, 33554562u)));
+				list2.Add((TSource)(object)GetPackage(SendPackage.GetBlock(new byte[1], 16777409u, 0, 5000, 100)));
 				if (colorGamutPackageList?.Count > 0)
 				{
 					list2.AddRange(colorGamutPackageList);
@@ -368,7 +364,7 @@ namespace Chip_C8485_Pro.SupportFrequency
 			data[85] = (byte)(_receiverCard.ConstData.CapabilityParam.RefNumPerVs - 1);
 			data[86] = (byte)((_receiverCard.ConstData.CapabilityParam.RefNumPerVs - 1) >> 8);
 			data[87] = (byte)(_receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType - 1);
-			data[88] = (byte)((_receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType - 1) >> 8);
+			data[88] = (byte)(((int)_receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType - 1) >> 8);
 			data[91] = (byte)_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan;
 			data[92] = (byte)(_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan >> 8);
 			data[161] = 0;

@@ -13,6 +13,7 @@ using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
 using Nova.SelnoTor.Plugins.ChipCommon.Helper;
 using Nova.SampleFrameWork.UI.Wpf.Controls;
+using Common.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

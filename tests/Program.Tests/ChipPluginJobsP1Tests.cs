@@ -331,5 +331,33 @@ namespace Program.Tests
             chip.IReplacecbbAddress(cbb, false);
             Assert.All(cbb, b => Assert.Equal(0, b));
         }
+
+        // ---- 046 C8485 ----
+
+        [Fact]
+        public void C8485_bad_point_block_and_colour_preset_reach_the_controller()
+        {
+            ReceiverCard card = SharedCard();
+            card.ConstData.CapabilityParam.ShiftUnitCount = 320;
+            card.ConstData.CapabilityParam.RefNumPerVs = 12;
+            card.ConstData.ChipRegisterGroups[1].Red = 0x0100;
+            card.ConstData.ChipRegisterGroups[4].Red = 0x45; // PLLM 6, PLLN 2: 44 / ⌈6/2⌉ = 14
+            var chip = (ICommonCbbInterface)ChipPlugin.CreateChip("C8485", FreVerionEnum.Ver_V2_1);
+
+            chip.SetRegisterBadPoint(false);
+            // Bad-point groups 0..2 are group 1 with bit 3 set; 3 and 4 group 1 as it is.
+            Assert.Equal(new uint[] { 0x0108, 0x0108, 0x0108, 0x0100, 0x0100 }, card.ConstData.ChipRegisterBadPoint.Take(5).Select(g => g.Red).ToArray());
+            byte[] held = SendAndHeld(card.Scanboard02Info.SendDataDisplay);
+            // Mode 20 at 56, shift units 320 at 62 and 76, refreshes − 1 at 85, scans − 1 at 87,
+            // blank 100/8 rounded up = 13 at 93, 14 at 95.
+            Assert.Equal(new byte[] { 20, 64, 1, 64, 1, 11, 15, 13, 14, 7 }, new[] { held[56], held[62], held[63], held[76], held[77], held[85], held[87], held[93], held[95], held[140] });
+
+            // Colour preset 2 (parallel mode 1, RGB code 216) writes groups 2 and 3 and sends the
+            // register groups to 0x1B000000 and the two codes to 0x020008B8/9.
+            chip.GetType().GetMethod("GetChannelColorSettingDataPackage").Invoke(chip, new object[] { (byte)2 });
+            Assert.Equal(new byte[] { 0x92, 0x24 }, Held(0x1B000000 + 2 * 8, 2));
+            Assert.Equal(new byte[] { 1, 0 }, Held(0x1B000000 + 3 * 8 + 6, 2)); // group 3 VRed: preset index 1
+            Assert.Equal(new byte[] { 216, 1 }, Held(0x020008B8, 2));
+        }
     }
 }

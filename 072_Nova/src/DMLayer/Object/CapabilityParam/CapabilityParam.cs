@@ -54,6 +54,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public byte GclkFreqM { get; set; }
         public byte GclkFreqN { get; set; }
         public byte GclkFreqDIV { get; set; }
+        public byte GclkFreqG { get; set; }
         public float TargetGclk { get; set; }
 
         // The card-side timing fields ReceiverCardOperate packs into and reads from the 0x02 block
@@ -76,6 +77,7 @@ namespace Nova.DMLayer.Object.CapabilityParam
         public GrayModeType GrayModeType { get; set; }
         public byte ICNumber { get; set; }
         public bool IsHighValid { get; set; }
+        public bool LightFrom1stGrayEnable { get; set; }
         public bool IsOpenLowAshCompensation { get; set; }
         public uint LightTime { get; set; }
         public byte LightTimeRation { get; set; }

@@ -515,6 +515,12 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Abstracts
             return ChipRegisterOperate.ChipRegValuesToBytes(registers?.Select(r => new RegValueGroup { Red = r?.R ?? 0, Green = r?.G ?? 0, Blue = r?.B ?? 0, VRed = r?.V ?? 0 }).ToList());
         }
 
+        /// <summary>The card's register groups as its register bytes (8 per group, as above).</summary>
+        protected static byte[] ChipRegValuesToBytes(RegValueGroup[] groups)
+        {
+            return ChipRegisterOperate.ChipRegValuesToBytes(groups?.ToList());
+        }
+
         /// <summary>Boxes a package (PackageRequest or SelnoTor.Bin.Block) so GetPackages can cast it to its TSource.</summary>
         protected static object GetPackage<TSource>(TSource package)
         {
