@@ -3,11 +3,11 @@ using ChipCommon.Interfaces;
 using Chip_ICND3069_ND_Pro.SupportFrequency2_1;
 using Common.Params;
 using Nova.DMLayer.Object;
-using Nova.DMLayer.Object.CardRegValue;
 using Nova.DMLayer.Object.ModuleFlash;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;
+using Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation;
 using System;
 using System.Collections.Generic;
 

@@ -198,5 +198,41 @@ namespace Program.Tests
             Assert.All(shortCbb, b => Assert.Equal(0xEE, b));
             ChipPlugin.Call(builder, "ReplaceCbbData", null, card);
         }
+
+        // ---- 056 ICND3069_ND: ChipHelper (with the calculator piece written after 043) ----
+
+        [Fact]
+        public void Icnd3069nd_cbb_line_open_units_follow_PMN_and_bad_point_rows_reach_the_stand_in()
+        {
+            Type helper = ChipPlugin.Load("ICND3069_ND").GetType("Chip_ICND3069_ND_Pro.ChipHelper", true);
+            ReceiverCard card = Card(40);
+            card.ConstData.CapabilityParam.DclkUnitCycle = 8;
+            card.ConstData.DecodeParamCBB.BlankTime = 100;
+            card.ConstData.ChipRegisterGroups[3].Red = 8; // P 8
+            card.ConstData.ChipRegisterGroups[2].Red = 2; // M 2, N code 0 counts as 1: PMN 4
+            byte[] block = new byte[1024];
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
+            // ⌈100/8⌉ = 13 less 3 + ⌊4/4⌋ = 9 line-open units, at 93 and 105.
+            Assert.Equal(new byte[] { 9, 0, 9, 0 }, new[] { block[93], block[94], block[105], block[106] });
+            // N code 3 counts as 4: PMN 1, 13 − 7 = 6.
+            card.ConstData.ChipRegisterGroups[4].Red = 3;
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
+            Assert.Equal(6, block[93]);
+            // P 0: no line-open time left, the floor of 2.
+            card.ConstData.ChipRegisterGroups[3].Red = 0;
+            ChipPlugin.Call(helper, "IReplacecbbData", block, card);
+            Assert.Equal(2, block[93]);
+
+            card.ConstData.ChipRegisterGroups[38].Red = 0xF0;
+            CommonConstValue.Instance.ReceiverCardInstance = card;
+            var rows = (List<byte[]>)ChipPlugin.Call(helper, "GetBadPoint");
+            Assert.Equal(18, rows.Count);
+            // Group 38's low byte with bit 2 set, then cleared.
+            Assert.Equal(new byte[] { 0xF4, 0x2D }, rows[8].Take(2).ToArray());
+            Assert.Equal(new byte[] { 0xF0, 0x2D }, rows[14].Take(2).ToArray());
+            byte[] data = Flatten(rows);
+            Assert.Equal(PackageResult.Success, SendScanBoardParameters.Instance.Param.SendChipRegisterData(data, 0x80));
+            Assert.Equal(data, Held(0x1B000080, data.Length));
+        }
     }
 }
