@@ -23,7 +23,7 @@ namespace Program.Tests
             return (IUpdateCapability)Activator.CreateInstance(ChipPlugin.LoadOnce(Loaded, chip).GetType(typeName, true), true);
         }
 
-        // ---- 046 C8485 (calculator written for the part after 030/067) ----
+        // ---- 046 C8485 (calculator written for the part after 022, its register-compatible sibling) ----
 
         [Fact]
         public void C8485_is_found_by_the_factory_and_its_calculator_gives_the_figures_at_60_and_3840_Hz()
@@ -34,34 +34,37 @@ namespace Program.Tests
 
             IUpdateCapability caculator = Caculator("C8485", "Chip_C8485_Pro.SupportFrequency2_1.Chip_C8485_Caculator");
             ReceiverCard card = ChipPlugin.Card(8);
-            card.ConstData.ChipRegisterGroups[4].Red = 1; // PLLM 2, PLLN 1: GCLK cycle 8 / 2 = 4
-            // Worked by hand: useful time 125·(1000/60 − 0.004 − 0.1)·1000 − 21·8 − 16·4 = 2070101.3;
-            // a scan 256·4 + 4 blank units·8 = 1056; refreshes ⌊2070101.3/(1056·16 + 16)⌋ = 122;
-            // per scan ⌊((2070101.3/122 − 16)/16 − 32)/4⌋ = 256; per subfield ⌊1003.44⌋ (as 067);
-            // 122·256 steps → 2^15 − 1; efficiency 256·16·122·8·4/(1000/60·10⁶) = 0.959447.
+            card.ConstData.ChipRegisterGroups[4].Red = 1; // PLL M 2, N 1: K = N/M = 0.5; sub-field 2
+            // Worked by hand: GCLKs ⌈0.5·512⌉ = 256, units ⌈0.5·520⌉ = 260; row overhead (16 + 20)·8;
+            // refreshes ⌊(125·(1000/60 − 0.004 − 0.1)·1000 − 288)/((260 + 4)·16·8 + 16)⌋ = ⌊61.2⌋;
+            // per scan ⌊(2070045.3/61 − 16)/128 − 4⌋ = 260; per subfield ⌊1009.6⌋;
+            // 61·512 − 1 = 31231 → 15 bit; efficiency 256·16·61·8·8/(1000/60·10⁶) = 0.959447.
             Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 60f, false));
             var figures = card.ConstData.CapabilityParam;
             Assert.Equal(260u, figures.GclkCountPerScan);
-            Assert.Equal(122u, figures.RefNumPerVs);
-            Assert.Equal(256, (int)figures.TotalGclkUintCountPerScan);
-            Assert.Equal(1003u, figures.TotalUnitCount);
-            Assert.Equal(32767u, figures.MaxGamma);
+            Assert.Equal(61u, figures.RefNumPerVs);
+            Assert.Equal(260, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(1009u, figures.TotalUnitCount);
             Assert.Equal(15u, figures.GrayDepth);
+            Assert.Equal(32767u, figures.MaxGamma);
             Assert.Equal(0.959447, figures.BrightEfficiency, 4);
 
-            // At 3840 Hz one refresh fits: per scan ⌊293.6⌋, per subfield ⌊2.08⌋, 256 steps → 8 bit.
+            // At 3840 Hz with sub-field 16 (group 0 bits 13..12 = 3): 32 GCLKs, 36 units, 3 refreshes,
+            // per scan ⌊46.0⌋, per subfield ⌊8.2⌋; 3·64 − 1 = 191 is below the 11-bit floor.
+            card.ConstData.ChipRegisterGroups[0].Red = 3u << 12;
             Assert.Equal(true, caculator.UpdateCapability<ModuleChipType>(card, 3840f, false));
-            Assert.Equal(1u, figures.RefNumPerVs);
-            Assert.Equal(293, (int)figures.TotalGclkUintCountPerScan);
-            Assert.Equal(2u, figures.TotalUnitCount);
-            Assert.Equal(255u, figures.MaxGamma);
-            Assert.Equal(8u, figures.GrayDepth);
-            Assert.Equal(0.503316, figures.BrightEfficiency, 4);
+            Assert.Equal(36u, figures.GclkCountPerScan);
+            Assert.Equal(3u, figures.RefNumPerVs);
+            Assert.Equal(46, (int)figures.TotalGclkUintCountPerScan);
+            Assert.Equal(8u, figures.TotalUnitCount);
+            Assert.Equal(11u, figures.GrayDepth);
+            Assert.Equal(2047u, figures.MaxGamma);
+            Assert.Equal(0.377487, figures.BrightEfficiency, 4);
 
             // A frame rate of 0 or none is refused and leaves the figures.
             Assert.Equal(false, caculator.UpdateCapability<ModuleChipType>(card, 0f));
             Assert.Equal(false, caculator.UpdateCapability<ModuleChipType>(card));
-            Assert.Equal(1u, figures.RefNumPerVs);
+            Assert.Equal(3u, figures.RefNumPerVs);
         }
     }
 }

@@ -3,28 +3,28 @@ namespace Chip_C8485_Pro.SupportFrequency2_1;
 using System;
 using ChipCommon.Interfaces;
 using Common.Log;
-using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.DMLayer.Object.ScanBoard;
+using Nova.SelnoTor.Plugins.ChipCommon;
 
 /// <summary>
-/// C8485 capability figures (frame-rate framework 2.1), written after the sibling calculators: the
-/// timing sums and the grey scale from the refreshes are 030's (CFD325S), the 8-bit segment of 256
-/// GCLKs a scan line per refresh and the subfield sum are 067's (MBI5253_ND). The chip's own part
-/// is the register the capability writes: GCLK = DCLK × PLLM / PLLN (group 4, bits 3..0 = PLLM − 1,
-/// bits 7..6 = PLLN − 1), which GetK reads. The shift count is the card's (the plug-in sets 320).
-/// SetPreNumer and GetK must run before the other figures.
+/// C8485 capability figures (frame-rate framework 2.1), written after its register-compatible
+/// sibling 022 (Chip_CFD455J_ND_Caculator: PLL M = group 4 bits 3..0 + 1, N = bits 7..6 + 1, GCLK =
+/// DCLK × M / N, grey enhance group 5 bit 2, scan count group 0 bits 11..6, sub-field group 0 bits
+/// 13..12; the same 02 byte 425). Low-grey optimisation is the bit the C8485 capability writes
+/// (group 1 VRed bit 3). The shift count is the card's (the plug-in sets 320). SetPreNumer and
+/// GetK must run before the other figures.
 /// </summary>
 internal class Chip_C8485_Caculator : IUpdateCapability
 {
-    private const int Channel = 16;
     private ReceiverCard _receiverCard;
+    private byte _dclkUnitCycle;
+    private int _scanCount;
     private float _fieldPeriod;
     private float _fieldWaitTime;
     private float _blankOptPreSet;
-    private byte _dclkUnitCycle;
-    private float _gclkUnitCycle;
-    private int _scanCount;
-    private int _blankUnitNumPerScan;
+    private int _blackingTime;
+    private int _shiftNumPerSubField;
+    private float _k = 1;
     private int _gclkNumPerScan;
     private int _refNumPerVs;
 
@@ -36,18 +36,18 @@ internal class Chip_C8485_Caculator : IUpdateCapability
     {
         if (param == null || param.Length < 2 || !(param[0] is ReceiverCard card) || !(param[1] is float vsFreq) || vsFreq <= 0)
         {
-            LogError("UpdateCapability", "param invalid");
+            LogHelper.WriteLog(new MsgInfo { Caption = "C8485传参错误", Content = "Function = UpdateCapability", ErrLevel = ErrLevel.Error });
             return false;
         }
         SetPreNumer(card, vsFreq);
         GetK(card);
         var capability = card.ConstData.CapabilityParam;
-        capability.GclkCountPerScan = (uint)(GetGclkNumPerScan(card) + _blankUnitNumPerScan);
+        capability.TotalUnitCount = (uint)GetTotalUnitNumPerSubfield();
+        GetGclkNumPerScan(card);
+        capability.GclkCountPerScan = (uint)GetGclkUnitNumPerScan(card);
         capability.RefNumPerVs = (uint)GetRefNumPerVs(card);
         capability.TotalGclkUintCountPerScan = (ushort)GetTotalGclkUnitNumPerScan();
-        capability.TotalUnitCount = (uint)GetTotalUnitNumPerSubfield();
         capability.BrightEfficiency = GetBrightEfficiency();
-        capability.MaxGamma = GetMaxGamma();
         capability.GrayDepth = GetGrayDepth(card);
         return true;
     }
@@ -55,98 +55,107 @@ internal class Chip_C8485_Caculator : IUpdateCapability
     public void SetPreNumer(ReceiverCard receiverCard, float vsFreq)
     {
         _receiverCard = receiverCard;
-        _fieldWaitTime = 0.1f;          // ms
-        _fieldPeriod = 1000f / vsFreq;  // ms
-        _blankOptPreSet = receiverCard.ConstData.CapabilityParam.BlankOptPreSet / 1000f;
+        _fieldWaitTime = 0.1f;
+        _fieldPeriod = 1000f / vsFreq;
         _scanCount = (int)receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType;
         _dclkUnitCycle = (byte)receiverCard.ConstData.CapabilityParam.DclkUnitCycle;
-        _gclkUnitCycle = _dclkUnitCycle;
-        _blankUnitNumPerScan = (int)Math.Ceiling((double)receiverCard.ConstData.DecodeParamCBB.BlankTime / _dclkUnitCycle);
+        _shiftNumPerSubField = (int)receiverCard.ConstData.CapabilityParam.ShiftUnitCount;
+        _blackingTime = (int)Math.Ceiling((double)receiverCard.ConstData.DecodeParamCBB.BlankTime / _dclkUnitCycle);
+        _blankOptPreSet = receiverCard.ConstData.CapabilityParam.BlankOptPreSet / 1000f;
     }
 
-    /// <summary>GCLKs a DCLK: PLLM / PLLN of register group 4; the GCLK cycle becomes DCLK cycle / K.</summary>
+    /// <summary>DCLKs a GCLK takes, N / M (GCLK = DCLK × M / N), which scales the GCLK counts below.</summary>
     public float GetK(ReceiverCard receiverCard)
     {
         uint group4 = receiverCard.ConstData.ChipRegisterGroups[4].Red;
-        float k = (UIntOperation.GetBitsValue(group4, 3, 0) + 1f) / (UIntOperation.GetBitsValue(group4, 7, 6) + 1f);
-        _gclkUnitCycle = _dclkUnitCycle / k;
-        return k;
+        _k = (UIntOperation.GetBitsValue(group4, 7, 6) + 1f) / (UIntOperation.GetBitsValue(group4, 3, 0) + 1f);
+        return _k;
     }
 
-    /// <summary>GCLKs of one scan line per refresh: an 8-bit segment.</summary>
+    /// <summary>⌈K × 512/256/128/64⌉ for sub-field 2/4/8/other (022).</summary>
     public int GetGclkNumPerScan(ReceiverCard receiverCard)
     {
-        _gclkNumPerScan = receiverCard == null ? 0 : 256;
+        _gclkNumPerScan = (int)Math.Ceiling(_k * (1024 / GetSubField(receiverCard)));
         return _gclkNumPerScan;
     }
 
+    /// <summary>As GetGclkNumPerScan with 8 added to each base (022).</summary>
+    private int GetGclkUnitNumPerScan(ReceiverCard receiverCard)
+    {
+        return (int)Math.Ceiling(_k * (1024 / GetSubField(receiverCard) + 8));
+    }
+
     /// <summary>
-    /// Refreshes a field holds: (125·(field − blank preset − 0.1 ms)·1000 − 21·DCLK − 16·GCLK) over
-    /// the scans' GCLKs and blank units plus 2·DCLK, floored, never below 0 (030).
+    /// Refreshes a field holds: (125·(field − blank preset − 0.1 ms)·1000 − (16 + ⌈40·K⌉)·DCLK) over
+    /// (GCLK units + blank units)·scans·DCLK + 2·DCLK; at most 128, or 256 rounded down to even
+    /// with low-grey optimisation (022).
     /// </summary>
     public int GetRefNumPerVs(ReceiverCard receiverCard)
     {
-        float oneScan = _gclkNumPerScan * _gclkUnitCycle + _blankUnitNumPerScan * _dclkUnitCycle;
-        _refNumPerVs = Math.Max(0, (int)Math.Floor(UsefulTime() / (oneScan * _scanCount + 2 * _dclkUnitCycle)));
+        int count = (int)((UsefulTime() - RowOverhead()) / ((GetGclkUnitNumPerScan(receiverCard) + _blackingTime) * _scanCount * _dclkUnitCycle + 2 * _dclkUnitCycle));
+        _refNumPerVs = GetLowGrayOptimize(receiverCard) ? (count > 256 ? 256 : count / 2 * 2) : Math.Min(count, 128);
         return _refNumPerVs;
     }
 
-    /// <summary>GCLK units a scan can have per refresh, less the blank units; 0 without a refresh (030).</summary>
+    /// <summary>Units a scan can have per refresh at that refresh count, less the blank units (022).</summary>
     public int GetTotalGclkUnitNumPerScan()
     {
         if (_refNumPerVs <= 0)
         {
             return 0;
         }
-        int total = (int)Math.Floor(((UsefulTime() / _refNumPerVs - 2 * _dclkUnitCycle) / _scanCount - _blankUnitNumPerScan * _dclkUnitCycle) / _gclkUnitCycle);
-        return Math.Max(0, total);
+        return (int)(((UsefulTime() - RowOverhead()) / _refNumPerVs - 2 * _dclkUnitCycle) / _scanCount / _dclkUnitCycle - _blackingTime);
     }
 
-    /// <summary>Units a subfield can shift: ((125·(field − 0.1 ms)·1000 − (22 + 6·shift)·DCLK)/scans − 2·DCLK)/(16·DCLK) (067).</summary>
+    /// <summary>((125·(field − 0.1 ms)·1000 − (49 + shift)·DCLK)/scans − 2·DCLK)/(16·DCLK) (022).</summary>
     public int GetTotalUnitNumPerSubfield()
     {
-        float usefulTime = 125 * (_fieldPeriod - _fieldWaitTime) * 1000;
-        float upTime = (22 + _receiverCard.ConstData.CapabilityParam.ShiftUnitCount * 6) * _dclkUnitCycle;
-        return (int)(((usefulTime - upTime) / _scanCount - 2 * _dclkUnitCycle) / (Channel * _dclkUnitCycle));
+        float field = 125f * (_fieldPeriod - _fieldWaitTime) * 1000f;
+        return (int)(((field - (49 + _shiftNumPerSubField) * _dclkUnitCycle) / _scanCount - 2 * _dclkUnitCycle) / (16 * _dclkUnitCycle));
     }
 
-    /// <summary>Share of the field the LEDs are driven: GCLKs·scans·refreshes·8·GCLK cycle / field (ns).</summary>
+    /// <summary>GCLKs·scans·refreshes·8·DCLK / field (ns) (022).</summary>
     public float GetBrightEfficiency()
     {
-        return (float)(_gclkNumPerScan * _scanCount * _refNumPerVs * 8.0 * _gclkUnitCycle / (_fieldPeriod * Math.Pow(10, 6)));
+        return (float)(_gclkNumPerScan * _scanCount * _refNumPerVs * 8f * _dclkUnitCycle / (_fieldPeriod * Math.Pow(10.0, 6.0)));
     }
 
-    /// <summary>Grey levels of the field's GCLK steps, rounded up to 2^n − 1, n within 1..16 (030); 0 without a refresh.</summary>
-    public uint GetMaxGamma()
-    {
-        int steps = _refNumPerVs * _gclkNumPerScan;
-        if (steps < 2)
-        {
-            return 0;
-        }
-        int n = Math.Min(16, Math.Max(1, (int)Math.Ceiling(Math.Log(steps, 2))));
-        return (1U << n) - 1;
-    }
-
-    /// <summary>Bits of the card's MaxGamma (16383 gives 14), within 1..16; 0 for none (030).</summary>
+    /// <summary>
+    /// Bits of refreshes × (1024 / sub-field) − 1, doubled with grey enhance, halved with low-grey
+    /// optimisation, within 11..16; MaxGamma becomes 2^depth − 1 (022).
+    /// </summary>
     public byte GetGrayDepth(ReceiverCard receiverCard)
     {
-        uint maxGamma = receiverCard.ConstData.CapabilityParam.MaxGamma;
-        if (maxGamma == 0)
+        int maxGamma = _refNumPerVs * (1024 / GetSubField(receiverCard));
+        maxGamma = UIntOperation.GetBitsValue(receiverCard.ConstData.ChipRegisterGroups[5].Red, 2, 2) > 0 ? maxGamma * 2 - 1 : maxGamma - 1;
+        if (GetLowGrayOptimize(receiverCard))
         {
-            return 0;
+            maxGamma /= 2;
         }
-        return (byte)Math.Min(16, Math.Max(1, Math.Ceiling(Math.Log(maxGamma + 1.0, 2))));
+        int grayDepth = Math.Min(16, Math.Max(11, (int)Math.Ceiling(Math.Log(maxGamma + 1.0, 2))));
+        receiverCard.ConstData.CapabilityParam.MaxGamma = (uint)Math.Pow(2, grayDepth) - 1;
+        return (byte)grayDepth;
     }
 
-    /// <summary>The field time left for refreshes, in 8 ns units, less the row overheads.</summary>
+    /// <summary>2^(group 0 bits 13..12 + 1): 2, 4, 8 or 16.</summary>
+    private static int GetSubField(ReceiverCard receiverCard)
+    {
+        return 2 << (int)UIntOperation.GetBitsValue(receiverCard.ConstData.ChipRegisterGroups[0].Red, 13, 12);
+    }
+
+    private static bool GetLowGrayOptimize(ReceiverCard receiverCard)
+    {
+        return UIntOperation.GetBitsValue(receiverCard.ConstData.ChipRegisterGroups[1].VRed, 3, 3) > 0;
+    }
+
     private float UsefulTime()
     {
-        return 125 * (_fieldPeriod - _blankOptPreSet - _fieldWaitTime) * 1000 - 21 * _dclkUnitCycle - Channel * _gclkUnitCycle;
+        return 125f * (_fieldPeriod - _blankOptPreSet - _fieldWaitTime) * 1000f;
     }
 
-    private static void LogError(string functionName, string content)
+    /// <summary>(16 + ⌈40·K⌉)·DCLK: 022's MN40 term.</summary>
+    private float RowOverhead()
     {
-        LogHelper.WriteLog(new MsgInfo { Caption = "Chip_C8485_Caculator." + functionName, Content = "Exception = " + content, ErrLevel = ErrLevel.Error });
+        return (16 + (float)Math.Ceiling(40 * _k)) * _dclkUnitCycle;
     }
 }
