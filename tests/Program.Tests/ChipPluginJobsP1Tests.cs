@@ -358,6 +358,12 @@ namespace Program.Tests
             Assert.Equal(new byte[] { 0x92, 0x24 }, Held(0x1B000000 + 2 * 8, 2));
             Assert.Equal(new byte[] { 1, 0 }, Held(0x1B000000 + 3 * 8 + 6, 2)); // group 3 VRed: preset index 1
             Assert.Equal(new byte[] { 216, 1 }, Held(0x020008B8, 2));
+            // Preset 0 (they run 1..18) is refused and changes nothing; a short CBB block is left alone.
+            chip.GetType().GetMethod("GetChannelColorSettingDataPackage").Invoke(chip, new object[] { (byte)0 });
+            Assert.Equal(1u, card.ConstData.ChipRegisterGroups[3].VRed);
+            byte[] shortBlock = new byte[1023];
+            chip.IReplacecbbAddress(shortBlock, false);
+            Assert.All(shortBlock, b => Assert.Equal(0, b));
         }
     }
 }
