@@ -62,7 +62,7 @@ namespace Program.Tests
         public void Catalogue_lists_the_built_plugins_and_the_factory_finds_each()
         {
             List<ChipConfig> drives = ArrayChipMarker.Instance.GetChipInfo();
-            foreach (string name in new[] { "ICND1088", "HX8066", "CFD455J_ND", "CFD325S", "XM18160G", "DP3366s_CBB", "MBI5253_ND", "MBI5264_ND", "DP3378S" })
+            foreach (string name in new[] { "ICND1088", "HX8066", "CFD455J_ND", "CFD325S", "XM18160G", "DP3366s_CBB", "MBI5253_ND", "MBI5264_ND", "DP3378S", "ICND3065S_ND", "SM16380SK", "C8485" })
             {
                 ChipConfig chip = drives.Single(c => c.ChipName == "Chip_" + name);
                 Assert.True(ChipFactoryHelper.IsChipExists(chip.ChipCode, chip.DriverTypePro), name);
