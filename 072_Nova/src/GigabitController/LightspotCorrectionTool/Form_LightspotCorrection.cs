@@ -73,19 +73,6 @@ namespace Nova.GigabitController.LightspotCorrectionTool
         /// <summary>Called when the window closes.</summary>
         public event Action CloseCorrectionhandle;
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(_allCommPortLedDisplayDic);

@@ -28,11 +28,6 @@ namespace Nova.GigabitController.ThermalCompensation
 
         public Dictionary<string, List<ILEDDisplayInfo>> AllCommPortLedDisplayDic { get; set; }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
         private void OnLoadJob()
         {
             Dictionary<string, List<ILEDDisplayInfo>> displays = AllCommPortLedDisplayDic;

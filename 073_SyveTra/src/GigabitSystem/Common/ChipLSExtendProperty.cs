@@ -127,6 +127,7 @@ namespace SyveTra.GigabitSystem.Common
         /// <summary>Whether PM data holds at least 4096 bytes, not all zero.</summary>
         public virtual bool PmDataIsValid(byte[] pmData) => LS.PmDataIsValid(pmData);
 
+        // The screen parameters and library calls the LS slices use, as 063 has them.
         public int BitsNum { get => LS.BitsNum; set => LS.BitsNum = value; }
         public byte BlankingLevelOne { get => LS.BlankingLevelOne; set => LS.BlankingLevelOne = value; }
         public byte BlankingLevelThree { get => LS.BlankingLevelThree; set => LS.BlankingLevelThree = value; }

@@ -26,19 +26,6 @@ namespace SyveTra.GigabitSystem.Control
         /// <summary>The physical displays whose screens are listed.</summary>
         public List<PhysicalDisplayInfo> PhyDisplayInfoList { get; set; }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(ScreensOf(PhyDisplayInfoList));

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Nova.IO.Port;
 using Nova.Message.Common;
+using Nova.Resource.Language;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
@@ -39,6 +40,19 @@ namespace SyveTra.GigabitSystem.UI
                 return;
             }
             _textLog.AppendText(DateTime.Now.ToString("HH:mm:ss.fff") + "  " + line + Environment.NewLine);
+        }
+
+        public void UpdateLanguage(string langFile, string protocolLangFile)
+        {
+            MultiLanguageUtils.UpdateLanguage(langFile, this);
+        }
+
+        public void UpdateFont(Font font)
+        {
+            if (font != null)
+            {
+                Font = font;
+            }
         }
 
         /// <summary>Reads length bytes at a receiving-card address through the device service; waits for the reply.</summary>

@@ -44,19 +44,6 @@ namespace SyveTra.GigabitSystem.UI
 
         public int FieldRate { get; set; }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(_allCommPortLedDisplayDic);

@@ -38,19 +38,6 @@ namespace SyveTra.GigabitSystem.UI
 
         public List<PhysicalDisplayInfo> PhysicalDisplayInfoList { get; set; }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(ScreensOf(PhysicalDisplayInfoList));

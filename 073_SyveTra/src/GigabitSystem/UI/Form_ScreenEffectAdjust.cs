@@ -41,18 +41,5 @@ namespace SyveTra.GigabitSystem.UI
             _reloadProtocolLangFile = protocolLangFile;
             _langFlag = langFlag;
         }
-
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
     }
 }

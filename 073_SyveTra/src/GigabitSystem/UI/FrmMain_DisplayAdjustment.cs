@@ -72,19 +72,6 @@ namespace SyveTra.GigabitSystem.UI
             _checkCustomGamma.Visible = !hide;
         }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(ScreensOf(_physicalDisplayInfoList));

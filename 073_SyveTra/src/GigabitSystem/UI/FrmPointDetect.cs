@@ -51,19 +51,6 @@ namespace SyveTra.GigabitSystem.UI
 
         private bool _isDetecting;
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(AllCommPortLedDisplayDic);

@@ -39,19 +39,6 @@ namespace SyveTra.GigabitSystem.UI
             get { return true; }
         }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(AllCommPortLedDisplayDic);

@@ -31,14 +31,6 @@ namespace SyveTra.GigabitSystem.UI
             MultiLanguageUtils.UpdateLanguage(langFile, this);
         }
 
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(AllCommPortLedDisplayDic);

@@ -109,19 +109,6 @@ namespace SyveTra.GigabitSystem.UI
         {
         }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         protected virtual void OnLoadJob()
         {
             FillPorts();

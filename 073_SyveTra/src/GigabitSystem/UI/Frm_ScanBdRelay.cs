@@ -24,19 +24,6 @@ namespace SyveTra.GigabitSystem.UI
 
         public ILCTServerBaseProxy ServerProxy { get; set; }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(AllCommPortLedDisplayDic);

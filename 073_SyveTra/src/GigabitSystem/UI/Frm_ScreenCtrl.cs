@@ -40,19 +40,6 @@ namespace SyveTra.GigabitSystem.UI
             FillScreenList(ScreensOf(PhysicalDisplayInfoList));
         }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             ReLoadUI();

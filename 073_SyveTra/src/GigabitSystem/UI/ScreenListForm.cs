@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
 
 namespace SyveTra.GigabitSystem.UI
@@ -49,6 +50,19 @@ namespace SyveTra.GigabitSystem.UI
                     Point position = info.GetScreenPosition();
                     ListScreens.Items.Add(new ListViewItem(new[] { port.Key, (i + 1).ToString(), info.Type.ToString(), info.ScannerCount.ToString(), position.X + ", " + position.Y }));
                 }
+            }
+        }
+
+        public void UpdateLanguage(string langFile, string protocolLangFile)
+        {
+            MultiLanguageUtils.UpdateLanguage(langFile, this);
+        }
+
+        public void UpdateFont(Font font)
+        {
+            if (font != null)
+            {
+                Font = font;
             }
         }
 

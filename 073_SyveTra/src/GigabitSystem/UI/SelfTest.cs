@@ -131,18 +131,5 @@ namespace SyveTra.GigabitSystem.UI
             }
             AddLog("Done");
         }
-
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
     }
 }

@@ -25,19 +25,6 @@ namespace SyveTra.GigabitSystem.UI
             Load += (s, e) => OnLoadJob();
         }
 
-        public void UpdateLanguage(string langFile, string protocolLangFile)
-        {
-            MultiLanguageUtils.UpdateLanguage(langFile, this);
-        }
-
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             FillScreenList(_allCommPortLedDisplayDic);

@@ -32,14 +32,6 @@ namespace SyveTra.GigabitSystem.UI.View
             MultiLanguageUtils.UpdateLanguage(langFile, this);
         }
 
-        public void UpdateFont(Font font)
-        {
-            if (font != null)
-            {
-                Font = font;
-            }
-        }
-
         private void OnLoadJob()
         {
             Dictionary<string, List<ILEDDisplayInfo>> displays = new Dictionary<string, List<ILEDDisplayInfo>>();
