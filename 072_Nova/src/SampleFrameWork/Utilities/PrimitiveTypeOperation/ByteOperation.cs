@@ -1,4 +1,3 @@
-using System;
 
 namespace Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation
 {
@@ -14,35 +13,13 @@ namespace Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation
         /// <summary>Value of bits startBit..endBit of <paramref name="value"/>, shifted down to bit 0.</summary>
         public static byte GetBitsValue(byte value, int startBit, int endBit)
         {
-            int high = Math.Max(startBit, endBit);
-            int low = Math.Min(startBit, endBit);
-            CheckRange(high, low);
-            ulong mask = Mask(high - low + 1);
-            return (byte)(((ulong)value >> low) & mask);
+            return (byte)UIntOperationUtils.GetBits(value, startBit, endBit, Width);
         }
 
         /// <summary><paramref name="value"/> with bits startBit..endBit replaced by the low bits of <paramref name="bitsValue"/>.</summary>
         public static byte SetBitsValue(byte value, int startBit, int endBit, byte bitsValue)
         {
-            int high = Math.Max(startBit, endBit);
-            int low = Math.Min(startBit, endBit);
-            CheckRange(high, low);
-            ulong mask = Mask(high - low + 1) << low;
-            ulong result = ((ulong)value & ~mask) | (((ulong)bitsValue << low) & mask);
-            return (byte)result;
-        }
-
-        private static ulong Mask(int bitCount)
-        {
-            return bitCount >= 64 ? ulong.MaxValue : (1UL << bitCount) - 1;
-        }
-
-        private static void CheckRange(int high, int low)
-        {
-            if (low < 0 || high >= Width)
-            {
-                throw new ArgumentOutOfRangeException(nameof(high), "Bit " + low + ".." + high + " is outside a " + Width + "-bit value.");
-            }
+            return (byte)UIntOperationUtils.SetBits(value, startBit, endBit, bitsValue, Width);
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using Nova.SampleFrameWork.Utilities.PrimitiveTypeOperation;
 
 namespace Nova.SelnoTor.Plugins.ChipCommon
 {
@@ -14,35 +14,13 @@ namespace Nova.SelnoTor.Plugins.ChipCommon
         /// <summary>Value of bits startBit..endBit of <paramref name="value"/>, shifted down to bit 0.</summary>
         public static ushort GetBitsValue(this ushort value, int startBit, int endBit)
         {
-            int high = Math.Max(startBit, endBit);
-            int low = Math.Min(startBit, endBit);
-            CheckRange(high, low);
-            ulong mask = Mask(high - low + 1);
-            return (ushort)(((ulong)value >> low) & mask);
+            return (ushort)UIntOperationUtils.GetBits(value, startBit, endBit, Width);
         }
 
         /// <summary><paramref name="value"/> with bits startBit..endBit replaced by the low bits of <paramref name="bitsValue"/>.</summary>
-        public static ushort SetBitsValue(ushort value, int startBit, int endBit, ushort bitsValue)
+        public static ushort SetBitsValue(this ushort value, int startBit, int endBit, ushort bitsValue)
         {
-            int high = Math.Max(startBit, endBit);
-            int low = Math.Min(startBit, endBit);
-            CheckRange(high, low);
-            ulong mask = Mask(high - low + 1) << low;
-            ulong result = ((ulong)value & ~mask) | (((ulong)bitsValue << low) & mask);
-            return (ushort)result;
-        }
-
-        private static ulong Mask(int bitCount)
-        {
-            return bitCount >= 64 ? ulong.MaxValue : (1UL << bitCount) - 1;
-        }
-
-        private static void CheckRange(int high, int low)
-        {
-            if (low < 0 || high >= Width)
-            {
-                throw new ArgumentOutOfRangeException(nameof(high), "Bit " + low + ".." + high + " is outside a " + Width + "-bit value.");
-            }
+            return (ushort)UIntOperationUtils.SetBits(value, startBit, endBit, bitsValue, Width);
         }
     }
 }
