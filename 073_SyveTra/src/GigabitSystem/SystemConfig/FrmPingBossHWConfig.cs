@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using SyveTra.GigabitSystem.CloudServerManager;
 
 namespace SyveTra.GigabitSystem.SystemConfig
 {
@@ -25,28 +26,9 @@ namespace SyveTra.GigabitSystem.SystemConfig
         /// <summary>Analytics of the operation done (null: none).</summary>
         public System.Collections.Hashtable PiontHashtable { get; private set; }
 
-        /// <summary>The cloud server configuration file beside the program.</summary>
-        private static string CloudConfigFile
-        {
-            get { return System.IO.Path.Combine(Application.StartupPath, "config", "CloudServerConfig.xml"); }
-        }
-
-        /// <summary>One element of the cloud configuration (empty when absent).</summary>
-        private static string ReadCloudSetting(string name)
-        {
-            if (!System.IO.File.Exists(CloudConfigFile))
-            {
-                return string.Empty;
-            }
-            System.Xml.XmlDocument document = new System.Xml.XmlDocument { XmlResolver = null };
-            document.Load(CloudConfigFile);
-            System.Xml.XmlNode node = document.SelectSingleNode("/CloudServerConfig/" + name);
-            return node == null ? string.Empty : node.InnerText;
-        }
-
         private void OnLoadJob()
         {
-            _labelHost.Text = "Cloud server: " + ReadCloudSetting("ICareHost");
+            _labelHost.Text = "Cloud server: " + CloudServerConfigManager.ReadCloudServerConfigInfo(Application.StartupPath + @"\config\CloudServerConfig.xml").ICareHost;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using SyveTra.GigabitSystem.CloudServerManager;
 
 namespace SyveTra.GigabitSystem.SystemConfig
 {
@@ -23,25 +24,6 @@ namespace SyveTra.GigabitSystem.SystemConfig
             Load += (s, e) => OnLoadJob();
         }
 
-        /// <summary>The cloud server configuration file beside the program.</summary>
-        private static string CloudConfigFile
-        {
-            get { return System.IO.Path.Combine(Application.StartupPath, "config", "CloudServerConfig.xml"); }
-        }
-
-        /// <summary>One element of the cloud configuration (empty when absent).</summary>
-        private static string ReadCloudSetting(string name)
-        {
-            if (!System.IO.File.Exists(CloudConfigFile))
-            {
-                return string.Empty;
-            }
-            System.Xml.XmlDocument document = new System.Xml.XmlDocument { XmlResolver = null };
-            document.Load(CloudConfigFile);
-            System.Xml.XmlNode node = document.SelectSingleNode("/CloudServerConfig/" + name);
-            return node == null ? string.Empty : node.InnerText;
-        }
-
         private void OnLoadJob()
         {
             _listSettings.Items.Clear();
@@ -49,7 +31,7 @@ namespace SyveTra.GigabitSystem.SystemConfig
             {
                 _listSettings.Items.Add(new ListViewItem(new[] { key, System.Configuration.ConfigurationManager.AppSettings[key] }));
             }
-            _listSettings.Items.Add(new ListViewItem(new[] { "ICareHost", ReadCloudSetting("ICareHost") }));
+            _listSettings.Items.Add(new ListViewItem(new[] { "ICareHost", CloudServerConfigManager.ReadCloudServerConfigInfo(Application.StartupPath + @"\config\CloudServerConfig.xml").ICareHost }));
         }
     }
 }

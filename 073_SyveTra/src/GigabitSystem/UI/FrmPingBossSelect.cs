@@ -6,6 +6,7 @@ using Nova.Message.Common;
 using SyveTra.GigabitSystem.Common;
 using Nova.GigabitController;
 using SyveTra.Message.Client;
+using SyveTra.GigabitSystem.CloudServerManager;
 
 namespace SyveTra.GigabitSystem.UI
 {
@@ -30,28 +31,9 @@ namespace SyveTra.GigabitSystem.UI
             Controls.Add(_labelHost);
         }
 
-        /// <summary>The cloud server configuration file beside the program.</summary>
-        private static string CloudConfigFile
-        {
-            get { return System.IO.Path.Combine(Application.StartupPath, "config", "CloudServerConfig.xml"); }
-        }
-
-        /// <summary>One element of the cloud configuration (empty when absent).</summary>
-        private static string ReadCloudSetting(string name)
-        {
-            if (!System.IO.File.Exists(CloudConfigFile))
-            {
-                return string.Empty;
-            }
-            System.Xml.XmlDocument document = new System.Xml.XmlDocument { XmlResolver = null };
-            document.Load(CloudConfigFile);
-            System.Xml.XmlNode node = document.SelectSingleNode("/CloudServerConfig/" + name);
-            return node == null ? string.Empty : node.InnerText;
-        }
-
         protected override void OnLoadJob()
         {
-            _labelHost.Text = "Cloud server: " + ReadCloudSetting("ICareHost");
+            _labelHost.Text = "Cloud server: " + CloudServerConfigManager.ReadCloudServerConfigInfo(Application.StartupPath + @"\config\CloudServerConfig.xml").ICareHost;
             FillSenderList(_proxy);
         }
     }
