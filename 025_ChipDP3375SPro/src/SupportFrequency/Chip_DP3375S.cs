@@ -12,7 +12,6 @@ using Common.Public.Enums;
 using Common.SmartSetting.CommonData;
 using Common.SmartSetting.Interface;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.Common.ClarifyTech;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ArrayOfDPChipsSetting;
 using Nova.DMLayer.Object.Cabinet;
@@ -20,18 +19,17 @@ using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using Nova.SelnoTor.Plugins.ChipCommon;
 using Nova.SelnoTor.Plugins.ChipCommon.Abstracts;
-using Nova.SelnoTor.Plugins.ChipCommon.MVVM;
 using Nova.SampleFrameWork.Common;
 using Nova.SILayer.HardwareWrapper;
 using ScanBoardAccessor;
 using ScanBoardAccessor.Opration;
 using SI.ControllerMode.Equipment;
+using Singleton;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Controls;
-using UIOperate.Register;
 using CommonData = Common.SmartSetting.CommonData;
 // ReSharper disable RedundantUsingDirective
 

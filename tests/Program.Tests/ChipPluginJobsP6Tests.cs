@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ChipCommon.Factory;
+using ChipCommon.Interfaces;
+using Common.Public.Enums;
+using ChipCommon.Enums;
+using Nova.DMLayer.Object;
+using Nova.DMLayer.Object.ScanBoard;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The P6 plug-ins (025 DP3375S ...), each loaded from its own assembly in
+    /// out/Resource/ChipLib/&lt;chip&gt;_Dic as ChipFactoryHelper loads it: their capability figures
+    /// for two frame rates worked by hand, their packages sent through SendScanBoardParameters
+    /// to the controller stand-in, which then holds the bytes.
+    /// </summary>
+    [Collection("XController")]
+    public class ChipPluginJobsP6Tests : ChipPluginJobs
+    {
+        private static readonly Dictionary<string, Assembly> Loaded = new Dictionary<string, Assembly>();
+
+        public ChipPluginJobsP6Tests(ControllerFixture fixture) : base(fixture)
+        {
+            ChipPluginJobsP4Tests.WriteScript();
+        }
+
+        public override void Dispose()
+        {
+            System.IO.File.Delete(ChipPluginJobsP4Tests.ScriptPath);
+            base.Dispose();
+        }
+
+        /// <summary>The plug-in the factory picks for the version, made on the card as the shared card, its presets initialised for a new screen.</summary>
+        private static IChipCommon NewChip(string chip, FreVerionEnum version, ReceiverCard card)
+        {
+            Assert.True(ChipFactoryHelper.IsChipExists(chip, 0, false));
+            CommonConstValue.Instance.ReceiverCardInstance = card;
+            Type type = ChipFactoryHelper.RetrunFrequency(ChipPlugin.LoadOnce(Loaded, chip), version, null);
+            var plugin = (IChipCommon)Activator.CreateInstance(type);
+            plugin.InitParam(TransferState.New);
+            return plugin;
+        }
+
+        /// <summary>The first preset's capability recalculated for the frame rate: its refresh rate, the card's refreshes per frame.</summary>
+        private static int[] Refresh(IChipCommon chip, ReceiverCard card, float frameRate)
+        {
+            object capability = ((System.Collections.IList)chip.GetType().GetProperty("CardParam").GetValue(chip))[0];
+            capability.GetType().GetMethod("UpdateCapability").Invoke(capability, new object[] { frameRate });
+            return new[] { (int)capability.GetType().GetProperty("RefreshRate").GetValue(capability), (int)card.ConstData.CapabilityParam.RefNumPerVs };
+        }
+
+        // ---- 025 DP3375S ----
+
+        [Fact]
+        public void Dp3375s_capability_counts_refreshes_per_frame_for_60_and_120_Hz()
+        {
+            ReceiverCard card = ChipPluginJobsP4Tests.Card();
+            IChipCommon chip = NewChip("DP3375S", FreVerionEnum.Ver_V2_0, card);
+            // 16 scans, DCLK 8, 320 shift units, blank 32/8 = 4, preset 4 µs, 256 GCLKs: a refresh takes
+            // (256 + 4)·16·8 + 2·8 = 33296 ticks. 60 Hz: ⌊(125·(16.667 − 0.004 − 0.1)·1000 − 2560)/33296⌋ = 62;
+            // 120 Hz: ⌊(125·(8.333 − 0.104)·1000 − 2560)/33296⌋ = 30.
+            Assert.Equal(new[] { 62 * 60, 62 }, Refresh(chip, card, 60));
+            Assert.Equal(new[] { 30 * 120, 30 }, Refresh(chip, card, 120));
+        }
+
+        [Fact]
+        public void Dp3375s_channel_choice_reaches_the_controller()
+        {
+            ReceiverCard card = ChipPluginJobsP4Tests.Card();
+            IChipCommon chip = NewChip("DP3375S", FreVerionEnum.Ver_V2_0, card);
+            // Channel 2: parallel depth 2, data RGB code 0xD8, register 25 = 0x1E24 / 0x1E09 / 0x1E12.
+            chip.GetType().GetMethod("GetChannelColorSettingDataPackage").Invoke(chip, new object[] { (byte)2 });
+            Assert.Equal(new byte[] { 0xD8, 1 }, Held(0x020008B8, 2));
+            Assert.Equal(new byte[] { 0x24, 0x1E, 0x09, 0x1E, 0x12, 0x1E }, Held(0x1B000000 + 24 * 8, 6));
+            Assert.Equal(1u, card.ConstData.ChipRegisterGroups[3].VRed);
+        }
+    }
+}
