@@ -13,7 +13,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The P6 plug-ins (025 DP3375S ...), each loaded from its own assembly in
+    /// The P6 chip parts (025 DP3375S, 040 DP3369S_ND), each loaded from its own assembly in
     /// out/Resource/ChipLib/&lt;chip&gt;_Dic as ChipFactoryHelper loads it: their capability figures
     /// for two frame rates worked by hand, their packages sent through SendScanBoardParameters
     /// to the controller stand-in, which then holds the bytes.
@@ -77,6 +77,17 @@ namespace Program.Tests
             Assert.Equal(new byte[] { 0xD8, 1 }, Held(0x020008B8, 2));
             Assert.Equal(new byte[] { 0x24, 0x1E, 0x09, 0x1E, 0x12, 0x1E }, Held(0x1B000000 + 24 * 8, 6));
             Assert.Equal(1u, card.ConstData.ChipRegisterGroups[3].VRed);
+        }
+
+        // ---- 040 DP3369S_ND (view model only: the chip's plug-in class is not in this repository) ----
+
+        [Fact]
+        public void Dp3369snd_gain_call_without_the_native_library_leaves_the_registers()
+        {
+            object vm = ChipPlugin.Create("DP3369S_ND", "Chip_DP3369S_ND_Pro.ViewModel.UC_DP3369S_ND_ExtendViewModel");
+            object[] args = { 5, 7, 12.5, (byte)3 };
+            vm.GetType().GetMethod("CallDllToReg").Invoke(vm, args);
+            Assert.Equal(new object[] { 5, 7 }, args.Take(2).ToArray());
         }
     }
 }
