@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using ChipCommon.Factory;
 using ChipCommon.Interfaces;
+using Common.SmartSetting.CommonData;
+using Common.SmartSetting.Interface;
 using Common.Public.Enums;
 using ChipCommon.Enums;
 using Nova.DMLayer.Object;
@@ -77,6 +79,34 @@ namespace Program.Tests
             Assert.Equal(new byte[] { 0xD8, 1 }, Held(0x020008B8, 2));
             Assert.Equal(new byte[] { 0x24, 0x1E, 0x09, 0x1E, 0x12, 0x1E }, Held(0x1B000000 + 24 * 8, 6));
             Assert.Equal(1u, card.ConstData.ChipRegisterGroups[3].VRed);
+        }
+
+        [Fact]
+        public void Dp3375s_02_patch_follows_group_10_bit_1_and_leaves_a_short_block()
+        {
+            ReceiverCard card = ChipPluginJobsP4Tests.Card();
+            var patch = (IReplace02Address)NewChip("DP3375S", FreVerionEnum.Ver_V2_0, card);
+            byte[] block = new byte[512];
+            patch.IReplace02Address(ref block);
+            Assert.Equal(new byte[] { 6, 84, 1 }, new[] { block[402], block[425], block[493] });
+            card.ConstData.ChipRegisterGroups[10].Red = 0x2;
+            patch.IReplace02Address(ref block);
+            Assert.Equal(85, block[425]);
+            byte[] shortBlock = new byte[511];
+            patch.IReplace02Address(ref shortBlock);
+            Assert.Equal(0, shortBlock[402]);
+        }
+
+        [Fact]
+        public void Dp3375s_smart_setting_end_keeps_the_60_Hz_refresh_count_less_one_in_groups_13_and_1()
+        {
+            ReceiverCard card = ChipPluginJobsP4Tests.Card();
+            IChipCommon chip = NewChip("DP3375S", FreVerionEnum.Ver_V2_0, card);
+            Assert.True(((IChipSmartSettingStepFactory)chip).UpdateScanBoardParamAfterDistributionFinish(new AutoSetStepParam()));
+            // 62 refreshes at 60 Hz (as above): 61 = bit 7 of group 13 clear, group 1 bits 6..0 = 61.
+            Assert.Equal(62u, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(61u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
+            Assert.Equal(0u, card.ConstData.ChipRegisterGroups[13].Red & 0x80);
         }
 
         // ---- 040 DP3369S_ND (view model only: the chip's plug-in class is not in this repository) ----
