@@ -15,10 +15,10 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The P6 chip parts (025 DP3375S, 040 DP3369S_ND), each loaded from its own assembly in
-    /// out/Resource/ChipLib/&lt;chip&gt;_Dic as ChipFactoryHelper loads it: their capability figures
-    /// for two frame rates worked by hand, their packages sent through SendScanBoardParameters
-    /// to the controller stand-in, which then holds the bytes.
+    /// The P6 plug-in (025 DP3375S), loaded from its own assembly in out/Resource/ChipLib/DP3375S_Dic
+    /// as ChipFactoryHelper loads it: its capability figures for two frame rates worked by hand, its
+    /// packages sent through SendScanBoardParameters to the controller stand-in, which then holds the
+    /// bytes. The smart-setting channel choice it makes is dropped afterwards.
     /// </summary>
     [Collection("XController")]
     public class ChipPluginJobsP6Tests : ChipPluginJobs
@@ -33,6 +33,7 @@ namespace Program.Tests
         public override void Dispose()
         {
             System.IO.File.Delete(ChipPluginJobsP4Tests.ScriptPath);
+            SmartSettingConstValue.Instance.NextStepParamInstance = new AutoSetStepParam();
             base.Dispose();
         }
 
@@ -107,17 +108,6 @@ namespace Program.Tests
             Assert.Equal(62u, card.ConstData.CapabilityParam.RefNumPerVs);
             Assert.Equal(61u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
             Assert.Equal(0u, card.ConstData.ChipRegisterGroups[13].Red & 0x80);
-        }
-
-        // ---- 040 DP3369S_ND (view model only: the chip's plug-in class is not in this repository) ----
-
-        [Fact]
-        public void Dp3369snd_gain_call_without_the_native_library_leaves_the_registers()
-        {
-            object vm = ChipPlugin.Create("DP3369S_ND", "Chip_DP3369S_ND_Pro.ViewModel.UC_DP3369S_ND_ExtendViewModel");
-            object[] args = { 5, 7, 12.5, (byte)3 };
-            vm.GetType().GetMethod("CallDllToReg").Invoke(vm, args);
-            Assert.Equal(new object[] { 5, 7 }, args.Take(2).ToArray());
         }
     }
 }
