@@ -96,6 +96,35 @@ namespace Program.Tests
             SendAndRead(panelType, chip, sendHandler, 0x020000EA, sent => ((ISecondGroupRegistor)sent).GetSecondGroupBytes());
         }
 
+        [Theory]
+        [InlineData(typeof(UC_TA8028GExtend), 573)]
+        [InlineData(typeof(UC_KXRSL9838BExtend), 577)]
+        public void RZExtendPanelExportsItsTxtConfigurationAndImportsItBack(Type panelType, int chipCode)
+        {
+            ScanBoardProperty prop = new ScanBoardProperty();
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
+            string file = System.IO.Path.GetTempFileName();
+            using (Form form = new Form())
+            using (UC_ChipExtendBase panel = (UC_ChipExtendBase)Activator.CreateInstance(panelType))
+            {
+                panel.ScanBdProp = prop;
+                form.Controls.Add(panel);
+                form.Show();
+                Application.DoEvents();
+                BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+                prop.StandardLedModuleProp.SerialDotsNumPerColor = 3;
+                panelType.GetMethod("SaveConfigToFile", own).Invoke(panel, new object[] { file });
+                prop.StandardLedModuleProp.SerialDotsNumPerColor = 1;
+                MethodInfo load = panelType.GetMethod("LoadConfigFromFile");
+                Assert.True((bool)load.Invoke(panel, new object[] { file }));
+                Assert.Equal(3, prop.StandardLedModuleProp.SerialDotsNumPerColor);
+                // A value that does not parse stops the import.
+                System.IO.File.WriteAllText(file, "T1H: x");
+                Assert.False((bool)load.Invoke(panel, new object[] { file }));
+            }
+            System.IO.File.Delete(file);
+        }
+
         [Fact]
         public void GS6112ExtendPanelSendWritesTheVoltagesToTheCards()
         {

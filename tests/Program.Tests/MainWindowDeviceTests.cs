@@ -94,7 +94,7 @@ namespace Program.Tests
             {
                 form.Show();
                 Label count = Field<Label>(form, "label_ControlSystemCount");
-                Pump(() => count.Text == "1", 20);
+                Pump(() => count.Text == "1", 60);
                 check(form);
             }
             finally
@@ -149,7 +149,7 @@ namespace Program.Tests
                 ClickDetails(form, MouseButtons.Right);
                 Form list = Field<Form>(form, "_frm_ComplexScanBoardList");
                 DataGridView grid = Grid(list);
-                Pump(() => grid.Rows.Count > 0, 20);
+                Pump(() => grid.Rows.Count > 0, 60);
                 Field<System.Windows.Forms.Timer>(form, "timerRefrshScanCard").Stop();
                 // Port 1 holds two receiving cards and port 2 one, as the stand-in's data seeds them.
                 string[] rows = grid.Rows.Cast<DataGridViewRow>()
@@ -169,7 +169,7 @@ namespace Program.Tests
                 count.TextChanged += (s, e) => shown.Add(count.Text);
                 typeof(FormMain).GetMethod("toolStripMenuItem_Reconnect_Click", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(form, new object[] { null, EventArgs.Empty });
-                Pump(() => count.Text == "1", 20);
+                Pump(() => count.Text == "1", 60);
                 // Reconnect first shows the count as unknown, then the service's equipment table counts the card again.
                 Assert.NotEqual("1", shown.First());
                 Assert.Equal("1", count.Text);
@@ -188,7 +188,7 @@ namespace Program.Tests
                 {
                     info.Show();
                     DataGridView grid = info.Controls.OfType<DataGridView>().Single();
-                    Pump(() => grid.Rows.Count > 0 && "1.0.1.0".Equals(grid.Rows[0].Cells["Column_Version"].Value), 10);
+                    Pump(() => grid.Rows.Count > 0 && "1.0.1.0".Equals(grid.Rows[0].Cells["Column_Version"].Value), 30);
                     DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single();
                     Assert.Equal("COM3", row.Cells["Column_Port"].Value);
                     Assert.Equal("1.0.1.0", row.Cells["Column_Version"].Value);

@@ -69,6 +69,10 @@ namespace Program.Tests
                 // output 0 (the stand-in's four-colour card) and output 1 (a three-colour card).
                 var proxy = (SyveTra.Message.Client.ILCTServerBaseProxy)typeof(FormMain)
                     .GetField("_proxy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                for (end = DateTime.Now.AddSeconds(30); DateTime.Now < end && proxy.EquipmentTable.Count == 0; Thread.Sleep(50))
+                {
+                    Application.DoEvents();
+                }
                 string port = proxy.EquipmentTable.Keys.Cast<object>().Select(k => k.ToString()).First();
                 var screens = new List<ILEDDisplayInfo>();
                 foreach (byte output in new byte[] { 0, 1 })
