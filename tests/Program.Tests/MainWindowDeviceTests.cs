@@ -83,13 +83,7 @@ namespace Program.Tests
         {
             string service = PlaceService();
             FormMain form = new FormMain();
-            System.Threading.Timer answer = new System.Threading.Timer(_ =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
-                {
-                    dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.OK));
-                }
-            }, null, 500, 500);
+            System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.OK, null);
             try
             {
                 form.Show();
@@ -99,7 +93,6 @@ namespace Program.Tests
             }
             finally
             {
-                answer.Dispose();
                 FormClosingEventHandler closing = (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "FormMain_FormClosing");
                 form.FormClosing -= closing;
                 form.Hide();
@@ -114,6 +107,7 @@ namespace Program.Tests
                 catch (IOException)
                 {
                 }
+                MainWindowTests.StopAnswering(answer);
             }
         }
 

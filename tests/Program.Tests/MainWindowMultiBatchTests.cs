@@ -23,14 +23,7 @@ namespace Program.Tests
             System.Diagnostics.Process service = null;
             List<string> seen = new List<string>();
             // Modal boxes (the start's error box, the mode dialog, a warning) are noted and answered Cancel/OK.
-            System.Threading.Timer answer = new System.Threading.Timer(_ =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
-                {
-                    lock (seen) { seen.Add(dialog.GetType().Name); }
-                    dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Cancel));
-                }
-            }, null, 500, 500);
+            System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.Cancel, name => { lock (seen) { seen.Add(name); } });
             try
             {
                 form.Show();
@@ -108,7 +101,6 @@ namespace Program.Tests
             }
             finally
             {
-                answer.Dispose();
                 FormClosingEventHandler closing = (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "FormMain_FormClosing");
                 form.FormClosing -= closing;
                 form.Hide();
@@ -119,6 +111,7 @@ namespace Program.Tests
                     service.Kill();
                     service.WaitForExit(5000);
                 }
+                MainWindowTests.StopAnswering(answer);
             }
         }
     }

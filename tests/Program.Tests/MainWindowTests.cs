@@ -106,13 +106,7 @@ namespace Program.Tests
             // The test host is not the program's folder (Application.StartupPath): the start reads no
             // config\HardwareInfo.xml there and says so in a message box, which is answered OK.
             // The message box comes from a start task on another thread, while this thread waits in Load.
-            System.Threading.Timer answer = new System.Threading.Timer(_ =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
-                {
-                    dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.OK));
-                }
-            }, null, 500, 500);
+            System.Threading.Timer answer = AnswerBoxes(form, DialogResult.OK, null);
             try
             {
                 form.Show();
@@ -132,13 +126,49 @@ namespace Program.Tests
             }
             finally
             {
-                answer.Dispose();
                 // Closing the main window ends the process (Environment.Exit): the test host must live on.
                 FormClosingEventHandler closing = (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "FormMain_FormClosing");
                 form.FormClosing -= closing;
                 form.Hide();
                 form.Dispose();
+                StopAnswering(answer);
             }
+        }
+
+        /// <summary>
+        /// Answers every modal box open beside the main window (the start's error box from a start task,
+        /// a dialog) with the result, each half second, telling its type to <paramref name="seen"/>.
+        /// </summary>
+        internal static System.Threading.Timer AnswerBoxes(Form form, DialogResult result, Action<string> seen)
+        {
+            return new System.Threading.Timer(_ =>
+            {
+                try
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList().Where(f => f != form && f.Modal))
+                    {
+                        seen?.Invoke(dialog.GetType().Name);
+                        dialog.BeginInvoke(new Action(() => dialog.DialogResult = result));
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // The list of open forms changed meanwhile, or a box closed: the next tick looks again.
+                }
+            }, null, 500, 500);
+        }
+
+        /// <summary>
+        /// Stops answering once the window is gone, after a second of pumping: a box a start task asks
+        /// the window to show while it closes still gets its answer.
+        /// </summary>
+        internal static void StopAnswering(System.Threading.Timer answer)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; Thread.Sleep(50))
+            {
+                Application.DoEvents();
+            }
+            answer.Dispose();
         }
     }
 }
