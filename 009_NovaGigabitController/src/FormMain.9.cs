@@ -404,8 +404,22 @@ namespace Nova.GigabitController
             SyveTra.GigabitSystem.Log.SystemLogCtrl.Error("所有设备完成重新连接");
 
             ChangeDeviceList(_proxy.EquipmentTable);
+            JoinMarsRoute();
             reportShenCeData("连屏");
             ShenceDataTransfer.TransferData("启动", new Hashtable());
+        }
+
+        /// <summary>
+        /// The V3 receiving-card route (028's SendScanBoardParameters.SetCommand, 038's DataAccessorMars)
+        /// goes through this window's device-service proxy and the sending cards it lists.
+        /// </summary>
+        private void JoinMarsRoute()
+        {
+            global::SI.MarsProxy.Mars.LCTMarsServerProxy mars = global::SI.MarsProxy.Mars.LCTMarsServerProxy.Instance;
+            mars.Proxy = _proxy as LCTServerMessageProxy;
+            mars.IsOnline = _proxy.IsRegisted;
+            mars.SetDevice();
+            global::SI.ControllerMode.Equipment.SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode = global::SI.ControllerMode.EquipmentConnectionMode.Mars;
         }
 
         /// <summary>
@@ -418,6 +432,7 @@ namespace Nova.GigabitController
             SyveTra.GigabitSystem.Log.SystemLogCtrl.Error("设备变更事件的响应");
 
             ChangeDeviceList(_proxy.EquipmentTable);
+            JoinMarsRoute();
 
             // With no devices of either kind, all display lists are replaced by an empty
             // dictionary. The early return also skips the timer reset and the light tool check.

@@ -36,7 +36,7 @@ namespace SI.MarsProxy.Mars
         static object lockobj = new object();
 
         private static LCTMarsServerProxy instance;
-        public  bool?                     IsOnline { get; private set; }
+        public  bool?                     IsOnline { get; internal set; }
         public bool Complated { get; set; }
         
         private Process _registeredMars = null;

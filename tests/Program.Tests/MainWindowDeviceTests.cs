@@ -79,7 +79,7 @@ namespace Program.Tests
         }
 
         /// <summary>Opens and loads the main window as MainWindowTests does, runs the check, then closes it without Environment.Exit.</summary>
-        private static void WithMainWindow(Action<FormMain> check)
+        internal static void WithMainWindow(Action<FormMain> check)
         {
             string service = PlaceService();
             FormMain form = new FormMain();
