@@ -443,9 +443,10 @@ namespace SI.MarsProxy.Mars
 
         public void SetDevice()
         {
-            // Assigns a new list instead of clearing the old one, so a caller still holding the
-            // old list is not affected by the rebuild.
-            Equipments = new List<Equipment>();
+            // Builds a new list and assigns it once filled, instead of clearing the old one, so a
+            // caller still holding the old list is not affected by the rebuild and no reader sees
+            // it half built.
+            List<Equipment> equipments = new List<Equipment>();
             try
             {
                 foreach (var item in Proxy.EquipmentTable)
@@ -462,7 +463,7 @@ namespace SI.MarsProxy.Mars
                         ,
                         IsOnline = true,
                     };
-                    Equipments.Add(e2);
+                    equipments.Add(e2);
                 }
             }
             catch (Exception e)
@@ -471,6 +472,7 @@ namespace SI.MarsProxy.Mars
                 // and the list keeps only the entries added before the failure.
                 LogHelper.WriteLog("LCTMarsServerProxy.SetDevice", e);
             }
+            Equipments = equipments;
         }
 
         private void RegisterErr(object sender,NotifyRegisterErrorEventArgs e)

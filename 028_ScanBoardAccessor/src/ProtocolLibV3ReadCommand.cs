@@ -305,9 +305,10 @@ namespace ScanBoardAccessor
                     byte[] tempByte = isRcfgx.Item2;
                     // Byte 8 of the 512-byte software space equal to 0x05 marks the new
                     // irregular-cabinet format. The same test sets IsIrRegularNew when a bin is
-                    // parsed. In that case the whole card is rebuilt from the bin and rcfgx2 JSON
-                    // fetched through the XCenter service, and no register reads are made here.
-                    if (tempByte[8] == 0x05)
+                    // parsed. Connected through XCenter, the whole card is then rebuilt from the bin
+                    // and rcfgx2 JSON fetched through the XCenter service, and no register reads are
+                    // made here; on another route (the device service) the card's registers are read.
+                    if (tempByte[8] == 0x05 && Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.IsXCenter)
                     {
                         // This path dereferences abstractEquipment, so the caller must pass one.
                         // The default null is not enough here.

@@ -1,20 +1,78 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
+using Nova.DMLayer.Object.ChipManager;
+using Nova.GigabitController;
 using ProtocalLibComomon;
 using ScanBoardAccessor;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
+using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI;
+using SyveTra.Message.Client;
 using ThirdGenProtocolLib;
 using Xunit;
 
 namespace Program.Tests
 {
     /// <summary>
-    /// The V3 receiving-card route as the program joins it (the main window connected to the
-    /// device-service stand-in) and the screen configuration's receiving-card tab on it.
+    /// The V3 route as the program joins it (the main window connected to the device-service
+    /// stand-in) and the screen configuration's receiving-card tab on it, opened as the main
+    /// window opens it after the configuration-mode dialog's "configure" answer.
     /// </summary>
     [Collection("Device service")]
     public class ReceivingCardTabTests
     {
+        private const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static ILCTServerBaseProxy Proxy(FormMain form) => (ILCTServerBaseProxy)typeof(FormMain).GetField("_proxy", Own).GetValue(form);
+
+        private static ScanBoardPositionNew At(int port, int card) => new ScanBoardPositionNew { SelectedPortName = "COM3", PortIndex = port, ScanBdIndex = card };
+
+        /// <summary>Runs FormMain's worker for the dialog's "configure" answer (DialogResult.No) on port COM3 and returns the window it opens.</summary>
+        private static Form_LEDScreenConfig Open(FormMain form)
+        {
+            var dialog = new FrmSysConfigMode(false, false)
+            {
+                ServerProxy = Proxy(form), SelectedPortName = "COM3", HWCardType = (NSCardType)typeof(FormMain).GetField("_hwCardType", Own).GetValue(form)
+            };
+            Task work = Task.Run(() => form.ReadRxCfgxAndInitFrm(dialog, DialogResult.No));
+            for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end && !work.IsCompleted; Thread.Sleep(50))
+            {
+                Application.DoEvents();
+            }
+            return form._ledScreenConfig;
+        }
+
+        /// <summary>Changes bytes of a block the card holds.</summary>
+        private static void Patch(ILCTServerBaseProxy proxy, ScanBoardPositionNew card, uint address, int length, Action<byte[]> change)
+        {
+            byte[] block = MarsDataSend.ReceiveCommandByScanner(proxy, card, address, "", length);
+            change(block);
+            Assert.True(MarsDataSend.SendCommandByScanner(proxy, card, address, "", block));
+        }
+
+        private static string Status(Form_LEDScreenConfig window) => window.Controls.Find("label_scanner", true)[0].Text;
+
+        /// <summary>Chooses the tab's card.</summary>
+        private static void Card(Form_LEDScreenConfig window, int port, int card)
+        {
+            ((NumericUpDown)window.Controls.Find("numericUpDown_scanPort", true)[0]).Value = port;
+            ((NumericUpDown)window.Controls.Find("numericUpDown_scanCard", true)[0]).Value = card;
+        }
+
+        /// <summary>Card 1 of port 0 gets an ICN2065 module (a chip the old stack knows): 1/16 scan, 4 points.</summary>
+        private static void Icn2065(ILCTServerBaseProxy proxy)
+        {
+            Patch(proxy, At(0, 1), 0x02000000, 512, b => { b[12] = (byte)ChipType.Chip_ICN2065.ChipCode; b[29] = 4; });
+        }
+
         [Fact]
         public void MainWindowConnected_SetCommandBuildsTheMarsRoute()
         {
@@ -23,15 +81,96 @@ namespace Program.Tests
                 Assert.Equal(EquipmentConnectionMode.Mars, SelectedEquipmentManager.Instance.SelectedEquipmentConnectionMode);
                 SendScanBoardParameters.Instance.SetCommand(null);
                 Assert.IsType<DataAccessor>(SendScanBoardParameters.Instance.Accessor);
-                SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment> { new MxControllerEquipment { IpAddress = "COM3", OutputId = 0, Index = 0, ConnectionMode = EquipmentConnectionMode.Mars } };
+            });
+        }
+
+        [Fact]
+        public void CommonNewScanBd_ReadsTheCardAndSendsAChangedFrameRateToIt()
+        {
+            string script = Path.Combine(ChipManager.ScriptFolder, "DP3366s_CBB.js");
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                ILCTServerBaseProxy proxy = Proxy(form);
+                File.WriteAllText(script, "function getBaseProp() { return { RegGroupCnt: 32 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
+                // The cards run the new platform's software (software space byte 8 = 5); card 1 of
+                // port 0 carries a DP3366s_CBB (chip 1005: 0xFF, then 1005 - 0xFF in bytes 503-504).
+                foreach (ScanBoardPositionNew card in new[] { At(0, 0), At(0, 1), At(1, 0) })
+                {
+                    Patch(proxy, card, 0x06000200, 512, b => b[8] = 5);
+                }
+                Patch(proxy, At(0, 1), 0x02000000, 512, b => { b[12] = 0xFF; b[503] = 0xEE; b[504] = 0x02; });
                 try
                 {
-                    Assert.Equal(PackageResult.Success, SendScanBoardParameters.Instance.ParamRead.ReadFunctionList().Item1);
+                    Form_LEDScreenConfig window = Open(form);
+                    Assert.Equal(ScanBdShowType.CommonNewScanBd, window.ScanBdShow);
+                    Card(window, 0, 1);
+                    Assert.True(window.ReadScanBoard(), Status(window));
+                    Assert.Equal("DP3366s_CBB", window.ScanBoardChip.ChipPlugin.ChipName);
+
+                    Assert.True(window.SendScanBoard(), Status(window));
+                    byte[] at60 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
+                    ((NumericUpDown)window.Controls.Find("numericUpDown_frameRate", true)[0]).Value = 120;
+                    Assert.True(window.SendScanBoard(), Status(window));
+                    byte[] at120 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
+                    // Bytes 181/182 of the preset: its refreshes per frame, fewer at 120 Hz.
+                    Assert.True((at120[181] | at120[182] << 8) < (at60[181] | at60[182] << 8));
+                    Assert.True(window.SolidScanBoard(), Status(window));
+                    window.SetCloseWindow(true);
+                    window.Close();
                 }
                 finally
                 {
-                    SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
+                    File.Delete(script);
                 }
+            });
+        }
+    
+
+        [Fact]
+        public void NormalScanBd_SendsAChangedPropertyThatReadsBackEqual()
+        {
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                ILCTServerBaseProxy proxy = Proxy(form);
+                Icn2065(proxy);
+                Form_LEDScreenConfig window = Open(form);
+                Assert.Equal(ScanBdShowType.NormalScanBd, window.ScanBdShow);
+                Card(window, 0, 1);
+                Assert.True(window.ReadScanBoard(), Status(window));
+                ScanBoardProperty prop = window.ScanBoardProp;
+                Assert.Equal(ChipType.Chip_ICN2065, prop.StandardLedModuleProp.DriverChipType);
+                prop.StandardLedModuleProp.ScanType = (ScanType)8;
+                prop.GammaValue = 0x22;
+                prop.StandardLedModuleProp.RGBCode[1] = 2;
+
+                Assert.True(window.SendScanBoard(), Status(window));
+                var back = new ScanBoardProperty();
+                Assert.True(back.FromArray(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512)));
+                Assert.Equal(8, (int)back.StandardLedModuleProp.ScanType);
+                Assert.Equal(0x22, back.GammaValue);
+                Assert.Equal(prop.StandardLedModuleProp.RGBCode, back.StandardLedModuleProp.RGBCode);
+                Assert.Equal(ChipType.Chip_ICN2065, back.StandardLedModuleProp.DriverChipType);
+                Assert.Equal(4, back.StandardLedModuleProp.TotalPointInTable);
+                // The bytes the property does not hold stay as the card had them (byte 103, the type nibbles).
+                Assert.Equal(0x11, back.StandardBlock[103]);
+                window.SetCloseWindow(true);
+                window.Close();
+            });
+        }
+
+        [Fact]
+        public void FormatPainter_CopiesTheSelectedCardToAnother()
+        {
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                ILCTServerBaseProxy proxy = Proxy(form);
+                Icn2065(proxy);
+                Form_LEDScreenConfig window = Open(form);
+                Card(window, 0, 1);
+                Assert.True(window.CopyScanBoardTo(new List<ScanBoardPositionNew> { At(1, 0) }));
+                Assert.Equal(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512), MarsDataSend.ReceiveCommandByScanner(proxy, At(1, 0), 0x02000000, "", 512));
+                window.SetCloseWindow(true);
+                window.Close();
             });
         }
     }

@@ -8,7 +8,8 @@ namespace Nova.DMLayer.Common
     {
         /// <summary>
         /// "Chip_XXX" name of a chip (the name of its ModuleChipType member, "Chip_" added when the
-        /// member has none); "Chip_" plus the code for a chip without a named member.
+        /// member has none); for a chip without a named member its name in the chip catalogue,
+        /// else "Chip_" plus the code.
         /// </summary>
         public static string GetChipName(ModuleChipType chipType)
         {
@@ -18,7 +19,8 @@ namespace Nova.DMLayer.Common
                 .FirstOrDefault(f => ((ModuleChipType)f.GetValue(null)).ChipCode == code);
             if (field == null)
             {
-                return "Chip_" + code;
+                string catalogued = ChipCommon.Model.ArrayChipMarker.Instance.GetChipInfo()?.FirstOrDefault(c => c.ChipCode == code)?.ChipName;
+                return string.IsNullOrEmpty(catalogued) ? "Chip_" + code : catalogued;
             }
             return field.Name.StartsWith("Chip_") ? field.Name : "Chip_" + field.Name;
         }

@@ -279,6 +279,7 @@ namespace SyveTra.GigabitSystem.Common
             {
                 return false;
             }
+            StandardBlock = (byte[])data.Clone();
             LEDModuleProperty module = StandardLedModuleProp;
             GammaValue = data[0];
             int chipCode = data[12] < 0xFF ? data[12] : 0xFF + (data[503] | (data[504] << 8));
@@ -307,10 +308,54 @@ namespace SyveTra.GigabitSystem.Common
             return true;
         }
 
+        /// <summary>The 0x02000000 block FromArray decoded: ToArray writes over a copy of it, so the bytes this class does not hold stay as the card had them.</summary>
+        [XmlIgnore]
+        public byte[] StandardBlock { get; set; }
+
+        /// <summary>
+        /// Encodes the 0x02000000 block, the inverse of FromArray over StandardBlock (a zero block
+        /// when none was read); then the chip and decoder parts write their own bytes into it.
+        /// </summary>
+        public byte[] ToArray()
+        {
+            byte[] data = new byte[STANDARD_BLOCK_LENGTH];
+            if (StandardBlock != null)
+            {
+                Array.Copy(StandardBlock, data, Math.Min(StandardBlock.Length, STANDARD_BLOCK_LENGTH));
+            }
+            LEDModuleProperty module = StandardLedModuleProp;
+            data[0] = GammaValue;
+            int chipCode = module.DriverChipType.ChipCode;
+            data[12] = (byte)Math.Min(chipCode, 0xFF);
+            if (chipCode >= 0xFF)
+            {
+                data[503] = (byte)(chipCode - 0xFF);
+                data[504] = (byte)((chipCode - 0xFF) >> 8);
+            }
+            data[13] = (byte)module.ScanType;
+            data[15] = (byte)module.DecType;
+            data[29] = (byte)module.TotalPointInTable;
+            data[30] = (byte)(module.TotalPointInTable >> 8);
+            data[33] = (byte)((data[33] & 0xFE) | (IsIrRegular ? 0x01 : 0x00));
+            data[92] = 0;
+            data[223] = 0;
+            for (int i = 0; i < 4; i++)
+            {
+                data[92] |= (byte)((module.RGBCode[i] & 0x03) << (i * 2));
+                data[223] |= (byte)((module.SerialRGBCode[i] & 0x03) << (i * 2));
+            }
+            data[103] = (byte)((module.DriverTypePro & 0x0F) | (module.DecodeTypePro << 4));
+            ScanBoardProperty self = this;
+            ChipPropey?.ToArray(self, ref data);
+            DecodeChipParamExtendProp?.ToArray(self, ref data);
+            return data;
+        }
+
         /// <summary>Copies every value into des; arrays and parts are copied, not shared.</summary>
         public void CopyTo(ScanBoardProperty des)
         {
             des.ProgramVersion = ProgramVersion;
+            des.StandardBlock = LEDModuleProperty.Copy(StandardBlock);
             des.StandardLedModuleProp = new LEDModuleProperty();
             StandardLedModuleProp.CopyTo(des.StandardLedModuleProp);
             des.ChipPropey = ChipPropey == null ? null : (ChipBaseExtendPropey)Activator.CreateInstance(ChipPropey.GetType());

@@ -148,6 +148,7 @@ namespace SyveTra.GigabitSystem.UI
             _tabScanner.Controls.Add(_labelScanner);
             _tabScreen.Controls.Add(_gridScreen);
             _tabs.TabPages.AddRange(new[] { _tabSender, _tabScanner, _tabScreen });
+            InitScanBoardTab();
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             _buttonSave = new Button { Name = "button_save", Text = "Save to HW", AutoSize = true };

@@ -7,7 +7,8 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
     /// </summary>
     public class TemperatureCalibrationInfoNew
     {
-        // Fields of the 86-byte table (SendDataToTempFor3_0), its switches and the raw table as read.
+        // Fields of the 86-byte table (SendDataToTempFor3_0) and its switches; Data is the calibration
+        // file as a zip (SendThermal uploads its first entry), not the table read from the card.
         public int BlendMode { get; set; }
         public bool CalcSuccess { get; set; }
         public int InAplVarMin { get; set; }
@@ -78,7 +79,6 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
             {
                 return;
             }
-            Data = data;
             int U16(int index) => data[index] | (data[index + 1] << 8);
             BlendMode = data[0] == 0x88 ? 1 : data[0] == 0x8A ? 2 : 0;
             InStaWidthBit = data[3] & 0x0F;
