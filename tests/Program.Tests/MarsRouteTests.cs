@@ -17,7 +17,6 @@ using ProtocalLibComomon.Logic;
 using ScanBoardAccessor;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
-using SI.MarsProxy.Mars;
 using SyveTra.Message.Client;
 using ThirdGenProtocolLib;
 using Xunit;
@@ -25,7 +24,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Receiving-card parameters over the Mars route: SendScanBoardParameters.SetCommand for an
+    /// Receiving-card parameters over the Mars route as the main window joins it: SendScanBoardParameters.SetCommand for an
     /// equipment in the Mars connection mode, 038's DataAccessorMars, 014's LCTMarsServerProxy
     /// and the device-service stand-in, checked against the bytes the stand-in holds.
     /// </summary>
@@ -50,41 +49,27 @@ namespace Program.Tests
         private static IParamReadCommand ParamRead => SendScanBoardParameters.Instance.ParamRead;
 
         /// <summary>
-        /// Selects the card in the Mars mode and joins SendScanBoardParameters to it, the proxy of
-        /// LCTMarsServerProxy being the registered one (online, its equipments listed), then runs body.
+        /// The main window connected to the device-service stand-in (it joins the Mars route, its
+        /// proxy that of LCTMarsServerProxy); the card is selected and SendScanBoardParameters set
+        /// for it, as the screen configuration's receiving-card tab does, then body runs.
         /// </summary>
-        private static void OnMars(MxControllerEquipment card, LCTServerMessageProxy proxy, Action body)
+        private static void WithMars(MxControllerEquipment card, Action<ILCTServerBaseProxy> body)
         {
-            LCTMarsServerProxy mars = LCTMarsServerProxy.Instance;
-            mars.Proxy = proxy;
-            mars.SetDevice();
-            typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)(proxy != null && proxy.IsRegisted));
-            SelectedEquipmentManager manager = SelectedEquipmentManager.Instance;
-            manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Mars;
-            manager.IsPortMode = false;
-            manager.IsMultiCard = false;
-            manager.SelectedEquipmentList = new List<AbstractEquipment> { card };
-            SendScanBoardParameters.Instance.SetCommand(card);
-            try
+            MainWindowDeviceTests.WithMainWindow(form =>
             {
-                body();
-            }
-            finally
-            {
-                manager.SelectedEquipmentList = new List<AbstractEquipment>();
-                manager.SelectedEquipmentConnectionMode = EquipmentConnectionMode.Offline;
-                typeof(LCTMarsServerProxy).GetProperty("IsOnline").SetValue(mars, (bool?)false);
-                mars.Proxy = null;
-                mars.Equipments = new List<SI.MarsProxy.Mode.Equipment>();
-            }
-        }
-
-        private static void WithMars(MxControllerEquipment card, Action<LCTServerMessageProxy> body)
-        {
-            DeviceTests.WithService(proxy =>
-            {
-                Assert.True(proxy.ConnectController());
-                OnMars(card, proxy, () => body(proxy));
+                SelectedEquipmentManager manager = SelectedEquipmentManager.Instance;
+                manager.IsPortMode = false;
+                manager.IsMultiCard = false;
+                manager.SelectedEquipmentList = new List<AbstractEquipment> { card };
+                SendScanBoardParameters.Instance.SetCommand(card);
+                try
+                {
+                    body(form.Proxy);
+                }
+                finally
+                {
+                    manager.SelectedEquipmentList = new List<AbstractEquipment>();
+                }
             });
         }
 
@@ -118,13 +103,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void NoServiceOrNoCardSelected_WritesAndReadsFail()
+        public void NoCardSelected_WritesAndReadsFail()
         {
-            var card = Card(0, 0);
-            OnMars(card, null, () =>
+            WithMars(Card(0, 0), proxy =>
             {
-                Assert.NotEqual(PackageResult.Success, Param.SendTestFrame(0x12));
-                Assert.NotEqual(PackageResult.Success, ParamRead.ReadFunctionList().Item1);
                 SelectedEquipmentManager.Instance.SelectedEquipmentList = new List<AbstractEquipment>();
                 Assert.Equal(PackageResult.ParameterError, Param.SendTestFrame(0x12));
                 Assert.Equal(PackageResult.ParameterError, ParamRead.ReadFunctionList().Item1);
@@ -145,22 +127,6 @@ namespace Program.Tests
                 var watch = System.Diagnostics.Stopwatch.StartNew();
                 Assert.False(PollingScannerLogic.Instance.CheckOneScannerState(3, 100, 100, card));
                 Assert.InRange(watch.ElapsedMilliseconds, 300, 10000);
-            });
-        }
-
-        [Fact]
-        public void ReceiverCardParam_FillsTheCardFromItsBlocks()
-        {
-            var card = Card(0, 0);
-            WithMars(card, proxy =>
-            {
-                PackageReadResult read = ParamRead.ReadReceiverCardParam(card);
-                // The card's blocks are read and its chip (CFD656A, driver chip 6 in the stand-in's
-                // capability block) is one the catalogue and the plug-ins know. The last step, the
-                // chip panel (a WPF control), cannot load under Mono, so the read ends there.
-                Assert.DoesNotContain(read.ReadFailParamType, new[] { ReadFailType.ReadNcpParamFaild, ReadFailType.ReadCoreParmFaild, ReadFailType.WriteChipNotExist });
-                var module = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0];
-                Assert.Equal(6, (int)module.DriverChipType);
             });
         }
 

@@ -84,21 +84,28 @@ namespace Program.Tests
             });
         }
 
-        [Fact]
-        public void CommonNewScanBd_ReadsTheCardAndSendsAChangedFrameRateToIt()
+        /// <summary>
+        /// The cards run the new platform's software (software space byte 8 = 5); card 1 of port 0
+        /// carries a DP3366s_CBB (chip 1005), whose chip script gives its register groups. The window opens as the main window opens it and
+        /// reads that card; check runs, then the window and the script go.
+        /// </summary>
+        private static void WithDp3366Card(Action<ILCTServerBaseProxy, Form_LEDScreenConfig> check)
         {
             string script = Path.Combine(ChipManager.ScriptFolder, "DP3366s_CBB.js");
             MainWindowDeviceTests.WithMainWindow(form =>
             {
                 ILCTServerBaseProxy proxy = Proxy(form);
                 File.WriteAllText(script, "function getBaseProp() { return { RegGroupCnt: 32 }; }\nfunction getXBitData() { return { xBitHighValidEn: 0 }; }");
-                // The cards run the new platform's software (software space byte 8 = 5); card 1 of
-                // port 0 carries a DP3366s_CBB (chip 1005: 0xFF, then 1005 - 0xFF in bytes 503-504).
                 foreach (ScanBoardPositionNew card in new[] { At(0, 0), At(0, 1), At(1, 0) })
                 {
                     Patch(proxy, card, 0x06000200, 512, b => b[8] = 5);
                 }
-                Patch(proxy, At(0, 1), 0x02000000, 512, b => { b[12] = 0xFF; b[503] = 0xEE; b[504] = 0x02; });
+                // The card's capability block as 028 encodes a DP3366s_CBB module's (a 16-scan module, 8-cycle DCLK units).
+                var module = ChipPluginJobsP4Tests.Card();
+                module.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = 1005;
+                byte[] block = ScanBoardAccessor.ReceiverCardOperate.Instance.Scanboard02Data(module);
+                block[103] = 0x11;
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, At(0, 1), 0x02000000, "", block));
                 try
                 {
                     Form_LEDScreenConfig window = Open(form);
@@ -106,15 +113,7 @@ namespace Program.Tests
                     Card(window, 0, 1);
                     Assert.True(window.ReadScanBoard(), Status(window));
                     Assert.Equal("DP3366s_CBB", window.ScanBoardChip.ChipPlugin.ChipName);
-
-                    Assert.True(window.SendScanBoard(), Status(window));
-                    byte[] at60 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
-                    ((NumericUpDown)window.Controls.Find("numericUpDown_frameRate", true)[0]).Value = 120;
-                    Assert.True(window.SendScanBoard(), Status(window));
-                    byte[] at120 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
-                    // Bytes 181/182 of the preset: its refreshes per frame, fewer at 120 Hz.
-                    Assert.True((at120[181] | at120[182] << 8) < (at60[181] | at60[182] << 8));
-                    Assert.True(window.SolidScanBoard(), Status(window));
+                    check(proxy, window);
                     window.SetCloseWindow(true);
                     window.Close();
                 }
@@ -124,7 +123,39 @@ namespace Program.Tests
                 }
             });
         }
-    
+
+        [Fact]
+        public void CommonNewScanBd_ReadsTheCardAndSendsAChangedFrameRateToIt()
+        {
+            WithDp3366Card((proxy, window) =>
+            {
+                Assert.True(window.SendScanBoard(), Status(window));
+                byte[] at60 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
+                // The capability block sent keeps the card's chip.
+                byte[] block = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512);
+                Assert.Equal(new byte[] { 0xFF, 0xEE, 0x02 }, new[] { block[12], block[503], block[504] });
+                ((NumericUpDown)window.Controls.Find("numericUpDown_frameRate", true)[0]).Value = 120;
+                Assert.True(window.SendScanBoard(), Status(window));
+                byte[] at120 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
+                // Bytes 181/182 of the preset: its refreshes per frame, fewer at 120 Hz.
+                Assert.True((at120[181] | at120[182] << 8) < (at60[181] | at60[182] << 8));
+                Assert.True(window.SolidScanBoard(), Status(window));
+            });
+        }
+
+        [Fact]
+        public void CommonNewScanBd_SavesTheCardAsRcfgxAndLoadsIt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "s3-rvcard.rcfgx");
+            WithDp3366Card((proxy, window) =>
+            {
+                Assert.True(window.SaveScanBoardFile(file), Status(window));
+                Assert.True(window.LoadScanBoardFile(file), Status(window));
+                Assert.Equal("DP3366s_CBB", window.ScanBoardChip.ChipPlugin.ChipName);
+                Assert.Equal(1005, (int)window.ScanBoardCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
+                File.Delete(file);
+            });
+        }
 
         [Fact]
         public void NormalScanBd_SendsAChangedPropertyThatReadsBackEqual()

@@ -257,6 +257,7 @@ namespace Nova.DMLayer.Object.Cabinet
             var property = new SyveTra.GigabitSystem.Common.LEDModuleProperty();
             int chip = data[12] < 0xFF ? data[12] : 0xFF + (data[503] | (data[504] << 8));
             property.DriverChipType = new SyveTra.GigabitSystem.Common.ChipType(chip, false);
+            property.ScanType = (SyveTra.GigabitSystem.Common.ScanType)data[13];
             property.DecType = (SyveTra.GigabitSystem.Common.DecodeType)data[15];
             property.DecodeTypePro = (byte)((data[103] >> 4) & 0x0F);
             property.DriverTypePro = (byte)(data[103] & 0x0F);
@@ -279,7 +280,7 @@ namespace Nova.DMLayer.Object.Cabinet
         /// <summary>
         /// Puts an irregular cabinet's module properties into the construction: module i takes
         /// the property of cabinet module i (the last one for modules beyond the cabinet's):
-        /// driver chip, sub-types, decode type, point count, geometry, data groups, codes. A
+        /// driver chip, sub-types, decode type, scan count, point count, geometry, data groups, codes. A
         /// construction without modules gets one per cabinet module. False without modules.
         /// </summary>
         public static bool LCTIrRegularCabinetToCabinet(SyveTra.GigabitSystem.Common.IrRegularCabinetProperty cabinet, ref CabinetConstruction.CabinetConstructionInfo constructionInfo)
@@ -311,6 +312,7 @@ namespace Nova.DMLayer.Object.Cabinet
                 module.DriverTypePro = property.DriverTypePro;
                 module.DecodeTypePro = property.DecodeTypePro;
                 module.DecodeChipType = (ModuleDecodeType)(int)property.DecType;
+                module.ScanType = (Nova.DMLayer.Common.ModuleScanType)(int)property.ScanType;
                 module.TotalPointInTable = property.TotalPointInTable;
                 module.PixelCols = (byte)property.ModulePixelCols;
                 module.PixelRows = property.ModulePixelRows > 0 ? (byte)property.ModulePixelRows : module.PixelRows;

@@ -90,7 +90,8 @@ namespace Nova.DMLayer.Object.CabinetConstruction
         public byte[] ScanABCDCode { get; set; }
         public byte SerialDotsNumPerColor { get; set; }
         public byte[] SerialRGBCode { get; set; }
-        public byte[] StartPositionOfDataGroup { get; set; }
+        /// <summary>Start of each data group in the 0x02 block (bytes 0x83 on); a card read holds none.</summary>
+        public byte[] StartPositionOfDataGroup { get; set; } = new byte[0];
         public byte VirtualMode { get; set; }
         public byte[] VirtualModeRGB { get; set; }
 
