@@ -95,6 +95,10 @@ namespace Program.Tests
             {
                 FormClosingEventHandler closing = (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "FormMain_FormClosing");
                 form.FormClosing -= closing;
+                // The close path would also stop the window's re-registering and its proxy: both stop
+                // here, so that this window does not re-join a later window's route to its service.
+                Field<System.Threading.Timer>(form, "_reRegisterTimer")?.Change(-1, -1);
+                typeof(FormMain).GetMethod("TerminateServerProxy", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
                 form.Hide();
                 form.Dispose();
                 StopService(service);
