@@ -12,7 +12,7 @@ namespace Nova.GigabitController.LightspotCorrectionTool
     /// <summary>
     /// Light-spot correction: lists the screens of every port; Start and Close call the handlers of
     /// the main window (it saves and restores the brightness around the correction), and Apply sets
-    /// the brightness of the chosen screen through setScreenLum.
+    /// the brightness (per cent) of the chosen screen of the selected port through setScreenLum.
     /// </summary>
     public class Form_LightspotCorrection : ScreenListForm
     {
@@ -31,15 +31,17 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             _selectedPortName = selectedPortName;
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 };
-            _numericLum = new NumericUpDown { Name = "numericUpDown_lum", Maximum = 255, Value = 255, Width = 70 };
+            _numericLum = new NumericUpDown { Name = "numericUpDown_lum", Maximum = 100, Value = 100, Width = 70 };
             Button buttonApply = new Button { Name = "button_apply", Text = "Apply brightness", Width = 120 };
             Button buttonStart = new Button { Name = "button_start", Text = "Start", Width = 80 };
             Button buttonClose = new Button { Name = "button_close", Text = "Close", Width = 80 };
             buttonApply.Click += (s, e) =>
             {
-                if (setScreenLum != null && ListScreens.SelectedIndices.Count > 0)
+                // The main window addresses the selected port's screens by their place in its list
+                // (the row's screen number); a screen of another port is not its to set.
+                if (setScreenLum != null && ListScreens.SelectedItems.Count > 0 && ListScreens.SelectedItems[0].Text == _selectedPortName)
                 {
-                    setScreenLum(ListScreens.SelectedIndices[0], (int)_numericLum.Value);
+                    setScreenLum(int.Parse(ListScreens.SelectedItems[0].SubItems[1].Text) - 1, (int)_numericLum.Value);
                 }
             };
             buttonStart.Click += (s, e) =>
@@ -64,7 +66,7 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             Load += (s, e) => OnLoadJob();
         }
 
-        /// <summary>Sets the brightness (0-255) of a screen (its index in the list).</summary>
+        /// <summary>Sets the brightness (per cent) of a screen (its index in the selected port's list).</summary>
         public Action<int, int> setScreenLum;
 
         /// <summary>Called when the correction starts.</summary>

@@ -1,29 +1,55 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
+using LCT.Utils.Models;
 using Nova.Resource.Language;
+using ScanBoardFormatPainter;
+using ScanBoardFormatPainter.Mode;
+using SyveTra.GigabitSystem.Assistant;
+using SyveTra.GigabitSystem.ChipDataClass.ChipCommonData;
+using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.UI.NewChip;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
-    /// Advanced colour settings: lists the screens of the physical displays handed over;
-    /// ReadDataFinishEvent tells the main window the screens were read.
+    /// Advanced colour settings: lists the screens of the physical displays handed over and the
+    /// driver-chip current gain of the chosen screen. Each screen's first receiving card is read
+    /// as 055's FormatPainter reads a card once the screens are handed over; ReadDataFinishEvent
+    /// tells the main window when that read has finished. Send writes the chip's current-gain
+    /// registers (GetCurrentGainSendCmds) to every card of the screen.
     /// </summary>
     public class Form_ProfessorSetting : ScreenListForm
     {
         private readonly Dictionary<string, List<SenderRedundancyInfo>> _senderRedundancyDic;
+        private readonly UC_ChipCurrentGain _currentGain;
+        private readonly Button _buttonSend;
+        private List<PhysicalDisplayInfo> _physicalDisplayInfoList;
+        private Dictionary<string, List<ILEDDisplayInfo>> _displays;
+
+        /// <summary>The chip read from each screen's card, when it has a current gain.</summary>
+        private readonly Dictionary<ILEDDisplayInfo, ICurrentGainChip> _chips = new Dictionary<ILEDDisplayInfo, ICurrentGainChip>();
 
         public Form_ProfessorSetting(Dictionary<string, List<SenderRedundancyInfo>> senderRedundancyDic)
-            : base("Advanced colour settings")
+            : base("Advanced colour settings", 640, 520)
         {
             _senderRedundancyDic = senderRedundancyDic;
+            Panel bottom = new Panel { Dock = DockStyle.Bottom, Height = 120 };
+            _currentGain = new UC_ChipCurrentGain { Name = "uC_ChipCurrentGain", Dock = DockStyle.Left, Enabled = false };
+            _buttonSend = new Button { Name = "button_send", Text = "Send", Width = 80, Location = new Point(280, 80), Enabled = false };
+            _buttonSend.Click += (s, e) => SendCurrentGain();
+            bottom.Controls.Add(_currentGain);
+            bottom.Controls.Add(_buttonSend);
+            Controls.Add(bottom);
+            ListScreens.SelectedIndexChanged += (s, e) => ShowCurrentGain();
             Load += (s, e) => OnLoadJob();
         }
 
-        /// <summary>Raised once the screens are read and shown.</summary>
+        /// <summary>Raised once the screens' cards are read (on the reading thread).</summary>
         public event Action ReadDataFinishEvent;
 
         public bool IsDemoMode { get; set; }
@@ -36,15 +62,124 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>The driver chips' built-in properties (gain steps per chip).</summary>
         public Dictionary<ChipType, ChipInfo> ScreenGainStepInfoDict { get; set; }
 
-        public List<PhysicalDisplayInfo> PhysicalDisplayInfoList { get; set; }
+        /// <summary>The screens; handing them over (after ServerProxy, as the main window does) starts the read.</summary>
+        public List<PhysicalDisplayInfo> PhysicalDisplayInfoList
+        {
+            get { return _physicalDisplayInfoList; }
+            set
+            {
+                _physicalDisplayInfoList = value;
+                ReadScreens();
+            }
+        }
+
+        private void ReadScreens()
+        {
+            Dictionary<string, List<ILEDDisplayInfo>> displays = ScreensOf(_physicalDisplayInfoList);
+            ILCTServerBaseProxy proxy = ServerProxy;
+            _displays = displays;
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
+                {
+                    foreach (ILEDDisplayInfo screen in port.Value)
+                    {
+                        List<ScannerAddr> cards = ScreenScanners.GetScreenAllPort(port.Key, screen, _senderRedundancyDic, true);
+                        if (cards == null || cards.Count == 0)
+                        {
+                            continue;
+                        }
+                        ScanBoardPositionNew position = new ScanBoardPositionNew { SelectedPortName = port.Key, SenderIndex = cards[0].SenderIndex, PortIndex = cards[0].PortIndex, ScanBdIndex = cards[0].ScannerIndex };
+                        FormatPainter painter = new FormatPainter(false);
+                        ScanBoardProperty prop;
+                        ReadResult res;
+                        if (painter.ReadFormatPainterData(proxy, position) && painter.GetScanBoardPropertyByData(proxy, position, out prop, out res) && prop.ChipPropey is ICurrentGainChip)
+                        {
+                            lock (_chips)
+                            {
+                                _chips[screen] = (ICurrentGainChip)prop.ChipPropey;
+                            }
+                        }
+                    }
+                }
+                Action handler = ReadDataFinishEvent;
+                if (handler != null)
+                {
+                    handler();
+                }
+            });
+        }
 
         private void OnLoadJob()
         {
-            FillScreenList(ScreensOf(PhysicalDisplayInfoList));
-            Action handler = ReadDataFinishEvent;
-            if (handler != null)
+            FillScreenList(_displays);
+            if (ListScreens.Items.Count > 0)
             {
-                handler();
+                ListScreens.Items[0].Selected = true;
+            }
+        }
+
+        /// <summary>The chosen row's screen (its port and its place in that port's list, the row's screen number) and chip.</summary>
+        private ICurrentGainChip SelectedChip(out string port, out ILEDDisplayInfo screen)
+        {
+            port = null;
+            screen = null;
+            if (ListScreens.SelectedItems.Count == 0)
+            {
+                return null;
+            }
+            ListViewItem item = ListScreens.SelectedItems[0];
+            port = item.Text;
+            screen = _displays[port][int.Parse(item.SubItems[1].Text) - 1];
+            ICurrentGainChip chip;
+            lock (_chips)
+            {
+                _chips.TryGetValue(screen, out chip);
+            }
+            return chip;
+        }
+
+        private void ShowCurrentGain()
+        {
+            string port;
+            ILEDDisplayInfo screen;
+            ICurrentGainChip chip = SelectedChip(out port, out screen);
+            _currentGain.Enabled = _buttonSend.Enabled = chip != null;
+            if (chip == null)
+            {
+                return;
+            }
+            _currentGain.GainStepInfo = chip.CurrentGainStepInfo;
+            int red, green, blue;
+            float gain;
+            chip.GetStepCurrentGain(chip.RedGain, out red, out gain);
+            chip.GetStepCurrentGain(chip.GreenGain, out green, out gain);
+            chip.GetStepCurrentGain(chip.BlueGain, out blue, out gain);
+            _currentGain.SetCurrentGain(red, green, blue);
+        }
+
+        private void SendCurrentGain()
+        {
+            string port;
+            ILEDDisplayInfo screen;
+            ICurrentGainChip chip = SelectedChip(out port, out screen);
+            int red, green, blue;
+            _currentGain.GetCurrentGain(out red, out green, out blue);
+            Dictionary<int, ChipDataClass.RegistorGainMapping> steps = chip.CurrentGainStepInfo.GainStepMapping;
+            chip.RedGain = steps[red].RegistorValue;
+            chip.GreenGain = steps[green].RegistorValue;
+            chip.BlueGain = steps[blue].RegistorValue;
+            List<ScannerAddr> cards = ScreenScanners.GetScreenAllPort(port, screen, _senderRedundancyDic, false);
+            foreach (RegisterCmdInfo cmd in chip.GetCurrentGainSendCmds())
+            {
+                uint address = ((uint)cmd.Address.HightAddress << 16) | cmd.Address.LowAddress;
+                ScannerSender.SendAllScannerData(ServerProxy, cards, new WriteDataStruct(address, cmd.RegisterData, "SetCurrentGain", 1000)).Then(res =>
+                {
+                    if (res.Count > 0 && res.TrueForAll(ok => ok) && SaveInfoToHW != null)
+                    {
+                        SaveInfoToHW.IsSaveBrightAdjustInfo = true;
+                    }
+                });
             }
         }
     }

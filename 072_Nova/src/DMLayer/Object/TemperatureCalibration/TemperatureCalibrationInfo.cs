@@ -19,19 +19,24 @@ namespace Nova.DMLayer.Object.TemperatureCalibration
         /// <summary>Whether the switch may be changed (the card holds a calibration).</summary>
         public bool IsSwitchEnable { get; set; }
 
+        /// <summary>Offset of the switch byte in the capability block (0x020001F9, as 028's SendThermal writes it).</summary>
+        public const int SwitchOffset = 0x1F9;
+
         /// <summary>
-        /// Takes the calibration state from the card's capability block: the switch flag is
-        /// 0x51 when calibration is on (0x50 off).
+        /// Takes the calibration state from the card's capability block (0x02000000): the switch
+        /// byte at SwitchOffset is 0x51 when calibration is on (0x50 off), bit 0x02 the low-grey
+        /// correction on top of either.
         /// </summary>
         public void BytesToTemperatureCalibrationInfo(byte[] data)
         {
-            if (data == null || data.Length == 0)
+            if (data == null || data.Length <= SwitchOffset)
             {
                 return;
             }
-            ThermaCalEn = data[0];
-            IsThermaCalEn = data[0] == 0x51;
-            IsSwitchEnable = data[0] == 0x51 || data[0] == 0x50;
+            ThermaCalEn = data[SwitchOffset];
+            byte flag = (byte)(ThermaCalEn & 0xFD);
+            IsThermaCalEn = flag == 0x51;
+            IsSwitchEnable = flag == 0x51 || flag == 0x50;
         }
 
         public byte ThermaCalBlendPara { get; set; }
