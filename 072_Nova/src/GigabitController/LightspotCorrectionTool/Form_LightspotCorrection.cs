@@ -37,11 +37,11 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             Button buttonClose = new Button { Name = "button_close", Text = "Close", Width = 80 };
             buttonApply.Click += (s, e) =>
             {
-                // The main window addresses the selected port's screens by their place in its list
-                // (the row's screen number); a screen of another port is not its to set.
-                if (setScreenLum != null && ListScreens.SelectedItems.Count > 0 && ListScreens.SelectedItems[0].Text == _selectedPortName)
+                // The main window addresses the selected port's screens by their place in its list;
+                // a screen of another port is not its to set.
+                if (setScreenLum != null && ListScreens.SelectedItems.Count > 0 && ListScreens.SelectedItems[0].Tag is KeyValuePair<string, ILEDDisplayInfo> screen && screen.Key == _selectedPortName)
                 {
-                    setScreenLum(int.Parse(ListScreens.SelectedItems[0].SubItems[1].Text) - 1, (int)_numericLum.Value);
+                    setScreenLum(_allCommPortLedDisplayDic[screen.Key].IndexOf(screen.Value), (int)_numericLum.Value);
                 }
             };
             buttonStart.Click += (s, e) =>

@@ -28,7 +28,6 @@ namespace Nova.GigabitController.ThermalCompensation
 
         private readonly CheckBox _checkThermal;
         private readonly Button _buttonApply;
-        private Dictionary<string, List<ILEDDisplayInfo>> _displays;
         private byte _lowGrey;
 
         public Frm_ThermalCompensation()
@@ -58,7 +57,6 @@ namespace Nova.GigabitController.ThermalCompensation
             {
                 displays = new Dictionary<string, List<ILEDDisplayInfo>> { { string.Empty, LEDDisplayInfo } };
             }
-            _displays = displays;
             FillScreenList(displays);
             if (ListScreens.Items.Count > 0)
             {
@@ -66,45 +64,23 @@ namespace Nova.GigabitController.ThermalCompensation
             }
         }
 
-        /// <summary>The screen of a row: its port and its place in that port's list (the row's screen number).</summary>
-        private ILEDDisplayInfo ScreenOf(ListViewItem item)
-        {
-            return _displays[item.Text][int.Parse(item.SubItems[1].Text) - 1];
-        }
-
         private void ReadSwitch()
         {
             _checkThermal.Enabled = _buttonApply.Enabled = false;
-            if (ListScreens.SelectedItems.Count == 0)
+            ReadSelectedScreen(ServerProxy, CapabilityAddr, CapabilityLength, "ReadThermalSwitch", data =>
             {
-                return;
-            }
-            ListViewItem item = ListScreens.SelectedItems[0];
-            List<ScannerAddr> scanners = ScreenScanners.GetScreenAllPort(item.Text, ScreenOf(item), null, true);
-            ScannerReader.ReadAllScannerData(ServerProxy, scanners, new ReadDataStruct(CapabilityAddr, CapabilityLength, "ReadThermalSwitch", 1000)).Then(res =>
-            {
-                Nova.Message.Common.PackageRequestReadData read = res.Find(r => r.Data != null && r.Data.Length == CapabilityLength);
-                if (read == null || IsDisposed)
-                {
-                    return;
-                }
                 TemperatureCalibrationInfo info = new TemperatureCalibrationInfo();
-                info.BytesToTemperatureCalibrationInfo(read.Data);
-                BeginInvoke((Action)(() =>
-                {
-                    _lowGrey = (byte)(info.ThermaCalEn & 0x02);
-                    _checkThermal.Checked = info.IsThermaCalEn;
-                    _checkThermal.Enabled = _buttonApply.Enabled = item.Selected;
-                }));
+                info.BytesToTemperatureCalibrationInfo(data);
+                _lowGrey = (byte)(info.ThermaCalEn & 0x02);
+                _checkThermal.Checked = info.IsThermaCalEn;
+                _checkThermal.Enabled = _buttonApply.Enabled = true;
             });
         }
 
         private void SendSwitch()
         {
-            ListViewItem item = ListScreens.SelectedItems[0];
             byte value = (byte)((_checkThermal.Checked ? 0x51 : 0x50) | _lowGrey);
-            List<ScannerAddr> scanners = ScreenScanners.GetScreenAllPort(item.Text, ScreenOf(item), null, false);
-            ScannerSender.SendAllScannerData(ServerProxy, scanners, new WriteDataStruct(SwitchAddr, new[] { value }, "SetThermalSwitch", 1000));
+            ScannerSender.SendAllScannerData(ServerProxy, SelectedScreenScanners(null, false), new WriteDataStruct(SwitchAddr, new[] { value }, "SetThermalSwitch", 1000));
         }
     }
 }

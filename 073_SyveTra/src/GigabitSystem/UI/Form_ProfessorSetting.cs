@@ -11,6 +11,7 @@ using SyveTra.GigabitSystem.Assistant;
 using SyveTra.GigabitSystem.ChipDataClass.ChipCommonData;
 using SyveTra.GigabitSystem.ChipDataClass.ChipInterface;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.LEDScreenConfig;
 using SyveTra.GigabitSystem.UI.NewChip;
 using SyveTra.Message.Client;
 
@@ -21,7 +22,7 @@ namespace SyveTra.GigabitSystem.UI
     /// driver-chip current gain of the chosen screen. Each screen's first receiving card is read
     /// as 055's FormatPainter reads a card once the screens are handed over; ReadDataFinishEvent
     /// tells the main window when that read has finished. Send writes the chip's current-gain
-    /// registers (GetCurrentGainSendCmds) to every card of the screen.
+    /// registers (GetCurrentGainSendCmds) to every card of the screen and its backup ports.
     /// </summary>
     public class Form_ProfessorSetting : ScreenListForm
     {
@@ -29,7 +30,6 @@ namespace SyveTra.GigabitSystem.UI
         private readonly UC_ChipCurrentGain _currentGain;
         private readonly Button _buttonSend;
         private List<PhysicalDisplayInfo> _physicalDisplayInfoList;
-        private Dictionary<string, List<ILEDDisplayInfo>> _displays;
 
         /// <summary>The chip read from each screen's card, when it has a current gain.</summary>
         private readonly Dictionary<ILEDDisplayInfo, ICurrentGainChip> _chips = new Dictionary<ILEDDisplayInfo, ICurrentGainChip>();
@@ -77,19 +77,19 @@ namespace SyveTra.GigabitSystem.UI
         {
             Dictionary<string, List<ILEDDisplayInfo>> displays = ScreensOf(_physicalDisplayInfoList);
             ILCTServerBaseProxy proxy = ServerProxy;
-            _displays = displays;
             ThreadPool.QueueUserWorkItem(_ =>
             {
                 foreach (KeyValuePair<string, List<ILEDDisplayInfo>> port in displays)
                 {
                     foreach (ILEDDisplayInfo screen in port.Value)
                     {
-                        List<ScannerAddr> cards = ScreenScanners.GetScreenAllPort(port.Key, screen, _senderRedundancyDic, true);
-                        if (cards == null || cards.Count == 0)
+                        List<ScreenPortAddrInfo> ports;
+                        if (!screen.GetScreenPortAddrInfo(out ports) || ports.Count == 0)
                         {
                             continue;
                         }
-                        ScanBoardPositionNew position = new ScanBoardPositionNew { SelectedPortName = port.Key, SenderIndex = cards[0].SenderIndex, PortIndex = cards[0].PortIndex, ScanBdIndex = cards[0].ScannerIndex };
+                        // Card 0 of the screen's first port, as the main window reads a screen.
+                        ScanBoardPositionNew position = new ScanBoardPositionNew { SelectedPortName = port.Key, SenderIndex = ports[0].SenderIndex, PortIndex = ports[0].PortIndex, ScanBdIndex = 0 };
                         FormatPainter painter = new FormatPainter(false);
                         ScanBoardProperty prop;
                         ReadResult res;
@@ -112,38 +112,30 @@ namespace SyveTra.GigabitSystem.UI
 
         private void OnLoadJob()
         {
-            FillScreenList(_displays);
+            FillScreenList(ScreensOf(PhysicalDisplayInfoList));
             if (ListScreens.Items.Count > 0)
             {
                 ListScreens.Items[0].Selected = true;
             }
         }
 
-        /// <summary>The chosen row's screen (its port and its place in that port's list, the row's screen number) and chip.</summary>
-        private ICurrentGainChip SelectedChip(out string port, out ILEDDisplayInfo screen)
+        /// <summary>The chip read from the chosen row's screen.</summary>
+        private ICurrentGainChip SelectedChip()
         {
-            port = null;
-            screen = null;
-            if (ListScreens.SelectedItems.Count == 0)
+            ICurrentGainChip chip = null;
+            if (ListScreens.SelectedItems.Count > 0 && ListScreens.SelectedItems[0].Tag is KeyValuePair<string, ILEDDisplayInfo> screen)
             {
-                return null;
-            }
-            ListViewItem item = ListScreens.SelectedItems[0];
-            port = item.Text;
-            screen = _displays[port][int.Parse(item.SubItems[1].Text) - 1];
-            ICurrentGainChip chip;
-            lock (_chips)
-            {
-                _chips.TryGetValue(screen, out chip);
+                lock (_chips)
+                {
+                    _chips.TryGetValue(screen.Value, out chip);
+                }
             }
             return chip;
         }
 
         private void ShowCurrentGain()
         {
-            string port;
-            ILEDDisplayInfo screen;
-            ICurrentGainChip chip = SelectedChip(out port, out screen);
+            ICurrentGainChip chip = SelectedChip();
             _currentGain.Enabled = _buttonSend.Enabled = chip != null;
             if (chip == null)
             {
@@ -160,16 +152,14 @@ namespace SyveTra.GigabitSystem.UI
 
         private void SendCurrentGain()
         {
-            string port;
-            ILEDDisplayInfo screen;
-            ICurrentGainChip chip = SelectedChip(out port, out screen);
+            ICurrentGainChip chip = SelectedChip();
             int red, green, blue;
             _currentGain.GetCurrentGain(out red, out green, out blue);
             Dictionary<int, ChipDataClass.RegistorGainMapping> steps = chip.CurrentGainStepInfo.GainStepMapping;
             chip.RedGain = steps[red].RegistorValue;
             chip.GreenGain = steps[green].RegistorValue;
             chip.BlueGain = steps[blue].RegistorValue;
-            List<ScannerAddr> cards = ScreenScanners.GetScreenAllPort(port, screen, _senderRedundancyDic, false);
+            List<ScannerAddr> cards = SelectedScreenScanners(_senderRedundancyDic, false);
             foreach (RegisterCmdInfo cmd in chip.GetCurrentGainSendCmds())
             {
                 uint address = ((uint)cmd.Address.HightAddress << 16) | cmd.Address.LowAddress;
