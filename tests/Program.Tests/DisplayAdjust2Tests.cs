@@ -112,26 +112,32 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LightspotCorrection_ApplyHandsAPercentAndThePlaceInTheSelectedPortsList()
+        public void LightspotCorrection_ShowsTheBrightnessInPerCentAndApplyHandsThePlaceInTheSelectedPortsList()
         {
-            var screens = new Dictionary<string, List<ILEDDisplayInfo>> { { "COM1", new List<ILEDDisplayInfo> { Screen(0, 1), Screen(1, 1) } }, { Port, new List<ILEDDisplayInfo> { Screen(0, 1), Screen(1, 1) } } };
-            var applied = new List<Tuple<int, int>>();
-            // As ToolStripMenuItem_LightspotCorrection_Click builds it, with FormMain.SetScreenLum's arguments taken.
-            using (Form_LightspotCorrection form = new Form_LightspotCorrection(null, screens, new List<PhysicalDisplayInfo>(), Port))
+            DeviceTests.WithService(proxy =>
             {
-                form.setScreenLum = (screen, lum) => applied.Add(Tuple.Create(screen, lum));
-                form.Show();
-                Application.DoEvents();
-                ListView list = Find<ListView>(form, "listView_screens");
-                // Row 4: the selected port's second screen, at full brightness.
-                list.Items[3].Selected = true;
-                Find<Button>(form, "button_apply").PerformClick();
-                // A screen of another port is not the main window's to set.
-                list.Items[3].Selected = false;
-                list.Items[1].Selected = true;
-                Find<Button>(form, "button_apply").PerformClick();
-            }
-            Assert.Equal(new[] { Tuple.Create(1, 100) }, applied);
+                // The selected port's second screen (output 1) at 128 of 255: 50 %.
+                Assert.True(MarsDataSend.SendCommandByScanner(proxy, Card(1, 0), Nova.Equipment.Protocol.TGProtocol.AddressMapping.GlobalBrightnessAddr, "test", new byte[] { 128 }));
+                var screens = new Dictionary<string, List<ILEDDisplayInfo>> { { "COM1", new List<ILEDDisplayInfo> { Screen(0, 1), Screen(1, 1) } }, { Port, new List<ILEDDisplayInfo> { Screen(0, 1), Screen(1, 1) } } };
+                var applied = new List<Tuple<int, int>>();
+                // As ToolStripMenuItem_LightspotCorrection_Click builds it, with FormMain.SetScreenLum's arguments taken.
+                using (Form_LightspotCorrection form = new Form_LightspotCorrection(proxy, screens, new List<PhysicalDisplayInfo>(), Port))
+                {
+                    form.setScreenLum = (screen, lum) => applied.Add(Tuple.Create(screen, lum));
+                    form.Show();
+                    Application.DoEvents();
+                    ListView list = Find<ListView>(form, "listView_screens");
+                    NumericUpDown lum = Find<NumericUpDown>(form, "numericUpDown_lum");
+                    list.Items[3].Selected = true;
+                    Pump(() => lum.Value == 50);
+                    Find<Button>(form, "button_apply").PerformClick();
+                    // A screen of another port is not the main window's to set.
+                    list.Items[3].Selected = false;
+                    list.Items[1].Selected = true;
+                    Find<Button>(form, "button_apply").PerformClick();
+                }
+                Assert.Equal(new[] { Tuple.Create(1, 50) }, applied);
+            });
         }
 
         [Fact]

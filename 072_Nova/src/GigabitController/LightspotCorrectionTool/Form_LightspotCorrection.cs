@@ -11,8 +11,9 @@ namespace Nova.GigabitController.LightspotCorrectionTool
 {
     /// <summary>
     /// Light-spot correction: lists the screens of every port; Start and Close call the handlers of
-    /// the main window (it saves and restores the brightness around the correction), and Apply sets
-    /// the brightness (per cent) of the chosen screen of the selected port through setScreenLum.
+    /// the main window (it saves and restores the brightness around the correction); the chosen
+    /// screen's brightness is read and shown in per cent (as the main window's ReadBrightness), and
+    /// Apply sets it for a screen of the selected port through setScreenLum.
     /// </summary>
     public class Form_LightspotCorrection : ScreenListForm
     {
@@ -63,6 +64,8 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             };
             bottom.Controls.AddRange(new System.Windows.Forms.Control[] { _numericLum, buttonApply, buttonStart, buttonClose });
             Controls.Add(bottom);
+            ListScreens.SelectedIndexChanged += (s, e) => ReadSelectedScreen(_proxy, Nova.Equipment.Protocol.TGProtocol.AddressMapping.GlobalBrightnessAddr, 1, "ReadGlobalBrightness",
+                data => _numericLum.Value = (int)Math.Round(data[0] * 100 / 255.0));
             Load += (s, e) => OnLoadJob();
         }
 
