@@ -172,26 +172,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void HardwareInfo_OnTheMainWindowsProxyShowsTheSendingCardsVersion()
-        {
-            WithMainWindow(form =>
-            {
-                // As ToolStripMenuItem_hwInfo_Click builds it, shown without the modal loop.
-                using (Form info = (Form)Activator.CreateInstance(typeof(FormMain).Assembly.GetType("SyveTra.GigabitSystem.UI.Frm_HWInfo"),
-                    Field<object>(form, "_proxy"), Field<string>(form, "_selectedPortName"), null))
-                {
-                    info.Show();
-                    DataGridView grid = info.Controls.OfType<DataGridView>().Single();
-                    Pump(() => grid.Rows.Count > 0 && "1.0.1.0".Equals(grid.Rows[0].Cells["Column_Version"].Value), 30);
-                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single();
-                    Assert.Equal("COM3", row.Cells["Column_Port"].Value);
-                    Assert.Equal("1.0.1.0", row.Cells["Column_Version"].Value);
-                    Assert.Equal("SendFPGA_V1.0.1.0", row.Cells["Column_Description"].Value);
-                }
-            });
-        }
-
-        [Fact]
         public void CommunicationMessages_OpenedFromTheMenuListTheConnectionToTheSendingCard()
         {
             WithMainWindow(form =>

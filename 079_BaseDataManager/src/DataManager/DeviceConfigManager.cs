@@ -40,6 +40,9 @@ namespace BaseDataManager.DataManager
             _serverProxy = serverProxy;
         }
 
+        /// <summary>Receiving-card count of each output port of the first sending card, from ReadSenderLink.</summary>
+        public IReadOnlyList<int> PortCardCounts => _portCardCounts;
+
         /// <summary>The 512-byte capability block ReadScanBoardConfig02 read last; null before.</summary>
         public byte[] ScanBoardConfig02 { get; private set; }
 

@@ -17,6 +17,9 @@ namespace SyveTra.GigabitSystem.UI
     public class DeviceLogForm : Form
     {
         protected const int RequestTimeout = 3000;
+
+        /// <summary>Device type of a receiving card in a request (TGProtocolParser's DEVICE_SCANNER).</summary>
+        protected const byte DeviceScanner = 1;
         private readonly TextBox _textLog;
 
         protected DeviceLogForm(string text, int width, int height)
@@ -55,13 +58,16 @@ namespace SyveTra.GigabitSystem.UI
             }
         }
 
-        /// <summary>Reads length bytes at a receiving-card address through the device service; waits for the reply.</summary>
-        protected static byte[] ReadRegister(ILCTServerBaseProxy proxy, string portName, ushort cardIndex, uint address, int length)
+        /// <summary>
+        /// Reads length bytes at an address of the receiving card (sending card, output port, card)
+        /// through the device service; waits for the reply.
+        /// </summary>
+        protected static byte[] ReadRegister(ILCTServerBaseProxy proxy, string portName, byte senderIndex, byte portIndex, ushort cardIndex, uint address, int length)
         {
             byte[] result = null;
             using (AutoResetEvent done = new AutoResetEvent(false))
             {
-                PackageRequestReadData request = new PackageRequestReadData(portName, 0xFE, 0, 0, 0, cardIndex,
+                PackageRequestReadData request = new PackageRequestReadData(portName, 0xFE, senderIndex, DeviceScanner, portIndex, cardIndex,
                     (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, RequestTimeout, "Read", length, null,
                     (s, e) =>
                     {
@@ -80,13 +86,16 @@ namespace SyveTra.GigabitSystem.UI
             return result;
         }
 
-        /// <summary>Writes bytes at a receiving-card address through the device service; waits for the reply.</summary>
-        protected static bool WriteRegister(ILCTServerBaseProxy proxy, string portName, ushort cardIndex, uint address, byte[] data)
+        /// <summary>
+        /// Writes bytes at an address of the receiving card (sending card, output port, card)
+        /// through the device service; waits for the reply.
+        /// </summary>
+        protected static bool WriteRegister(ILCTServerBaseProxy proxy, string portName, byte senderIndex, byte portIndex, ushort cardIndex, uint address, byte[] data)
         {
             bool ok = false;
             using (AutoResetEvent done = new AutoResetEvent(false))
             {
-                PackageRequestWriteData request = new PackageRequestWriteData(portName, 0xFE, 0, 0, 0, cardIndex,
+                PackageRequestWriteData request = new PackageRequestWriteData(portName, 0xFE, senderIndex, DeviceScanner, portIndex, cardIndex,
                     (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, RequestTimeout, "Write", false, data, data.Length, null,
                     (s, e) =>
                     {

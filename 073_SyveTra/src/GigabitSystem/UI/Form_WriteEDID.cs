@@ -12,7 +12,8 @@ namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// Writes an EDID file (DefaultEDIDFilePath unless the user picks another) to the video input
-    /// of a sending card chosen in the port list, through the device service.
+    /// of the first sending card on the port chosen in the port list, at EdidAddress, through the
+    /// device service.
     /// </summary>
     public class Form_WriteEDID : Form
     {
@@ -40,6 +41,15 @@ namespace SyveTra.GigabitSystem.UI
         }
 
         private const int WriteTimeout = 10000;
+
+        /// <summary>
+        /// The sending card's address of the EDID: chosen (no line of the repository gives it; listed
+        /// in README.md).
+        /// </summary>
+        private const uint EdidAddress = 0x00000000;
+
+        private const byte FirstSender = 0;
+        private const byte DeviceSender = 0;
         private readonly ComboBox _comboPort;
         private readonly TextBox _textFile;
         private readonly Label _labelState;
@@ -86,7 +96,8 @@ namespace SyveTra.GigabitSystem.UI
                 _labelState.Text = "EDID file not found";
                 return;
             }
-            PackageRequestWriteFile request = new PackageRequestWriteFile(port, 0xFE, 0, 0, 0, 0, 0, 0, 0, WriteTimeout, "WriteEDID", true, _textFile.Text, null,
+            PackageRequestWriteFile request = new PackageRequestWriteFile(port, 0xFE, FirstSender, DeviceSender, 0, 0,
+                (ushort)(EdidAddress >> 16), (ushort)(EdidAddress & 0xFFFF), 0, WriteTimeout, "WriteEDID", true, _textFile.Text, null,
                 (s, e) =>
                 {
                     bool ok = e.Request.PackResult == PackageResults.PackWithoutErr && e.Request.CommResult == CommResults.CommunicationOK && e.Request.AckCode == 0;

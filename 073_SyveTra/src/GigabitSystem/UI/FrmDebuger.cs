@@ -12,7 +12,7 @@ namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// Debug page: reads and writes one receiving-card register through the device service (port,
-    /// card, hex address, hex bytes or a length) and logs every reply.
+    /// sending card, output port, card, hex address, hex bytes or a length) and logs every reply.
     /// </summary>
     public class FrmDebuger : DeviceLogForm
     {
@@ -28,6 +28,8 @@ namespace SyveTra.GigabitSystem.UI
             _scanBoardProp = scanBoardProp;
             FlowLayoutPanel top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             _textPort = new TextBox { Name = "textBox_port", Text = selectedPortName ?? string.Empty, Width = 80 };
+            _numericSender = new NumericUpDown { Name = "numericUpDown_sender", Maximum = 255, Width = 50 };
+            _numericOutput = new NumericUpDown { Name = "numericUpDown_output", Maximum = 255, Width = 50 };
             _numericCard = new NumericUpDown { Name = "numericUpDown_card", Maximum = 65535, Width = 70 };
             _textAddress = new TextBox { Name = "textBox_address", Text = "02000000", Width = 90 };
             _textData = new TextBox { Name = "textBox_data", Text = "16", Width = 200 };
@@ -35,11 +37,13 @@ namespace SyveTra.GigabitSystem.UI
             Button buttonWrite = new Button { Name = "button_write", Text = "Write", Width = 70 };
             buttonRead.Click += (s, e) => RunRequest(false);
             buttonWrite.Click += (s, e) => RunRequest(true);
-            top.Controls.AddRange(new System.Windows.Forms.Control[] { _textPort, _numericCard, _textAddress, _textData, buttonRead, buttonWrite });
+            top.Controls.AddRange(new System.Windows.Forms.Control[] { _textPort, _numericSender, _numericOutput, _numericCard, _textAddress, _textData, buttonRead, buttonWrite });
             Controls.Add(top);
         }
 
         private readonly TextBox _textPort;
+        private readonly NumericUpDown _numericSender;
+        private readonly NumericUpDown _numericOutput;
         private readonly NumericUpDown _numericCard;
         private readonly TextBox _textAddress;
         private readonly TextBox _textData;
@@ -51,6 +55,8 @@ namespace SyveTra.GigabitSystem.UI
         private void RunRequest(bool isWrite)
         {
             string port = _textPort.Text.Trim();
+            byte sender = (byte)_numericSender.Value;
+            byte output = (byte)_numericOutput.Value;
             ushort card = (ushort)_numericCard.Value;
             string dataText = _textData.Text;
             uint address;
@@ -66,12 +72,12 @@ namespace SyveTra.GigabitSystem.UI
                     if (isWrite)
                     {
                         byte[] data = ParseHexBytes(dataText);
-                        AddLog(string.Format("W {0} @{1} 0x{2:X8} {3}: {4}", port, card, address, ToHex(data), WriteRegister(_proxy, port, card, address, data) ? "OK" : "failed"));
+                        AddLog(string.Format("W {0} @{1}:{2}:{3} 0x{4:X8} {5}: {6}", port, sender, output, card, address, ToHex(data), WriteRegister(_proxy, port, sender, output, card, address, data) ? "OK" : "failed"));
                     }
                     else
                     {
                         int length = int.Parse(dataText.Trim());
-                        AddLog(string.Format("R {0} @{1} 0x{2:X8} {3}: {4}", port, card, address, length, ToHex(ReadRegister(_proxy, port, card, address, length))));
+                        AddLog(string.Format("R {0} @{1}:{2}:{3} 0x{4:X8} {5}: {6}", port, sender, output, card, address, length, ToHex(ReadRegister(_proxy, port, sender, output, card, address, length))));
                     }
                 }
                 catch (Exception ex)

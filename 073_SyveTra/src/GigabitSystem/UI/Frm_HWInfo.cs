@@ -2,31 +2,38 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
-using Nova.IO.Port;
-using Nova.Message.Common;
+using BaseDataManager.DataManager;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
 using Nova.Resource.Language;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// Hardware information: one row per sending card the device service holds (the selected
-    /// port, or every port when none is selected) with name, model, serial number, receiving
-    /// cards, and the firmware version read from the card's version block (0x08000000: bytes 4-7
-    /// the version, bytes 8-127 its ASCII description).
+    /// port, or every port when none is selected) with name, model name (config\HardwareInfo.xml),
+    /// serial number and receiving cards; below, one row per receiving card the first sending card
+    /// of each port counts on its output ports, with its FPGA and MCU versions read from the card's
+    /// version blocks as 028's ReadProgramVerInfo reads them (0x08000000 and 0x09000000, 256 bytes:
+    /// bytes 4-7 the version in hex, bytes 8-127 its ASCII note).
     /// </summary>
     public class Frm_HWInfo : Form
     {
-        private const uint VersionAddress = 0x08000000;
-        private const int VersionLength = 128;
+        private const uint FpgaVersionAddress = 0x08000000;
+        private const uint McuVersionAddress = 0x09000000;
+        private const int VersionLength = 256;
         private const int ReadTimeout = 3000;
 
         private readonly ILCTServerBaseProxy _proxy;
         private readonly string _selectedPortName;
         private readonly UserLoginInfo _userLoginInfo;
         private readonly DataGridView _grid;
+        private readonly DataGridView _gridReceivers;
         private readonly Label _labelState;
 
         public Frm_HWInfo(ILCTServerBaseProxy proxy, string selectedPortName, UserLoginInfo userLoginInfo)
@@ -35,12 +42,14 @@ namespace SyveTra.GigabitSystem.UI
             _selectedPortName = selectedPortName ?? string.Empty;
             _userLoginInfo = userLoginInfo;
             Text = "Hardware information";
-            Size = new Size(720, 320);
+            Size = new Size(720, 420);
 
             _labelState = new Label { Name = "label_state", Dock = DockStyle.Bottom, Height = 24 };
             _grid = new DataGridView
             {
-                Dock = DockStyle.Fill,
+                Name = "dataGridView_senders",
+                Dock = DockStyle.Top,
+                Height = 120,
                 ReadOnly = true,
                 AllowUserToAddRows = false,
                 RowHeadersVisible = false,
@@ -51,10 +60,27 @@ namespace SyveTra.GigabitSystem.UI
             _grid.Columns.Add("Column_Model", "Model");
             _grid.Columns.Add("Column_SN", "Serial number");
             _grid.Columns.Add("Column_Cards", "Receiving cards");
-            _grid.Columns.Add("Column_Version", "Version");
             _grid.Columns.Add("Column_Description", "Description");
+            _gridReceivers = new DataGridView
+            {
+                Name = "dataGridView_receivers",
+                Dock = DockStyle.Fill,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                RowHeadersVisible = false,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
+            };
+            _gridReceivers.Columns.Add("Column_Port", "Port");
+            _gridReceivers.Columns.Add("Column_Sender", "Sending card");
+            _gridReceivers.Columns.Add("Column_Output", "Output port");
+            _gridReceivers.Columns.Add("Column_Card", "Card");
+            _gridReceivers.Columns.Add("Column_FPGA", "FPGA");
+            _gridReceivers.Columns.Add("Column_FPGANote", "FPGA note");
+            _gridReceivers.Columns.Add("Column_MCU", "MCU");
+            _gridReceivers.Columns.Add("Column_MCUNote", "MCU note");
             Button buttonRefresh = new Button { Name = "button_refresh", Text = "Refresh", Dock = DockStyle.Bottom, Height = 30 };
             buttonRefresh.Click += (s, e) => ReadHardwareInfo();
+            Controls.Add(_gridReceivers);
             Controls.Add(_grid);
             Controls.Add(buttonRefresh);
             Controls.Add(_labelState);
@@ -85,15 +111,17 @@ namespace SyveTra.GigabitSystem.UI
             }
         }
 
-        /// <summary>Lists the sending cards and asks each for its version block.</summary>
+        /// <summary>Lists the sending cards, then reads the receiving cards' versions on a worker thread.</summary>
         private void ReadHardwareInfo()
         {
             _grid.Rows.Clear();
+            _gridReceivers.Rows.Clear();
             if (IsDemoMode || IsNoHardware || _proxy == null || _proxy.EquipmentTable == null || _proxy.EquipmentTable.Count == 0)
             {
                 _labelState.Text = IsDemoMode ? "Demo mode: no hardware" : "No hardware found";
                 return;
             }
+            List<string> ports = new List<string>();
             foreach (KeyValuePair<string, EquipmentInfo> item in _proxy.EquipmentTable)
             {
                 if (_selectedPortName.Length > 0 && item.Key != _selectedPortName)
@@ -101,21 +129,17 @@ namespace SyveTra.GigabitSystem.UI
                     continue;
                 }
                 EquipmentInfo info = item.Value;
-                int row = _grid.Rows.Add(item.Key,
+                HardwareInfo model = info != null ? HardwareInfoList.GetHardwareInfo(info.ModuleID) : null;
+                _grid.Rows.Add(item.Key,
                     info != null ? info.SenderName : string.Empty,
-                    info != null ? "0x" + info.ModuleID.ToString("X4") : string.Empty,
+                    model != null ? model.Name : info != null ? "0x" + info.ModuleID.ToString("X4") : string.Empty,
                     info != null ? info.FirstSenderSN : string.Empty,
                     info != null ? info.EquipTypeCount.ToString() : string.Empty,
-                    "...", ModulationText(item.Key));
-                PackageRequestReadData request = new PackageRequestReadData(item.Key, 0xFE, 0, 0, 0, 0,
-                    (ushort)(VersionAddress >> 16), (ushort)(VersionAddress & 0xFFFF), 0, ReadTimeout,
-                    row.ToString(), VersionLength, null, ReadVersionComplete);
-                if (!_proxy.SendRequestReadData(request))
-                {
-                    _grid.Rows[row].Cells["Column_Version"].Value = "-";
-                }
+                    ModulationText(item.Key));
+                ports.Add(item.Key);
             }
             _labelState.Text = string.Format("Sending cards: {0}", _grid.Rows.Count);
+            ThreadPool.QueueUserWorkItem(state => ReadReceiverVersions(ports));
         }
 
         private string ModulationText(string portName)
@@ -128,41 +152,49 @@ namespace SyveTra.GigabitSystem.UI
             return string.Empty;
         }
 
-        private void ReadVersionComplete(object sender, CompletePackageRequestEventArgs e)
+        /// <summary>Each receiving card the first sending card of a port counts: one row with its FPGA and MCU versions.</summary>
+        private void ReadReceiverVersions(List<string> ports)
         {
-            PackageRequestReadData request = e.Request as PackageRequestReadData;
-            if (request == null || IsDisposed)
+            foreach (string port in ports)
             {
-                return;
-            }
-            string version = "-";
-            string description = null;
-            byte[] data = request.Data;
-            if (request.PackResult == PackageResults.PackWithoutErr && request.CommResult == CommResults.CommunicationOK
-                && request.AckCode == 0 && data != null && data.Length >= 8)
-            {
-                version = string.Format("{0}.{1}.{2}.{3}", data[4], data[5], data[6], data[7]);
-                if (data.Length > 8)
+                DeviceConfigManager manager = new DeviceConfigManager(port, _proxy);
+                if (!manager.ReadSenderLink())
                 {
-                    description = Encoding.ASCII.GetString(data, 8, Math.Min(data.Length, VersionLength) - 8).TrimEnd('\0', ' ');
+                    continue;
                 }
-            }
-            int row;
-            if (!int.TryParse(request.Tag, out row))
-            {
-                return;
-            }
-            BeginInvoke((MethodInvoker)delegate
-            {
-                if (row < _grid.Rows.Count)
+                for (int output = 0; output < manager.PortCardCounts.Count; output++)
                 {
-                    _grid.Rows[row].Cells["Column_Version"].Value = version;
-                    if (!string.IsNullOrEmpty(description))
+                    for (int card = 0; card < manager.PortCardCounts[output]; card++)
                     {
-                        _grid.Rows[row].Cells["Column_Description"].Value = description;
+                        ScanBoardPositionNew position = new ScanBoardPositionNew { SelectedPortName = port, SenderIndex = 0, PortIndex = output, ScanBdIndex = card };
+                        string fpga, fpgaNote, mcu, mcuNote;
+                        Version(MarsDataSend.ReceiveCommandByScanner(_proxy, position, FpgaVersionAddress, "ReadFPGAVersion", VersionLength, ReadTimeout), out fpga, out fpgaNote);
+                        Version(MarsDataSend.ReceiveCommandByScanner(_proxy, position, McuVersionAddress, "ReadMCUVersion", VersionLength, ReadTimeout), out mcu, out mcuNote);
+                        object[] row = { port, position.SenderIndex, output, card, fpga, fpgaNote, mcu, mcuNote };
+                        if (IsDisposed)
+                        {
+                            return;
+                        }
+                        BeginInvoke((MethodInvoker)delegate { _gridReceivers.Rows.Add(row); });
                     }
                 }
-            });
+            }
+        }
+
+        /// <summary>
+        /// A version block as ReadProgramVerInfo reads it: bytes 4-7 each in unpadded lowercase hex
+        /// ("1.a.0.1f"), bytes 8-127 the ASCII note; "-" when the read failed or is shorter than 128 bytes.
+        /// </summary>
+        private static void Version(byte[] data, out string version, out string note)
+        {
+            version = "-";
+            note = string.Empty;
+            if (data == null || data.Length < 128)
+            {
+                return;
+            }
+            version = data[4].ToString("x") + "." + data[5].ToString("x") + "." + data[6].ToString("x") + "." + data[7].ToString("x");
+            note = Encoding.ASCII.GetString(data, 8, 120).Trim().Replace("\0", "");
         }
     }
 }

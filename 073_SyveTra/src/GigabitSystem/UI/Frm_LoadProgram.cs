@@ -11,8 +11,9 @@ using SyveTra.Message.Client;
 namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
-    /// Program loading (service page): sends a program file chosen by the user to a card (port,
-    /// card, hex address) through the device service and logs the outcome.
+    /// Program loading (service page): sends a program file chosen by the user to a receiving card
+    /// (port, sending card, output port, card, hex address) through the device service and logs the
+    /// outcome.
     /// </summary>
     public class Frm_LoadProgram : DeviceLogForm
     {
@@ -30,6 +31,8 @@ namespace SyveTra.GigabitSystem.UI
             _textFile = new TextBox { Name = "textBox_file", Width = 220, Text = programFile ?? string.Empty };
             Button buttonBrowse = new Button { Name = "button_browse", Text = "...", Width = 30 };
             _textAddress = new TextBox { Name = "textBox_address", Text = "00000000", Width = 80 };
+            _numericSender = new NumericUpDown { Name = "numericUpDown_sender", Maximum = 255, Width = 50 };
+            _numericOutput = new NumericUpDown { Name = "numericUpDown_output", Maximum = 255, Width = 50 };
             _numericCard = new NumericUpDown { Name = "numericUpDown_card", Maximum = 65535, Width = 70 };
             Button buttonUpdate = new Button { Name = "button_update", Text = "Update", Width = 80 };
             buttonBrowse.Click += (s, e) =>
@@ -43,7 +46,7 @@ namespace SyveTra.GigabitSystem.UI
                 }
             };
             buttonUpdate.Click += (s, e) => UpdateProgram();
-            top.Controls.AddRange(new System.Windows.Forms.Control[] { _comboPort, _textFile, buttonBrowse, _textAddress, _numericCard, buttonUpdate });
+            top.Controls.AddRange(new System.Windows.Forms.Control[] { _comboPort, _textFile, buttonBrowse, _textAddress, _numericSender, _numericOutput, _numericCard, buttonUpdate });
             Controls.Add(top);
             Load += (s, e) => OnLoadJob();
         }
@@ -52,6 +55,8 @@ namespace SyveTra.GigabitSystem.UI
         private readonly ComboBox _comboPort;
         private readonly TextBox _textFile;
         private readonly TextBox _textAddress;
+        private readonly NumericUpDown _numericSender;
+        private readonly NumericUpDown _numericOutput;
         private readonly NumericUpDown _numericCard;
 
         public ILCTServerBaseProxy LCTServerProxy { get; set; }
@@ -88,7 +93,7 @@ namespace SyveTra.GigabitSystem.UI
                 return;
             }
             OnUpdateProgram(port, true);
-            PackageRequestWriteFile request = new PackageRequestWriteFile(port, 0xFE, 0, 0, 0, (ushort)_numericCard.Value,
+            PackageRequestWriteFile request = new PackageRequestWriteFile(port, 0xFE, (byte)_numericSender.Value, DeviceScanner, (byte)_numericOutput.Value, (ushort)_numericCard.Value,
                 (ushort)(address >> 16), (ushort)(address & 0xFFFF), 0, UpdateTimeout, "UpdateProgram", true, _textFile.Text, null,
                 (s, e) =>
                 {

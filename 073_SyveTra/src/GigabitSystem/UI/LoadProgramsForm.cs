@@ -5,8 +5,8 @@ using SyveTra.Message.Client;
 namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
-    /// Firmware upgrade: sends a program file chosen by the user to a receiving card (port, card,
-    /// hex address) through the device service, telling the main window when the update of a port
+    /// Firmware upgrade: sends a program file chosen by the user to a receiving card (port,
+    /// sending card, output port, card, hex address) through the device service, telling the main window when the update of a port
     /// begins and ends (it pauses monitoring then) and when the window opens and closes.
     /// </summary>
     public class LoadProgramsForm : Frm_LoadProgram

@@ -14,10 +14,11 @@ namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// Self test: runs user-defined command files (the files of the user-defined folder the main
-    /// window lists in its menu) on the sending cards through the device service and logs each
+    /// window lists in its menu) on the receiving cards through the device service and logs each
     /// reply. One command a line: "W <address> <hex bytes>" writes, "R <address> <length>" reads,
-    /// "SLEEP <ms>" waits; an optional "@<card>" after the letter picks a receiving card (default
-    /// 0); "#" starts a comment. Addresses are hex. The commands go to the port handed over, or to
+    /// "SLEEP <ms>" waits; an optional "@<card>", "@<output port>:<card>" or
+    /// "@<sending card>:<output port>:<card>" after the letter picks a receiving card (each
+    /// default 0); "#" starts a comment. Addresses are hex. The commands go to the port handed over, or to
     /// every connected port when it is empty.
     /// </summary>
     public class SelfTest : DeviceLogForm
@@ -94,9 +95,14 @@ namespace SyveTra.GigabitSystem.UI
                     string command = parts[0].ToUpperInvariant();
                     int next = 1;
                     ushort card = 0;
+                    byte output = 0;
+                    byte sender = 0;
                     if (parts.Length > 1 && parts[1].StartsWith("@"))
                     {
-                        card = Convert.ToUInt16(parts[1].Substring(1));
+                        string[] at = parts[1].Substring(1).Split(':');
+                        card = Convert.ToUInt16(at[at.Length - 1]);
+                        output = at.Length > 1 ? Convert.ToByte(at[at.Length - 2]) : (byte)0;
+                        sender = at.Length > 2 ? Convert.ToByte(at[0]) : (byte)0;
                         next = 2;
                     }
                     if (command == "SLEEP")
@@ -110,12 +116,12 @@ namespace SyveTra.GigabitSystem.UI
                         if (command == "W")
                         {
                             byte[] data = ParseHexBytes(string.Join(" ", parts, next + 1, parts.Length - next - 1));
-                            AddLog(string.Format("{0} W @{1} 0x{2:X8} {3}: {4}", port, card, address, ToHex(data), WriteRegister(ServerProxy, port, card, address, data) ? "OK" : "failed"));
+                            AddLog(string.Format("{0} W @{1}:{2}:{3} 0x{4:X8} {5}: {6}", port, sender, output, card, address, ToHex(data), WriteRegister(ServerProxy, port, sender, output, card, address, data) ? "OK" : "failed"));
                         }
                         else if (command == "R")
                         {
                             int length = int.Parse(parts[next + 1]);
-                            AddLog(string.Format("{0} R @{1} 0x{2:X8} {3}: {4}", port, card, address, length, ToHex(ReadRegister(ServerProxy, port, card, address, length))));
+                            AddLog(string.Format("{0} R @{1}:{2}:{3} 0x{4:X8} {5}: {6}", port, sender, output, card, address, length, ToHex(ReadRegister(ServerProxy, port, sender, output, card, address, length))));
                         }
                         else
                         {
