@@ -13,12 +13,8 @@ namespace LCT.DataManager.TGDataManager
         /// <summary>Calibration paint thresholds (bytes 332-339 of 0x02000400): four 16-bit values.</summary>
         public const int Scanner_CorrectPaintThresholdValueAddr_length = 8;
 
-        /// <summary>
-        /// The card's brightness, one byte 0-255. The card's register map is not in the
-        /// repository: this address is the program's own choice, the stand-in stores it like any
-        /// other register.
-        /// </summary>
-        public const uint Scanner_Brightness = 0x020001F0;
+        /// <summary>The card's brightness, one byte 0-255: byte 1 of the 0x02000000 block, where 028 writes it (SendNomalBright).</summary>
+        public const uint Scanner_Brightness = 0x02000001;
 
         public const int Scanner_Brightness_length = 1;
 

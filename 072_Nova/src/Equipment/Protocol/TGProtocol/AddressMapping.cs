@@ -25,8 +25,8 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         public const int ICNumberLength = 2;
 
-        /// <summary>Receiving card: global brightness, one byte (0-255); the scanner map's brightness register.</summary>
-        public const uint GlobalBrightnessAddr = LCT.DataManager.TGDataManager.AddressMappingScanner.Scanner_Brightness;
+        /// <summary>Receiving card: global brightness, one byte (0-255), byte 1 of the 0x02000000 block where 028 writes it (SendNomalBright).</summary>
+        public const uint GlobalBrightnessAddr = ScannerCapabilityAddr + 1;
 
         /// <summary>Receiving card: gate clock phase, one byte.</summary>
         public const uint GclkPhaseAddr = 0x01000020;
