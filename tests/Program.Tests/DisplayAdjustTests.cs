@@ -116,6 +116,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void CustomGamma_MarksByteZeroAndSendsTheTableAsGiven()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                Func<FrmMain_DisplayAdjustment> open = () => new FrmMain_DisplayAdjustment(proxy, new ScanBoardProperty(), new SenderProperty(), default(NSCardType), Physical(), null, null, null);
+                using (FrmMain_DisplayAdjustment form = open())
+                {
+                    form.Show();
+                    Get<CheckBox>(form, "checkBox_customGamma").Checked = true;
+                    Get<TextBox>(form, "textBox_customGamma").Text = "1, 256 65535";
+                    Click(form);
+                    Pump(() => Held(proxy, 0, 1, 0x05000000, 6).SequenceEqual(new byte[] { 1, 0, 0, 1, 0xFF, 0xFF }));
+                    Assert.Equal(new byte[] { 1, 0, 0, 1, 0xFF, 0xFF }, Held(proxy, 0, 1, 0x05000000, 6));
+                    Assert.Equal(0xFE, Held(proxy, 0, 0, 0x02000000, 1)[0]);
+                }
+                using (FrmMain_DisplayAdjustment form = open())
+                {
+                    form.Show();
+                    CheckBox custom = Get<CheckBox>(form, "checkBox_customGamma");
+                    Pump(() => custom.Checked);
+                    Assert.True(custom.Checked);
+                }
+            });
+        }
+
+        [Fact]
         public void DisplayAdjustment_Closed_LetsTheMainWindowsNextClickThroughAndFreesTheLock()
         {
             using (FormMain main = new FormMain())
