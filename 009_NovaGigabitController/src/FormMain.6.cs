@@ -374,6 +374,8 @@ namespace Nova.GigabitController
                         if (!existSelectPort && _proxy.EquipmentTable.ContainsKey(firstPort))
                         {
                             SelectedPortName = firstPort;
+                            // The card type of the selected port, from its model id, as ChangeDeviceList sets it.
+                            HWCardType = CustomTransform.ModelIdToNSCarType((int)_proxy.EquipmentTable[firstPort].ModuleID);
                             if (_tempRedundancyDict != null && _tempRedundancyDict.ContainsKey(firstPort))
                             {
                                 SenderReduInfoList = _tempRedundancyDict[firstPort];

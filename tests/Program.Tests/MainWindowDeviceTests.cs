@@ -17,12 +17,12 @@ namespace Program.Tests
     [Collection("Device service")]
     public class MainWindowDeviceTests
     {
-        private static T Field<T>(FormMain form, string name)
+        internal static T Field<T>(FormMain form, string name)
         {
             return (T)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static void Pump(Func<bool> until, int seconds)
+        internal static void Pump(Func<bool> until, int seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < end && !until())
@@ -79,7 +79,7 @@ namespace Program.Tests
         }
 
         /// <summary>Opens and loads the main window as MainWindowTests does, runs the check, then closes it without Environment.Exit.</summary>
-        private static void WithMainWindow(Action<FormMain> check)
+        internal static void WithMainWindow(Action<FormMain> check)
         {
             string service = PlaceService();
             FormMain form = new FormMain();

@@ -20,15 +20,24 @@ namespace SyveTra.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor
         public int HWCardType { get; }
 
         /// <summary>
-        /// NoDevice when the port holds no sending card. The byte layout in which the card keeps
-        /// its screens appears nowhere in the code, so a held port answers NoData (as
-        /// ScreenInfoAccessor does) until it is known.
+        /// Reads the screen block of the port's first sending card as ScreenInfoAccessor does:
+        /// Success with a ScreenDviInfoObj (no screens for a blank block), NoDevice when the port
+        /// holds no sending card, ReadFailed without an answer, NoData for a short or corrupt block.
         /// </summary>
         public ResultData LoadDviScreenInfoFromHW()
         {
-            bool held = _serverProxy != null && _serverProxy.IsRegisted && !string.IsNullOrEmpty(_portName)
-                && _serverProxy.EquipmentTable != null && _serverProxy.EquipmentTable.ContainsKey(_portName);
-            return new ResultData(held ? ReplyPackageResult.NoData : ReplyPackageResult.NoDevice, null);
+            System.Collections.Generic.List<SyveTra.GigabitSystem.Common.ILEDDisplayInfo> screens;
+            switch (ScreenInfoAccessor.ReadScreenBlock(_serverProxy, _portName, out screens))
+            {
+                case CommonInfoCompeleteResult.SUCCESS:
+                    return new ResultData(ReplyPackageResult.Success, new ScreenDviInfoObj { DisplayInfoList = screens });
+                case CommonInfoCompeleteResult.NoDevice:
+                    return new ResultData(ReplyPackageResult.NoDevice, null);
+                case CommonInfoCompeleteResult.ReadFailed:
+                    return new ResultData(ReplyPackageResult.ReadFailed, null);
+                default:
+                    return new ResultData(ReplyPackageResult.NoData, null);
+            }
         }
     }
 }
