@@ -1215,7 +1215,13 @@ namespace Nova.GigabitController
         /// </summary>
         private bool SaveConfigToFlashSynchronously()
         {
-            if (this._serverProxy == null)
+            return SaveConfigToFlashSynchronously(this._serverProxy, this._selectedPortName);
+        }
+
+        /// <summary>The save sequence above for a proxy and port (also Form_LEDScreenConfig's save to the hardware).</summary>
+        internal static bool SaveConfigToFlashSynchronously(ILCTServerBaseProxy serverProxy, string selectedPortName)
+        {
+            if (serverProxy == null)
             {
                 return false;
             }
@@ -1223,7 +1229,7 @@ namespace Nova.GigabitController
             uint timeOut = SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT;
             // Proxies other than LCTServerMessageProxy get 10000 more than SAVE_PARAMS_TIMEOUT for
             // the special pack; the sum is then narrowed to ushort.
-            if (!(this._serverProxy is LCTServerMessageProxy))
+            if (!(serverProxy is LCTServerMessageProxy))
             {
                 timeOut = (uint)(SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT + 10000);
             }
@@ -1231,14 +1237,14 @@ namespace Nova.GigabitController
             int offset;
 
             // 1. SetSaveSendCardsParameters
-            if (!CommonMarsTransportOperate.SendStartRequestSpecialPacke(this._serverProxy, SpecialPackID.SAVE_PARAMS_ID, (ushort)timeOut, out offset))
+            if (!CommonMarsTransportOperate.SendStartRequestSpecialPacke(serverProxy, SpecialPackID.SAVE_PARAMS_ID, (ushort)timeOut, out offset))
             {
                 SystemLogCtrl.Error("SaveConfigToFlashSynchronously start special pack failed.");
                 return false;
             }
             // The 32-bit register address is passed as its high and low 16-bit halves; for
             // example, 0x12345678 becomes 0x1234 and 0x5678.
-            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, this._serverProxy, this._selectedPortName, 0xFE,
+            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, serverProxy, selectedPortName, 0xFE,
                     SystemAddress.SENDER_BROADCAST_ADDRESS, 0, 0, 0,
                     (ushort)(AddressMapping.SaveSendCardsParametersAddr >> 16),
                     unchecked((ushort)(AddressMapping.SaveSendCardsParametersAddr)),
@@ -1256,7 +1262,7 @@ namespace Nova.GigabitController
             CustomTransform.Delay(SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT * 1000, 60);
 
             // 2. SetSaveDistributeParameters
-            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, this._serverProxy, this._selectedPortName, 0xFE,
+            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, serverProxy, selectedPortName, 0xFE,
                     SystemAddress.SENDER_BROADCAST_ADDRESS, 3,
                     SystemAddress.PORT_BROADCAST_ADDRESS,
                     SystemAddress.SCANBOARD_BROADCAST_ADDRESS,
@@ -1274,7 +1280,7 @@ namespace Nova.GigabitController
             CustomTransform.Delay(SpecialPackTimeOut.SAVE_PARAMS_TIMEOUT * 1000, 60);
 
             // 3. SetParameterStore2SpiFlash
-            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, this._serverProxy, this._selectedPortName, 0xFE,
+            if (!CommonMarsTransportOperate.CommonSendCommandEx(Nova.Lct.Framework.Common.DataType.Config, serverProxy, selectedPortName, 0xFE,
                     SystemAddress.SENDER_BROADCAST_ADDRESS, 1,
                     SystemAddress.PORT_BROADCAST_ADDRESS,
                     SystemAddress.SCANBOARD_BROADCAST_ADDRESS,

@@ -1,7 +1,15 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
 using Nova.GigabitController;
 using SyveTra.GigabitSystem.Common;
+using SyveTra.GigabitSystem.CommonInfoAccessor;
+using SyveTra.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
+using SyveTra.GigabitSystem.UI;
 using Xunit;
 
 namespace Program.Tests
@@ -23,6 +31,69 @@ namespace Program.Tests
                 Assert.Equal(CustomTransform.ModelIdToNSCarType(2), form.HWCardType);
                 Assert.NotEqual(NSCardType.UnInit, form.HWCardType);
                 Assert.Empty(form.AllCommPortLedDisplayDic["COM3"]);
+            });
+        }
+
+        private static T Control<T>(Form form, string name) where T : System.Windows.Forms.Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void ScreenLaidOutInTheScreenConfiguration_IsSentToTheCardAndReadBackByTheMainWindow()
+        {
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                MainWindowDeviceTests.Pump(() => form.SelectedPortName == "COM3", 30);
+                // The screen configuration as FormMain creates it after FrmSysConfigMode.
+                typeof(FormMain).GetMethod("CreateScreenConfigDialog", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { new List<ILEDDisplayInfo>(), "COM3", new List<SenderRedundancyInfo>(), false });
+                Form_LEDScreenConfig config = form._ledScreenConfig;
+                config.Show();
+                Control<TabControl>(config, "tabControl_config").SelectedTab = Control<TabPage>(config, "tabPage_screen");
+                Control<NumericUpDown>(config, "numericUpDown_cols").Value = 2;
+                Control<NumericUpDown>(config, "numericUpDown_x").Value = 16;
+                Control<Button>(config, "button_addScreen").PerformClick();
+                Control<Button>(config, "button_sendScreen").PerformClick();
+                Label status = Control<Label>(config, "label_status");
+                MainWindowDeviceTests.Pump(() => status.Text == "Screens sent", 10);
+                Assert.Equal("Screens sent", status.Text);
+                Assert.True(MainWindowDeviceTests.Field<SaveDataToHWInfo>(form, "_saveDataToHWInfo").IsSaveScreenInfo);
+
+                // The main window reads the screens again as at connection (a device change).
+                var before = form.AllCommPortLedDisplayDic;
+                typeof(FormMain).GetMethod("OnEquipmentChangeEvent").Invoke(form, new object[] { null, EventArgs.Empty });
+                MainWindowDeviceTests.Pump(() => !ReferenceEquals(before, form.AllCommPortLedDisplayDic), 30);
+                ILEDDisplayInfo screen = form.AllCommPortLedDisplayDic["COM3"].Single();
+                Assert.Equal(LEDDisplyType.Simple, screen.Type);
+                Assert.Equal(2, screen.ScannerCount);
+                Assert.Equal(new System.Drawing.Point(16, 0), screen.GetScreenPosition());
+                Assert.Equal(new System.Drawing.Size(256, 128), screen.GetScreenSize());
+                Assert.Equal(1, screen[1].ConnectIndex);
+                Assert.NotNull(screen.UUID);
+                config.SetCloseWindow(true);
+                config.Close();
+            });
+        }
+
+        [Fact]
+        public void ShortOrCorruptScreenBlock_ReadsAsNoData()
+        {
+            DeviceTests.WithService(proxy =>
+            {
+                Assert.True(proxy.ConnectController());
+                ScanBoardPositionNew sender = new ScanBoardPositionNew { SelectedPortName = "COM3" };
+                // Version 1 with one screen, but a body of 10 bytes: shorter than a screen's head.
+                byte[] header = new byte[SoftWareSpaceAnalyser.HeaderLength];
+                header[0] = 1;
+                header[2] = 10;
+                header[12] = 1;
+                Assert.True(MarsDataSend.SendCommandBySender(proxy, sender, SoftWareSpaceAnalyser.ScreenInfoAddr, "test", header));
+                Assert.Equal(ReplyPackageResult.NoData, new ScreenInfoAccessorNew(proxy, 0, "COM3").LoadDviScreenInfoFromHW().ReplyPackageResult);
+                // A layout version the program does not write.
+                header[0] = 7;
+                Assert.True(MarsDataSend.SendCommandBySender(proxy, sender, SoftWareSpaceAnalyser.ScreenInfoAddr, "test", header));
+                Assert.Equal(ReplyPackageResult.NoData, new ScreenInfoAccessorNew(proxy, 0, "COM3").LoadDviScreenInfoFromHW().ReplyPackageResult);
             });
         }
     }

@@ -13,10 +13,10 @@ namespace LCT.DataManager
         }
 
         /// <summary>
-        /// Starts the send; Init means it runs and completed is called once when it ends. Any
-        /// other state is returned at once and completed is not called. The byte layout in which
-        /// a sending card keeps screen information appears nowhere in the code, so a reachable
-        /// port with screens gets NotSupported until it is known.
+        /// Starts the send; Init means it runs and completed is called once, off the caller's
+        /// thread, when it ends. Any other state is returned at once and completed is not called.
+        /// The screens go to the port's first sending card as the program's screen block
+        /// (SoftWareSpaceAnalyser, written by ScreenInfoAccessor).
         /// </summary>
         public ScreenState SendScreen(EventHandler<ScreenSendCompeleteEventArgs> completed)
         {
@@ -29,7 +29,13 @@ namespace LCT.DataManager
             {
                 return ScreenState.NoScreen;
             }
-            return ScreenState.NotSupported;
+            System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+            {
+                bool ok = new SyveTra.GigabitSystem.CommonInfoAccessor.ScreenInfoAccessor(_info.ServerProxy, _info.HwDeviceType, _info.SelectedPortName)
+                    .SaveDviScreenInfoToHW(_info.GraphicsDviInf, 0, _info.DisplayList);
+                completed?.Invoke(this, new ScreenSendCompeleteEventArgs(ok ? CompeleteResult.WriteCompete : CompeleteResult.WriteFailed));
+            });
+            return ScreenState.Init;
         }
     }
 }

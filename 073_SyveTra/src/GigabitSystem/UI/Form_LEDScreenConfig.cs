@@ -4,6 +4,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using LCT.DataManager;
+using LCT.DataManager.TGDataManager;
+using LCT.Utils.Models;
 using Nova.Equipment.Protocol.TGProtocol;
 using Nova.Message.Common;
 using Nova.Resource.Language;
@@ -117,6 +120,17 @@ namespace SyveTra.GigabitSystem.UI
         private readonly Button _buttonSave;
         private readonly Button _buttonQuick;
         private readonly Label _labelStatus;
+        private readonly NumericUpDown _numRows;
+        private readonly NumericUpDown _numCols;
+        private readonly NumericUpDown _numCardWidth;
+        private readonly NumericUpDown _numCardHeight;
+        private readonly NumericUpDown _numX;
+        private readonly NumericUpDown _numY;
+        private readonly NumericUpDown _numPort;
+        private readonly NumericUpDown _numFrameRate;
+        private readonly NumericUpDown _numMasterPort;
+        private readonly CheckBox _checkSync;
+        private readonly NumericUpDown _numSyncTotal;
 
         public Form_LEDScreenConfig(ILCTServerBaseProxy serverProxy, SenderProperty senderProp, ScanBoardProperty scanBoardProp,
             ModuleCabinetDataBase moduleCabinetDB, GraphicsDVIPortInfo graphicsDVIInfo, List<ILEDDisplayInfo> ledDisplayInfoList,
@@ -144,9 +158,37 @@ namespace SyveTra.GigabitSystem.UI
             _gridScreen.Columns.Add("Column_Position", "Position");
             _gridScreen.Columns.Add("Column_Size", "Size");
             _gridScreen.Columns.Add("Column_Cards", "Receiving cards");
+            // Screen layout: a screen of equal receiving cards in rows and columns on one output
+            // port of the first sending card, from a start position.
+            FlowLayoutPanel layout = new FlowLayoutPanel { Name = "panel_layout", Dock = DockStyle.Top, Height = 64 };
+            _numRows = AddNumber(layout, "numericUpDown_rows", "Rows", 1, 255, 1);
+            _numCols = AddNumber(layout, "numericUpDown_cols", "Columns", 1, 255, 1);
+            _numCardWidth = AddNumber(layout, "numericUpDown_cardWidth", "Card width", 1, 4096, 128);
+            _numCardHeight = AddNumber(layout, "numericUpDown_cardHeight", "Card height", 1, 4096, 128);
+            _numX = AddNumber(layout, "numericUpDown_x", "X", 0, 65535, 0);
+            _numY = AddNumber(layout, "numericUpDown_y", "Y", 0, 65535, 0);
+            _numPort = AddNumber(layout, "numericUpDown_port", "Output port", 1, 16, 1);
+            AddButton(layout, "button_addScreen", "Add Screen", (s, e) => AddScreen());
+            AddButton(layout, "button_clearScreen", "Clear", (s, e) => LEDDisplayInfo = new List<ILEDDisplayInfo>());
+            AddButton(layout, "button_sendScreen", "Send", (s, e) => SendScreens());
+            _tabScreen.Controls.Add(layout);
+
+            // Sending-card settings that have a write of their own: test frame rate, master output
+            // port, sync data (enable flag and the four total-data bytes).
+            FlowLayoutPanel senderPanel = new FlowLayoutPanel { Name = "panel_sender", Dock = DockStyle.Top, Height = 64 };
+            _numFrameRate = AddNumber(senderPanel, "numericUpDown_frameRate", "Frame rate (Hz)", 1, 1000, 60);
+            AddButton(senderPanel, "button_frameRate", "Set", (s, e) => SetFrameRate());
+            _numMasterPort = AddNumber(senderPanel, "numericUpDown_masterPort", "Master port", 1, 16, 1);
+            AddButton(senderPanel, "button_master", "Set", (s, e) => SetMasterPort());
+            _checkSync = new CheckBox { Name = "checkBox_sync", Text = "Sync", AutoSize = true };
+            senderPanel.Controls.Add(_checkSync);
+            _numSyncTotal = AddNumber(senderPanel, "numericUpDown_syncTotal", "Total data", 0, uint.MaxValue, 0);
+            AddButton(senderPanel, "button_sync", "Set", (s, e) => SetSyncData());
             _tabSender.Controls.Add(_labelSender);
+            _tabSender.Controls.Add(senderPanel);
             _tabScanner.Controls.Add(_labelScanner);
             _tabScreen.Controls.Add(_gridScreen);
+            _gridScreen.BringToFront();
             _tabs.TabPages.AddRange(new[] { _tabSender, _tabScanner, _tabScreen });
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
@@ -306,12 +348,17 @@ namespace SyveTra.GigabitSystem.UI
                 return false;
             }
             bool ok = true;
-            if (_solidifySender)
+            if (_solidifySender && _solidifyScanner)
+            {
+                // FrmSysConfigMode's save sequence: special pack, sending cards, distribution, store.
+                ok = Nova.GigabitController.FrmSysConfigMode.SaveConfigToFlashSynchronously(_serverProxy, _selectedPortName);
+            }
+            else if (_solidifySender)
             {
                 ok &= _serverProxy.SendRequestWriteData(TGProtocolParser.SetSaveSendCardsParameters(_selectedPortName,
                     SystemAddress.SENDER_BROADCAST_ADDRESS, 3000, "SaveSendCardsParameters", false, 0, null, null));
             }
-            if (_solidifyScanner)
+            else if (_solidifyScanner)
             {
                 ok &= _serverProxy.SendRequestWriteData(TGProtocolParser.SetParameterStore2SpiFlash(_selectedPortName,
                     SystemAddress.SENDER_BROADCAST_ADDRESS, SystemAddress.PORT_BROADCAST_ADDRESS, SystemAddress.SCANBOARD_BROADCAST_ADDRESS,
@@ -324,6 +371,118 @@ namespace SyveTra.GigabitSystem.UI
             SystemLogCtrl.Info("Form_LEDScreenConfig.SaveToHardware " + _selectedPortName + ": " + ok);
             _labelStatus.Text = ok ? "Saved" : "Save failed";
             return ok;
+        }
+
+        private static NumericUpDown AddNumber(FlowLayoutPanel panel, string name, string text, decimal min, decimal max, decimal value)
+        {
+            NumericUpDown number = new NumericUpDown { Name = name, Minimum = min, Maximum = max, Value = value, Width = 64 };
+            panel.Controls.Add(new Label { Text = text, AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            panel.Controls.Add(number);
+            return number;
+        }
+
+        private static void AddButton(FlowLayoutPanel panel, string name, string text, EventHandler click)
+        {
+            Button button = new Button { Name = name, Text = text, AutoSize = true };
+            button.Click += click;
+            panel.Controls.Add(button);
+        }
+
+        /// <summary>
+        /// Adds a screen of rows × columns receiving cards of the set width and height from the start
+        /// position, row by row, chained on the output port after the cards already placed there.
+        /// </summary>
+        private void AddScreen()
+        {
+            int rows = (int)_numRows.Value;
+            int cols = (int)_numCols.Value;
+            int width = (int)_numCardWidth.Value;
+            int height = (int)_numCardHeight.Value;
+            byte port = (byte)(_numPort.Value - 1);
+            int connect = 0;
+            foreach (ILEDDisplayInfo info in _ledDisplayInfo)
+            {
+                for (int i = 0; i < info.ScannerCount; i++)
+                {
+                    if (info[i] != null && info[i].SenderIndex == 0 && info[i].PortIndex == port)
+                    {
+                        connect++;
+                    }
+                }
+            }
+            SimpleLEDDisplayInfo screen = new SimpleLEDDisplayInfo { ScanBdRows = rows, ScanBdCols = cols, UUID = Guid.NewGuid().ToString() };
+            for (int r = 0; r < rows; r++)
+            {
+                for (int c = 0; c < cols; c++)
+                {
+                    screen.ScanBoardRegionInfoList.Add(new ScanBoardRegionInfo
+                    {
+                        SenderIndex = 0, PortIndex = port, ConnectIndex = connect++,
+                        X = (int)_numX.Value + c * width, Y = (int)_numY.Value + r * height, Width = width, Height = height
+                    });
+                }
+            }
+            LEDDisplayInfo = new List<ILEDDisplayInfo>(_ledDisplayInfo) { screen };
+        }
+
+        /// <summary>Sends the screens of the window to the selected port (ScreenManager); the result comes to OnScreensSent.</summary>
+        private void SendScreens()
+        {
+            if (_serverProxy == null || IsDemoMode)
+            {
+                return;
+            }
+            ScreenState state = new ScreenManager(new ScreenSendInfo
+            {
+                ServerProxy = _serverProxy, SelectedPortName = _selectedPortName, GraphicsDviInf = GraphicsDVIInfo, HwDeviceType = _hwCardType,
+                SenderProp = _senderProp, DisplayList = _ledDisplayInfo, SenderReduInfoList = SenderReduInfoList
+            }).SendScreen((s, e) => BeginInvoke((Action)(() => OnScreensSent(e.Result == CompeleteResult.WriteCompete))));
+            if (state != ScreenState.Init)
+            {
+                _labelStatus.Text = "Send: " + state;
+            }
+        }
+
+        private void OnScreensSent(bool ok)
+        {
+            _labelStatus.Text = ok ? "Screens sent" : "Send failed";
+            if (ok)
+            {
+                OnScreenDataChanged();
+            }
+            RaiseScreenInfoChanged(new CommonInfoAccessor.ScreenInfoChangedEventArgs { IsSuccessful = ok, CommPortName = _selectedPortName, LEDDisplayInfoList = _ledDisplayInfo });
+        }
+
+        private void SetFrameRate()
+        {
+            if (_serverProxy != null && !IsDemoMode && _serverProxy.SendRequestWriteData(TGProtocolParser.SetVirtualFrameRate(_selectedPortName, 0,
+                CommandTimeOut.SENDER_SAVEPARAMS_TIMEOUT, "SetFrameRate", false, (int)_numFrameRate.Value, null, null)))
+            {
+                OnScreenDataChanged();
+            }
+        }
+
+        private void SetMasterPort()
+        {
+            if (_serverProxy != null && !IsDemoMode && _serverProxy.SendRequestWriteData(TGProtocolParser.SetMasterOrSlave(_selectedPortName, 255,
+                CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT, "WriteMasterFlagComplete", false, (int)_numMasterPort.Value - 1, true, null, null, false, "MasterOrBackUpSateConfig")))
+            {
+                OnScreenDataChanged();
+                RaiseReduInformationChange();
+            }
+        }
+
+        /// <summary>The sync data of the first sending card, as FrmSysConfigMode writes a system configuration's records.</summary>
+        private void SetSyncData()
+        {
+            byte[] data = new byte[5];
+            data[0] = (byte)(_checkSync.Checked ? 1 : 0);
+            BitConverter.GetBytes((uint)_numSyncTotal.Value).CopyTo(data, 1);
+            if (_serverProxy != null && !IsDemoMode && MarsDataSend.SendCommandBySender(_serverProxy,
+                new ScanBoardPositionNew { SelectedPortName = _selectedPortName }, AddressMapping.Sender_EnableSyncAndTotalDataAddr, "SendVideoSyncData", data))
+            {
+                OnScreenDataChanged();
+            }
         }
 
         /// <summary>Marks the screen data as changed; the main window asks to save it on closing.</summary>
