@@ -125,6 +125,8 @@ namespace Nova.GigabitController
             {
                 // FileMode.Create truncates the file. Writing "en" over an earlier "zh-CN" leaves
                 // just "en", with no trailing bytes from the old tag.
+                // The settings folder does not exist yet on a first start.
+                Directory.CreateDirectory(ConstValue.CONFIG_FOLDER);
                 fs = new FileStream(ConstValue.CONFIG_FOLDER + "Lang.txt", FileMode.Create, FileAccess.Write, FileShare.Read);
                 // Encoding.Default is the system ANSI code page, so whatever reads Lang.txt must
                 // decode it with the same encoding.

@@ -96,5 +96,16 @@ namespace Program.Tests
                 Assert.Equal(ReplyPackageResult.NoData, new ScreenInfoAccessorNew(proxy, 0, "COM3").LoadDviScreenInfoFromHW().ReplyPackageResult);
             });
         }
+
+        [Fact]
+        public void CopyRight_ShippedFileHoldsEveryColumnLoadProductInfoReads()
+        {
+            // FormMain.LoadProductInfo reads columns 0-4 of CopyRightInfo (name, version, company, copyright, address).
+            System.Data.DataSet ds = new System.Data.DataSet();
+            ds.ReadXml(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(DeviceTests.ServicePath())), "Resource", "CopyRight.xml"));
+            object[] row = ds.Tables["CopyRightInfo"].Rows[0].ItemArray;
+            Assert.Equal(5, row.Length);
+            Assert.All(row, value => Assert.False(string.IsNullOrEmpty((string)value)));
+        }
     }
 }
