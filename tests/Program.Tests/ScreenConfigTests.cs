@@ -107,5 +107,25 @@ namespace Program.Tests
             Assert.Equal(5, row.Length);
             Assert.All(row, value => Assert.False(string.IsNullOrEmpty((string)value)));
         }
+
+        [Fact]
+        public void QuickConfig_LoadsAReceivingCardFileTheProgramSavedWithAChip()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "s3_scan_" + Guid.NewGuid().ToString("N") + ".xml");
+            ScanBoardProperty saved = new ScanBoardProperty();
+            byte[] block = new byte[512];
+            block[12] = (byte)ChipType.Chip_ICND2200.ChipCode;
+            Assert.True(saved.FromArray(block));
+            ((Chip2200ExtendProperty)saved.ChipPropey).RegisterList[5] = 0x42;
+            // The main window's own save of a receiving-card file.
+            FormMain main = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
+            Assert.True((bool)typeof(FormMain).GetMethod("SaveScanProFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { file, saved }));
+            using (Frm_SmartConfigScreen quick = new Frm_SmartConfigScreen(null, null, null, null, null, NSCardType.ControlSystem, "COM3", null, false))
+            {
+                Assert.True(quick.LoadConfigFile(file));
+                Assert.Equal(0x42, ((Chip2200ExtendProperty)quick.ScanBoardProp.ChipPropey).RegisterList[5]);
+            }
+            System.IO.File.Delete(file);
+        }
     }
 }

@@ -135,12 +135,14 @@ namespace SyveTra.GigabitSystem.UI
         {
             try
             {
-                using (FileStream fs = File.OpenRead(fileName))
+                // As the program loads its receiving-card files: with the chips' extend property types.
+                ScanBoardProperty loaded = ScanBoardProp;
+                _isLoadConfigFileSuccess = CustomTransform.LoadScanProFileBySuffix(fileName, null, ref loaded);
+                if (_isLoadConfigFileSuccess)
                 {
-                    ScanBoardProp = (ScanBoardProperty)new XmlSerializer(typeof(ScanBoardProperty)).Deserialize(fs);
+                    ScanBoardProp = loaded;
                 }
-                _isLoadConfigFileSuccess = true;
-                _labelFile.Text = Path.GetFileName(fileName);
+                _labelFile.Text = (_isLoadConfigFileSuccess ? "" : "Loading failed: ") + Path.GetFileName(fileName);
             }
             catch (Exception ex)
             {
