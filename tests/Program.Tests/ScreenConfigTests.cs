@@ -127,5 +127,44 @@ namespace Program.Tests
             }
             System.IO.File.Delete(file);
         }
+
+        [Fact]
+        public void CombinedDisplay_BuiltInTheWindowIsWrittenAndTheMainWindowShowsIt()
+        {
+            string file = ConfigFile.SUPPERDISPLAY_CONFIGSNFILE.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                try
+                {
+                    SimpleLEDDisplayInfo left = new SimpleLEDDisplayInfo { ScanBdRows = 1, ScanBdCols = 1 };
+                    left.ScanBoardRegionInfoList.Add(new ScanBoardRegionInfo { Width = 128, Height = 128 });
+                    SimpleLEDDisplayInfo right = new SimpleLEDDisplayInfo { ScanBdRows = 1, ScanBdCols = 1 };
+                    right.ScanBoardRegionInfoList.Add(new ScanBoardRegionInfo { PortIndex = 1, X = 128, Width = 128, Height = 128 });
+                    form.AllCommPortLedDisplayDic = new Dictionary<string, List<ILEDDisplayInfo>> { { "COM3", new List<ILEDDisplayInfo> { left, right } } };
+                    typeof(FormMain).GetMethod("ToolStripMenuItem_combineManager_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { null, EventArgs.Empty });
+                    Form combine = MainWindowDeviceTests.Field<Form>(form, "_frmCombineManager");
+                    MainWindowDeviceTests.Pump(() => Control<ListView>(combine, "listView_screens").Items.Count == 2, 10);
+                    foreach (ListViewItem item in Control<ListView>(combine, "listView_screens").Items)
+                    {
+                        item.Selected = true;
+                    }
+                    Control<Button>(combine, "button_combine").PerformClick();
+
+                    List<SupperDisplayInfo> written;
+                    Assert.True(SupperDisplayConfigFile.LoadAllSupperDisplayInfo(ConfigFile.SUPPERDISPLAY_CONFIGSNFILE, out written));
+                    OneScreenInfoOfSupperDisplay second = written.Single().LedScreenInfoList[1];
+                    Assert.Equal(("COM3", 1, 128, 128), (second.CommPortName, second.ScreenIndex, second.ScreenX, second.ScreenWidth));
+                    // The main window's file watcher builds the physical display of both screens.
+                    MainWindowDeviceTests.Pump(() => form.PhyDisplayInfoList != null && form.PhyDisplayInfoList.Any(p => p.ScreenCombineInfo != null), 10);
+                    Assert.Equal(2, form.PhyDisplayInfoList.Single(p => p.ScreenCombineInfo != null).ScreenCombineInfo.ScreenCount);
+                    combine.Close();
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                }
+            });
+        }
     }
 }

@@ -39,5 +39,24 @@ namespace SyveTra.GigabitSystem.UI
                 return false;
             }
         }
+
+        /// <summary>Writes every combined display to the file in the form LoadAllSupperDisplayInfo reads, creating its folder; false when it cannot be written.</summary>
+        public static bool SaveAllSupperDisplayInfo(string fileName, List<SupperDisplayInfo> supperDisplayInfoList)
+        {
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                using (FileStream fs = File.Create(fileName))
+                {
+                    new XmlSerializer(typeof(List<SupperDisplayInfo>)).Serialize(fs, supperDisplayInfoList ?? new List<SupperDisplayInfo>());
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                SyveTra.GigabitSystem.Log.SystemLogCtrl.Error("SaveAllSupperDisplayInfo " + fileName + ": " + ex.Message);
+                return false;
+            }
+        }
     }
 }
