@@ -68,10 +68,16 @@ namespace Nova.Equipment.Protocol.TGProtocol
         /// <summary>Receiving card: a write stores the running parameters in the SPI flash.</summary>
         public const uint ParameterStore2SpiFlashAddr = 0x01000011;
 
-        /// <summary>Distribution layer (device type 3): a write saves the distribution parameters.</summary>
+        /// <summary>
+        /// Distribution layer (device type 3): a write saves the distribution parameters. 028 writes the
+        /// same address as the receiving card's direct-write mode switch (ProtocolLibV3Command.2 and .11).
+        /// </summary>
         public const uint SaveDistributeParameterAddr = 0x010000C6;
 
-        /// <summary>Sending card: a write saves the sending card's parameters.</summary>
+        /// <summary>
+        /// Sending card: a write saves the sending card's parameters. 028 gives the same address as the
+        /// receiving card's apply register (SendFailureLEDEliminationSwitch.FailureEliminationRegisterApplyAddr).
+        /// </summary>
         public const uint SaveSendCardsParametersAddr = 0x010000C1;
 
         /// <summary>Sending card: controller model id, two bytes, low byte first.</summary>
@@ -79,21 +85,24 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         public const int ControllerModelIdLength = 2;
 
-        /// <summary>Sending card: virtual (test) frame rate in Hz, two bytes, low byte first.</summary>
+        /// <summary>
+        /// Sending card: virtual (test) frame rate in Hz, two bytes, low byte first (chosen). 028 writes the
+        /// same address on the receiving card for its smart-setting mode (ProtocolLibV3Command.11 SetSmartMode).
+        /// </summary>
         public const uint VirtualFrameRateAddr = 0x02000104;
 
         /// <summary>Sending card: enable-sync flag and the four total-data bytes (5 bytes).</summary>
         public const uint Sender_EnableSyncAndTotalDataAddr = 0x02000120;
 
-        /// <summary>Sending card: master (1) or backup (0) flag, one byte per output port from port 0.</summary>
+        /// <summary>Sending card: master (1) or backup (0) flag, one byte per output port from port 0 (chosen).</summary>
         public const uint MasterPortFlagAddr = 0x020001DA;
 
-        /// <summary>Sending card: a write makes the card count the receiving cards on its ports.</summary>
+        /// <summary>Sending card: a write makes the card count the receiving cards on its ports (chosen).</summary>
         public const uint ScanerCountCommandAddr = 0x02000300;
 
         /// <summary>
         /// Sending card: result of the count: 0x02, then per output port a flag (0 = nothing
-        /// connected) and a two-byte count (low byte first), then 0xFF.
+        /// connected) and a two-byte count (low byte first), then 0xFF (chosen, with this layout).
         /// </summary>
         public const uint ScanerCountAddr = 0x02000310;
 
