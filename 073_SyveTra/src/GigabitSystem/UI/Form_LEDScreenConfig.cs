@@ -19,8 +19,8 @@ namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
     /// The screen-configuration window (advanced mode): shows the sending card, the receiving-card
-    /// parameters and the screens connected to the selected port, and saves what it was handed to the
-    /// hardware. The main window opens it after FrmSysConfigMode has read the device.
+    /// parameters and the screens connected to the selected port, lays out screens, sends them and
+    /// the sending-card settings, and saves to the hardware. The main window opens it after FrmSysConfigMode has read the device.
     /// Members typed by the data side (ScanBoardInfo, the screen and modulation events) are
     /// in Form_LEDScreenConfig.Accessors.cs.
     /// </summary>
@@ -337,9 +337,10 @@ namespace SyveTra.GigabitSystem.UI
         }
 
         /// <summary>
-        /// Stores the running parameters in flash on the selected port: a save command to every
-        /// sending card and a store-to-flash to every receiving card (broadcast), as chosen by
-        /// SetHWSolidifyStata. Returns true when every command was accepted by the device service.
+        /// Stores the running parameters in flash on the selected port, as chosen by
+        /// SetHWSolidifyStata: both through FrmSysConfigMode's save sequence (special pack, sending
+        /// cards, distribution, store), or only the sending cards' save or only the receiving cards'
+        /// store-to-flash (broadcast). Returns true when every command was accepted.
         /// </summary>
         public bool SaveToHardware(IWin32Window owner)
         {
