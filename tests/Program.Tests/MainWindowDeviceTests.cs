@@ -41,7 +41,7 @@ namespace Program.Tests
         /// The stand-in where FormMain_Load looks for the service (Application.StartupPath\MarsServerProvider):
         /// the test host's folder is not out/, so the built stand-in is copied there for the test.
         /// </summary>
-        private static string PlaceService()
+        private static string PlaceService(string[] data)
         {
             string source = Path.GetDirectoryName(DeviceTests.ServicePath());
             string target = Path.Combine(Application.StartupPath, "MarsServerProvider");
@@ -49,6 +49,10 @@ namespace Program.Tests
             foreach (string file in Directory.GetFiles(source))
             {
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            }
+            if (data != null)
+            {
+                File.WriteAllLines(Path.Combine(target, "MarsServerProvider.data"), data);
             }
             return Path.Combine(target, "MarsServerProvider.exe");
         }
@@ -78,10 +82,13 @@ namespace Program.Tests
             }
         }
 
-        /// <summary>Opens and loads the main window as MainWindowTests does, runs the check, then closes it without Environment.Exit.</summary>
-        private static void WithMainWindow(Action<FormMain> check)
+        /// <summary>
+        /// Opens and loads the main window as MainWindowTests does (the service holding what data
+        /// gives, else its own data file), runs the check, then closes it without Environment.Exit.
+        /// </summary>
+        internal static void WithMainWindow(Action<FormMain> check, string[] data = null)
         {
-            string service = PlaceService();
+            string service = PlaceService(data);
             FormMain form = new FormMain();
             System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.OK, null);
             try

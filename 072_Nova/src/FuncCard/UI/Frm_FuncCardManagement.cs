@@ -24,6 +24,9 @@ namespace Nova.FuncCard.UI
             _proxy = proxy;
             _timerPower = new System.Windows.Forms.Timer { Interval = 5000 };
             _timerPower.Tick += (s, e) => FillSenderList(_proxy);
+            // The main window closes the window before other tools (a close that disposes it when
+            // it was never shown): the list is read no more.
+            Disposed += (s, e) => _timerPower.Dispose();
             FormClosing += (s, e) =>
             {
                 // The main window closes it only through IsCloseFrm; the user's close hides it.

@@ -6,13 +6,15 @@ using Nova.Lct.Framework.Common;
 using Nova.Message.Common;
 using Nova.Resource.Language;
 using Nova.GigabitController;
+using SyveTra.GigabitSystem.Common.HardwareInfo;
 using SyveTra.Message.Client;
 
 namespace SyveTra.GigabitSystem.UI
 {
     /// <summary>
-    /// Log-in to an asynchronous controller: lists the controllers the device service holds by
-    /// serial number; on OK, SelectDeviceInfo is the one chosen.
+    /// Log-in to an asynchronous controller: lists the sending cards the device service holds
+    /// whose model is asynchronous; on OK it logs in to the one chosen (DeviceProxy.Login) and
+    /// closes with OK only when the login succeeds, SelectDeviceInfo then being that controller.
     /// </summary>
     public class Frm_AsyncDeviceList : SenderListForm
     {
@@ -27,7 +29,12 @@ namespace SyveTra.GigabitSystem.UI
                 {
                     return;
                 }
-                SelectDeviceInfo = new AsyncDeviceInfo { Sn = GridSenders.CurrentRow.Cells[3].Value.ToString() };
+                string sn = GridSenders.CurrentRow.Cells[3].Value.ToString();
+                if (!DeviceProxy.Login(sn))
+                {
+                    return;
+                }
+                SelectDeviceInfo = new AsyncDeviceInfo { Sn = sn };
                 DialogResult = DialogResult.OK;
                 Close();
             };
@@ -45,6 +52,15 @@ namespace SyveTra.GigabitSystem.UI
         protected override void OnLoadJob()
         {
             FillSenderList(Proxy);
+            // Only the asynchronous models can be logged in to.
+            for (int i = GridSenders.Rows.Count - 1; i >= 0; i--)
+            {
+                EquipmentInfo info;
+                if (!Proxy.EquipmentTable.TryGetValue(GridSenders.Rows[i].Cells[0].Value.ToString(), out info) || info == null || !HardwareInfoList.IsAsynchronous(info.ModuleID))
+                {
+                    GridSenders.Rows.RemoveAt(i);
+                }
+            }
         }
     }
 }

@@ -18,14 +18,6 @@ namespace Nova.Lct.Framework.Common
         LED = Control,
         ETHERNET = Control,
 
-        /// <summary>Demonstration mode: no device, the demo proxy answers.</summary>
-        DEMO = 1,
-        Demo = DEMO,
-        DemoSystem = DEMO,
-        Demonstrate = DEMO,
-        Office = DEMO,
-        CtrlBox = DEMO,
-
         /// <summary>Asynchronous (player) devices.</summary>
         Async = 2,
         AsynchronousSystem = Async,
@@ -33,8 +25,17 @@ namespace Nova.Lct.Framework.Common
 
         /// <summary>Networked version: the device service runs on another host (IP and port).</summary>
         NetVersion = 3,
-        /// <summary>Factory test proxy.</summary>
+        /// <summary>
+        /// Demonstration (factory test) mode: the main window builds and registers the test
+        /// proxy (LCTServerProxyTest) for it, and its title and menus show the demo state.
+        /// </summary>
         TestFactory = 4,
+        DEMO = TestFactory,
+        Demo = TestFactory,
+        DemoSystem = TestFactory,
+        Demonstrate = TestFactory,
+        Office = TestFactory,
+        CtrlBox = TestFactory,
         Professional = 5,
         LedCabinet = 6,
         Colorlight = 7,
