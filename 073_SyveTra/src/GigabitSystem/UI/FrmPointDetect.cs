@@ -48,7 +48,7 @@ namespace SyveTra.GigabitSystem.UI
         private readonly TextBox _textSmtp = new TextBox { Name = "textBox_smtpServer", Width = 150 };
         private readonly NumericUpDown _numericPort = new NumericUpDown { Name = "numericUpDown_smtpPort", Width = 150, Minimum = 1, Maximum = 65535 };
         private readonly CheckBox _checkSsl = new CheckBox { Name = "checkBox_ssl", Text = "SSL", AutoSize = true };
-        private readonly DataGridView _gridReceivers = new DataGridView { Name = "dataGridView_receivers", Size = new Size(250, 90), RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        private readonly DataGridView _gridReceivers = new DataGridView { Name = "dataGridView_receivers", Size = new Size(170, 60), RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
 
         public FrmPointDetect()
             : base("Point detection", 960, 680)
@@ -62,12 +62,12 @@ namespace SyveTra.GigabitSystem.UI
             _comboMailType.Items.AddRange(Enum.GetValues(typeof(ErrPointSendMailType)).Cast<object>().ToArray());
             _gridReceivers.Columns.Add("Column_name", "Name");
             _gridReceivers.Columns.Add("Column_addr", "E-mail");
-            Button buttonSave = new Button { Name = "button_save", Text = "Save", Width = 100 };
+            Button buttonSave = new Button { Name = "button_save", Text = "Save", Dock = DockStyle.Bottom, Height = 30 };
             buttonSave.Click += (s, e) => SaveSettings();
             ListScreens.SelectedIndexChanged += (s, e) => ShowPointDetectConfig();
             _comboChip.SelectedIndexChanged += (s, e) => ShowPointDetectConfig();
 
-            FlowLayoutPanel panel = new FlowLayoutPanel { Name = "panel_settings", Dock = DockStyle.Bottom, Height = 290 };
+            FlowLayoutPanel panel = new FlowLayoutPanel { Name = "panel_settings", Dock = DockStyle.Bottom, Height = 250 };
             panel.Controls.Add(Group("groupBox_detect", "Detection of the selected screen",
                 "Chip", _comboChip, "Type", _comboType, "Threshold", _numericThreshold, "", _checkUseGain,
                 "Red gain step", _numericRed, "Green gain step", _numericGreen, "Blue gain step", _numericBlue));
@@ -79,8 +79,8 @@ namespace SyveTra.GigabitSystem.UI
             panel.Controls.Add(Group("groupBox_mail", "Mail",
                 "Sent by", _textSource, "Sender", _textSender, "Password", _textPassword, "SMTP server", _textSmtp,
                 "Port", _numericPort, "", _checkSsl, "Receivers", _gridReceivers));
-            panel.Controls.Add(buttonSave);
             Controls.Add(panel);
+            Controls.Add(buttonSave);
         }
 
         /// <summary>The driver chips' built-in properties (which chips support point detection).</summary>
@@ -115,7 +115,7 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>A group box of labelled controls, one pair a row.</summary>
         private static GroupBox Group(string name, string text, params object[] rows)
         {
-            GroupBox group = new GroupBox { Name = name, Text = text, Size = new Size(300, 280) };
+            GroupBox group = new GroupBox { Name = name, Text = text, Size = new Size(300, 240) };
             int y = 20;
             for (int i = 0; i < rows.Length; i += 2)
             {
@@ -167,6 +167,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 _gridReceivers.Rows.Add(receiver.Name, receiver.EmailAddr);
             }
+            ShowPointDetectConfig();
         }
 
         /// <summary>The key of the selected screen and chip in PointDetectConfigDict, or null.</summary>
