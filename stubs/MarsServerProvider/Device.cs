@@ -48,6 +48,12 @@ namespace MarsServerProvider
         private const ushort BroadcastCard = 0xFFFF;
         private const byte DeviceSender = 0;
 
+        /// <summary>The receiving cards' store command (erase, then store to flash).</summary>
+        private const uint StoreAddress = 0x01000011;
+
+        /// <summary>Where a store command keeps every card's registers, read again at the next start.</summary>
+        public string FlashFile;
+
         public string Version = "0.0.0.0";
         public int BytesPerSecond = 1000000;
         public readonly List<Sender> Senders = new List<Sender>();
@@ -68,8 +74,32 @@ namespace MarsServerProvider
                 {
                     memory.Write(address, data);
                 }
+                if (address == StoreAddress && FlashFile != null)
+                {
+                    using (BinaryWriter writer = new BinaryWriter(File.Create(FlashFile)))
+                    {
+                        AllMemories().ForEach(m => m.Save(writer));
+                    }
+                }
             }
             return status;
+        }
+
+        /// <summary>Takes back the registers the last store command kept, as a card keeps its flash across a restart.</summary>
+        public void LoadFlash()
+        {
+            if (File.Exists(FlashFile))
+            {
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(FlashFile)))
+                {
+                    AllMemories().ForEach(m => m.Load(reader));
+                }
+            }
+        }
+
+        private List<RegisterMemory> AllMemories()
+        {
+            return Senders.SelectMany(s => new[] { s.Registers }.Concat(s.ReceivingCards.Select(c => c.Registers))).ToList();
         }
 
         /// <summary>Returns what the addressed card stores; for a broadcast, the first card that answers.</summary>

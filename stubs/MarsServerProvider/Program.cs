@@ -1,7 +1,8 @@
 // Stand-in for MarsServerProvider.exe, the device service that owns the sending card's port.
 // It holds the sending card(s) and receiving cards described in MarsServerProvider.data beside
 // it, keeps every card's registers in memory (a write stores the bytes, a read returns what is
-// stored) and answers the program's proxy (SyveTra.Message.Client.LCTServerMessageProxy) over
+// stored; a store command keeps them in a .flash file beside the data file, read again at
+// start) and answers the program's proxy (SyveTra.Message.Client.LCTServerMessageProxy) over
 // loopback TCP. Address and port: arguments 1 and 2, else 127.0.0.1:9966; argument 3 names
 // another data file.
 using System;
@@ -22,6 +23,8 @@ namespace MarsServerProvider
             string exePath = typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar);
             string dataFile = args.Length > 2 ? args[2] : Path.Combine(Path.GetDirectoryName(exePath), "MarsServerProvider.data");
             Device device = Device.Load(dataFile);
+            device.FlashFile = Path.ChangeExtension(dataFile, ".flash");
+            device.LoadFlash();
             IPAddress address = args.Length > 0 ? IPAddress.Parse(args[0]) : IPAddress.Loopback;
             int port = args.Length > 1 ? int.Parse(args[1]) : 9966;
 

@@ -2,6 +2,7 @@
 // in memory. A write stores the bytes; a read returns what is stored (zero where nothing was).
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace MarsServerProvider
 {
@@ -24,6 +25,32 @@ namespace MarsServerProvider
                         _pages[at / PAGE] = page;
                     }
                     page[at % PAGE] = data[i];
+                }
+            }
+        }
+
+        /// <summary>Writes the stored pages (the card's flash).</summary>
+        public void Save(BinaryWriter writer)
+        {
+            lock (_pages)
+            {
+                writer.Write(_pages.Count);
+                foreach (KeyValuePair<uint, byte[]> page in _pages)
+                {
+                    writer.Write(page.Key);
+                    writer.Write(page.Value);
+                }
+            }
+        }
+
+        /// <summary>Takes back the pages Save wrote.</summary>
+        public void Load(BinaryReader reader)
+        {
+            lock (_pages)
+            {
+                for (int count = reader.ReadInt32(); count > 0; count--)
+                {
+                    _pages[reader.ReadUInt32()] = reader.ReadBytes(PAGE);
                 }
             }
         }

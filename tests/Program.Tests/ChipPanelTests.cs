@@ -225,12 +225,7 @@ namespace Program.Tests
 
         internal static void WithService(Action<LCTServerMessageProxy> body)
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Directory.Build.props")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            Process service = Process.Start(Path.Combine(dir, "out", "MarsServerProvider", "MarsServerProvider.exe"));
+            Process service = Process.Start(DeviceTests.ServicePath());
             LCTServerMessageProxy proxy = new LCTServerMessageProxy();
             try
             {

@@ -31,6 +31,8 @@ namespace Program.Tests
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             }
+            // Each test starts the stand-in blank: what a store command kept (its .flash file) goes.
+            File.Delete(Path.Combine(dir, "out", "MarsServerProvider", "MarsServerProvider.flash"));
             return Path.Combine(dir, "out", "MarsServerProvider", "MarsServerProvider.exe");
         }
 

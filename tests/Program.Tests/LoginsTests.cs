@@ -116,10 +116,8 @@ namespace Program.Tests
                 {
                     typeof(FormMain).GetField("_allCommPortLedDisplayDic", Own).SetValue(form,
                         new Dictionary<string, List<ILEDDisplayInfo>> { { "COM3", new List<ILEDDisplayInfo> { new StandardLEDDisplayInfo() } } });
-                    // Once the function-card window's power refresh has started (hidden, at connection),
-                    // the first tool opened only closes that window (HideOtherModules reads it as a
-                    // running job); the second click opens the tool.
-                    Call(form, "toolStripButton_pointDetect_Click");
+                    // The function-card window's refresh runs hidden from the connection on; it must
+                    // not hold the first tool opened (HideOtherModules asks it before opening one).
                     Call(form, "toolStripButton_pointDetect_Click");
                     Form window = (Form)Field(form, "_frmPointDetect");
                     Find<ListView>(window, "listView_screens").Items[0].Selected = true;

@@ -48,10 +48,13 @@ namespace Nova.FuncCard.UI
         /// <summary>Set by the main window before it closes the window for good.</summary>
         public bool IsCloseFrm { get; set; }
 
-        /// <summary>True while no power job runs: other windows may open.</summary>
+        /// <summary>
+        /// True while no power job runs: other windows may open. The window starts no power job of
+        /// its own (its list refresh runs on the UI thread between clicks), so it never holds them.
+        /// </summary>
         public bool IsAllowCloseFrm
         {
-            get { return !_timerPower.Enabled; }
+            get { return true; }
         }
 
         /// <summary>Reads the sending cards (ports) of the device service again.</summary>
