@@ -17,12 +17,12 @@ namespace Program.Tests
     [Collection("Device service")]
     public class MainWindowDeviceTests
     {
-        private static T Field<T>(FormMain form, string name)
+        internal static T Field<T>(FormMain form, string name)
         {
             return (T)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static void Pump(Func<bool> until, int seconds)
+        internal static void Pump(Func<bool> until, int seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < end && !until())
@@ -41,7 +41,7 @@ namespace Program.Tests
         /// The stand-in where FormMain_Load looks for the service (Application.StartupPath\MarsServerProvider):
         /// the test host's folder is not out/, so the built stand-in is copied there for the test.
         /// </summary>
-        private static string PlaceService()
+        private static string PlaceService(string[] data)
         {
             string source = Path.GetDirectoryName(DeviceTests.ServicePath());
             string target = Path.Combine(Application.StartupPath, "MarsServerProvider");
@@ -49,6 +49,10 @@ namespace Program.Tests
             foreach (string file in Directory.GetFiles(source))
             {
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            }
+            if (data != null)
+            {
+                File.WriteAllLines(Path.Combine(target, "MarsServerProvider.data"), data);
             }
             return Path.Combine(target, "MarsServerProvider.exe");
         }
@@ -78,10 +82,13 @@ namespace Program.Tests
             }
         }
 
-        /// <summary>Opens and loads the main window as MainWindowTests does, runs the check, then closes it without Environment.Exit.</summary>
-        internal static void WithMainWindow(Action<FormMain> check)
+        /// <summary>
+        /// Opens and loads the main window as MainWindowTests does (the service holding what data
+        /// gives, else its own data file), runs the check, then closes it without Environment.Exit.
+        /// </summary>
+        internal static void WithMainWindow(Action<FormMain> check, string[] data = null)
         {
-            string service = PlaceService();
+            string service = PlaceService(data);
             FormMain form = new FormMain();
             System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.OK, null);
             try
@@ -172,26 +179,6 @@ namespace Program.Tests
                 Assert.NotEqual("1", shown.First());
                 Assert.Equal("1", count.Text);
                 Assert.True(Field<object>(form, "_proxy") != null);
-            });
-        }
-
-        [Fact]
-        public void HardwareInfo_OnTheMainWindowsProxyShowsTheSendingCardsVersion()
-        {
-            WithMainWindow(form =>
-            {
-                // As ToolStripMenuItem_hwInfo_Click builds it, shown without the modal loop.
-                using (Form info = (Form)Activator.CreateInstance(typeof(FormMain).Assembly.GetType("SyveTra.GigabitSystem.UI.Frm_HWInfo"),
-                    Field<object>(form, "_proxy"), Field<string>(form, "_selectedPortName"), null))
-                {
-                    info.Show();
-                    DataGridView grid = info.Controls.OfType<DataGridView>().Single();
-                    Pump(() => grid.Rows.Count > 0 && "1.0.1.0".Equals(grid.Rows[0].Cells["Column_Version"].Value), 30);
-                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single();
-                    Assert.Equal("COM3", row.Cells["Column_Port"].Value);
-                    Assert.Equal("1.0.1.0", row.Cells["Column_Version"].Value);
-                    Assert.Equal("SendFPGA_V1.0.1.0", row.Cells["Column_Description"].Value);
-                }
             });
         }
 

@@ -134,7 +134,7 @@ namespace Program.Tests
                 // The capability block sent keeps the card's chip.
                 byte[] block = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512);
                 Assert.Equal(new byte[] { 0xFF, 0xEE, 0x02 }, new[] { block[12], block[503], block[504] });
-                ((NumericUpDown)window.Controls.Find("numericUpDown_frameRate", true)[0]).Value = 120;
+                ((NumericUpDown)window.Controls.Find("numericUpDown_chipFrameRate", true)[0]).Value = 120;
                 Assert.True(window.SendScanBoard(), Status(window));
                 byte[] at120 = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x37000000, "", 2048);
                 // Bytes 181/182 of the preset: its refreshes per frame, fewer at 120 Hz.

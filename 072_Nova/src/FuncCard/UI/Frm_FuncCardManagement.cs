@@ -24,6 +24,9 @@ namespace Nova.FuncCard.UI
             _proxy = proxy;
             _timerPower = new System.Windows.Forms.Timer { Interval = 5000 };
             _timerPower.Tick += (s, e) => FillSenderList(_proxy);
+            // The main window closes the window before other tools (a close that disposes it when
+            // it was never shown): the list is read no more.
+            Disposed += (s, e) => _timerPower.Dispose();
             FormClosing += (s, e) =>
             {
                 // The main window closes it only through IsCloseFrm; the user's close hides it.
@@ -45,10 +48,13 @@ namespace Nova.FuncCard.UI
         /// <summary>Set by the main window before it closes the window for good.</summary>
         public bool IsCloseFrm { get; set; }
 
-        /// <summary>True while no power job runs: other windows may open.</summary>
+        /// <summary>
+        /// True while no power job runs: other windows may open. The window starts no power job of
+        /// its own (its list refresh runs on the UI thread between clicks), so it never holds them.
+        /// </summary>
         public bool IsAllowCloseFrm
         {
-            get { return !_timerPower.Enabled; }
+            get { return true; }
         }
 
         /// <summary>Reads the sending cards (ports) of the device service again.</summary>

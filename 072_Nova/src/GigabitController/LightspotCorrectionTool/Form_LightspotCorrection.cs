@@ -11,8 +11,9 @@ namespace Nova.GigabitController.LightspotCorrectionTool
 {
     /// <summary>
     /// Light-spot correction: lists the screens of every port; Start and Close call the handlers of
-    /// the main window (it saves and restores the brightness around the correction), and Apply sets
-    /// the brightness of the chosen screen through setScreenLum.
+    /// the main window (it saves and restores the brightness around the correction); the chosen
+    /// screen's brightness is read and shown in per cent (as the main window's ReadBrightness), and
+    /// Apply sets it for a screen of the selected port through setScreenLum.
     /// </summary>
     public class Form_LightspotCorrection : ScreenListForm
     {
@@ -31,15 +32,17 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             _selectedPortName = selectedPortName;
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 };
-            _numericLum = new NumericUpDown { Name = "numericUpDown_lum", Maximum = 255, Value = 255, Width = 70 };
+            _numericLum = new NumericUpDown { Name = "numericUpDown_lum", Maximum = 100, Value = 100, Width = 70 };
             Button buttonApply = new Button { Name = "button_apply", Text = "Apply brightness", Width = 120 };
             Button buttonStart = new Button { Name = "button_start", Text = "Start", Width = 80 };
             Button buttonClose = new Button { Name = "button_close", Text = "Close", Width = 80 };
             buttonApply.Click += (s, e) =>
             {
-                if (setScreenLum != null && ListScreens.SelectedIndices.Count > 0)
+                // The main window addresses the selected port's screens by their place in its list;
+                // a screen of another port is not its to set.
+                if (setScreenLum != null && ListScreens.SelectedItems.Count > 0 && ListScreens.SelectedItems[0].Tag is KeyValuePair<string, ILEDDisplayInfo> screen && screen.Key == _selectedPortName)
                 {
-                    setScreenLum(ListScreens.SelectedIndices[0], (int)_numericLum.Value);
+                    setScreenLum(_allCommPortLedDisplayDic[screen.Key].IndexOf(screen.Value), (int)_numericLum.Value);
                 }
             };
             buttonStart.Click += (s, e) =>
@@ -61,10 +64,12 @@ namespace Nova.GigabitController.LightspotCorrectionTool
             };
             bottom.Controls.AddRange(new System.Windows.Forms.Control[] { _numericLum, buttonApply, buttonStart, buttonClose });
             Controls.Add(bottom);
+            ListScreens.SelectedIndexChanged += (s, e) => ReadSelectedScreen(_proxy, Nova.Equipment.Protocol.TGProtocol.AddressMapping.GlobalBrightnessAddr, 1, "ReadGlobalBrightness",
+                data => _numericLum.Value = (int)Math.Round(data[0] * 100 / 255.0));
             Load += (s, e) => OnLoadJob();
         }
 
-        /// <summary>Sets the brightness (0-255) of a screen (its index in the list).</summary>
+        /// <summary>Sets the brightness (per cent) of a screen (its index in the selected port's list).</summary>
         public Action<int, int> setScreenLum;
 
         /// <summary>Called when the correction starts.</summary>

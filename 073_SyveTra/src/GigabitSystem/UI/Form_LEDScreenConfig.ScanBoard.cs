@@ -44,7 +44,7 @@ namespace SyveTra.GigabitSystem.UI
     {
         private NumericUpDown _numScanPort;
         private NumericUpDown _numScanCard;
-        private NumericUpDown _numFrameRate;
+        private NumericUpDown _numChipFrameRate;
         private NumericUpDown _numPaintPort;
         private NumericUpDown _numPaintCard;
         private PropertyGrid _gridScanBoard;
@@ -60,7 +60,7 @@ namespace SyveTra.GigabitSystem.UI
         {
             _numScanPort = new NumericUpDown { Name = "numericUpDown_scanPort", Maximum = 255, Width = 50 };
             _numScanCard = new NumericUpDown { Name = "numericUpDown_scanCard", Maximum = 65534, Width = 60 };
-            _numFrameRate = new NumericUpDown { Name = "numericUpDown_frameRate", DecimalPlaces = 1, Minimum = 1, Maximum = 10000, Value = 60, Width = 70 };
+            _numChipFrameRate = new NumericUpDown { Name = "numericUpDown_chipFrameRate", DecimalPlaces = 1, Minimum = 1, Maximum = 10000, Value = 60, Width = 70 };
             _numPaintPort = new NumericUpDown { Name = "numericUpDown_paintPort", Maximum = 255, Width = 50 };
             _numPaintCard = new NumericUpDown { Name = "numericUpDown_paintCard", Maximum = 65534, Width = 60 };
             FlowLayoutPanel bar = new FlowLayoutPanel { Name = "panel_scanBoard", Dock = DockStyle.Top, Height = 64 };
@@ -68,7 +68,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 new Label { Text = "Port", AutoSize = true }, _numScanPort, new Label { Text = "Card", AutoSize = true }, _numScanCard,
                 ScanBoardButton("button_readScanBoard", "Read", () => ReadScanBoard()),
-                new Label { Text = "Frame rate", AutoSize = true }, _numFrameRate,
+                new Label { Text = "Frame rate", AutoSize = true }, _numChipFrameRate,
                 ScanBoardButton("button_sendScanBoard", "Send", () => SendScanBoard()),
                 ScanBoardButton("button_solidScanBoard", "Solidify", () => SolidScanBoard()),
                 ScanBoardButton("button_loadScanBoard", "Load File", () => ChooseScanBoardFile(new OpenFileDialog(), LoadScanBoardFile)),
@@ -180,7 +180,7 @@ namespace SyveTra.GigabitSystem.UI
             ScanBoardChip = card.ChipList.Count > 0 ? card.ChipList[card.SelectChipModelIndex] as IChipCommon : null;
             if (ScanBoardChip != null && ScanBoardChip.FrequencyDefaults.Count > 0)
             {
-                _numFrameRate.Value = (decimal)ScanBoardChip.FrequencyDefaults[ScanBoardChip.SelectIndex].FixedValue;
+                _numChipFrameRate.Value = (decimal)ScanBoardChip.FrequencyDefaults[ScanBoardChip.SelectIndex].FixedValue;
             }
             _gridScanBoard.SelectedObject = card.ConstData.CapabilityParam;
             ShowScanBoardStatus(ScanBoardChip == null ? "Receiving card read; its chip has no plug-in." : "Receiving card read: " + ScanBoardChip.ChipPlugin?.ChipName);
@@ -249,7 +249,7 @@ namespace SyveTra.GigabitSystem.UI
                     ShowScanBoardStatus("Read a receiving card with a chip plug-in first.");
                     return false;
                 }
-                ScanBoardChip.FrequencyDefaults[ScanBoardChip.SelectIndex].FixedValue = (float)_numFrameRate.Value;
+                ScanBoardChip.FrequencyDefaults[ScanBoardChip.SelectIndex].FixedValue = (float)_numChipFrameRate.Value;
                 ScanBoardChip.EditItem(ScanBoardChip.FrequencyDefaults[ScanBoardChip.SelectIndex]);
                 SelectScanBoard();
                 PackageResult sent = SendScanBoardParameters.Instance.Param.SendScanBord();
