@@ -190,6 +190,7 @@ namespace SyveTra.GigabitSystem.UI
             _tabScreen.Controls.Add(_gridScreen);
             _gridScreen.BringToFront();
             _tabs.TabPages.AddRange(new[] { _tabSender, _tabScanner, _tabScreen });
+            InitScanBoardTab();
 
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             _buttonSave = new Button { Name = "button_save", Text = "Save to HW", AutoSize = true };
