@@ -54,6 +54,7 @@ namespace Program.Tests
             {
                 File.WriteAllLines(Path.Combine(target, "MarsServerProvider.data"), data);
             }
+            File.Delete(Path.Combine(target, "MarsServerProvider.flash"));
             return Path.Combine(target, "MarsServerProvider.exe");
         }
 
