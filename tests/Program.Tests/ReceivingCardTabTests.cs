@@ -67,12 +67,6 @@ namespace Program.Tests
             ((NumericUpDown)window.Controls.Find("numericUpDown_scanCard", true)[0]).Value = card;
         }
 
-        /// <summary>Card 1 of port 0 gets an ICN2065 module (a chip the old stack knows): 1/16 scan, 4 points.</summary>
-        private static void Icn2065(ILCTServerBaseProxy proxy)
-        {
-            Patch(proxy, At(0, 1), 0x02000000, 512, b => { b[12] = (byte)ChipType.Chip_ICN2065.ChipCode; b[29] = 4; });
-        }
-
         [Fact]
         public void MainWindowConnected_SetCommandBuildsTheMarsRoute()
         {
@@ -163,10 +157,9 @@ namespace Program.Tests
             MainWindowDeviceTests.WithMainWindow(form =>
             {
                 ILCTServerBaseProxy proxy = Proxy(form);
-                Icn2065(proxy);
                 Form_LEDScreenConfig window = Open(form);
                 Assert.Equal(ScanBdShowType.NormalScanBd, window.ScanBdShow);
-                Card(window, 0, 1);
+                Card(window, 0, 0);
                 Assert.True(window.ReadScanBoard(), Status(window));
                 ScanBoardProperty prop = window.ScanBoardProp;
                 Assert.Equal(ChipType.Chip_ICN2065, prop.StandardLedModuleProp.DriverChipType);
@@ -176,7 +169,7 @@ namespace Program.Tests
 
                 Assert.True(window.SendScanBoard(), Status(window));
                 var back = new ScanBoardProperty();
-                Assert.True(back.FromArray(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512)));
+                Assert.True(back.FromArray(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 0), 0x02000000, "", 512)));
                 Assert.Equal(8, (int)back.StandardLedModuleProp.ScanType);
                 Assert.Equal(0x22, back.GammaValue);
                 Assert.Equal(prop.StandardLedModuleProp.RGBCode, back.StandardLedModuleProp.RGBCode);
@@ -195,11 +188,10 @@ namespace Program.Tests
             MainWindowDeviceTests.WithMainWindow(form =>
             {
                 ILCTServerBaseProxy proxy = Proxy(form);
-                Icn2065(proxy);
                 Form_LEDScreenConfig window = Open(form);
-                Card(window, 0, 1);
+                Card(window, 0, 0);
                 Assert.True(window.CopyScanBoardTo(new List<ScanBoardPositionNew> { At(1, 0) }));
-                Assert.Equal(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 1), 0x02000000, "", 512), MarsDataSend.ReceiveCommandByScanner(proxy, At(1, 0), 0x02000000, "", 512));
+                Assert.Equal(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 0), 0x02000000, "", 512), MarsDataSend.ReceiveCommandByScanner(proxy, At(1, 0), 0x02000000, "", 512));
                 window.SetCloseWindow(true);
                 window.Close();
             });
