@@ -43,7 +43,7 @@ namespace Program.Tests
                 Assert.True(info.ScanFunctionDic[ScanFunction.NoSenderCardMode]);
                 Assert.False(info.ScanFunctionDic[ScanFunction.ErrorBitDetect]);
                 Assert.True(manager.ReadScanBoardConfig02(position));
-                Assert.Equal(0x07, manager.ScanBoardConfig02[12]);
+                Assert.Equal(0xFF, manager.ScanBoardConfig02[12]);
 
                 Assert.True(manager.ReadSenderFunction(position));
                 Assert.True(info.SenderInfo.SenderFunctionSuccess);

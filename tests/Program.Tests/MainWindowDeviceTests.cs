@@ -73,7 +73,11 @@ namespace Program.Tests
                     // FormMain starts it by a backslash path (MONO_IOMAP), so both separators are compared as one.
                     if (File.ReadAllText(Path.Combine(dir, "cmdline")).Replace('\\', '/').Contains(path.Replace('\\', '/')))
                     {
-                        Process.GetProcessById(pid).Kill();
+                        // The next window's service takes the same port: this one has to be gone first, else that
+                        // window joins it and then sees it end (the service-exit countdown).
+                        Process process = Process.GetProcessById(pid);
+                        process.Kill();
+                        process.WaitForExit(5000);
                     }
                 }
                 catch (Exception)
@@ -90,6 +94,21 @@ namespace Program.Tests
         internal static void WithMainWindow(Action<FormMain> check, string[] data = null)
         {
             string service = PlaceService(data);
+            // The window starts the service itself and registers 1.5 s later; a Mono start on a busy machine can take
+            // longer, and the window then starts its service-lost countdown, whose box never returns from Show under
+            // Mono's X11 driver. So the service is started here and answers first; the window's own start finds the port taken.
+            Process.Start(service).Dispose();
+            for (Stopwatch watch = Stopwatch.StartNew(); watch.ElapsedMilliseconds < 20000; Thread.Sleep(100))
+            {
+                try
+                {
+                    new System.Net.Sockets.TcpClient("127.0.0.1", 9966).Close();
+                    break;
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                }
+            }
             FormMain form = new FormMain();
             System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.OK, null);
             try

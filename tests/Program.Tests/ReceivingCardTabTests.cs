@@ -13,6 +13,7 @@ using ProtocalLibComomon;
 using ScanBoardAccessor;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
+using SyveTra.GigabitSystem.ChipDataClass;
 using SyveTra.GigabitSystem.Common;
 using SyveTra.GigabitSystem.UI;
 using SyveTra.Message.Client;
@@ -162,18 +163,24 @@ namespace Program.Tests
                 Card(window, 0, 0);
                 Assert.True(window.ReadScanBoard(), Status(window));
                 ScanBoardProperty prop = window.ScanBoardProp;
-                Assert.Equal(ChipType.Chip_ICN2065, prop.StandardLedModuleProp.DriverChipType);
+                // The stand-in's card 0 carries HX8065 (chip 473): its chip class and its capability panel.
+                Assert.Equal(new ChipType(473, false), prop.StandardLedModuleProp.DriverChipType);
+                Assert.False(Assert.IsType<UC_Capability_ChipHX8065>(window.Controls.Find("panel_chip", true)[0].Controls[0]).IsDisposed);
                 prop.StandardLedModuleProp.ScanType = (ScanType)8;
                 prop.GammaValue = 0x22;
                 prop.StandardLedModuleProp.RGBCode[1] = 2;
+                ((ChipHX8065RGBVExtendProperty)prop.ChipPropey).RedProperty.FirstRegValue = 0x1234;
 
                 Assert.True(window.SendScanBoard(), Status(window));
+                byte[] block = MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 0), 0x02000000, "", 512);
                 var back = new ScanBoardProperty();
-                Assert.True(back.FromArray(MarsDataSend.ReceiveCommandByScanner(proxy, At(0, 0), 0x02000000, "", 512)));
+                Assert.True(back.FromArray(block));
+                Assert.True(back.ChipPropey.FromArray(block, ref back));
                 Assert.Equal(8, (int)back.StandardLedModuleProp.ScanType);
                 Assert.Equal(0x22, back.GammaValue);
                 Assert.Equal(prop.StandardLedModuleProp.RGBCode, back.StandardLedModuleProp.RGBCode);
-                Assert.Equal(ChipType.Chip_ICN2065, back.StandardLedModuleProp.DriverChipType);
+                Assert.Equal(new ChipType(473, false), back.StandardLedModuleProp.DriverChipType);
+                Assert.Equal(0x1234, ((ChipHX8065RGBVExtendProperty)back.ChipPropey).RedProperty.FirstRegValue);
                 Assert.Equal(4, back.StandardLedModuleProp.TotalPointInTable);
                 // The bytes the property does not hold stay as the card had them (byte 103, the type nibbles).
                 Assert.Equal(0x11, back.StandardBlock[103]);

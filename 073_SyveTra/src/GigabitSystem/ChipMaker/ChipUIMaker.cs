@@ -35,10 +35,14 @@ namespace SyveTra.GigabitSystem.ChipMaker
             return LoadPanels().FirstOrDefault(p => p.GetType().Name.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>The exported capability panel of the driver chip; null when none is exported.</summary>
+        /// <summary>
+        /// A new panel of the exported capability panel type of the driver chip (the composed panels are disposed with
+        /// their container, and a window disposes the panel it shows); null when none is exported.
+        /// </summary>
         public static UC_Capability_Base GetCapabilityControl(ChipType chipType)
         {
-            return LoadPanels().OfType<UC_Capability_Base>().FirstOrDefault(p => p.ChipType == chipType);
+            UC_Capability_Base exported = LoadPanels().OfType<UC_Capability_Base>().FirstOrDefault(p => p.ChipType == chipType);
+            return exported == null ? null : (UC_Capability_Base)Activator.CreateInstance(exported.GetType());
         }
 
         /// <summary>

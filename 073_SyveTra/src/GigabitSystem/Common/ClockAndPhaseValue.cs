@@ -2,7 +2,7 @@ using System;
 
 namespace SyveTra.GigabitSystem.Common
 {
-    /// <summary>The card's base clock (in 125 MHz units of the DCLK cycle table) and the phase chosen with it.</summary>
+    /// <summary>The card's base clock in MHz (125 for the DCLK divider tables) and the phase chosen with it.</summary>
     [Serializable]
     public class ClockAndPhaseValue
     {

@@ -226,7 +226,10 @@ namespace SyveTra.GigabitSystem.UI
             UserControl panel = ChipUIMaker.GetCapabilityControl(prop.StandardLedModuleProp.DriverChipType);
             if (panel != null)
             {
-                // The chip panels take the card and the sending card as ScanBdProperty / SenderProperty (UC_Capability_Base has neither).
+                // The chip panels take the card and the sending card as ScanBdProperty / SenderProperty (UC_Capability_Base has
+                // neither), and the base clock of their DCLK divider tables (125 MHz) as ClkAndPhase, which they use for a
+                // divider outside the table; the card's block holds no divider.
+                panel.GetType().GetProperty("ClkAndPhase")?.SetValue(panel, new ClockAndPhaseValue { Clock = 125 });
                 panel.GetType().GetProperty("ScanBdProperty")?.SetValue(panel, prop);
                 panel.GetType().GetProperty("SenderProperty")?.SetValue(panel, _senderProp);
                 panel.Dock = DockStyle.Fill;
