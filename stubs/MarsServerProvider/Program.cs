@@ -28,6 +28,19 @@ namespace MarsServerProvider
             IPAddress address = args.Length > 0 ? IPAddress.Parse(args[0]) : IPAddress.Loopback;
             int port = args.Length > 1 ? int.Parse(args[1]) : 9966;
 
+            // One service a port: Mono's ReuseAddress also lets a second listener share the port (and split the
+            // program's connections), so a start while another copy answers ends at once.
+            try
+            {
+                using (TcpClient probe = new TcpClient())
+                {
+                    probe.Connect(address, port);
+                }
+                return 0;
+            }
+            catch (SocketException)
+            {
+            }
             TcpListener listener = new TcpListener(address, port);
             // A restarted service must be able to take the port again at once.
             listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);

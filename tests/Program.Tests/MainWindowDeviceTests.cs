@@ -88,16 +88,13 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Opens and loads the main window as MainWindowTests does (the service holding what data
-        /// gives, else its own data file), runs the check, then closes it without Environment.Exit.
+        /// Starts the service and waits until it answers. The window starts it itself and registers 1.5 s later; a Mono
+        /// start on a busy machine can take longer, and the window then starts its service-lost countdown, whose box never
+        /// returns from Show under Mono's X11 driver. The copy the window starts then finds it answering and ends.
         /// </summary>
-        internal static void WithMainWindow(Action<FormMain> check, string[] data = null)
+        internal static Process StartService(string path)
         {
-            string service = PlaceService(data);
-            // The window starts the service itself and registers 1.5 s later; a Mono start on a busy machine can take
-            // longer, and the window then starts its service-lost countdown, whose box never returns from Show under
-            // Mono's X11 driver. So the service is started here and answers first; the window's own start finds the port taken.
-            Process.Start(service).Dispose();
+            Process service = Process.Start(path);
             for (Stopwatch watch = Stopwatch.StartNew(); watch.ElapsedMilliseconds < 20000; Thread.Sleep(100))
             {
                 try
@@ -109,6 +106,17 @@ namespace Program.Tests
                 {
                 }
             }
+            return service;
+        }
+
+        /// <summary>
+        /// Opens and loads the main window as MainWindowTests does (the service holding what data
+        /// gives, else its own data file), runs the check, then closes it without Environment.Exit.
+        /// </summary>
+        internal static void WithMainWindow(Action<FormMain> check, string[] data = null)
+        {
+            string service = PlaceService(data);
+            StartService(service).Dispose();
             FormMain form = new FormMain();
             System.Threading.Timer answer = MainWindowTests.AnswerBoxes(form, DialogResult.OK, null);
             try

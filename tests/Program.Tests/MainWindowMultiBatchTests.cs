@@ -39,8 +39,7 @@ namespace Program.Tests
                     // The start looks for the device service beside Application.StartupPath, which here is
                     // the test host's folder: nothing is found, so no proxy is made. The stand-in is started
                     // from out/ and the window connects as its start does (FormMain.3.cs).
-                    service = System.Diagnostics.Process.Start(DeviceTests.ServicePath());
-                    Thread.Sleep(1500);
+                    service = MainWindowDeviceTests.StartService(DeviceTests.ServicePath());
                     typeof(FormMain).GetMethod("createProxy", own).Invoke(form, new object[] { Nova.Lct.Framework.Common.SystemType.GIGABIT_CTRLSEND });
                     typeof(FormMain).GetMethod("initalizeProxy", own).Invoke(form, new object[] { Nova.Lct.Framework.Common.SystemType.GIGABIT_CTRLSEND });
                     if ((bool)typeof(FormMain).GetMethod("RegisterToServer", own).Invoke(form, new object[] { Nova.Lct.Framework.Common.SystemType.GIGABIT_CTRLSEND }))
