@@ -94,19 +94,32 @@ namespace Program.Tests
         /// </summary>
         internal static Process StartService(string path)
         {
-            Process service = Process.Start(path);
-            for (Stopwatch watch = Stopwatch.StartNew(); watch.ElapsedMilliseconds < 20000; Thread.Sleep(100))
+            // A copy an earlier test started may still answer while it ends: the new copy would find it and end at
+            // once, and the window would join one that goes. So the port is free first and the copy that answers is ours.
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Answers() && watch.ElapsedMilliseconds < 20000)
             {
-                try
-                {
-                    new System.Net.Sockets.TcpClient("127.0.0.1", 9966).Close();
-                    break;
-                }
-                catch (System.Net.Sockets.SocketException)
-                {
-                }
+                Thread.Sleep(100);
+            }
+            Process service = Process.Start(path);
+            while (!(Answers() && !service.HasExited) && watch.ElapsedMilliseconds < 40000)
+            {
+                Thread.Sleep(100);
             }
             return service;
+        }
+
+        private static bool Answers()
+        {
+            try
+            {
+                new System.Net.Sockets.TcpClient("127.0.0.1", 9966).Close();
+                return true;
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

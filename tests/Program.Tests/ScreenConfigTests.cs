@@ -134,6 +134,8 @@ namespace Program.Tests
             string file = ConfigFile.SUPPERDISPLAY_CONFIGSNFILE.Replace('\\', System.IO.Path.DirectorySeparatorChar);
             MainWindowDeviceTests.WithMainWindow(form =>
             {
+                // The window's own first read of the screens ends before the test's screens are set.
+                MainWindowDeviceTests.Pump(() => form.SelectedPortName == "COM3", 30);
                 try
                 {
                     SimpleLEDDisplayInfo left = new SimpleLEDDisplayInfo { ScanBdRows = 1, ScanBdCols = 1 };
