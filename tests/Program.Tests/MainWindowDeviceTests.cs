@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Nova.GigabitController;
+using SyveTra.Message.Client;
 using Xunit;
 
 namespace Program.Tests
@@ -89,8 +90,8 @@ namespace Program.Tests
 
         /// <summary>
         /// Starts the service and waits until it answers. The window starts it itself and registers 1.5 s later; a Mono
-        /// start on a busy machine can take longer, and the window then starts its service-lost countdown, whose box never
-        /// returns from Show under Mono's X11 driver. The copy the window starts then finds it answering and ends.
+        /// start on a busy machine can take longer, and the window then counts down to closing its windows and registers
+        /// again only 7 s later. The copy the window starts then finds it answering and ends.
         /// </summary>
         internal static Process StartService(string path)
         {
@@ -106,6 +107,16 @@ namespace Program.Tests
             {
                 Thread.Sleep(100);
             }
+            // Listening is not yet answering: on a busy machine Mono's first reply can outlast the window's
+            // 2 s hello, so one registration goes through before the window comes.
+            LCTServerMessageProxy proxy = new LCTServerMessageProxy();
+            proxy.Initalize();
+            string version;
+            while (!proxy.Register("LCT", out version) && watch.ElapsedMilliseconds < 60000)
+            {
+                Thread.Sleep(300);
+            }
+            proxy.Terminate();
             return service;
         }
 
@@ -136,7 +147,9 @@ namespace Program.Tests
             {
                 form.Show();
                 Label count = Field<Label>(form, "label_ControlSystemCount");
-                Pump(() => count.Text == "1", 60);
+                // Under Mono a registration that ends during Load runs on the start task's thread: the count shows
+                // before the window hands its proxy on to the receiving-card route, which is waited for too.
+                Pump(() => count.Text == "1" && (object)SI.MarsProxy.Mars.LCTMarsServerProxy.Instance.Proxy == Field<object>(form, "_proxy"), 60);
                 check(form);
             }
             finally

@@ -112,7 +112,10 @@ namespace SyveTra.GigabitSystem.Common
 
         /// <summary>
         /// Waits about totalMs milliseconds in cycles steps, handling window messages between
-        /// steps so the UI stays responsive.
+        /// steps so the UI stays responsive. Only the thread that owns the windows handles them, as
+        /// each thread has its own message queue on Windows: under Mono's X11 driver a worker
+        /// thread's pump takes the window thread's events (a box's map notice) from it. A pool
+        /// thread is never the window thread; Mono's InvokeRequired says false until Load has ended.
         /// </summary>
         public static void Delay(int totalMs, int cycles)
         {
@@ -120,12 +123,17 @@ namespace SyveTra.GigabitSystem.Common
             {
                 cycles = 1;
             }
+            FormCollection forms = Application.OpenForms;
+            bool ownsWindows = !Thread.CurrentThread.IsThreadPoolThread && forms.Count > 0 && !forms[0].InvokeRequired;
             int step = Math.Max(0, totalMs / cycles);
             Stopwatch sw = Stopwatch.StartNew();
             for (int i = 0; i < cycles && sw.ElapsedMilliseconds < totalMs; i++)
             {
                 Thread.Sleep(step);
-                Application.DoEvents();
+                if (ownsWindows)
+                {
+                    Application.DoEvents();
+                }
             }
         }
 
