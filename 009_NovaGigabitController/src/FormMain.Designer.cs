@@ -237,7 +237,6 @@ namespace Nova.GigabitController
             // 
             this.ToolStripMenuItem_debugPage.Name = "ToolStripMenuItem_debugPage";
             this.ToolStripMenuItem_debugPage.Text = "Debug Page";
-            this.ToolStripMenuItem_debugPage.Visible = false;
             this.ToolStripMenuItem_debugPage.Click += new System.EventHandler(this.ToolStripMenuItem_debugPage_Click);
             // 
             // ToolStripMenuItem_LoginAsynDevice

@@ -107,6 +107,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AdvancedLoginThenLogout_OffersAdvancedLoginAgain()
+        {
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                ToolStripMenuItem login = (ToolStripMenuItem)Field(form, "ToolStripMenuItem_AdvanceLogin");
+                ToolStripMenuItem logout = (ToolStripMenuItem)Field(form, "ToolStripMenuItem_AdvanceLogout");
+                // The login box is answered OK by the main-window helper.
+                Call(form, "ToolStripMenuItem_AdvanceLogin_Click");
+                Assert.False(login.Available);
+                Assert.True(logout.Available);
+                Call(form, "ToolStripMenuItem_AdvanceLogout_Click");
+                Assert.True(login.Available);
+                Assert.False(logout.Available);
+                Assert.False(((ToolStripItem)Field(form, "toolStripButton_LED")).Available);
+            });
+        }
+
+        [Fact]
         public void PointDetect_SettingsAreKeptAndTheScheduleIsReadByTheTimer()
         {
             string schedule = ConstValue.CONFIG_FOLDER + "TimePointDetectInfo.xml";

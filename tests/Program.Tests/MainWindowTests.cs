@@ -67,6 +67,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LogExport_CopiesTheSystemLogLines()
+        {
+            string marker = "log export " + Guid.NewGuid().ToString("N");
+            SyveTra.GigabitSystem.Log.SystemLogCtrl.Info(marker);
+            string target = Path.Combine(Path.GetTempPath(), "logexport" + Guid.NewGuid().ToString("N"));
+            // The folder toolStripMenuItem_logExport_Click copies, and its copy step.
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
+            object form = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
+            typeof(FormMain).GetMethod("CopyDirectoryIfExists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { folder, target });
+            Assert.Contains(Directory.GetFiles(target), f => File.ReadAllText(f).Contains(marker));
+            Directory.Delete(target, true);
+        }
+
+        [Fact]
         public void SingleInstance_TheFirstCopyTakesTheMutexAndHoldsIt()
         {
             Assert.True((bool)CallProgram("EnsureSingleInstanceForAdmin", System.Diagnostics.Process.GetCurrentProcess()));

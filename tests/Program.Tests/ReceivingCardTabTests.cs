@@ -190,6 +190,31 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void NormalScanBd_SavesTheCardAsXmlAndLoadsItBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "s3-rvcard.xml");
+            MainWindowDeviceTests.WithMainWindow(form =>
+            {
+                Form_LEDScreenConfig window = Open(form);
+                Card(window, 0, 0);
+                Assert.True(window.ReadScanBoard(), Status(window));
+                ScanBoardProperty read = window.ScanBoardProp;
+                Assert.True(window.SaveScanBoardFile(file), Status(window));
+                Assert.True(window.LoadScanBoardFile(file), Status(window));
+                ScanBoardProperty loaded = window.ScanBoardProp;
+                Assert.NotSame(read, loaded);
+                Assert.Equal(read.StandardLedModuleProp.DriverChipType, loaded.StandardLedModuleProp.DriverChipType);
+                Assert.Equal(read.StandardLedModuleProp.ScanType, loaded.StandardLedModuleProp.ScanType);
+                Assert.Equal(read.StandardLedModuleProp.RGBCode, loaded.StandardLedModuleProp.RGBCode);
+                Assert.Equal(read.GammaValue, loaded.GammaValue);
+                Assert.Equal(((ChipHX8065RGBVExtendProperty)read.ChipPropey).RedProperty.FirstRegValue, ((ChipHX8065RGBVExtendProperty)loaded.ChipPropey).RedProperty.FirstRegValue);
+                window.SetCloseWindow(true);
+                window.Close();
+                File.Delete(file);
+            });
+        }
+
+        [Fact]
         public void FormatPainter_CopiesTheSelectedCardToAnother()
         {
             MainWindowDeviceTests.WithMainWindow(form =>

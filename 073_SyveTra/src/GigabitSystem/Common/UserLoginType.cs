@@ -10,7 +10,8 @@ namespace SyveTra.GigabitSystem.Common
         NoLogin = 0,
         Common = NoLogin,
         Normal = NoLogin,
-        Vistor = NoLogin,
+        /// <summary>Visitor: a type of its own (ChangeToolStripStatus leaves the menus as they are for it).</summary>
+        Vistor = 13,
 
         /// <summary>Advanced (engineer) login.</summary>
         Advanced = 1,

@@ -1,25 +1,49 @@
-using Common.Log;
+using System;
+using System.IO;
 
 namespace SyveTra.GigabitSystem.Log
 {
     /// <summary>
-    /// The program's system log: writes through the common log into its Log folder.
+    /// The program's system log: a file a day in %APPDATA%\SyveTra 2012\Config\LogInfo, the folder
+    /// System → Log (FormMain.toolStripMenuItem_logExport_Click) copies.
     /// </summary>
     public static class SystemLogCtrl
     {
+        public static readonly string LogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
+
+        private static readonly object SyncRoot = new object();
+
         public static void Error(string message)
         {
-            LogHelper.WriteLog("SystemLog", message, ErrLevel.Error, PathEnum.Log);
+            Write("ERROR", message);
         }
 
         public static void Info(string message)
         {
-            LogHelper.WriteLog("SystemLog", message, ErrLevel.Info, PathEnum.Log);
+            Write("INFO", message);
         }
 
         public static void Debug(string message)
         {
-            LogHelper.WriteLog("SystemLog", message, ErrLevel.Debug, PathEnum.Log);
+            Write("DEBUG", message);
+        }
+
+        private static void Write(string level, string message)
+        {
+            DateTime now = DateTime.Now;
+            try
+            {
+                lock (SyncRoot)
+                {
+                    Directory.CreateDirectory(LogFolder);
+                    File.AppendAllText(Path.Combine(LogFolder, now.ToString("yyyyMMdd") + ".log"),
+                        "[" + level + "] " + now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " => " + message + Environment.NewLine);
+                }
+            }
+            catch (IOException)
+            {
+                // A log line that cannot be written (disk full, file held by another copy) is dropped.
+            }
         }
     }
 }

@@ -325,10 +325,15 @@ namespace SyveTra.GigabitSystem.UI
         /// <summary>
         /// Saves the page's card as an .rcfgx: a zip of the card's parameter bin (the blocks 028's
         /// SendScanBord builds for it, as ToBinPackage records them) and an xml naming the module,
-        /// the two parts RcfgxFileHelper.ReadRcfgxFile reads.
+        /// the two parts RcfgxFileHelper.ReadRcfgxFile reads. An .xml takes the NormalScanBd page's
+        /// ScanBoardProperty as the old stack saves it, which LoadScanBoardFile reads back.
         /// </summary>
         public bool SaveScanBoardFile(string fileName)
         {
+            if (string.Equals(Path.GetExtension(fileName), ".xml", StringComparison.OrdinalIgnoreCase))
+            {
+                return SaveScanBoardXml(fileName);
+            }
             if (ScanBoardChip == null)
             {
                 ShowScanBoardStatus("Read a receiving card with a chip plug-in first.");
@@ -346,6 +351,40 @@ namespace SyveTra.GigabitSystem.UI
             {
                 WriteZipEntry(zip, name + ".bin", command.binPackAge.ToBinPackage().DataThree);
                 WriteZipEntry(zip, name + ".xml", Encoding.UTF8.GetBytes(new System.Xml.Linq.XElement(RcfgxXmlRoot, new System.Xml.Linq.XElement("ModuleName", name)).ToString()));
+            }
+            ShowScanBoardStatus("Saved: " + fileName);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes ScanBoardProp as FormMain.SaveScanProFile writes ScanPageInfo.xml: a copy stamped V2.0,
+        /// its chip property taken from the module's chip where it has none, serialized with the chip classes.
+        /// </summary>
+        private bool SaveScanBoardXml(string fileName)
+        {
+            if (_scanBoardProp == null)
+            {
+                ShowScanBoardStatus("Read a receiving card first.");
+                return false;
+            }
+            ScanBoardProperty saved = new ScanBoardProperty();
+            _scanBoardProp.CopyTo(saved);
+            saved.ProgramVersion = "V2.0";
+            if (saved.ChipPropey == null && saved.StandardLedModuleProp != null)
+            {
+                saved.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(saved.StandardLedModuleProp.DriverChipType);
+            }
+            try
+            {
+                using (StreamWriter stream = new StreamWriter(fileName))
+                {
+                    new System.Xml.Serialization.XmlSerializer(typeof(ScanBoardProperty), ChipDataMaker.GetExtendPropertyTypeArr()).Serialize(stream, saved);
+                }
+            }
+            catch (Exception ex)
+            {
+                ShowScanBoardStatus("File not saved: " + fileName + " " + ex.Message);
+                return false;
             }
             ShowScanBoardStatus("Saved: " + fileName);
             return true;

@@ -46,7 +46,7 @@ namespace SyveTra.GigabitSystem.UI
             ServerProxy = proxy;
             Button apply = new Button { Name = "button_apply", Text = "Apply" };
             apply.Click += (s, e) => Apply();
-            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 };
+            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 64 };
             panel.Controls.AddRange(new System.Windows.Forms.Control[] { _checkEnable, _radioBrightness, _radioChroma, _checkEdge, _checkGray, _checkAuto, apply });
             Controls.Add(panel);
             ListScreens.SelectedIndexChanged += (s, e) => ReadSwitch();
