@@ -179,6 +179,11 @@ namespace Program.Tests
             Assert.Single(read);
             Assert.Equal("COM3", read[0].LedScreenInfoList[0].CommPortName);
             Assert.Equal(128, read[0].LedScreenInfoList[0].ScreenWidth);
+            // While its writer holds it (as when the main window's watcher sees it created), it reads as unreadable.
+            using (File.Create(file))
+            {
+                Assert.False(SupperDisplayConfigFile.LoadAllSupperDisplayInfo(file, out read));
+            }
             File.Delete(file);
             Assert.False(SupperDisplayConfigFile.LoadAllSupperDisplayInfo(file, out read));
             Assert.Empty(read);

@@ -38,6 +38,11 @@ namespace SyveTra.GigabitSystem.UI
             {
                 return false;
             }
+            catch (IOException)
+            {
+                // Still held by its writer (the watcher's first event comes as the file is created).
+                return false;
+            }
         }
 
         /// <summary>Writes every combined display to the file in the form LoadAllSupperDisplayInfo reads, creating its folder; false when it cannot be written.</summary>
