@@ -158,10 +158,8 @@ namespace Program.Tests
                     OneScreenInfoOfSupperDisplay second = written.Single().LedScreenInfoList[1];
                     Assert.Equal(("COM3", 1, 128, 128), (second.CommPortName, second.ScreenIndex, second.ScreenX, second.ScreenWidth));
                     // The main window's file watcher builds the physical display of both screens.
-                    // The list is taken as the wait sees it: a later screen read of the window replaces it.
-                    PhysicalDisplayInfo combined = null;
-                    MainWindowDeviceTests.Pump(() => (combined = form.PhyDisplayInfoList?.FirstOrDefault(p => p.ScreenCombineInfo != null)) != null, 10);
-                    Assert.Equal(2, combined.ScreenCombineInfo.ScreenCount);
+                    MainWindowDeviceTests.Pump(() => form.PhyDisplayInfoList != null && form.PhyDisplayInfoList.Any(p => p.ScreenCombineInfo != null), 10);
+                    Assert.Equal(2, form.PhyDisplayInfoList.Single(p => p.ScreenCombineInfo != null).ScreenCombineInfo.ScreenCount);
                     combine.Close();
                 }
                 finally

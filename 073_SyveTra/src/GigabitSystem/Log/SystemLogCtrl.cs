@@ -9,7 +9,7 @@ namespace SyveTra.GigabitSystem.Log
     /// </summary>
     public static class SystemLogCtrl
     {
-        public static readonly string LogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
+        private static readonly string LogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
 
         private static readonly object SyncRoot = new object();
 

@@ -51,9 +51,19 @@ namespace SyveTra.GigabitSystem.UI
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(fileName));
-                using (FileStream fs = File.Create(fileName))
+                // Written beside it and moved into place, so that a watcher of the file reads it whole.
+                string temp = fileName + ".tmp";
+                using (FileStream fs = File.Create(temp))
                 {
                     new XmlSerializer(typeof(List<SupperDisplayInfo>)).Serialize(fs, supperDisplayInfoList ?? new List<SupperDisplayInfo>());
+                }
+                if (File.Exists(fileName))
+                {
+                    File.Replace(temp, fileName, null);
+                }
+                else
+                {
+                    File.Move(temp, fileName);
                 }
                 return true;
             }
