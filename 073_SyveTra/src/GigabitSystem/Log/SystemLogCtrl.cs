@@ -9,7 +9,7 @@ namespace SyveTra.GigabitSystem.Log
     /// </summary>
     public static class SystemLogCtrl
     {
-        private static readonly string LogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
+        private static string LogFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyveTra 2012\\Config\\LogInfo");
 
         private static readonly object SyncRoot = new object();
 
@@ -35,8 +35,8 @@ namespace SyveTra.GigabitSystem.Log
             {
                 lock (SyncRoot)
                 {
-                    Directory.CreateDirectory(LogFolder);
-                    File.AppendAllText(Path.Combine(LogFolder, now.ToString("yyyyMMdd") + ".log"),
+                    string folder = Directory.CreateDirectory(LogFolder).FullName;
+                    File.AppendAllText(Path.Combine(folder, now.ToString("yyyyMMdd") + ".log"),
                         "[" + level + "] " + now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " => " + message + Environment.NewLine);
                 }
             }
