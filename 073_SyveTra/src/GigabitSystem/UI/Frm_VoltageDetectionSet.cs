@@ -76,7 +76,7 @@ namespace SyveTra.GigabitSystem.UI
         {
             _buttonSave.Enabled = false;
             string port = SelectedPort;
-            if (port == null || _context == null)
+            if (port == null || _context == null || Disposing)
             {
                 return;
             }
@@ -85,7 +85,7 @@ namespace SyveTra.GigabitSystem.UI
             ScannerReader.ReadAllScannerData(_context.ServerProxy, card, new ReadDataStruct(ThirdGenerationAddressMappingScanBoard.SoftWareSpaceAddr, ThirdGenerationAddressMappingScanBoard.SoftWareSpaceOccupancy, "ReadModuleThreshold", 1000)).Then(res =>
             {
                 byte[] data = res.Count == 0 ? null : res[0].Data;
-                if (data == null || data.Length != ThirdGenerationAddressMappingScanBoard.SoftWareSpaceOccupancy || IsDisposed)
+                if (data == null || data.Length != ThirdGenerationAddressMappingScanBoard.SoftWareSpaceOccupancy || !IsHandleCreated || IsDisposed)
                 {
                     return;
                 }
