@@ -145,7 +145,7 @@ namespace Chip_ICND1088_Pro.ExtendProperties
                     // The G gain pair follows the same 9-bit layout. The low byte comes from
                     // register 29 and bit 8 from bit 6, and case 29 rebuilds the same pair when
                     // register 29 is decoded.
-                    var gLow = (ushort)UIntOperation.GetBitsValue(RegisterList[29].R, 7, 0);
+                    var gLow = (ushort)UIntOperation.GetBitsValue(RegisterList[29].G, 7, 0);
                     var gHigh = (ushort)((UIntOperation.GetBitsValue(register.G, 6, 6)) << 8);
                     GCurrentGain = (ushort)(gLow | gHigh);
                     var gLow1 = (ushort)UIntOperation.GetBitsValue(RegisterList[29].V, 7, 0);
@@ -154,10 +154,10 @@ namespace Chip_ICND1088_Pro.ExtendProperties
                     break;
 
                 case 37:
-                    BFirstDarkCompensationTime = (byte)UIntOperation.GetBitsValue(register.R, 5, 0);
+                    BFirstDarkCompensationTime = (byte)UIntOperation.GetBitsValue(register.B, 5, 0);
                     // The B gain pair uses the same layout, with the low byte taken from register
                     // 38.
-                    var bLow = (ushort)UIntOperation.GetBitsValue(RegisterList[38].R, 7, 0);
+                    var bLow = (ushort)UIntOperation.GetBitsValue(RegisterList[38].B, 7, 0);
                     var bLow1 = (ushort)UIntOperation.GetBitsValue(RegisterList[38].V, 7, 0);
                     var bHigh = (ushort)((UIntOperation.GetBitsValue(register.B, 6, 6)) << 8);
                     var bHigh1 = (ushort)((UIntOperation.GetBitsValue(register.V, 6, 6)) << 8);
@@ -184,7 +184,7 @@ namespace Chip_ICND1088_Pro.ExtendProperties
 
                 case 29: //实测出来的 Green 通道 Current Gain 
                     var gLow_ = (ushort)UIntOperation.GetBitsValue(register.G, 7, 0);
-                    var gHigh_ = (ushort)((UIntOperation.GetBitsValue(RegisterList[28].R, 6, 6)) << 8);
+                    var gHigh_ = (ushort)((UIntOperation.GetBitsValue(RegisterList[28].G, 6, 6)) << 8);
                     GCurrentGain = (ushort)(gLow_ | gHigh_);
                     var gLowV = (ushort)UIntOperation.GetBitsValue(register.V, 7, 0);
                     var gHighV = (ushort)((UIntOperation.GetBitsValue(RegisterList[28].V, 6, 6)) << 8);
