@@ -536,6 +536,8 @@ namespace Chip_ICND1088_Pro.SupportFrequency
         /// </summary>
         private void UpdateSelectedPMN()
         {
+            // M is loaded from the registers before the check, so a first Init can select it.
+            UpdateMUI();
             // 检查输入的参数是否为空,如果为空则返回不执行方法
             if (_receiverCard == null || PMN_ItemSourse == null || Registers == null || Registers.Count <= 0 || M == null)
                 return;
