@@ -274,7 +274,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             {
                 return;
             }
-            this.extendProperty = this.scanBoardProperty.ChipPropey as ChipLS9025ExtendProperty;
+            this.extendProperty = this.scanBoardProperty.ChipPropey as ChipLS9025ExtendProperty ?? this.extendProperty;
             this.extendProperty.ReadParamaters(false, this.scanBoardProperty.StandardLedModuleProp.DecType);
             this.UpdateParamtersUI(this.extendProperty);
             // GammaValue is held in tenths and cast to int first: 22 becomes 2.2f.
