@@ -566,11 +566,11 @@ namespace Chip_ICND2167_Pro
                 0x00
              });
 
-            // Bits 7..6 stay cleared, and the group 0 field captured in vRedClkAddr goes into bits
-            // 1..0.
-            uint redH0 = (regValueGroups[0].Red & 0xFF3F) | ((vRedClkAddr >> 8)& 0x0003);
-            uint greenH0 = (regValueGroups[0].Green & 0xFF3F) | ((vGreenClkAddr >> 8)& 0x0003);
-            uint blueH0 = (regValueGroups[0].Blue & 0xFF3F) | ((vBlueClkAddr >> 8)& 0x0003);
+            // Bits 7..6 are cleared, and the group 0 field captured in vRedClkAddr goes back into
+            // bits 7..6.
+            uint redH0 = (regValueGroups[0].Red & 0xFF3F) | (((vRedClkAddr >> 8) & 0x0003) << 6);
+            uint greenH0 = (regValueGroups[0].Green & 0xFF3F) | (((vGreenClkAddr >> 8) & 0x0003) << 6);
+            uint blueH0 = (regValueGroups[0].Blue & 0xFF3F) | (((vBlueClkAddr >> 8) & 0x0003) << 6);
 
             path.Add(new byte[]
               {
