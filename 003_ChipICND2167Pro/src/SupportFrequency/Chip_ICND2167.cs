@@ -56,7 +56,7 @@ namespace Chip_ICND2167_Pro.SupportFrequency
             }
             set
             {
-                m_blackField = 0;
+                m_blackField = value;
                 RaisePropertyChanged("Blackfield");
                 if (null != _receiverCard && null != _receiverCard.ConstData && null != _receiverCard.ConstData.CapabilityParam)
                 {
