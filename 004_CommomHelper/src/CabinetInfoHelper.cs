@@ -45,7 +45,7 @@ namespace Commom.Helper
             int i_原始地址索引 = 0;
             // Remapping is used only when every module has a DataGroupInCabinet; if any is -1,
             // addresses map one-to-one.
-            if (!card.ConstData.CabinetConstructionInfo.ModuleInfos.Any(r => r.ModuleGroupInfoArr[0].DataGroupInCabinet == -1))
+            if (moduleInfos != null && !moduleInfos.Any(r => r.ModuleGroupInfoArr[0].DataGroupInCabinet == -1))
             {
                 // Modules on connection 1, sorted by position in the cabinet, give one column j
                 // each.
