@@ -54,7 +54,7 @@ namespace Commom.Helper
         }
 
         /// <summary>
-        /// The 255-character buffer limits the value to 254 characters. A missing key or file
+        /// The MaxIniBufferSize-byte buffer limits the UTF-8 value to one byte less. A missing key or file
         /// yields an empty string, and an exception is logged and also leaves value empty.
         /// </summary>
         public void GetSettingValue(string sectionName, string key, string filePath, out string value)
@@ -63,9 +63,8 @@ namespace Commom.Helper
             try
             {
                 byte[] m_strReturn = new byte[MaxIniBufferSize];
-                System.Text.StringBuilder temp = new System.Text.StringBuilder(255);
-                GetPrivateProfileString(sectionName, key, "", temp, 255, filePath);
-                value = temp.ToString();
+                int length = GetPrivateProfileString(ToZeroTerminatedUtf8(sectionName), ToZeroTerminatedUtf8(key), ToZeroTerminatedUtf8(""), m_strReturn, MaxIniBufferSize, filePath);
+                value = Encoding.UTF8.GetString(m_strReturn, 0, length);
             }
             catch (Exception e)
             {
@@ -88,7 +87,12 @@ namespace Commom.Helper
             string path = new System.IO.FileInfo(filePath).FullName;
             // Names and value are written as UTF-8 bytes, the same encoding GetSections reads the
             // file with.
-            WritePrivateProfileString(Encoding.UTF8.GetBytes(sectionName), Encoding.UTF8.GetBytes(key), Encoding.UTF8.GetBytes(value), path);
+            WritePrivateProfileString(ToZeroTerminatedUtf8(sectionName), ToZeroTerminatedUtf8(key), ToZeroTerminatedUtf8(value), path);
+        }
+
+        private static byte[] ToZeroTerminatedUtf8(string text)
+        {
+            return text == null ? null : Encoding.UTF8.GetBytes(text + "\0");
         }
 
         #endregion
