@@ -59,9 +59,10 @@ namespace Commom.Helper
                 BmpBitmapEncoder encoder = new BmpBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(source));
                 encoder.Save(stream);
-                System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-
-                return bitmap;
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
+                {
+                    return new System.Drawing.Bitmap(bitmap);
+                }
             }
         }
 
