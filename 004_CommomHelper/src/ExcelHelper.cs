@@ -81,7 +81,7 @@ namespace Commom.Helper
 
                     if (farStWorksheet != null)
                     {
-                        for (int column = 1; column < farStWorksheet.Dimension.Columns; column++)
+                        for (int column = 1; column <= farStWorksheet.Dimension.Columns; column++)
                         {
                             object o = farStWorksheet.Cells[2, column].Value;
                             object key = farStWorksheet.Cells[1, column].Value;
