@@ -269,7 +269,7 @@ namespace Commom.Helper
                 // the retry find it. A column index out of range throws from Columns.
                 if (cell == null)
                 {
-                    dataGrid.ScrollIntoView(row, dataGrid.Columns[columnIndex]);
+                    dataGrid.ScrollIntoView(row.Item, dataGrid.Columns[columnIndex]);
                     cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(
                         columnIndex
                     );
@@ -347,8 +347,14 @@ namespace Commom.Helper
             if (parent == null) return false;
             GetCursorPos(out POINTt p);
             var point = new Point(p.X, p.Y);
-            // Only the left and top edges are tested.
-            if (point.X < parent.Left || point.Y < parent.Top)
+            var source = PresentationSource.FromVisual(parent);
+            if (source?.CompositionTarget != null)
+            {
+                point = source.CompositionTarget.TransformFromDevice.Transform(point);
+            }
+            // All four window edges are tested, in device-independent units.
+            if (point.X < parent.Left || point.Y < parent.Top
+                || point.X > parent.Left + parent.ActualWidth || point.Y > parent.Top + parent.ActualHeight)
             {
                 return true;
             }
