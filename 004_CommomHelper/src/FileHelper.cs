@@ -345,7 +345,7 @@ namespace Commom.Helper
             try
             {
                 if (!File.Exists(oldPath)) return false;
-                CreateDirectory(Path.GetDirectoryName(dicPath));
+                CreateDirectory(dicPath);
                 // Without the overwrite flag an existing target throws, which is caught, so the
                 // result is false.
                 File.Copy(oldPath, Path.Combine(dicPath, fileName));
