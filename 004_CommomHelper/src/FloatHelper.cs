@@ -11,7 +11,7 @@ namespace Commom.Helper
         /// </summary>
         public static byte DecimalToByte(float data)
         {
-            string strData = data.ToString();
+            string strData = data.ToString(CultureInfo.InvariantCulture);
             if (strData.IndexOf('.') == -1)
             {
                 //如果为整数,则小数部分就为0
