@@ -36,6 +36,9 @@ namespace Commom.Helper
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+
             // Brackets are stripped first, so "[1,2,3]" becomes "1,2,3".
             var str = reader.Value.ToString().Replace("[", "").Replace("]", "");
 
