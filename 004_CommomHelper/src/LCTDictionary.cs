@@ -35,18 +35,19 @@ namespace Commom.Helper
 
         /// <summary>
         /// Shared by every method: [0] is the Programs element, [1] is the VersionInfo position.
-        /// Each lock object guards only its own method, so calls to different methods do not wait
-        /// on each other.
+        /// One lock object guards it in every method, so calls to different methods wait on each
+        /// other.
         /// </summary>
         int[] _scaleIndex = new int[2];
-        string[] _VersionInfoName = new string[6];
-        private string[] _VersionInfoValue = new string[6];
+        string[] _VersionInfoName = new string[11];
+        private string[] _VersionInfoValue = new string[11];
         private string _ver = "";
 
         private readonly object lockGetVersionInfoCount = new object();
         private readonly object lockGetVersionInfo = new object();
         private readonly object lockAddVersionInfo = new object();
         private readonly object lockRemoveVersionInfo = new object();
+        private readonly object lockScaleIndex = new object();
 
         public LCTDictionary(string szXmlPathName, XmlFile.XmlFileFlag XmlFlag,
             out bool bSuccess) : base(szXmlPathName, XmlFlag, "Programs", XmlVersion.Ver_1_0,
@@ -58,7 +59,9 @@ namespace Commom.Helper
             // 1 below.
             _szScales[1] = "VersionInfo";//版本信息元素
             //
-            for (int i = 0; i < 6; i++) { _VersionInfoName[i] = CommonData.VersionInfoField[i]; }
+            // Named as GetVersionInfo reads them: values 0 to 5, then 7 to 11 (6 is EndFlag).
+            for (int i = 0; i < 6; i++) { _VersionInfoName[i] = ((CommonData.VersionInfoIndex)i).ToString(); }
+            for (int i = 6; i < 11; i++) { _VersionInfoName[i] = ((CommonData.VersionInfoIndex)(i + 1)).ToString(); }
         }
 
         #region 对Xml文件中VersionInfo的操作
@@ -68,7 +71,7 @@ namespace Commom.Helper
         /// <param name="count">索引，输出参数</param>
         public void GetVersionInfoCount(out int count)
         {
-            lock (lockGetVersionInfoCount)
+            lock (lockScaleIndex)
             {
                 _scaleIndex[0] = 0;
                 count = GetXmlScaleChildCount(0, _scaleIndex);
@@ -84,7 +87,7 @@ namespace Commom.Helper
         {
             string[] szTitles = null, szCommonNote = null;
             // Only the XML read is locked; the mapping below works on local arrays.
-            lock (lockGetVersionInfo)
+            lock (lockScaleIndex)
             {
                 _scaleIndex[0] = 0;//程序组元素
                 _scaleIndex[1] = itemIndex;//版本信息元素的序号
@@ -139,24 +142,25 @@ namespace Commom.Helper
         /// <param name="itemInfo">程序的版本信息</param>
         public bool AddVersionInfo(VersionInfo itemInfo)
         {
-            lock (lockAddVersionInfo)
+            lock (lockScaleIndex)
             {
                 // The new record's position equals the current count, so it goes after the last
-                // one. GetVersionInfoCount takes its own lock and sets _scaleIndex[0] itself.
+                // one. GetVersionInfoCount re-enters the same lock and sets _scaleIndex[0] itself.
                 GetVersionInfoCount(out int itemcount);
                 _scaleIndex[0] = 0;
                 _scaleIndex[1] = itemcount;//程序组序号
                 _VersionInfoValue[0] = itemInfo.Name;
                 _VersionInfoValue[1] = itemInfo.SenderMCUFileName;
                 _VersionInfoValue[2] = itemInfo.SenderFPGAFileName;
-                _VersionInfoValue[7] = itemInfo.SenderAnotherFPGAFileName;
+                _VersionInfoValue[6] = itemInfo.SenderAnotherFPGAFileName;
                 _VersionInfoValue[3] = itemInfo.ScanBoardFPGAFileName;
                 _VersionInfoValue[4] = itemInfo.ScanBoardModel;
                 _VersionInfoValue[5] = itemInfo.SenderModel;
-                _VersionInfoValue[8] = itemInfo.ModuleMCUFileName;
-                _VersionInfoValue[9] = itemInfo.ScanBoardMCUFileName;
-                _VersionInfoValue[10] = itemInfo.ScanBoardMCUModel;
-                return AddXmlScaleElement(1, _scaleIndex, 6, _VersionInfoName, _VersionInfoValue);
+                _VersionInfoValue[7] = itemInfo.ModuleMCUFileName;
+                _VersionInfoValue[8] = itemInfo.ScanBoardMCUFileName;
+                _VersionInfoValue[9] = itemInfo.ScanBoardMCUModel;
+                _VersionInfoValue[10] = itemInfo.ScanBoardFontLib;
+                return AddXmlScaleElement(1, _scaleIndex, 11, _VersionInfoName, _VersionInfoValue);
             }
         }
 
@@ -166,7 +170,7 @@ namespace Commom.Helper
         /// <param name="itemIndex">索引</param>
         public bool RemoveVersionInfo(int itemIndex)
         {
-            lock (lockRemoveVersionInfo)
+            lock (lockScaleIndex)
             {
                 // itemIndex is a zero-based position in the same order GetVersionInfo reads.
                 _scaleIndex[0] = 0;
