@@ -25,9 +25,9 @@ namespace Commom.Helper
             // Count runs the query once; Skip and Take below run it again.
             this.count = count;
             //总页数
-            var pages = count / pageSize;
+            var pages = pageSize > 0 ? count / pageSize : 0;
             // Rounds up: 45 items at size 20 give 2 full pages plus 1, so 3.
-            if (count % pageSize > 0) pages++;
+            if (pageSize > 0 && count % pageSize > 0) pages++;
             this.pages = pages;
 
             this.pageSize = pageSize;
@@ -51,8 +51,8 @@ namespace Commom.Helper
             var count = source.Count();
             this.count = count;
             //总页数
-            var pages = count / pageSize;
-            if (count % pageSize > 0) pages++;
+            var pages = pageSize > 0 ? count / pageSize : 0;
+            if (pageSize > 0 && count % pageSize > 0) pages++;
             this.pages = pages;
 
             this.pageSize = pageSize;
@@ -76,8 +76,8 @@ namespace Commom.Helper
             //总数
             count = totalCount;
             //总页数
-            var pages = count / pageSize;
-            if (count % pageSize > 0) pages++;
+            var pages = pageSize > 0 ? count / pageSize : 0;
+            if (pageSize > 0 && count % pageSize > 0) pages++;
             this.pages = pages;
 
             this.pageSize = pageSize;
