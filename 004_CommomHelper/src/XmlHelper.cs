@@ -738,9 +738,9 @@ namespace Commom.Helper
         {
             try
             {
-                // FileMode.Open without an access argument opens the file for reading and writing,
-                // so a file that cannot be written also ends in the catch.
-                using (System.IO.Stream stream = new System.IO.FileStream(strFilePath, System.IO.FileMode.Open))
+                // The file is opened for reading only, so a file that cannot be written can still
+                // be read.
+                using (System.IO.Stream stream = new System.IO.FileStream(strFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     // The root element must carry the serializer's default name for this type,
                     // ArrayOfHardwareInfo.
