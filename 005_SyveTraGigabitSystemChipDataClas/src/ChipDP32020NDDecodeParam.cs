@@ -132,6 +132,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 return false;
 
             Registor = data[398];
+            UpdateCabaplity();
 
             return true;
         }
