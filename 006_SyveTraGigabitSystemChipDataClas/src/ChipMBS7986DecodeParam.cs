@@ -257,6 +257,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             RegistorHigh = (byte)0x2C;
             RepeatDecodingEnable = false;
             NumOfICsInSeries = 4;
+            UpdateCabaplity();
         }
 
        
@@ -297,6 +298,8 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 return false;
 
             Registor = data[398];
+            RegistorHigh = data[399];
+            UpdateCabaplity();
             return true;
         }
 
