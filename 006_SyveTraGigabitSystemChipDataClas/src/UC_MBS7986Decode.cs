@@ -211,6 +211,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             }
 
             checkBox_ShadowEliminationEnhanced.Checked = _decodeChipProperty.ShadowEliminationEnhancedEnable;
+            checkBox_GhostLevelSustainEn.Checked = _decodeChipProperty.GhostLevelSustainEn;
+            checkBox_OvertemperatureProtectionEn.Checked = _decodeChipProperty.OvertemperatureProtectionEn;
+            checkBox_ConstantCurrentSwitchEn.Checked = _decodeChipProperty.ConstantCurrentSwitchEn;
 
             List<ComboBoxDataSet> blankMoudleList = InitBlankMoudleList();
             this.comboBox_BlankMoudle.DataSource = blankMoudleList;
