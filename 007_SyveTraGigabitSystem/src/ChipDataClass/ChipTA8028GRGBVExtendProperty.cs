@@ -520,10 +520,10 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             registorValue = 0;
             currentGain = 0f;
             defaultStep = 27;
-            // Reads the field rather than the property, so CurrentGainStepInfo must have been read
-            // or assigned first. Step 27 needs at least 28 steps; with 32 steps it maps to 27/31 ≈
+            // Reads the property, which builds the table if needed. Step 27 needs at least 28
+            // steps; with 32 steps it maps to 27/31 ≈
             // 0.871.
-            RegistorGainMapping mapping = _currentGainStepInfo.GainStepMapping[defaultStep];
+            RegistorGainMapping mapping = CurrentGainStepInfo.GainStepMapping[defaultStep];
             registorValue = mapping.RegistorValue;
             currentGain = mapping.CurrentGain;
         }
@@ -531,13 +531,13 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         public void GetStepCurrentGain(int registorValue, out int step, out float currentGain)
         {
             // Values above the last step are clamped to it, e.g. 40 becomes 31 with 32 steps. Only
-            // the upper end is clamped. Like GetDefaultGain, this needs the table already built.
+            // the upper end is clamped. Like GetDefaultGain, this builds the table if needed.
             step = registorValue;
-            if (step > _currentGainStepInfo.TotalStep - 1)
+            if (step > CurrentGainStepInfo.TotalStep - 1)
             {
-                step = _currentGainStepInfo.TotalStep - 1;
+                step = CurrentGainStepInfo.TotalStep - 1;
             }
-            currentGain = _currentGainStepInfo.GainStepMapping[step].CurrentGain;
+            currentGain = CurrentGainStepInfo.GainStepMapping[step].CurrentGain;
         }
         public void GetGainRange(out float maxGain, out float minGain)
         {
@@ -723,15 +723,16 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
                     switch (key)
                     {
-                        // T1H and T0L are parsed outside SetExtendPropVal's try block, so a bad
-                        // value here throws out of SetChipRegisterDefaultValue. Every other key is
-                        // caught, logged and skipped. decimal.Parse follows the current culture,
-                        // and the ushort cast drops any fraction, e.g. 52.9 gives 52.
+                        // T1H and T0L are parsed outside SetExtendPropVal, but like every other
+                        // key a bad value is caught, logged and skipped. decimal.Parse follows the
+                        // current culture, and the ushort cast drops any fraction, e.g. 52.9 gives 52.
                         case ("T1H"):
-                            SetExportExtendT1HVal((ushort)decimal.Parse(value));
+                            try { SetExportExtendT1HVal((ushort)decimal.Parse(value)); }
+                            catch (Exception ex) { SystemLogCtrl.Error("ChipTA8028GRGBVExtendProperty >> LoadConfigFromFile >> " + ex.ToString()); }
                             break;
                         case ("T0L"):
-                            SetExportExtendT0LVal((ushort)decimal.Parse(value));
+                            try { SetExportExtendT0LVal((ushort)decimal.Parse(value)); }
+                            catch (Exception ex) { SystemLogCtrl.Error("ChipTA8028GRGBVExtendProperty >> LoadConfigFromFile >> " + ex.ToString()); }
                             break;
                         default:
 
