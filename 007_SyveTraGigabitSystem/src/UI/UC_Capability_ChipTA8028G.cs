@@ -448,8 +448,8 @@ namespace SyveTra.GigabitSystem.UI
                 return;
             }
 
-            // With no preset selected nothing is written, RZ_T included.
-            if (this.comboBox_ShiftClock.SelectedIndex == -1)
+            // With the preset list in use and no preset selected, nothing is written, RZ_T included.
+            if (!checkBox_myBTL.Checked && this.comboBox_ShiftClock.SelectedIndex == -1)
             {
                 return;
             }
@@ -500,7 +500,7 @@ namespace SyveTra.GigabitSystem.UI
                 return;
             }
             int stateValue = (int)this.numUD_T1H.Value;//用int进行转换，避免小，大
-            wantedType.RZ_T1H = (byte)stateValue;
+            wantedType.RZ_T1H = (ushort)stateValue;
 
             this.textBox_T1L.Text = (this._myclkUnitCycle - (int)numUD_T1H.Value).ToString();
             this.UpdateSignalValueCompany();
@@ -576,6 +576,7 @@ namespace SyveTra.GigabitSystem.UI
             this.MyCheckboxVisible(checkBox_myBTL.Checked);
             // 78 is 125000 / 1600, matching the 1600 Kbps chosen in either branch below.
             this._scanBdProperty.DclkUnitCycle = 78;
+            this._scanBdProperty.GCLKRate = 0;//关闭預分频功能
             if (checkBox_myBTL.Checked)
             {
                 SetNumericUpDownControlValue(numericUpDown_myShiftClock, 1600);
