@@ -499,6 +499,7 @@ namespace Nova.GigabitController
                 // straight to the report step.
                 _emailPointDetectInfoList.Clear();
                 _allLedDisplayDic.Clear();
+                _screenIndex = 0;
                 GetAllCommPortLedDisplayDic();
                 ReadNextReadChipType();
             }
@@ -517,9 +518,9 @@ namespace Nova.GigabitController
             }
 
             string portName = _allLedDisplayDic.Keys.FirstOrDefault();
-            if (_portName == portName)
+            if (_portName != portName)
             {
-                _screenIndex = 0;//如果重复了，说明该串口的屏已经读取完了，则将此时经的计数重置
+                _screenIndex = 0;//如果换了新串口，说明上一串口的屏已经读取完了，则将此时经的计数重置
             }
             _portName = portName;
             _screenIndex += 1;
