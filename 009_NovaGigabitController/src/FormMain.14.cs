@@ -470,7 +470,8 @@ namespace Nova.GigabitController
         /// <summary>
         /// Resets the items that DisableFunctionsFormHardwareInfo can hide or disable back to shown
         /// and enabled. The point-detect toolbar button is the exception and ends up disabled and
-        /// hidden.
+        /// hidden, and the black-screen item is shown only as the DormancyMode setting says, as at
+        /// start-up.
         /// </summary>
         private void EnableFunction()
         {
@@ -483,6 +484,7 @@ namespace Nova.GigabitController
             if (SystemConfigHelper.EnablePingBossTotal)
             {
                 ToolStripMenuItem_NovaiCare.Enabled = true;
+                toolStripSeparator_CareRegistration.Visible = true;
             }
             else
             {
@@ -519,6 +521,12 @@ namespace Nova.GigabitController
             ToolStripMenuItem_CLDClear.Visible = true;
             ToolStripMenuItem_ERB.Enabled = true;
             ToolStripMenuItem_ERB.Visible = true;
+            ToolStripMenuItem_pointDetect.Enabled = true;
+            ToolStripMenuItem_pointDetect.Visible = true;
+            ToolStripMenuItem_LightspotCorrection.Enabled = true;
+            ToolStripMenuItem_LightspotCorrection.Visible = true;
+            ToolStripMenuItem_BlackScreen.Enabled = true;
+            ToolStripMenuItem_BlackScreen.Visible = short.TryParse(Nova.Lct.Framework.Common.Config.Config.GetSetting("DormancyMode"), out short dormancyMode) && dormancyMode == 1;
             EquiSetToolStripMenuItem.Enabled = true;
             EquiSetToolStripMenuItem.Visible = true;
             _isEnableAutoAdjust = true;
