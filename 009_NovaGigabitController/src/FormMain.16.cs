@@ -132,6 +132,7 @@ namespace Nova.GigabitController
             catch (IOException ex)
             {
                 SystemLogCtrl.Error(ex.Message);
+                return false;
             }
             return true;
         }
