@@ -409,13 +409,13 @@ namespace Nova.GigabitController
                 if (args.Result == CommonInfoCompeleteResult.SUCCESS && args.SoftwareSpaceObj is SenderModulationInfoObject)
                 {
                     SenderModulationInfoList = (args.SoftwareSpaceObj as SenderModulationInfoObject).SenderModulationInfoList;
-                    if (_tempSenderModulationDict.ContainsKey(_sysCOMReadList[_curReadComIndex].PortName))
+                    if (_tempSenderModulationDict.ContainsKey(_sysCOMReadList[_curReadModulationIndex].PortName))
                     {
-                        _tempSenderModulationDict[_sysCOMReadList[_curReadComIndex].PortName] = (args.SoftwareSpaceObj as SenderModulationInfoObject).SenderModulationInfoList;
+                        _tempSenderModulationDict[_sysCOMReadList[_curReadModulationIndex].PortName] = (args.SoftwareSpaceObj as SenderModulationInfoObject).SenderModulationInfoList;
                     }
                     else
                     {
-                        _tempSenderModulationDict.Add(_sysCOMReadList[_curReadComIndex].PortName, (args.SoftwareSpaceObj as SenderModulationInfoObject).SenderModulationInfoList);
+                        _tempSenderModulationDict.Add(_sysCOMReadList[_curReadModulationIndex].PortName, (args.SoftwareSpaceObj as SenderModulationInfoObject).SenderModulationInfoList);
                     }
                 }
                 // Modulation reads use their own index and chain. The index is reset to 0 at the
