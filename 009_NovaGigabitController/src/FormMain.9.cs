@@ -375,10 +375,13 @@ namespace Nova.GigabitController
             {
                 try
                 {
-                    // A fresh proxy is built on every retry. createProxy terminates the old one
-                    // first, so the old proxy's handlers are not left attached alongside the new
-                    // ones.
-                    this.InitalizeServerProxy(_curSystemType);
+                    // Except for the net version, which keeps its existing proxy, a fresh proxy is
+                    // built on every retry. createProxy terminates the old one first, so the old
+                    // proxy's handlers are not left attached alongside the new ones.
+                    if (this._curSystemType != SystemType.NetVersion)
+                    {
+                        this.InitalizeServerProxy(_curSystemType);
+                    }
 
                     RegisterToServer(this._curSystemType);
 
