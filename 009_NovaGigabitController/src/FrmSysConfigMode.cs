@@ -357,6 +357,7 @@ namespace Nova.GigabitController
                 }
                 else//加载文件
                 {
+                    loadFileFromPingBoss = false;
                     // The out argument is the _sysParaCfg field itself, so the deserialized object
                     // lands in the field before IsLoadFileMacthed runs, and that check reads the
                     // field. A rejected file can therefore leave its object in the field, which is
