@@ -92,7 +92,14 @@ namespace Nova.GigabitController
 
                     // The "runas" verb asks for elevation. The new process re-enters Main through
                     // the administrator branch.
-                    Process.Start(startInfo);
+                    try
+                    {
+                        Process.Start(startInfo);
+                    }
+                    catch (System.ComponentModel.Win32Exception ex)
+                    {
+                        SystemLogCtrl.Error("Main Process.Start runas >> " + ex.Message);
+                    }
 
                     Application.Exit();
                     return;
