@@ -141,7 +141,7 @@ namespace Common.ImageQuality.CommonData
             stu.ct_color_coor_set = new double[2];
             if (CtColorCoorSet != null && CtColorCoorSet.Length >= stu.ct_color_coor_set.Length)
             {
-                Array.Copy(CtColorCoorSet, 0, stu.ct_color_coor_set, 0, CtColorCoorSet.Length);
+                Array.Copy(CtColorCoorSet, 0, stu.ct_color_coor_set, 0, stu.ct_color_coor_set.Length);
             }
 
             stu.init_mode = InitMode;
