@@ -516,7 +516,7 @@ namespace Chip_DP3378S_Pro.SupportFrequency
                 _receiverCard.ConstData.ChipRegisterGroups[3].VRed =
                     UIntOperation.SetBitsValue(_receiverCard.ConstData.ChipRegisterGroups[3].VRed, 15, 0, (UInt16)ssGroupIndex);
             }
-            else
+            else if (SmartSettingConstValue.Instance.NextStepParamInstance.ChannelIndex > 0)
             {
                 _receiverCard.ConstData.ChipRegisterGroups[24].Red = SmartSettingConstValue.Instance.NextStepParamInstance.ChannelReg_Red;
                 _receiverCard.ConstData.ChipRegisterGroups[24].Green = SmartSettingConstValue.Instance.NextStepParamInstance.ChannelReg_Green;
