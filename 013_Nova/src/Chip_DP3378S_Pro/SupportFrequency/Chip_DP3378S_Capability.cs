@@ -74,6 +74,7 @@ namespace Chip_DP3378S_Pro.SupportFrequency
         /// <param name="receiver">接收卡模型</param>
         public void Update(ReceiverCard receiver, AddFrequencyModel model)
         {
+            _receiverCard = receiver;
             FrequencyModel = model;
             UpdateReceiverCardToUIParam();
             UpdateCapability();
