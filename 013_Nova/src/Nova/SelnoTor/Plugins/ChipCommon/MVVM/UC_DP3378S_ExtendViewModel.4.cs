@@ -339,11 +339,14 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 // The level is split into fields of registers 17, 20, 21 and 22. Bits 5..0 go
                 // first, then bits 6, 7 and 8, each as the lowest bit of a shifted value. For 300
                 // the parts are 44, 4, 2 and 1, whose lowest bits are 0, 0 and 1. Each part setter
-                // skips unchanged values, so only changed fields are reported.
-                GrayLevelR1 = (byte)(value & 0x3f);
-                GrayLevelR2 = (byte)(value >> 6);
-                GrayLevelR3 = (byte)(value >> 7);
-                GrayLevelR4 = (byte)(value >> 8);
+                // skips unchanged values, so only changed fields are reported. The clamped level
+                // is split from a local copy, because each part setter rebuilds _grayLevelR from
+                // the registers.
+                int level = _grayLevelR;
+                GrayLevelR1 = (byte)(level & 0x3f);
+                GrayLevelR2 = (byte)(level >> 6);
+                GrayLevelR3 = (byte)(level >> 7);
+                GrayLevelR4 = (byte)(level >> 8);
                 RaisePropertyChanged("GrayLevelR");
 
             }
@@ -538,7 +541,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 case RGBType.R:
                     // Backing fields are assigned directly, so no setter runs again and no further
                     // register writes are sent.
-                    _grayLevelR = (byte)(UIntOperation.GetBitsValue(RegisterList[17].R, 5, 0) +
+                    _grayLevelR = (int)(UIntOperation.GetBitsValue(RegisterList[17].R, 5, 0) +
                                          UIntOperation.GetBitsValue(RegisterList[20].R, 3, 3) * 64 +
                                          UIntOperation.GetBitsValue(RegisterList[21].R, 2, 2) * 128 +
                                          UIntOperation.GetBitsValue(RegisterList[22].R, 2, 2) * 256);
