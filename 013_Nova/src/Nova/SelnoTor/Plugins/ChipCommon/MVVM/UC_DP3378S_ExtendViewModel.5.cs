@@ -380,7 +380,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
 
             WriteRegisterHelper.WriteRegister(registers, RGBType.RGB,
                                              15,
-                                             15, 0, (uint)(byte)bit0015);
+                                             15, 0, (uint)bit0015);
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 24, 6, 6, (uint)(byte)bit24666);
 
             WriteRegisterHelper.WriteRegister(registers, (RGBType.R), 24, 5, 0, (uint)(byte)bit240055);
@@ -390,7 +390,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
             // The register holds scan type minus one.
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 0, 6, 0, (uint)(byte)(scanType - 1));
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 20, 2, 0, (uint)(byte)refreshTimes);
-            WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 29, 6, 0, (uint)(byte)grayOptGrade);
+            WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 29, 6, 6, (uint)(byte)grayOptGrade);
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 4, 2, 0, (uint)(byte)gharEnhanceStart);
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 29, 7, 7, (uint)(byte)bit0115);
             WriteRegisterHelper.WriteRegister(registers, (RGBType.All), 10, 7, 6, (uint)(byte)gain0140);
