@@ -50,7 +50,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                         // 0x00, 0x01 and 0x04 use whatever value it held from an earlier call, so
                         // 0x15 has to be decoded first for them to see the current grade.
                         if (!GrayOptGradeEquals0)//非灰阶0的寄存器
-                            GammaSmoothEnableB = true;
+                            GammaSmoothEnableR = true;
                         else//灰阶0的寄存器
                             GammaSmoothEnableR = register.V.GetBitsValue(15, 7) > 0;
                         // Bits 15..7 form a nine-bit field, and the byte cast keeps its low eight
@@ -59,7 +59,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                         break;
                     case 0x01:
                         if (!GrayOptGradeEquals0)//非灰阶0的寄存器
-                            GammaSmoothEnableB = true;
+                            GammaSmoothEnableG = true;
                         else//灰阶0的寄存器
                             GammaSmoothEnableG = register.V.GetBitsValue(15, 7) > 0;
                         GGammaSmoothingLevelToGrayLevelJumpingOptimization = (byte)register.V.GetBitsValue(15, 7);
@@ -357,14 +357,14 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 {
                     case 0x00:
                         if (!GrayOptGradeEquals0)//非灰阶0的寄存器
-                            GammaSmoothEnableB = true;
+                            GammaSmoothEnableR = true;
                         else//灰阶0的寄存器
                             GammaSmoothEnableR = register.V.GetBitsValue(15, 7) > 0;
                         RGammaSmoothingLevelToGrayLevelJumpingOptimization = (byte)register.V.GetBitsValue(15, 7);
                         break;
                     case 0x01:
                         if (!GrayOptGradeEquals0)//非灰阶0的寄存器
-                            GammaSmoothEnableB = true;
+                            GammaSmoothEnableG = true;
                         else//灰阶0的寄存器
                             GammaSmoothEnableG = register.V.GetBitsValue(15, 7) > 0;
                         GGammaSmoothingLevelToGrayLevelJumpingOptimization = (byte)register.V.GetBitsValue(15, 7);
