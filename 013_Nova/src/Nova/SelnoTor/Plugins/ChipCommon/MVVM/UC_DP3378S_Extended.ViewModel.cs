@@ -165,7 +165,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
         /// Refreshes only the low smoothing levels. Each colour has its own count check, so a short
         /// list updates just the colours it reaches. Notification is raised only when a value
         /// changed, and exceptions are logged, not rethrown. Green and blue are read from registers
-        /// 50 and 81 whatever the mode.
+        /// 50 and 81, or from register 19 in colour-temperature mode.
         /// </summary>
         private void SyncAllGammaSmoothingDataFromRegisters()
         {
@@ -184,9 +184,9 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                         }
                     }
 
-                    if (RegisterList.Count > 50)
+                    if (RegisterList.Count > (ColorTemperatureEnable ? 19 : 50))
                     {
-                        var registerValue = (byte)UIntOperation.GetBitsValue(RegisterList[50].G, 7, 0);
+                        var registerValue = (byte)UIntOperation.GetBitsValue(RegisterList[ColorTemperatureEnable ? 19 : 50].G, 7, 0);
                         var calculatedValue = GetGammaSmoothingLow(registerValue, STEPG);
                         if (calculatedValue != _gGammaSmoothingLevelLow)
                         {
@@ -195,9 +195,9 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                         }
                     }
 
-                    if (RegisterList.Count > 81)
+                    if (RegisterList.Count > (ColorTemperatureEnable ? 19 : 81))
                     {
-                        var registerValue = (byte)UIntOperation.GetBitsValue(RegisterList[81].B, 7, 0);
+                        var registerValue = (byte)UIntOperation.GetBitsValue(RegisterList[ColorTemperatureEnable ? 19 : 81].B, 7, 0);
                         var calculatedValue = GetGammaSmoothingLow(registerValue, STEPB);
                         if (calculatedValue != _bGammaSmoothingLevelLow)
                         {
