@@ -40,6 +40,8 @@ namespace SI.MarsProxy.Mars
         public bool Complated { get; set; }
         
         private Process _registeredMars = null;
+
+        private int _guardGeneration;
         
         /// <summary>
         /// 如果设备列表正在被遍历 需要等待
@@ -119,6 +121,7 @@ namespace SI.MarsProxy.Mars
         /// <returns></returns>
         public bool Close()
         {
+            Interlocked.Increment(ref _guardGeneration);
             if (Proxy is not null)
             {
                 Proxy.UnRegister();
@@ -362,6 +365,7 @@ namespace SI.MarsProxy.Mars
         /// </summary>
         private void MarsGuard()
         {
+            int generation = Interlocked.Increment(ref _guardGeneration);
             Run(() =>
             {
                 if (!IsOnline.Value)
@@ -375,9 +379,8 @@ namespace SI.MarsProxy.Mars
                         Proxy.ConnectController();
                     }
                 }
-                // This loop never exits. It ends only with the process, because Run uses a
-                // background thread.
-                while (true)
+                // This loop runs until a newer guard is started or Close is called.
+                while (generation == Volatile.Read(ref _guardGeneration))
                 {
                     if (StartMarsProcess(false))  //启动Mars服务，如果已启动则不重新启动
                     {
@@ -427,12 +430,10 @@ namespace SI.MarsProxy.Mars
 
         private void Proxy_CompleteConnectAllController(object sender,EventArgs e)
         {
-            // As above, a traversal in progress makes this handler return without refreshing and
-            // without setting Complated.
+            // A traversal in progress is waited out before the list is refreshed.
             while (IsEquipsForeach)
             {
                 ThreadNewUtils.Delay(100);
-                return;
             }
             
             SetDevice();
@@ -542,10 +543,11 @@ namespace SI.MarsProxy.Mars
             int index = 200;
             while (Proxy is null && index > 0)
             {
+                Dispatcher.CurrentDispatcher.Invoke(new Action(() => { }), DispatcherPriority.Background);
                 Thread.Sleep(100);
                 index--;
             }
-            return Proxy.SetAutoConnectSwitch(isOpen);
+            return Proxy?.SetAutoConnectSwitch(isOpen) ?? false;
         }
 
         /// <summary>
@@ -689,7 +691,7 @@ namespace SI.MarsProxy.Mars
             // With an empty list, the result stays false.
             if (Equipments?.Any() != false)
             {
-                foreach (Equipment item in Equipments)
+                foreach (Equipment item in Equipments.ToList())
                 {
                     // The caller's senderId, portNum and cardIndex are not used here. Every
                     // controller receives 255, 255 and 65535.
@@ -996,7 +998,7 @@ namespace SI.MarsProxy.Mars
         /// <returns></returns>
         static Task Run(Action action)
         {
-            // Runs the action on a dedicated background thread, so the endless guard loop does not
+            // Runs the action on a dedicated background thread, so the long-running guard loop does not
             // occupy a thread-pool thread. Exceptions are logged and also fault the returned Task.
             TaskCompletionSource<object> tcs = new TaskCompletionSource<object>();
             new Thread(() =>
