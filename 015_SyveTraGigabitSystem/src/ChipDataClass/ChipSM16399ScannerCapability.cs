@@ -397,8 +397,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 // Truncates toward zero, so only whole reference periods are counted.
                 _refNumPerVs = (int)(tmp_value / (tmp_value1 + blankValue));
             }
-            // Counts above 255 become 256, the largest count the minus-one byte can hold.
-            _refNumPerVs = (_refNumPerVs > 255) ? 256 : _refNumPerVs;
+            // Counts above 255 become 256, the largest count the minus-one byte can hold. Counts
+            // below 1 become 1, the smallest.
+            _refNumPerVs = (_refNumPerVs > 255) ? 256 : ((_refNumPerVs < 1) ? 1 : _refNumPerVs);
             return _refNumPerVs;
         }
         /// <summary>
