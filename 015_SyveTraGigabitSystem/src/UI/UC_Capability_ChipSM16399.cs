@@ -679,6 +679,12 @@ namespace SyveTra.GigabitSystem.UI
 						this.SetParametesValid(SBCapNameType.ShiftClockHigh, this.comboBox_Occupy, true);
 					}
 				}
+				else
+				{
+					//标记控件无效.
+					this.SetParametesValid(SBCapNameType.ShiftClockHigh, this.comboBox_Occupy, false);
+					return;
+				}
 				if (_scanBdProperty != null)
 				{
 					_scanBdProperty.DclkHighRatio = (byte)iDty;
