@@ -143,9 +143,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             target.GreenFirstReg4 = this.GreenFirstReg4;
             target.BlueFirstReg4 = this.BlueFirstReg4;
             target.VRedFirstReg4 = this.VRedFirstReg4;
-            // This assigns the same array object, so both objects then share one register array. A
-            // gain write on either shows in both.
-            target.RegisterArray = this.RegisterArray;
+            // This assigns a copy of the array, so each object keeps its own register array. A
+            // gain write on either shows only in that one.
+            target.RegisterArray = (ushort[])this.RegisterArray.Clone();
             return true;
         }
 
@@ -1149,8 +1149,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         /// <returns></returns>
         public bool FromSpecialGroupBytes(byte[] data)
         {
-            // Needs at least 16 bytes. It writes into the existing array, so any object sharing
-            // that array through CopyTo sees the new values.
+            // Needs at least 16 bytes. It writes into the existing array.
             if (data == null || data.Length < 16)
                 return false;
             for (int i = 0; i < 8; i++)
