@@ -6,6 +6,7 @@ using Nova.DMLayer.Object.CapabilityParam;
 using Common.Log;
 using ChipCommon.Interfaces;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Chip_HX8066_Pro.Utils
 {
@@ -189,15 +190,6 @@ namespace Chip_HX8066_Pro.Utils
         /// </summary>
         public static void IReplacecbbData(byte[] data, ReceiverCard receiverCard)
         {
-            byte[] rgbInfo = receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos[0].RgbCode;
-            // Packs four 2-bit codes with index 0 in the lowest bits. Codes above 3 overlap their
-            // neighbours. For example, {0,1,2,3} gives 0|4|32|192 = 228 (0xE4).
-            byte bit2Value = (byte)(
-                rgbInfo[0] |
-                ((rgbInfo[1] << 2)) |
-                ((rgbInfo[2] << 4)) |
-                ((rgbInfo[3] << 6)));
-
             if (data == null || data.Length < 1016)
             {
                 return;
@@ -207,6 +199,25 @@ namespace Chip_HX8066_Pro.Utils
             {
                 return;
             }
+
+            var moduleInfos = receiverCard.ConstData.CabinetConstructionInfo.ModuleInfos;
+            if (moduleInfos == null || !moduleInfos.Any())
+            {
+                return;
+            }
+
+            byte[] rgbInfo = moduleInfos[0].RgbCode;
+            if (rgbInfo == null)
+            {
+                return;
+            }
+            // Packs four 2-bit codes with index 0 in the lowest bits. Codes above 3 overlap their
+            // neighbours. For example, {0,1,2,3} gives 0|4|32|192 = 228 (0xE4).
+            byte bit2Value = (byte)(
+                rgbInfo[0] |
+                ((rgbInfo[1] << 2)) |
+                ((rgbInfo[2] << 4)) |
+                ((rgbInfo[3] << 6)));
 
             CapabilityParam cp = receiverCard.ConstData.CapabilityParam;
 
