@@ -146,9 +146,9 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.Business
 
             if (useExtendScreen)
             {
-                // Shifts right by the primary working-area width; with a 1920-wide working area, a
+                // Shifts right by the primary screen width; with a 1920-wide primary screen, a
                 // start of (0,0) becomes (1920,0).
-                start = new Point(start.X + SystemInformation.WorkingArea.Width, start.Y);
+                start = new Point(start.X + Screen.PrimaryScreen.Bounds.Width, start.Y);
             }
 
             EnsureDisplayForm();
