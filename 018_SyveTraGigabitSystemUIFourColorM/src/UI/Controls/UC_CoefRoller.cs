@@ -482,6 +482,13 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI.Controls
                 {
                     return false;
                 }
+                // A window of another form lying over the roller (a dialog, a popup) has the
+                // wheel message, and keeps it.
+                System.Windows.Forms.Control target = System.Windows.Forms.Control.FromChildHandle(m.HWnd);
+                if (target == null || target.FindForm() != _owner.FindForm())
+                {
+                    return false;
+                }
 
                 // The wheel delta is the high word of WParam. The short cast keeps its sign, e.g.
                 // -120 for a notch toward the user.
