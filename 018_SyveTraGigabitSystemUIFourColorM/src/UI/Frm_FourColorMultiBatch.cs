@@ -2090,8 +2090,9 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI
             List<int> indexes = BuildModuleIndexes();
             int moduleCount = GetOverwriteModuleCount();
             byte[] coef = _clipboardCoef;
+            List<ScanBoardPositionNew> targets = new List<ScanBoardPositionNew>(_selectedTargets);
             if (!RunHwWithLoading(Lang("str_Pasting", "正在粘贴，请稍候..."),
-                () => _adjustService.TryPasteCoef(_selectedTargets, indexes, coef, moduleCount)))
+                () => _adjustService.TryPasteCoef(targets, indexes, coef, moduleCount)))
             {
                 CustomMessageBox.ShowCustomMessageBox(this,
                     Lang("str_PasteFailed", "粘贴失败，请检查通讯。"),
@@ -2983,8 +2984,9 @@ namespace SyveTra.GigabitSystem.UI.FourColorMultiBatch.UI
 
                 List<int> indexes = BuildModuleIndexes();
                 int moduleCount = GetOverwriteModuleCount();
+                List<ScanBoardPositionNew> targets = new List<ScanBoardPositionNew>(_selectedTargets);
                 bool ok = RunHwWithLoading(Lang("str_Importing", "正在导入，请稍候..."), () =>
-                    _adjustService.TryPasteCoef(_selectedTargets, indexes, coef, moduleCount));
+                    _adjustService.TryPasteCoef(targets, indexes, coef, moduleCount));
                 ShowMessageWithoutFlicker(
                     ok
                         ? Lang("str_ImportOk", "导入成功")
