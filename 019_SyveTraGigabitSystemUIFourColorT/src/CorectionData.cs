@@ -266,13 +266,14 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
         {
             ScreenSelectAreaInfo newInfo = new ScreenSelectAreaInfo();
             newInfo.ScanBDInfo = (ScanBoardRegionInfo)ScanBDInfo.Clone();
-            // The enum and int values below are copied by value, so the copy is independent of
+            // The enum, int and Rectangle values below are copied by value, so the copy is independent of
             // this instance for these fields.
             newInfo.SelectType = SelectType;
             newInfo.ScanBDRowIndex = ScanBDRowIndex;
             newInfo.ScanBDColIndex = ScanBDColIndex;
             newInfo.ModRowIndexInScanBD = ModRowIndexInScanBD;
             newInfo.ModColIndexInScanBD = ModColIndexInScanBD;
+            newInfo.ModRect = ModRect;
             return newInfo;
         }
     }
