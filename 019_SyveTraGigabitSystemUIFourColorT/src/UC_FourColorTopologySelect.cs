@@ -341,12 +341,12 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                         if (ledInfoOfSingle.Type == LEDDisplyType.Complex)
                         {
                             isComplexScreen = true;
-                            // Passes whether this is the last entry of the list; the combined
-                            // table is only populated on that call.
+                            // Only collects the cabinets; the combined table is populated once
+                            // after the loop.
                             AppendCombinedComplexCabinets(
                                 (ComplexLEDDisplayInfo)ledInfoOfSingle,
                                 screen,
-                                i == _physicalDisplayInfo.ScreenCombineInfo.LedScreenInfoList.Count - 1);
+                                false);
                         }
                         else
                         {
@@ -360,6 +360,10 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                         }
                     }
 
+                    if (isComplexScreen)
+                    {
+                        AppendCombinedComplexCabinets(null, null, true);
+                    }
                     this.rectangularGridLayout_scanBdLayout.SetSelectedGridList(previousSelectedKeys);
                     TopologyTypeSelect(isComplexScreen);
                     ResetGridCtrlSelectState();
@@ -1504,12 +1508,12 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
 
         private void AppendCombinedComplexCabinets(ComplexLEDDisplayInfo complexInfo, OneScreenInfoOfSupperDisplay screen, bool isLastScreen)
         {
-            if (complexInfo == null || screen == null)
+            if ((complexInfo == null || screen == null) && !isLastScreen)
             {
                 return;
             }
             // Each cabinet is made 1-based for the table and shifted by the screen's origin.
-            var complexCountOneLed = complexInfo.ScanBoardRegionInfoList.Count;
+            var complexCountOneLed = (complexInfo == null || screen == null) ? 0 : complexInfo.ScanBoardRegionInfoList.Count;
             for (int j = 0; j < complexCountOneLed; j++)
             {
                 ScanBoardRegionInfo sbRegion = (ScanBoardRegionInfo)complexInfo.ScanBoardRegionInfoList[j].Clone();
@@ -1523,7 +1527,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                 _scanBoardRegionsForCombine.Add(sbRegion);
             }
 
-            // The table is filled once, when the last entry of the screen list is processed, so
+            // The table is filled once, after the whole screen list is processed, so
             // rows from all screens are sorted together.
             if (!isLastScreen)
             {
@@ -1794,8 +1798,8 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                 clipPoint.Y = info.ScanBoardInfo.Y;
                 foreach (System.Drawing.Rectangle r in info.SelectedRectInSB)
                 {
-                    clipPoint.X += r.X;
-                    clipPoint.Y += r.Y;
+                    clipPoint.X = info.ScanBoardInfo.X + r.X;
+                    clipPoint.Y = info.ScanBoardInfo.Y + r.Y;
                     System.Drawing.Size sizetemp = new Size(r.Width, r.Height);
                     if (isFirst)
                     {
@@ -1831,7 +1835,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                         {
                             width = maxX + maxXWidth - minX;
                         }
-                        else if (minX + minXWidth > maxX && minX + minXWidth < maxX + maxXWidth)
+                        else if (minX + minXWidth > maxX && minX + minXWidth <= maxX + maxXWidth)
                         {
                             width = maxX + maxXWidth - minX;
                         }
@@ -1849,7 +1853,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
                         {
                             height = maxY + maxYHeight - minY;
                         }
-                        else if (minY + minYHeight > maxY && minY + minYHeight < maxY + maxYHeight)
+                        else if (minY + minYHeight > maxY && minY + minYHeight <= maxY + maxYHeight)
                         {
                             height = maxY + maxYHeight - minY;
                         }
@@ -2658,10 +2662,10 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
             {
                 // The list handed out is rebuilt from the display on each double-click, 1-based
                 // like the table.
-                ComplexLEDDisplayInfo complexLedInfo = (ComplexLEDDisplayInfo)_ledDisplayInfo;
+                ComplexLEDDisplayInfo complexLedInfo = _ledDisplayInfo as ComplexLEDDisplayInfo;
 
                 _scanBoardRegions.Clear();
-                var count = complexLedInfo.ScanBoardRegionInfoList.Count;
+                var count = complexLedInfo != null ? complexLedInfo.ScanBoardRegionInfoList.Count : 0;
                 for (int i = 0; i < count; i++)
                 {
                     ScanBoardRegionInfo sca = (ScanBoardRegionInfo)complexLedInfo.ScanBoardRegionInfoList[i].Clone();
@@ -2684,7 +2688,7 @@ namespace SyveTra.GigabitSystem.UI.FourColorTopology
 
                 DataGridViewCellMouseDoubleClick(sender, new DataGridViewCellWithInfoEventArgs(){
                     DataGridViewCellEventArgs = e,
-                    ScanBoardRegions = _scanBoardRegions
+                    ScanBoardRegions = complexLedInfo != null ? _scanBoardRegions : _scanBoardRegionsForCombine
                 });
             }
 
