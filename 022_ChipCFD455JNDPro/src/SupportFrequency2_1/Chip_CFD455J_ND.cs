@@ -140,7 +140,8 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
                     _receiverCard, isSmartMode);
             // The display package is built and patched before any bad-point register copy is
             // taken.
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay,
+                isSmartMode);
 
             _receiverCard.ConstData.ChipRegisterBadPoint =
                 WriteRegisterHelper.CopyRegValueGroup(
@@ -160,7 +161,8 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency2_1
             _receiverCard.Scanboard02Info.SendDataPowerOn =
                 NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(
                     _receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn,
+                isSmartMode);
         }
 
         #region 智能搭建接口获取模组信息
