@@ -341,7 +341,10 @@ namespace SelnoTor.Security
 					using (CryptoStream cs = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
 					{
 						byte[] buffer = new byte[msDecrypt.Length];
-						int byteLen = cs.Read(buffer, 0, buffer.Length);
+						int byteLen = 0;
+						int readLen;
+						while (byteLen < buffer.Length && (readLen = cs.Read(buffer, byteLen, buffer.Length - byteLen)) > 0)
+							byteLen += readLen;
 						byte[] resultArray = new byte[byteLen];
 						Array.Copy(buffer, resultArray, byteLen);
 						desData = resultArray;
