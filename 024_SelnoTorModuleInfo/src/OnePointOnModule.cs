@@ -123,6 +123,8 @@ namespace SelnoTor.ModuleInfo
             // before X and Y are copied; the IsShowText assignment below then overwrites it with
             // this point's value.
             obj.IsCuted = IsCuted;
+            obj.IsPumpedRow = IsPumpedRow;
+            obj.IsPumpedCol = IsPumpedCol;
             obj.DataGroup = DataGroup;
             obj.ScanNo = ScanNo;
             obj.Position = Position;
