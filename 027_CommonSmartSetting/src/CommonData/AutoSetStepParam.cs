@@ -185,6 +185,9 @@ namespace Common.SmartSetting.CommonData
             obj.ChannelReg_Red = this.ChannelReg_Red;
             obj.ChannelReg_Green = this.ChannelReg_Green;
             obj.ChannelReg_Blue = this.ChannelReg_Blue;
+            obj.ChannelReg_Red1 = this.ChannelReg_Red1;
+            obj.ChannelReg_Green1 = this.ChannelReg_Green1;
+            obj.ChannelReg_Blue1 = this.ChannelReg_Blue1;
             obj.IsSmartSettingCompleted = this.IsSmartSettingCompleted;
             obj.OneScanLightLines = this.OneScanLightLines;
             obj.IsRowLight = this.IsRowLight;
@@ -192,6 +195,11 @@ namespace Common.SmartSetting.CommonData
             // Arrays are reference types, so after this assignment both objects share one
             // DataGroupSequence array. Changing an element through either object changes both.
             obj.DataGroupSequence = this.DataGroupSequence;
+            obj.RowsCtrlByDataGroup = this.RowsCtrlByDataGroup;
+            obj.StartPositionOfDataGroup = this.StartPositionOfDataGroup;
+            obj.RowSharedChipCount = this.RowSharedChipCount;
+            obj.ModuleGroup = this.ModuleGroup;
+            obj.InputScanType = this.InputScanType;
             obj.ChipNumPerColor = this.ChipNumPerColor;
             obj.EnterRepeatTimes = this.EnterRepeatTimes;
             obj.TotalPointInTable = this.TotalPointInTable;
