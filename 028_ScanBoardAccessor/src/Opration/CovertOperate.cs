@@ -226,10 +226,10 @@ namespace ScanBoardAccessor.Opration
             }
             catch (Exception ex)
             {
-                // On any exception the partly filled buffer is returned after logging. Fields
-                // after the failing step stay zero and the caller gets no signal.
+                // On any exception the error is logged and rethrown, so no partly filled buffer
+                // reaches the caller.
                 LogHelper.WriteLog(new MsgInfo { Caption = "", Content = ex.ToString() });
-                return data;
+                throw;
             }
         }
 
@@ -853,6 +853,7 @@ namespace ScanBoardAccessor.Opration
                 ncpSpace.IsCabineHumidityMonitor = data[374];
                 ncpSpace.IsRvCardTemperatureMonitor = data[375];
                 ncpSpace.IsModuleCableMonitor = data[376];
+                ncpSpace.IsRvCardPhyTemperatureMonitor = data[377];
 
                 ncpSpace.Open22bitGrayCoefficient = (ushort)data[465];
                 ncpSpace.Open22bitGrayNumber = (ushort)data[466];
@@ -970,8 +971,11 @@ namespace ScanBoardAccessor.Opration
             // padding.
             if (isUTF8) //写入UTF的数据
             {
-                // This branch has no null check, so a null str throws from GetBytes. The ASCII
-                // branch leaves the field untouched for null or empty.
+                // As in the ASCII branch, null or empty leaves the field untouched.
+                if (string.IsNullOrEmpty(str))
+                {
+                    return;
+                }
                 var temp = System.Text.Encoding.UTF8.GetBytes(str);
                 if (temp.Length > maxLenth)
                 {
