@@ -58,12 +58,13 @@ namespace ScanBoardAccessor.Opration
             {
                 param.ChipRegisterGroups = ReceiverCard.ConstData.ChipRegisterGroups;
             }
+            var maxGamma = ReceiverCard.ConstData.CapabilityParam.MaxGamma;
             if (!param.IsXBit && ReceiverCard.ConstData.CapabilityParam.MaxGamma > 65535)
             {
                 //18Bit最大支持16位
                 //OEM18.3.0.57.0053版本--RSG1068刻度校正校正与平滑坏点后下载无图像
                 //解决：18bit gamma表支持16位
-                ReceiverCard.ConstData.CapabilityParam.MaxGamma = 65535;
+                maxGamma = 65535;
             }
             // Requires at least one entry in ModuleInfos. The first module's chip type decides
             // both script calls.
@@ -75,7 +76,7 @@ namespace ScanBoardAccessor.Opration
             // the try, so the exception reaches the caller.
             param.LowEffect = ((byte.Parse(objXBitData["xBitHighValidEn"].ToString()) > 0) ? 0 : 1) == 1;
 
-            param.MaxGammaValue = ReceiverCard.ConstData.CapabilityParam.MaxGamma;
+            param.MaxGammaValue = maxGamma;
             // This is passed to the script call and is true when the card reports any version
             // above zero.
             var version = ReceiverCard.Version > 0;
@@ -405,9 +406,9 @@ namespace ScanBoardAccessor.Opration
                 if (param.IsXBit)
                 {
                     param.gamma_comp = NewGammaParam.gamma_comp;
-                    // Here data_path_bit_depth is used whole, without the 0x7f mask that
-                    // Get22BitGammaTable applies.
-                    param.GrayScale = NewGammaParam.data_path_bit_depth;
+                    // As in Get22BitGammaTable, only the low seven bits of data_path_bit_depth
+                    // are kept.
+                    param.GrayScale = NewGammaParam.data_path_bit_depth & 0x7f;
                 }
                 var is24bit = ImageEngineHelper.Is24bitLink();
                 // Only a 24-bit link extends the grey depth here. An MG20 link keeps
