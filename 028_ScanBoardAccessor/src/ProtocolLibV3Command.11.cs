@@ -80,7 +80,10 @@ namespace ScanBoardAccessor
 
             // An empty RAM table is reported with the same result code as a missing chip.
             if (allDataList.RamTable.Count == 0)
+            {
+                RestoreDisplayAfterAbort(isPublicD, listEquip, isBroad);
                 return PackageResult.ReceiverCardChipIsNull;
+            }
 
             var decodeTypeIsCbb = ArrayChipMarker.Instance.GetDecodeChipInfo().FirstOrDefault(marker => marker.ChipCode == card.ConstData.CabinetConstructionInfo.ModuleDecodeChipType);
             if (moduleInfo != null && decodeTypeIsCbb != null)
@@ -88,6 +91,7 @@ namespace ScanBoardAccessor
                 // A decode chip code of 0 skips the CBB mismatch check.
                 if (moduleInfo.SupportCbb != decodeTypeIsCbb.IsDecodeTypeCbb && decodeTypeIsCbb.ChipCode != 0)
                 {
+                    RestoreDisplayAfterAbort(isPublicD, listEquip, isBroad);
                     return PackageResult.ModuleDecodeTypeIsNotMatchChip;
                 }
             }
@@ -254,6 +258,15 @@ namespace ScanBoardAccessor
                 }
             }
             return res;
+        }
+
+        /// <summary>
+        /// Leaves save mode when the full setting stops early. The blanking packages were only
+        /// queued, never dispatched, so there is nothing on the card to bring back.
+        /// </summary>
+        private void RestoreDisplayAfterAbort(bool isPublicD, List<AbstractEquipment> listEquip, bool isBroad)
+        {
+            isSaveFile = false;
         }
 
         /// <summary>
