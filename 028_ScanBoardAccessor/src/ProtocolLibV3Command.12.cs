@@ -359,10 +359,10 @@ namespace ScanBoardAccessor
             // Gray depth goes out before the table, and the same table then goes to three
             // addresses 0x200 apart. The send results are not inspected, and the method returns
             // Success once all four sends have run.
-            SendPackage(GetPackage(new byte[] { (byte)grayDepth }, 0x02000025), true, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000000), true, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000200), true, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000400), true, listEquipment, isBroadcast);
+            SendPackage(GetPackage(new byte[] { (byte)grayDepth }, 0x02000025), isPublicDevice, listEquipment, isBroadcast);
+            SendPackage(GetPackage(dataGammaTable, 0x05000000), isPublicDevice, listEquipment, isBroadcast);
+            SendPackage(GetPackage(dataGammaTable, 0x05000200), isPublicDevice, listEquipment, isBroadcast);
+            SendPackage(GetPackage(dataGammaTable, 0x05000400), isPublicDevice, listEquipment, isBroadcast);
             return PackageResult.Success;
         }
 
