@@ -236,9 +236,9 @@ namespace ScanBoardAccessor
                 {
                     return;
                 }
-                // This needs at least one entry in imageTemp whose ModeName equals the selected
-                // mode. First() throws InvalidOperationException on an empty sequence.
-                var model = commonlist.FirstOrDefault(x => x.Item1 == imageTemp.First().Key.ModeName);
+                // The mode name comes from the first entry in imageTemp whose ModeName equals the
+                // selected mode. An empty sequence gives a null mode name.
+                var model = commonlist.FirstOrDefault(x => x.Item1 == imageTemp.FirstOrDefault().Key?.ModeName);
                 if (model?.Item2 != null)
                 {
                     // Each flag is sent as 85 (0x55) when set and 0 when clear.
@@ -270,28 +270,28 @@ namespace ScanBoardAccessor
             // never written.
             if (gammaTable.Item1 != null && gammaTable.Item1.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item1, 0x2A000000, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item1, 0x2A000000, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
 
             if (gammaTable.Item2 != null && gammaTable.Item2.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item2, 0x2A000200, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item2, 0x2A000200, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
             if (gammaTable.Item3 != null && gammaTable.Item3.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item3, 0x2A000400, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item3, 0x2A000400, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
             if (gammaTable.Item4 != null && gammaTable.Item4.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item4, 0x2A000800, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item4, 0x2A000800, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
             if (gammaTable.Item5 != null && gammaTable.Item5.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item5, 0x2A000A00, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item5, 0x2A000A00, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
             if (gammaTable.Item6 != null && gammaTable.Item6.Length > 0)
             {
-                SendPackage(GetPackage(gammaTable.Item6, 0x2A000C00, 0, 0, 0, 0), true, listEquipment, isBroadcast, 2000);
+                SendPackage(GetPackage(gammaTable.Item6, 0x2A000C00, 0, 0, 0, 0), isPublicDevice, listEquipment, isBroadcast, clientTimeout);
             }
             return PackageResult.RESP_OK;
         }
@@ -618,7 +618,7 @@ namespace ScanBoardAccessor
                 SetImageQulitySwitch(isNCP, true, null, false, true);
             }
 
-            if (chipBase.SupportReset)
+            if (chipBase != null && chipBase.SupportReset)
             {
                 SendPackage(GetPackage(new byte[1] { 1 }, (int)DATA_FUNC_ID.IC_RESET_CTRL, 100,2000, 100, 0), isPublicD, listEquip, isBroad);
             }
