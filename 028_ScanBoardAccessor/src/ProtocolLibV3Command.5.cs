@@ -132,7 +132,8 @@ namespace ScanBoardAccessor
                     }
                 }
                 ccommonBad?.SetRegisterBadPoint(false); // 注册体关灯
-                ccommonBad?.IReplacecbbAddress(card.Scanboard02Info.SendDataDisplay, false);
+                if (card.Scanboard02Info != null)
+                    ccommonBad?.IReplacecbbAddress(card.Scanboard02Info.SendDataDisplay, false);
                 if (card.Scanboard02Info?.SendDataDisplay != null && isL1Chip)
                 {
                     Send02000800AdressData(chip, card.Scanboard02Info.SendDataDisplay, isPublicD, listEquip, isBroad);
