@@ -121,7 +121,7 @@ namespace ScanBoardAccessor
                     
 
                     var imageEngineCollectInfo = imageTemp.Value;
-                    var modelTemp = modeCommonParams.FirstOrDefault(x => x.Item1 == imageTemp.Key.ModeName);
+                    var modelTemp = imageTemp.Key == null ? null : modeCommonParams.FirstOrDefault(x => x.Item1 == imageTemp.Key.ModeName);
                     // Advanced handling needs a DirectET or HubET connection, new 22-bit support,
                     // an image quality config and a matching model. Otherwise the fixed values 2,
                     // 0 and 18 below are used.
