@@ -292,10 +292,10 @@ namespace ScanBoardAccessor
 
             // The 3.0 table always sets the switch byte to 0x55.
             values[80] = 0x55;
-            // After a successful calculation, the correction words at 74-79 reuse the
-            // luminance-loss ratios already written at 55-56 and 70-73. Otherwise each channel
-            // gets 0x0800.
-            if (tempCaliInfo.CalcSuccess)
+            // After a successful calculation, and when not clearing, the correction words at 74-79
+            // reuse the luminance-loss ratios already written at 55-56 and 70-73. Otherwise each
+            // channel gets 0x0800.
+            if (tempCaliInfo.CalcSuccess && !IsClear)
             {
                 int r = tempCaliInfo.InLumLossRatio_R;
                 int g = tempCaliInfo.InLumLossRatio_G;
