@@ -542,7 +542,7 @@ namespace ScanBoardAccessor
                         arrayb_pwm_lut = new byte[256];
                         array_bCRG = new byte[9];
                         array_bCRGHeader = new byte[12];
-                        byte[] array_offsetaddr_H3 = new byte[9];
+                        byte[] array_offsetaddr_H3 = new byte[1];
                         int newCoefNr = 1006;
 
                         // 1006 bytes are taken from each 24-bit table; the rest of the 2048-byte
