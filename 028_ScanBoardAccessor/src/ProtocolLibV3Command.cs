@@ -210,12 +210,12 @@ namespace ScanBoardAccessor
             if (isBlack)
             {
                 PackageRequestV3 package = GetPackage(new byte[] { 0xFF }, (uint)0x02000100, 0, 0, 0, 0);
-                return SendPackage(package, true, new List<AbstractEquipment>() { Equip }, isBroad, 2000);
+                return SendPackage(package, Equip == null, new List<AbstractEquipment>() { Equip }, isBroad, 2000);
             }
             else
             {
                 PackageRequestV3 package = GetPackage(new byte[1], (uint)0x02000100, 0, 0, 0, 0);
-                return SendPackage(package, true, new List<AbstractEquipment>() { Equip }, isBroad, 2000);
+                return SendPackage(package, Equip == null, new List<AbstractEquipment>() { Equip }, isBroad, 2000);
             }
         }
 
