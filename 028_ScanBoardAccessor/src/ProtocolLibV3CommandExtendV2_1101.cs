@@ -110,7 +110,7 @@ namespace ScanBoardAccessor
                         // gray depth (low 7 bits of byte 0x200) and maxGamma (byte 0x20A low,
                         // 0x20B high) replace the capability defaults.
                         var blockTemp = blockListCopy.FirstOrDefault(block=>block.RegisterAddr== 0x37000000+ cupReg_step_size*i);
-                        if (blockTemp != null && blockTemp.Data.Length >= 512)
+                        if (blockTemp != null && blockTemp.Data.Length > 0x20b)
                         {
                             grayDepth = blockTemp.Data[0x200] & 0x7f;
                             maxGamma = (blockTemp.Data[0x20b] << 8) + blockTemp.Data[0x20a];
