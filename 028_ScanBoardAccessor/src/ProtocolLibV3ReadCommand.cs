@@ -335,7 +335,15 @@ namespace ScanBoardAccessor
                             string rcfgx2Str = System.Text.Encoding.UTF8.GetString(rcfgx2Array);
                             // Rebuilds the shared card from the bin and JSON. Success is reported
                             // with no data.
-                            AddBinToRcfgx2(rcfgx2Str, Convert.FromBase64String(irregularXRcfgx[0].BinData.ToString()));
+                            if (AddBinToRcfgx2(rcfgx2Str, Convert.FromBase64String(irregularXRcfgx[0].BinData.ToString())) == null)
+                            {
+                                return new PackageReadResult()
+                                {
+                                    State = PackageResult.Failed,
+                                    Data = null,
+                                    ReadFailParamType = ReadFailType.WriteChipNotExist
+                                };
+                            }
                             return new PackageReadResult()
                             {
                                 State = PackageResult.SuccessFul,
@@ -453,7 +461,7 @@ namespace ScanBoardAccessor
                     {
                         continue;
                     }
-                    Array.Copy(temp.DataThree, 0, scannerCapabilityParam200Data, temp.ScanboardAddr - 0x02000000, temp.DataThree.Length);
+                    Array.Copy(temp.DataThree, 0, scannerCapabilityParam200Data, temp.ScanboardAddr - 0x02000000, Math.Min(temp.DataThree.Length, scannerCapabilityParam200Data.Length - (int)(temp.ScanboardAddr - 0x02000000)));
                 }
                 _receiverCardReadParam.Address200Data = scannerCapabilityParam200Data;
             }
@@ -481,7 +489,7 @@ namespace ScanBoardAccessor
             {
                 _receiverCardReadParam.Address200Offset400Data = dic[0x02000400];
             }
-            if (Nova.DMLayer.Object.ScanBoard.Mode.FunctionConfigHelper.ControlParam.IsTransitionRangeEnable)
+            if (Nova.DMLayer.Object.ScanBoard.Mode.FunctionConfigHelper.ControlParam.IsTransitionRangeEnable && _receiverCardReadParam.Address200Offset400Data != null)
             {
                 // Bytes 193–195 of the 0x02000400 block are the R, G and B transition values, each
                 // 0–255 widened to ushort.
@@ -526,7 +534,7 @@ namespace ScanBoardAccessor
             _receiverCardReadParam.IrCabinetData = dic[ThirdGenerationAddressMappingScanBoard.ScannerIrCanbinetCfgAddr];
             // The new format converts the IR cabinet data together with the capability block. The
             // old parser only logs on failure, and reading continues.
-            if (_receiverCardReadParam.SoftWareSpaceData[8] == 0x05)
+            if (_receiverCardReadParam.SoftWareSpaceData?[8] == 0x05)
             {
                 CabinetConstruction.CabinetConstructionInfo constructionInfo = _receiverCard.ConstData.CabinetConstructionInfo;
                 CabinetConvertHelper.IrRegularCabinetToCabinet(_receiverCardReadParam.IrCabinetData, _receiverCardReadParam.Address200Data, ref constructionInfo);
@@ -575,7 +583,7 @@ namespace ScanBoardAccessor
                 int chipRegisterReadLen = GetChipRegisterReadLength();
                 if (chipRegisterReadLen > 0)
                 {
-                    if (dic[ThirdGenerationAddressMappingScanBoard.Register5359Addres] != null && dic[ThirdGenerationAddressMappingScanBoard.Register5359Addres].Length != 0)
+                    if (dic.ContainsKey(ThirdGenerationAddressMappingScanBoard.Register5359Addres) && dic[ThirdGenerationAddressMappingScanBoard.Register5359Addres] != null && dic[ThirdGenerationAddressMappingScanBoard.Register5359Addres].Length != 0)
                     {
                         _receiverCardReadParam.ChipRegGoupsData = dic[ThirdGenerationAddressMappingScanBoard.Register5359Addres];
                         Common.Log.LogHelper.WriteLog(new Common.Log.MsgInfo() { Caption = $"AddBinToRcfgx2读取1B000000寄存器个数>0：{_receiverCardReadParam.ChipRegGoupsData?.Length}", ErrLevel = Common.Log.ErrLevel.Error });
@@ -633,7 +641,7 @@ namespace ScanBoardAccessor
 
             // Byte 339 of the software space equal to 0x01 turns auto mode on. Any other value
             // turns it off.
-            if (_receiverCardReadParam.SoftWareSpaceData[339] == 0x01)
+            if (_receiverCardReadParam.SoftWareSpaceData?[339] == 0x01)
             {
                 _receiverCard.TemperatureCalibrationInfoNew.AutoMode = true;
             }
@@ -1215,9 +1223,9 @@ namespace ScanBoardAccessor
                 correctionThreshold.GammaWashPaintHighG = ((((tuple.Item2[9] << 8) | tuple.Item2[8]) << 2));
                 correctionThreshold.GammaWashPaintHighB = ((((tuple.Item2[11] << 8) | tuple.Item2[10]) << 2));
                 // Enabled only when all bits of mask 0x45 are set in byte 244 of the 0x02000400
-                // block. For example, 0x45 or 0xC7 gives true and 0x41 gives false. This line
-                // expects that block to have been read.
-                correctionThreshold.WashPaintCorrctionEn = ((_receiverCardReadParam.Address200Offset400Data[244]) & 0x45) == 0x45;
+                // block. For example, 0x45 or 0xC7 gives true and 0x41 gives false. A block that
+                // was not read gives false.
+                correctionThreshold.WashPaintCorrctionEn = ((_receiverCardReadParam.Address200Offset400Data?[244]) & 0x45) == 0x45;
                 // Each stored threshold is converted back to the nearest gray level using the
                 // 18-bit-depth gamma table.
                 correctionThreshold.GrayWashPaintLowR = GetGrayFromGammaTable(gammaTable, correctionThreshold.GammaWashPaintLowR);
