@@ -751,7 +751,7 @@ namespace ScanBoardAccessor
 
             //每个子场点灯时间
             data02[324] = (byte)(((byte)scan.ConstData.CapabilityParam.AutoLightTimePerSubFieldNew) & 0xff);
-            data02[325] = (byte)(((byte)scan.ConstData.CapabilityParam.AutoLightTimePerSubFieldNew >> 8) & 0xff);
+            data02[325] = (byte)((scan.ConstData.CapabilityParam.AutoLightTimePerSubFieldNew >> 8) & 0xff);
             data02[374] = (byte)scan.ConstData.CabinetConstructionInfo.PropertySet.FunctionFlagPropertySet.SpiBaudRate;
             data02[470] = (byte)scan.ConstData.CabinetConstructionInfo.RealDataGroupCount; //bit7-bit4:Monarch有效，FPGA无效。bit3-bit0:实际使用驱动器的个数；
             //第五寄存器 IC0-2
@@ -911,7 +911,7 @@ namespace ScanBoardAccessor
                     // ceil(log2((gamMax+1)/(gamMin+1))), capped at the maximum extend limit (plus
                     // 128 when high valid). Depth 14 with 2 extension bits, gamMax 255 and gamMin
                     // 0 gives 14 + 2 + 8 = 24 before the cap.
-                    data02[472] = (byte)(Math.Min((data02[473] & 0x7F) + (int)(Opration.GammaOperate.GetGrayExtendBit(true, 60)) + (int)Math.Ceiling(Math.Log((gamMax + 1) / (gamMin + 1), 2)), maxLimit + (extendData.XBitHighValidEn > 0 ? 128 : 0)));
+                    data02[472] = (byte)(Math.Min((data02[473] & 0x7F) + (int)(Opration.GammaOperate.GetGrayExtendBit(true, 60)) + (int)Math.Ceiling(Math.Log((gamMax + 1) / (gamMin + 1), 2)), maxLimit + (extendData != null && extendData.XBitHighValidEn > 0 ? 128 : 0)));
                 }
                 else
                 {
