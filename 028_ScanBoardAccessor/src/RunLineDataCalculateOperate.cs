@@ -100,7 +100,7 @@ namespace ScanBoardAccessor
         private Int32 GetMaxSumOfScanPointInGroup(List<ModuleInfo> sortedModuleList, Int32 physicalDataGroupCount,
             out Dictionary<Int32, Int32> eachGroupTotalPointInTable, out List<Int32[]> eachSubGroupContainPointArrayList)
         {
-            var isNeedSpecialDrawedLine = ModuleHelper.IsNeedSpecialDrawedLine(sortedModuleList[0].DriverChipType);
+            var isNeedSpecialDrawedLine = sortedModuleList?.Count > 0 && ModuleHelper.IsNeedSpecialDrawedLine(sortedModuleList[0].DriverChipType);
             var chipChannelCnt = 0;
             if (sortedModuleList?.Count > 0)
             {
