@@ -127,6 +127,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
             ChipGS6112ExtendProperty des = (ChipGS6112ExtendProperty)obj;
             des.ChipType = this.ChipType;
+            des.IsAdvanceModel = this.IsAdvanceModel;
             des.TurningPointVoltage = this.TurningPointVoltage;
             des.RedRegValueConfigFirst = this.RedRegValueConfigFirst;
             des.GreenRegValueConfigFirst = this.GreenRegValueConfigFirst;
