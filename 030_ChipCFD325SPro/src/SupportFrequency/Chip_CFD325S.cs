@@ -122,14 +122,14 @@ namespace Chip_CFD325S_Pro.SupportFrequency
             // Three buffers are built separately from the same card, and each is passed through
             // IReplacecbbAddress.
             _receiverCard.Scanboard02Info.SendDataDisplay = ScanBoardAccessor.ReceiverCardOperate.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay, isSmartMode);
             _receiverCard.Scanboard02Info.SendDataPowerOn = ScanBoardAccessor.ReceiverCardOperate.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn, isSmartMode);
             // Runs after the replacement, so these power-on values win at any offset both write.
             Utils.PackageBuilder.SetLatPowerParams(_receiverCard.Scanboard02Info.SendDataPowerOn, _receiverCard);
 
             _receiverCard.Scanboard02Info.SendDataBadPoint = ScanBoardAccessor.ReceiverCardOperate.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataBadPoint);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataBadPoint, isSmartMode);
 
             // 设置 ChipRegisterLatPower
             _receiverCard.ConstData.ChipRegisterLatPower = ChipCommon.Helper.WriteRegisterHelper.CopyRegValueGroup(_receiverCard.ConstData.ChipRegisterGroups);
