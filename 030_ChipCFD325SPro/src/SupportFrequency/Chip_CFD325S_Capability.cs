@@ -410,7 +410,7 @@ namespace Chip_CFD325S_Pro.SupportFrequency
             }
             GclkPhase_ItemSourse = new ObservableCollection<int>(values);
             // A saved phase beyond the new range is clamped to the largest valid phase.
-            if(before > GclkPhase_ItemSourse[GclkPhase_ItemSourse.Count - 1])
+            if(GclkPhase_ItemSourse.Count > 0 && before > GclkPhase_ItemSourse[GclkPhase_ItemSourse.Count - 1])
             {
                 before = GclkPhase_ItemSourse[GclkPhase_ItemSourse.Count - 1];
             }
