@@ -282,7 +282,7 @@ namespace Chip_CFD325S_Pro.SupportFrequency2_1
                     int sel = gclkmultiply >> 1 & 0x01;
                     // 32 × 2^(3−refresh) × 2^(2−multiply); for example, refresh 0 and multiply 0
                     // give 32×8×4 = 1024.
-                    int termA = 32 * (1 << (3 - refreshnum)) * (1 << (2 - gclkmultiply));
+                    int termA = 32 * (1 << (3 - refreshnum)) * (1 << (2 - Math.Min(gclkmultiply, 2)));
                     int termB = 3 - 2 * gclkmultiply + sel;
                     // A negative exponent adds nothing instead of shifting.
                     int termC = termB >= 0 ? 1 << termB : 0;
@@ -492,7 +492,7 @@ namespace Chip_CFD325S_Pro.SupportFrequency2_1
             //// 计算所有能力值
 
             // GCLK周期
-            _gclkUnitCycle = (byte)_receiverCard.ConstData.CapabilityParam.GclkUnitCycle;
+            _gclkUnitCycle = (byte)(_receiverCard.ConstData.CapabilityParam.GclkUnitCycle == 0 ? _dclkUnitCycle : _receiverCard.ConstData.CapabilityParam.GclkUnitCycle);
             // 每次扫描的shiftcount数目
             _shiftNumPerSubField = (int)GetShiftUnitPerScan(_receiverCard);
             // Each computed value is written back to the card's capability params as soon as it is
