@@ -909,8 +909,8 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         /// <returns></returns>
         public byte[] GetFirstGroupBytes()
         {
-            // Byte 7 is always 0, so only the low byte of VRedProperty.FirstRegValue is carried.
-            // Passing this array through FromFirstGroupBytes clears VRed's high byte.
+            // Each channel's FirstRegValue is written as two little-endian bytes.
+            // Passing this array through FromFirstGroupBytes restores all four values.
             byte[] regData = new byte[8]
             {
                 (byte)RedProperty.FirstRegValue,
@@ -920,7 +920,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 (byte)BlueProperty.FirstRegValue,
                 (byte)(BlueProperty.FirstRegValue >> 8),
                 (byte)VRedProperty.FirstRegValue,
-                0
+                (byte)(VRedProperty.FirstRegValue >> 8)
             };
             return regData;
         }
