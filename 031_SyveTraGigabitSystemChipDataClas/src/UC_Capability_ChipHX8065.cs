@@ -187,12 +187,16 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         }
 
         /// <summary>
-        /// Needs ScanBdProperty to be non-null. The order matters: the clock table is filled before
+        /// Does nothing while ScanBdProperty is null. The order matters: the clock table is filled before
         /// UpdateDClock looks values up in it, and the shift clock is shown before InitRControl
         /// reads it to choose the divider band.
         /// </summary>
         public void UpdateParameters()
         {
+            if (_scanBdProperty == null)
+            {
+                return;
+            }
             InitDClockControl();
             InitPhaseControl();
             UpdateDClock();
