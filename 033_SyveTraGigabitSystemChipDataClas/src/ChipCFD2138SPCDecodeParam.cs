@@ -18,7 +18,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         #region Fields
         /// <summary>
         /// Starting decode table, used by GetDecodeRamTable until BlankVoltage or BlankMoudle is
-        /// set, after which UpdateCabaplity replaces it.
+        /// set, the defaults are loaded or FromArray runs, after which UpdateCabaplity replaces it.
         /// </summary>
         private string ramTable = "020202020202020202020202020202020232024601208";
         #endregion Fields
@@ -142,6 +142,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             RegByteOne = 0X00;
             RegByteTwo = 0X00;
             RegByteThree = 0X03;
+            UpdateCabaplity();
         }
 
         /// <summary>
@@ -175,6 +176,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             RegByteOne = data[398];
             RegByteTwo = data[96];
             RegByteThree = data[217];
+            UpdateCabaplity();
             return true;
         }
 
