@@ -272,11 +272,10 @@ namespace Common.Params
         public static readonly string ThresholdValueConfigPath = Path.Combine(BASE_PATH + "\\Resource\\Config\\ThresholdValue.xml");
         public static readonly string EqumentNSCardTypeXMLPath = Path.Combine(BASE_PATH + "\\Resource\\Config\\NSCardTypeXML.xml");
         /// <summary>
-        /// Environment.CurrentDirectory is the process working directory at type initialization,
-        /// which need not be the install folder BASE_PATH points to. Starting the program with
-        /// another working directory changes this path.
+        /// This is resolved from the install folder BASE_PATH points to, so the process working
+        /// directory does not affect it.
         /// </summary>
-        public static readonly string PragramIniFileConfigPath = Path.Combine(Environment.CurrentDirectory + "\\Resource\\ProgramLib");
+        public static readonly string PragramIniFileConfigPath = Path.Combine(BASE_PATH + "\\Resource\\ProgramLib");
         /// <summary>
         /// This must stay above CHIP_NEWRAMTABLE_FILENAME, which reads it during static
         /// initialization.
@@ -335,10 +334,10 @@ namespace Common.Params
         public static readonly string A8sNReceiveCardFunctionsConfig = Path.Combine(BASE_PATH + "\\Resource\\Config\\A8sNReceiveCardFunctionsConfig.xml");
         public static readonly string A5sPlusReceiveCardFunctionsConfig = Path.Combine(BASE_PATH + "\\Resource\\Config\\A5sPlusProReceiveCardFunctionsConfig.xml");
         /// <summary>
-        /// This is also resolved from the working directory, like PragramIniFileConfigPath, not
-        /// from BASE_PATH.
+        /// This is also resolved from BASE_PATH, like PragramIniFileConfigPath, not from the
+        /// working directory.
         /// </summary>
-        public static readonly string CountTimeConfig = Path.Combine(Environment.CurrentDirectory + "\\Resource\\Config\\CountTimeConfig.xml");
+        public static readonly string CountTimeConfig = Path.Combine(BASE_PATH + "\\Resource\\Config\\CountTimeConfig.xml");
         public static readonly string GrayBitFileInfo = PROGRAM_FATH + "GrayBitFile.xls";
         public static readonly string GrayBitConfigFileInfo = PROGRAM_FATH + @"Config\GrayBitConfigFile.xml";
         public static readonly string ChipConfig = Path.Combine(BASE_PATH + "\\\\Resource\\\\Config\\\\ChipConfig.xml");
