@@ -716,7 +716,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                 }
                 this._currentRStatus = 24;
             }
-            if (-1 == this.cb_RPMN.SelectedIndex)
+            if (-1 == this.cb_RPMN.SelectedIndex && this.cb_RPMN.Items.Count > 0)
             {
                 this.cb_RPMN.SelectedIndex = 0;
             }
