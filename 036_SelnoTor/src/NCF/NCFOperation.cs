@@ -229,7 +229,10 @@ namespace SelnoTor.NCF
             // Receives the baseInfo just built, before the card is switched to mode 0.
             NormalSingleton<CnovertNCPsoft>.Instance.SetNCPsoft(card, this._nCFExtend, cfgRoot.baseInfo);
             //强制更改回标准模式
-            ChangeCardMode(card, 0);
+            if (card.ChipList != null && card.ChipList.Count > 0)
+            {
+                ChangeCardMode(card, 0);
+            }
             //保存数据时用
             if (card.Program.IniInfo != null && card.Program.IniInfo.FunctionBytes != null)
             {
@@ -855,7 +858,7 @@ namespace SelnoTor.NCF
                 {
                     mode = EquipmentConnectionMode.CX;
                 }
-                list.Add(new NCPFileInfo() { FileType = NCPFileType.cabinetConfig, FileName = item.Key + this._cfg, FileData = GetCfgConfingData(item.Value, item.Key, mode, cardIni, cabinetFiles) });
+                list.Add(new NCPFileInfo() { FileType = NCPFileType.cabinetConfig, FileName = item.Value.ConstData.CabinetConstructionInfo.FilePropertySet.Name + this._cfg, FileData = GetCfgConfingData(item.Value, item.Key, mode, cardIni, cabinetFiles) });
                 #region 箱体文件
 
                 if (!string.IsNullOrEmpty(item.Value.Program.ProgramName))
@@ -877,6 +880,7 @@ namespace SelnoTor.NCF
         /// <param name="card"></param>
         private void HandleNCPFileOfProgramFile(List<NCPFileInfo> fileList, ScanCardIni cardIni, ReceiverCard card)
         {
+            int countBefore = fileList.Count;
             try
             {
                 // Raw firmware and ini are copied unless the ini marks a ScanCBB main program with
@@ -905,17 +909,9 @@ namespace SelnoTor.NCF
                     ErrLevel = ErrLevel.Level1
                 });
 
-                var programTemp = fileList.FirstOrDefault(t => t.FileType == NCPFileType.ncfFirmware);
-                if (programTemp != null)
-                {
-                    fileList.Remove(programTemp);
-                }
-
-                var iniTemp = fileList.FirstOrDefault(t => t.FileType == NCPFileType.modeIni);
-                if (iniTemp != null)
-                {
-                    fileList.Remove(iniTemp);
-                }
+                // Only the entries this card added before the failure are dropped; earlier cards,
+                // even with the same program, keep theirs.
+                fileList.RemoveRange(countBefore, fileList.Count - countBefore);
 
                 // If reading the raw files also fails here, the exception propagates to the
                 // caller.
