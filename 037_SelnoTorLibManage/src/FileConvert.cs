@@ -99,7 +99,7 @@ namespace SelnoTor.LibManage
                     cabinetLibInfo.ModuleNumber = fileObject.ConstData.CabinetConstructionInfo.ModuleInfos.Count();
                     // All modules are counted as having the first module's DataGroupCount, e.g. 6
                     // modules with DataGroupCount 2 give 12.
-                    cabinetLibInfo.DataGroupNumber = fileObject.ConstData.CabinetConstructionInfo.ModuleInfos.Count() * fileObject.ConstData.CabinetConstructionInfo.ModuleInfos[0].DataGroupCount;
+                    cabinetLibInfo.DataGroupNumber = fileObject.ConstData.CabinetConstructionInfo.ModuleInfos.Count() > 0 ? fileObject.ConstData.CabinetConstructionInfo.ModuleInfos.Count() * fileObject.ConstData.CabinetConstructionInfo.ModuleInfos[0].DataGroupCount : 0;
                 }
                 return cabinetLibInfo;
             }
