@@ -157,8 +157,8 @@ namespace SelnoTor.LibManage.Models
 
         /// <summary>
         /// Copies into an existing CabinetFile or subclass and returns false for null or any other
-        /// type. Values go through the setters, so on the target Mark, FPGAVersion, FPGANote and
-        /// NCPPublishNum raise notifications while the other fields change silently.
+        /// type. Values go through the setters, so on the target Mark, MCUVersion, MCUNote, FPGAVersion,
+        /// FPGANote and NCPPublishNum raise notifications while the other fields change silently.
         /// </summary>
         public bool CopyTo(object obj)
         {
@@ -200,6 +200,9 @@ namespace SelnoTor.LibManage.Models
                 target.StateInfo = this.StateInfo;
                 target.FPGAVersion = this.FPGAVersion;
                 target.FPGANote = this.FPGANote;
+                target.MCUVersion = this.MCUVersion;
+                target.MCUNote = this.MCUNote;
+                target.Status = this.Status;
                 target.NCPPublishNum = this.NCPPublishNum;
                 target.IsIrRegular = this.IsIrRegular;
                 return true;
