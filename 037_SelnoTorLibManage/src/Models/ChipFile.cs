@@ -59,6 +59,7 @@ namespace SelnoTor.LibManage.Models
                 target.Mark = this.Mark;
                 target.Number = this.Number;
                 target.CalcVersion = this.CalcVersion;
+                target.ChipVersion = this.ChipVersion;
                 target.ChipCompany = this.ChipCompany;
                 target.ChipDesc = this.ChipDesc;
                 target.ChipName = this.ChipName;
