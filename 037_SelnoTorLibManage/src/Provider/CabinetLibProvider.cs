@@ -371,6 +371,7 @@ namespace SelnoTor.LibManage.Provider
                 {
                     LogHelper.WriteLog("CabinetLibProvider.UpdateOld", "ErrorFile Delete" + tmpFile, ErrLevel.Debug);
                     File.Delete(tmpFile);
+                    continue;
                 }
                 CabinetLibInfo cabinet = FileConvert.CabFileToCabinetLibInfo(info, false);
                 if (cabinet == null)
@@ -378,6 +379,7 @@ namespace SelnoTor.LibManage.Provider
                     LogHelper.WriteLog("CabinetLibProvider.UpdateOld", "ErrorFile Delete" + tmpFile, ErrLevel.Debug);
                     LogHelper.WriteLog("CabinetLibProvider.UpdateOld", JsonFileOperation.GetJsonFile(tmpFile), ErrLevel.Debug);
                     File.Delete(tmpFile);
+                    continue;
                 }
 
                 var findCabinet = cabinetLibInfos.LibList.FirstOrDefault(f => !string.IsNullOrEmpty(f.FileID) && !string.IsNullOrEmpty(cabinet.FileID) && f.FileID == cabinet.FileID);
@@ -426,6 +428,7 @@ namespace SelnoTor.LibManage.Provider
                 {
                     LogHelper.WriteLog("CabinetLibProvider.Update", "ErrorFile Delete" + tmpFile, ErrLevel.Debug);
                     File.Delete(tmpFile);
+                    continue;
                 }
                 CabinetLibInfo cabinet = FileConvert.CabFileToCabinetLibInfo(info, false);
                 if (cabinet == null)
@@ -433,6 +436,7 @@ namespace SelnoTor.LibManage.Provider
                     LogHelper.WriteLog("CabinetLibProvider.Update", "ErrorFile Delete" + tmpFile, ErrLevel.Debug);
                     LogHelper.WriteLog("CabinetLibProvider.Update", JsonFileOperation.GetJsonFile(tmpFile), ErrLevel.Debug);
                     File.Delete(tmpFile);
+                    continue;
                 }
 
                 var findCabinet = _cFileInfo.LibList.FirstOrDefault(f => !string.IsNullOrEmpty(f.FileID) && !string.IsNullOrEmpty(cabinet.FileID) && f.FileID == cabinet.FileID);
@@ -839,7 +843,7 @@ namespace SelnoTor.LibManage.Provider
             {
                 string sidecarSrc = Path.Combine(LibCommon.CabinetLibByIdPath, canonId + sidecarExt);
                 string sidecarDst = Path.Combine(LibCommon.CabinetLibByIdPath, placeholderId + sidecarExt);
-                if (!File.Exists(sidecarSrc))
+                if (!File.Exists(sidecarSrc) || string.Equals(sidecarSrc, sidecarDst, StringComparison.OrdinalIgnoreCase))
                 {
                     continue;
                 }
@@ -883,6 +887,11 @@ namespace SelnoTor.LibManage.Provider
                     }
 
                     string destination = Path.Combine(LibCommon.CabinetLibByIdPath, placeholderId + Path.GetExtension(candidate));
+                    if (string.Equals(name, Path.GetFileName(destination), StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
+
                     if (File.Exists(destination))
                     {
                         File.Delete(destination);
@@ -911,7 +920,7 @@ namespace SelnoTor.LibManage.Provider
                     {
                         Directory.Move(oldDirectory, newDirectory);
                     }
-                    else
+                    else if (!string.Equals(Path.GetFullPath(oldDirectory), Path.GetFullPath(newDirectory), StringComparison.OrdinalIgnoreCase))
                     {
                         foreach (string filePath in Directory.GetFiles(oldDirectory, "*", SearchOption.TopDirectoryOnly))
                         {
@@ -2077,8 +2086,8 @@ namespace SelnoTor.LibManage.Provider
                     fileInfo.ConstData.CabinetConstructionInfo.FilePropertySet.CabinetReportName =
                         cabinetLibInfo.FileID + documentExtension;
                     File.Move(
-                        Path.Combine(LibCommon.CabinetLibByIdPath, reportName),
-                        Path.Combine(LibCommon.DefaultCabinetLibpath, fileInfo.ConstData.CabinetConstructionInfo.FilePropertySet.CabinetReportName));
+                        Path.Combine(LibCommon.DefaultCabinetLibpath, reportName),
+                        Path.Combine(LibCommon.CabinetLibByIdPath, fileInfo.ConstData.CabinetConstructionInfo.FilePropertySet.CabinetReportName));
                 }
             }
 
