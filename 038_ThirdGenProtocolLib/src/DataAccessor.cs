@@ -88,9 +88,13 @@ namespace ThirdGenProtocolLib
                     //LedConsole 4.15 发送medius大包
                     state = DataAccessorMars.Instance.SendData(package, isPublicDevice, listEquipment, isBroadcast);
 
-                    // The wait and scanner poll use only the first selected device, whatever the
-                    // package was sent to.
-                    WaitTime(package, SI.ControllerMode.Equipment.SelectedEquipmentManager.Instance.SelectedEquipmentList[0]);
+                    // The wait and scanner poll use the first device of the list the package was
+                    // sent to: the selection, or the caller's list. With no device nothing was sent.
+                    AbstractEquipment waitEquipment = isPublicDevice ? SI.ControllerMode.Equipment.SelectedEquipmentManager.Instance.SelectedEquipmentList?.FirstOrDefault() : listEquipment?.FirstOrDefault();
+                    if (waitEquipment != null)
+                    {
+                        WaitTime(package, waitEquipment);
+                    }
 
                     package.SpendTime = sw.ElapsedMilliseconds;
                     return state;
