@@ -406,7 +406,7 @@ namespace ThirdGenProtocolLib
                             package.SpendTime = stopwatch.ElapsedMilliseconds;
                             return result1;
                         }
-                        this.SendBinData(((PackageRequestV3)package).ToBinPackage(), isPublicDevice, listEquipment, isBroadcast);
+                        result = this.SendBinData(((PackageRequestV3)package).ToBinPackage(), isPublicDevice, listEquipment, isBroadcast);
                     }
                     package.SpendTime = stopwatch.ElapsedMilliseconds;
                     DeviceLogHelper.DeviceLog.LogResult(result);
