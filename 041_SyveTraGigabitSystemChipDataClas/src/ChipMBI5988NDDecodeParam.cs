@@ -74,7 +74,8 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             set { MY5988ICNumber = UShortOperation.SetBitsValue(MY5988ICNumber, 7, 4, (ushort)(value ? 5 : 0)); UpdateCabaplity(); }
         }
         /// <summary>
-        /// Holds the table text until a property setter rebuilds it through UpdateCabaplity.
+        /// Holds the table text until a property setter, the defaults or FromArray rebuild it
+        /// through UpdateCabaplity.
         /// </summary>
         string ramTable = "02033330111111111111111111111111111111330333301111111111111111111111111111113046708";
 
@@ -141,6 +142,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             ThirdRegValue = 0x00;
             FourthRegValue = 0x50;
             MY5988ICNumber = 0x00;
+            UpdateCabaplity();
         }
 
         //对象字节数据数组
@@ -176,6 +178,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             ThirdRegValue = data[399];
             FourthRegValue = data[400];
             MY5988ICNumber = data[217];
+            UpdateCabaplity();
 
             return true;
         }
