@@ -145,7 +145,7 @@ namespace SI.ControllerNetworkLayer
                                 // 优先检查本地端口（入站规则）
                                 if (!string.IsNullOrEmpty(localPorts))
                                 {
-                                    portMatches = CheckPortInRange(localPorts, port);
+                                    portMatches = localPorts.Trim() == "*" || CheckPortInRange(localPorts, port);
                                 }
                                 // 如果没有本地端口，检查远程端口（某些规则可能只配置了远程端口）
                                 else if (!string.IsNullOrEmpty(remotePorts))
