@@ -504,9 +504,14 @@ namespace SI.ControllerNetworkLayer.UServer
                     JsonUtils.ToObject<List<UpdateState>>(httpResult.data.ToString());
                 if (updateStates != null && updateStates.Count > 0)
                 {
-                    // The loop ends with true only once every entry reports status 3. Any entry
-                    // with another status keeps the loop polling until the time limit.
-                    bool isExist = updateStates.Exists(r => r.status != 3);//0:未知 1：成功 2：失败 3:正在升级
+                    // The loop ends with true once every entry reports status 1, and with false as
+                    // soon as any entry reports status 2. Other statuses keep the loop polling until
+                    // the time limit.
+                    if (updateStates.Exists(r => r.status == 2))
+                    {
+                        return false;
+                    }
+                    bool isExist = updateStates.Exists(r => r.status != 1);//0:未知 1：成功 2：失败 3:正在升级
                     if (!isExist)
                     {
                         return true;
