@@ -118,7 +118,7 @@ namespace SI.ControllerNetworkLayer
                     }
                 }
 
-                string baseUrl = CoreHelper.RestHelper.GetBaseUrl(deviceInfo.Ip, deviceInfo.ApiPort);
+                string baseUrl = CoreHelper.RestHelper.GetBaseUrl(deviceInfo.Ip, deviceInfo.ApiPort, deviceInfo.Https);
                 var httpClient = new RestClient(baseUrl);
                 var request = new RestRequest("/api/v1/device/cabinet/state", Method.POST);
                 // The anonymous object is serialized with its property names as the JSON fields,
