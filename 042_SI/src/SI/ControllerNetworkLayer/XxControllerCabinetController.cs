@@ -250,7 +250,7 @@ namespace SI.ControllerNetworkLayer
                         Dictionary<string, object> CabinetIds = new Dictionary<string, object>();
                         CabinetIds["idList"] = idList;
                         CabinetIds["bin"] = bin;
-                        CabinetIds["notRefreshCard"] = isRefreshCard;
+                        CabinetIds["notRefreshCard"] = !isRefreshCard;
                         string param = Nova.SampleFrameWork.Utilities.JsonUtils.ToJson(CabinetIds);
                         HttpResult idList_res = HttpRequestAccesser.HttpRequestNew(baseUrl + "/api/v1/device/cabinet/rvcardbin", param, method: "PUT");
 
