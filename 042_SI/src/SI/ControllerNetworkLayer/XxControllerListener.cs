@@ -23,8 +23,8 @@ namespace SI.ControllerNetworkLayer
 {
     /// <summary>
     /// Keeps one WebSocket to the local controller service and queues pushed messages for a
-    /// separate handler thread. It schedules a new connection after any drop that is not raised
-    /// during CloseWebSocket.
+    /// separate handler thread. It schedules a new connection after any drop of the current
+    /// socket that is not raised during CloseWebSocket.
     /// </summary>
     public class XxControllerListener
     {
@@ -133,7 +133,10 @@ namespace SI.ControllerNetworkLayer
             Task.Factory.StartNew(StartListenerCore);
 
             // 启动WebScoket事件处理任务(另一个独立线程)
-            Task.Factory.StartNew(HandlerWebScoketEvent);
+            if (!_isEventHandlerRunning)
+            {
+                Task.Factory.StartNew(HandlerWebScoketEvent);
+            }
         }
 
         /// <summary>
@@ -237,6 +240,7 @@ namespace SI.ControllerNetworkLayer
                 });
 
                 // 尝试自动重连
+                UpdateConnectionState(XxControllerConnectionState.Disconnected);
                 AttemptReconnect();
             }
             finally
@@ -286,6 +290,7 @@ namespace SI.ControllerNetworkLayer
                         $"[WS诊断] Closed State={senderState}, 本机关闭归因={(string.IsNullOrEmpty(closeInitiator) ? "无(疑对端/网络/协议)" : closeInitiator)}, Closed前曾Error={hadError}（WebSocket4Net 的 Closed 无关闭码，EventArgs={(e != null ? e.ToString() : "null")}）",
                     ErrLevel = ErrLevel.Info
                 });
+                if (!ReferenceEquals(sender, _webSocket)) return;
                 HandleDisconnection(string.IsNullOrEmpty(closeInitiator) ? "远端或未知原因" : closeInitiator);
             };
 
@@ -318,8 +323,8 @@ namespace SI.ControllerNetworkLayer
                     {
                         eventQueue.Enqueue(message); // 加入队列
                         // AutoResetEvent does not count signals, so several Sets before the
-                        // handler waits collapse into one wake-up. Queued messages can then sit
-                        // until a later message arrives.
+                        // handler waits collapse into one wake-up. The handler then drains the
+                        // whole queue on that wake-up.
                         _eventProcessingSignal.Set();
                     }
                 }
@@ -471,6 +476,9 @@ namespace SI.ControllerNetworkLayer
             LogHelper.WriteLog("XxControllerListener", "强制断开连接", ErrLevel.Info);
             StopEventProcessing();
             CloseWebSocket("ForceDisconnect");
+            // The closed socket's own Closed event is ignored, so the state is reset here and a
+            // later StartListener connects again.
+            UpdateConnectionState(XxControllerConnectionState.Disconnected);
         }
 
         #endregion
@@ -558,12 +566,12 @@ namespace SI.ControllerNetworkLayer
                         break; // 退出线程
                     }
 
-                    if (eventQueue != null && eventQueue.Any())
+                    while (eventQueue != null && eventQueue.Any())
                     {
-                        // Each wake-up handles only one message. If there is a backlog, older
+                        // Each wake-up drains the queue. If there is a backlog, older
                         // messages are discarded until two remain, and the last one discarded is
                         // the one processed. Example: with m1..m5 queued and one signal, m1 and m2
-                        // are dropped, m3 is handled, and m4 and m5 wait for the next Set.
+                        // are dropped, m3 is handled, then m4 and m5 are handled in turn.
                         eventQueue.TryDequeue(out var message);
 
                         // 积压过多时主动丢弃较旧的消息
@@ -575,9 +583,21 @@ namespace SI.ControllerNetworkLayer
 
                         if (!string.IsNullOrEmpty(message))
                         {
-                            // 触发事件
-                            JObject messageInfo = JObject.Parse(message); // 返回值格式转换
-                            EventTriggers(messageInfo); // 触发事件
+                            try
+                            {
+                                // 触发事件
+                                JObject messageInfo = JObject.Parse(message); // 返回值格式转换
+                                EventTriggers(messageInfo); // 触发事件
+                            }
+                            catch (Exception ex)
+                            {
+                                LogHelper.WriteLog(new MsgInfo
+                                {
+                                    Caption = nameof(HandlerWebScoketEvent),
+                                    Content = $"处理消息失败: {ex}",
+                                    ErrLevel = ErrLevel.Error
+                                });
+                            }
                         }
                     }
                 }
@@ -823,7 +843,7 @@ namespace SI.ControllerNetworkLayer
                     // 数据类型是JObject或者JArray时
                     if (kvp.Value.GetType() == typeof(JObject) || kvp.Value.GetType() == typeof(JArray))
                     {
-                        GetJsonKeyValue(kvp.Value.ToString(), ref strList);
+                        GetJsonKeyValue((kvp.Value is JObject ? new JArray(kvp.Value) : kvp.Value).ToString(), ref strList);
                     }
                     else
                     {
