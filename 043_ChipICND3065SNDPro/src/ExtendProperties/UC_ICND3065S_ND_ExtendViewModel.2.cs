@@ -19,10 +19,11 @@ namespace Chip_ICND3065S_ND_Pro.ExtendProperties
            // change to any property.
            if(register==null|| register.Index < 1 || RegisterList == null) { return; }
             // This runs before the switch on every call, so MaxCoupling follows RegisterList[5]
-            // even when another register changed. It needs at least six entries in RegisterList,
-            // and the guard above only rejects null. Cases 2 and 3 read RegisterList[3] and
-            // RegisterList[2] without their own count check and rely on this.
-            MaxCoupling = (int)UIntOperation.GetBitsValue(RegisterList[5].R, 7, 0);
+            // even when another register changed. It is skipped while RegisterList holds fewer
+            // than six entries. Cases 2 and 3 read RegisterList[3] and RegisterList[2] without
+            // their own count check.
+            if (RegisterList.Count > 5)
+                MaxCoupling = (int)UIntOperation.GetBitsValue(RegisterList[5].R, 7, 0);
             int index = register.Index - 1;
             // Each case number is also that register's position in RegisterList. A setting split
             // across two registers is decoded in both cases. This register's bits come from the
