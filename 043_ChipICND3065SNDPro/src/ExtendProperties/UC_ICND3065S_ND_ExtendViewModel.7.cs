@@ -108,11 +108,11 @@ namespace Chip_ICND3065S_ND_Pro.ExtendProperties
                 UCPropertyNotify?.Invoke(propertyNotifyModels);
                 RaisePropertyChanged(nameof(GCurrentGainErr));
                 _reciverCard.ConstData.ChipRegisterGroups[3].VRed = _reciverCard.ConstData.ChipRegisterGroups[3].VRed.SetBitsValue(7, 0, value);
-                // Assigning the same value to this property returns at the equality check, so only
-                // the other channel changes.
+                // The linked setters return at their equality check once the value matches, so the
+                // assignments do not loop.
                 if(SynAdjustEnableErr)
                 {
-                    GCurrentGainErr = value;
+                    RCurrentGainErr = value;
                     BCurrentGainErr = value;
                 }
             }
@@ -143,7 +143,7 @@ namespace Chip_ICND3065S_ND_Pro.ExtendProperties
                 if(SynAdjustEnableErr)
                 {
                     GCurrentGainErr = value;
-                    BCurrentGainErr = value;
+                    RCurrentGainErr = value;
                 }
             }
         }
