@@ -980,7 +980,7 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency
             // More than 256 sub-refreshes per frame forces frame insert mode 1 and locks the
             // checkbox. Example: 15420 / 60 = 257. At 256 or below, the mode is read back from
             // register 54 bit 5.
-            if ((RefreshRate / FrequencyModel.FixedValue) > 256)
+            if ((RefreshRate / (FrequencyModel != null ? FrequencyModel.FixedValue : 60)) > 256)
             {
                 if (temp != null)
                     temp.IsEnabled = false;
