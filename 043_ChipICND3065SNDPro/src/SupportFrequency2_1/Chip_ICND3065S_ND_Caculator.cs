@@ -717,8 +717,14 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency2_1
 
             // param[1] must be a boxed float; unboxing a double or int here throws
             // InvalidCastException.
-            _receiverCard = (ReceiverCard)param[0];
+            ReceiverCard card = (ReceiverCard)param[0];
             float vsFreq = (float)param[1];
+            if (card == null || card.ConstData.CabinetConstructionInfo.ModuleInfos == null || card.ConstData.CabinetConstructionInfo.ModuleInfos.Length == 0)
+            {
+                Common.Log.LogHelper.WriteLog(new Log.MsgInfo() { Caption = "ICND3065S_ND传参错误", Content = "Function = UpdateCapability", ErrLevel = Log.ErrLevel.Error });
+                return null;
+            }
+            _receiverCard = card;
             SetPreNumer(_receiverCard, vsFreq);
             // Replaces the shift count SetPreNumer read from the card and writes it back, so later
             // steps and the card agree.
@@ -744,7 +750,8 @@ namespace Chip_ICND3065S_ND_Pro.SupportFrequency2_1
                 _receiverCard.ConstData.CapabilityParam.OeScanExternTime = this.GetOeScanExternTime(this._fieldPeriod);
                 _receiverCard.ConstData.CapabilityParam.OeRefExternTime = this.GetOeRefExternTime(this._fieldPeriod);
             }
-            // Returns boxed true on success, and null when fewer than two parameters are given.
+            // Returns boxed true on success, and null when fewer than two parameters are given or
+            // the card is null or has no module infos.
             return true;
         }
     }
