@@ -27,7 +27,18 @@ namespace Common.Log
 
                 // Config is read and old day folders are deleted before the worker starts, so the
                 // first write already uses the configured root and size.
-                InitAppConfig();
+                try
+                {
+                    InitAppConfig();
+                }
+                catch (Exception ex)
+                {
+                    WriteLog(new MsgInfo()
+                    {
+                        Caption = "日志初始化错误。",
+                        Content = ex.Message
+                    });
+                }
 
                 //启动写入操作，后台线程处理这个任务
                 ThreadPool.QueueUserWorkItem(state =>
@@ -158,8 +169,8 @@ namespace Common.Log
                                         if (diffDays > LogSaveTime)
                                         {
                                             // Recursive, so the subfolders and rolled files go
-                                            // too. An exception here ends initialisation before
-                                            // the worker thread is queued.
+                                            // too. An exception here ends the cleanup; it is
+                                            // logged and the worker thread is still queued.
                                             Directory.Delete(LogRootPath + @"\Log\" + years[i] + @"\" + months[k] + @"\" + files[j], true);
                                         }
                                     }
