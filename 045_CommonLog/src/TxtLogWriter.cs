@@ -70,6 +70,7 @@ namespace Common.Log
 
         public void WriteLogInfo(MsgInfo model)
         {
+            mLogFile = "";
             // Layout is Log\year\month\yyyyMMdd, with no leading zero on the month. The cleanup in
             // InitAppConfig parses only the day folder name.
             string logPath = LogHelper.LogRootPath + "\\Log\\" + System.DateTime.Now.Year.ToString() + "\\" + System.DateTime.Now.Month.ToString() + "\\" + System.DateTime.Now.ToString("yyyyMMdd");
