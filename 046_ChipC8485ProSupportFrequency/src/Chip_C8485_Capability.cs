@@ -705,8 +705,9 @@ namespace Chip_C8485_Pro.SupportFrequency
             InitDrivedDclkModeList();
             // A language change rebuilds the list with new display names, and the selection is
             // re-picked by Key so it belongs to the new list. This writes the backing field, so no
-            // register write happens. drivedDclkMode must already be set.
-            drivedDclkMode = drivedDclkMode_ItemSourse.FirstOrDefault(x => x.Key == drivedDclkMode.Key);
+            // register write happens. Nothing is re-picked while no drive mode is selected.
+            if (drivedDclkMode != null)
+                drivedDclkMode = drivedDclkMode_ItemSourse.FirstOrDefault(x => x.Key == drivedDclkMode.Key);
             RaisePropertyChanged("DrivedDclkMode");
         }
 
