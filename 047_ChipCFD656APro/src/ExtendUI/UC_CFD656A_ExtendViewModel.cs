@@ -320,8 +320,9 @@ namespace Chip_CFD656A_Pro.ExtendUI
             get => _currentGainA;
             set
             {
+                bool changed = _currentGainA != value;
                 SetProperty(ref _currentGainA, value, nameof(CurrentGainA), () => RegisterAddressHelper.SaveToRegister(UCPropertyNotify, RegisterMapper.CurrentGainA, RGBType.All, value));
-                if (SynAdjustEnable)
+                if (SynAdjustEnable && changed)
                 {
                     CurrentGainB = value;
                     CurrentGainC = value;
@@ -339,8 +340,9 @@ namespace Chip_CFD656A_Pro.ExtendUI
             get => _currentGainB;
             set
             {
+                bool changed = _currentGainB != value;
                 SetProperty(ref _currentGainB, value, nameof(CurrentGainB), () => RegisterAddressHelper.SaveToRegister(UCPropertyNotify, RegisterMapper.CurrentGainB, RGBType.All, value));
-                if (SynAdjustEnable)
+                if (SynAdjustEnable && changed)
                 {
                     CurrentGainA = value;
                     CurrentGainC = value;
@@ -357,8 +359,9 @@ namespace Chip_CFD656A_Pro.ExtendUI
             get => _currentGainC;
             set
             {
+                bool changed = _currentGainC != value;
                 SetProperty(ref _currentGainC, value, nameof(CurrentGainC), () => RegisterAddressHelper.SaveToRegister(UCPropertyNotify, RegisterMapper.CurrentGainC, RGBType.All, value));
-                if (SynAdjustEnable)
+                if (SynAdjustEnable && changed)
                 {
                     CurrentGainA = value;
                     CurrentGainB = value;
