@@ -234,9 +234,10 @@ namespace Chip_CFD656A_Pro.SupportFrequency
             {
                 SetProperty(ref _enableGrayEnhance, value, nameof(EnableGrayEnhance), () =>
                 {
-                    // Only the register is written here. The shown gray depth changes on the next
-                    // UpdateCapability.
+                    // The register is written, then capability is recomputed so the shown gray
+                    // depth follows.
                     SaveGrayScaleEnhance();
+                    UpdateCapability();
                 });
             }
         }
