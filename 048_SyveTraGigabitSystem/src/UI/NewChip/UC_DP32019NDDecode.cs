@@ -55,8 +55,13 @@ namespace SyveTra.GigabitSystem.UI.NewChip
                     {
                         ChipDP32019NDDecodeParam param = value.DecodeChipParamExtendProp as ChipDP32019NDDecodeParam;
                         // The control edits this copy, and the board only sees the changes when
-                        // the getter is read. The controls are not refreshed here.
+                        // the getter is read. The controls are refreshed here once they are loaded.
                         _decodeChipProperty = (ChipDP32019NDDecodeParam)param.Clone();
+                        if (cb_BlankVoltage.Items.Count > 0)
+                        {
+                            UpdateBlankVoltage();
+                            UpdateBlankPattern();
+                        }
                     }
                     _scanBdProp = value;
                 }
