@@ -165,9 +165,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                       if (_extendProperty.FriedFreuquance != (int)(_senderProperty.FieldRate))
                       {
                           // When the stored frequency differs from the sender's field rate, the
-                          // property is recalculated with its own stored frequency, and the max
+                          // property is recalculated with the sender's field rate, and the max
                           // refresh list is rebuilt from the result.
-                          _extendProperty.UpdateFieldFrequency(_extendProperty.FriedFreuquance);
+                          _extendProperty.UpdateFieldFrequency((int)(_senderProperty.FieldRate));
                           this.UpdateMaxRefresh(_extendProperty);
                       }
                       // Value3D of -1 means 3D is on. The property is only rewritten when that
@@ -315,7 +315,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             {
                 return;
             }
-            _extendProperty = _scanBoardProperty.ChipPropey as ChipLS6853ExtendProperty;
+            _extendProperty = (_scanBoardProperty.ChipPropey as ChipLS6853ExtendProperty) ?? _extendProperty;
 
             // Parameters are read before the UI is filled, so the controls show the freshly read
             // values.
@@ -473,6 +473,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             catch (Exception ex)
             {
                 _logger.InfoFormat(ex.ToString());
+                this._isChange = false;
             }
         }
 
