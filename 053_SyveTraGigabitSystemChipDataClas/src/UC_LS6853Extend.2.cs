@@ -94,8 +94,14 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             SetNumericUpDownControlValue(numericUpDown_sysClkAndPhase, extendProp.SystemClock);
             //补偿
             SetNumericUpDownControlValue(numericUpDown_Conpensate, (decimal)extendProp.CompensateValue);
-            numericUpDown_sysClkAndPhase.Value = (decimal)extendProp.SystemClock;
-            numericUpDown_Conpensate.Value = (decimal)extendProp.CompensateValue;
+            if ((decimal)extendProp.SystemClock >= numericUpDown_sysClkAndPhase.Minimum && (decimal)extendProp.SystemClock <= numericUpDown_sysClkAndPhase.Maximum)
+            {
+                numericUpDown_sysClkAndPhase.Value = (decimal)extendProp.SystemClock;
+            }
+            if ((decimal)extendProp.CompensateValue >= numericUpDown_Conpensate.Minimum && (decimal)extendProp.CompensateValue <= numericUpDown_Conpensate.Maximum)
+            {
+                numericUpDown_Conpensate.Value = (decimal)extendProp.CompensateValue;
+            }
             checkBox_PassThrough.Checked = extendProp.PassThroughMode != 0;
 
             //漏出 发送
