@@ -682,10 +682,17 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
         private int UpdateCurrentGain(FloatNumberTextbox textbox)
         {
-            // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException
-            // when the text is out of the int range. Parsed values are clamped to 0 through 1001,
+            // Empty or non-numeric text keeps the matching bar's current value. Decimals are
+            // rounded. Parsed values are clamped to 0 through 1001,
             // so "1500" becomes 1001 and "-3" becomes 0.
-            int iValue = Convert.ToInt32(textbox.Text);
+            double dValue;
+            if (!double.TryParse(textbox.Text, out dValue) || double.IsNaN(dValue))
+            {
+                return textbox == floatNumberTextbox_RCurrentGain ? hScrollBar_RCurrentGain.Value
+                    : textbox == floatNumberTextbox_GCurrentGain ? hScrollBar_GCurrentGain.Value
+                    : hScrollBar_BCurrentGain.Value;
+            }
+            int iValue = Convert.ToInt32(Math.Max(0, Math.Min(1001, dValue)));
             iValue = iValue < 0 ? 0 : iValue;
             iValue = iValue > 1001 ? 1001 : iValue;
             return iValue;
