@@ -82,7 +82,7 @@ namespace HardwareFunctionManager.Scanborad
             ScannerFunctionDictionary[ScanFunction.CorrectionMode] = IsSupport(data[3], 7);
             ScannerFunctionDictionary[ScanFunction.IsSupport18BitGamma] = IsSupport(data[4], 0);
             ScannerFunctionDictionary[ScanFunction.SingleGamma] = IsSupport(data[4], 1);
-            ScannerFunctionDictionary[ScanFunction.ConfigParameterDobuleBackUp] = IsSupport(data[3], 2);
+            ScannerFunctionDictionary[ScanFunction.ConfigParameterDobuleBackUp] = IsSupport(data[4], 2);
             ScannerFunctionDictionary[ScanFunction.ProgramRead] = IsSupport(data[4], 3);
             ScannerFunctionDictionary[ScanFunction.HDRMode] = IsSupport(data[4], 4);
             ScannerFunctionDictionary[ScanFunction.LowDelay] = IsSupport(data[4], 5);
