@@ -41,9 +41,9 @@ namespace HardwareFunctionManager
                                                                byte senderIndex, out bool res)
         {
             byte[] result = new HardwareFunctionOperate().ReadSenderFunctonData(serverProxy, commPort, senderIndex);
-            // res only means some bytes came back; a reply under 64 bytes still sets it true while
+            // res is true only when a reply of at least 64 bytes came back; otherwise it is false and
             // the flags stay unchanged.
-            if (result != null && result.Length != 0)
+            if (result != null && result.Length >= 64)
             {
                 res = true;
             }
