@@ -874,13 +874,12 @@ namespace ScanBoardFormatPainter
             //通道数使能bit || 通道数
             //表示根据通道数设置字节数；0表示按照原来的设置字节数
             UInt16 channelNumber = BitConverter.ToUInt16(ChannelEnableData, 0);
-            // The split is at 20480. Only raw values 20480–40959 report enabled; the remainder is
-            // the count. Example: 20496 gives true and 16; 16 gives false and 16; 40960 gives
-            // false and 0.
-            ChannelNumber = channelNumber % 20480;
+            // Bit 15 is the enable flag and bits 14–0 are the count. Example: 0x8010 gives true
+            // and 16; 16 gives false and 16.
+            ChannelNumber = channelNumber & 0x7FFF;
             // ChannelEnableData must hold at least two bytes, read little-endian, or BitConverter
             // throws.
-            return (channelNumber / 20480) == 1;
+            return ((channelNumber >> 15) & 0x1) == 1;
         }
 
 
@@ -1660,7 +1659,6 @@ namespace ScanBoardFormatPainter
                             chipICSpecialGlitchDataBase.RamHeader = new byte[32];
                             Array.Copy(sbStandardATag1.Data, 0, chipICSpecialGlitchDataBase.RamHeader, 0, chipICSpecialGlitchDataBase.RamHeader.Length);
                         }
-                    }
 
                     // The 512-byte blocks here and at 0x37201680, 0x37202B00 and 0x37203F80 share
                     // one layout. Bytes 0–127 are latch RAM and bytes 128–383 decode RAM, so 384
@@ -1826,6 +1824,7 @@ namespace ScanBoardFormatPainter
                     {
                         chipICSpecialGlitchDataBase.RBPointParamReg = new byte[1024];
                         Array.Copy(sbStandardATag1.Data, 0, chipICSpecialGlitchDataBase.RBPointParamReg, 0, chipICSpecialGlitchDataBase.RBPointParamReg.Length);
+                    }
                     }
                 }
 
