@@ -288,7 +288,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                         // restored after them, so those updates never leave a different phase
                         // behind.
                         var beforeClockPhaseValue = _extendProperty.ClockPhase;
-                        _extendProperty.UpdateFieldFrequency(_extendProperty.FriedFreuquance);
+                        _extendProperty.UpdateFieldFrequency((int)_senderProperty.FieldRate);
                         UpdateMaxRefresh((ChipLS6850ExtendProperty)_extendProperty);
                         _extendProperty.UpdateClockPhase(beforeClockPhaseValue);
                     }
@@ -477,8 +477,9 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             int gammaShift = 0;
 
             // The stored values are read before cloning and reapplied after ReadParamaters, so
-            // they take precedence over whatever that call produces.
-            ChipLS6850ExtendProperty extendProperty = _scanBoardProperty.ChipPropey as ChipLS6850ExtendProperty;
+            // they take precedence over whatever that call produces. If ChipPropey is not a
+            // ChipLS6850ExtendProperty, the previous panel property stands in for it.
+            ChipLS6850ExtendProperty extendProperty = (_scanBoardProperty.ChipPropey as ChipLS6850ExtendProperty) ?? _extendProperty;
             if (extendProperty != null)
             {
                 moduleSwitch = extendProperty.ModuleSwitch;
@@ -493,9 +494,8 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             }
 
             // From here on the panel works on a clone. The module's ChipPropey changes only
-            // through the Sync methods and through CopyTo in SaveParameter. ChipPropey must be a
-            // ChipLS6850ExtendProperty at this point, or the cast yields null and Clone throws.
-            _extendProperty = (ChipLS6850ExtendProperty)((_scanBoardProperty.ChipPropey as ChipLS6850ExtendProperty).Clone());
+            // through the Sync methods and through CopyTo in SaveParameter.
+            _extendProperty = (ChipLS6850ExtendProperty)(extendProperty.Clone());
 
             //转换参数
             _extendProperty.ReadParamaters( false, _scanBoardProperty.StandardLedModuleProp.DecType);
@@ -657,11 +657,14 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                     SetNumericUpDownControlValue(this.numericUpDown_RowDownVoltagePointThree, _extendProperty.RowDownVoltagePointThree);
                     SetNumericUpDownControlValue(this.numericUpDown_RowDownClampOne, _extendProperty.RowDownVoltageClampPointOne);
                 }
-                _isChange = false;
             }
             catch (Exception _exception)
             {
                 this._logger.InfoFormat(_exception.ToString());
+            }
+            finally
+            {
+                _isChange = false;
             }
         }
 
