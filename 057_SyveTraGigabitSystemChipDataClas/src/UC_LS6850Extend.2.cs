@@ -735,12 +735,20 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         }
 
         /// <summary>
-        /// Clamps to 0..255, e.g. 300 gives 255 and -4 gives 0. Convert.ToInt32 throws
-        /// FormatException for text that is not a whole number, such as an empty box or "12.5".
+        /// Clamps to 0..255, e.g. 300 gives 255 and -4 gives 0. Decimal text is truncated, e.g.
+        /// "12.5" gives 12; text that is not a number, such as an empty box, keeps the bar's value.
         /// </summary>
         private int UpdateCurrentGain(FloatNumberTextbox textbox)
         {
-            int value = Convert.ToInt32(textbox.Text);
+            double parsed;
+            if (!double.TryParse(textbox.Text, out parsed) || double.IsNaN(parsed))
+            {
+                return textbox == floatNumberTextbox_RCurrentGain ? hScrollBar_RCurrentGain.Value
+                    : textbox == floatNumberTextbox_GCurrentGain ? hScrollBar_GCurrentGain.Value
+                    : hScrollBar_BCurrentGain.Value;
+            }
+
+            int value = (int)Math.Max(0, Math.Min(255, parsed));
             value = value < 0 ? 0 : value;
             value = value > 255 ? 255 : value;
             return value;
