@@ -206,7 +206,12 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             #endregion                                     
             
             // RGB 排序  (在这里根据suffix从comboBox中选择)
-            if (this.comboBox_RGBSort.Items.Count == 0) return;
+            if (this.comboBox_RGBSort.Items.Count == 0)
+            {
+                _isChangeValue = false;
+                _isInitUI = false;
+                return;
+            }
             if (extendProperty.RGBSeq < comboBox_RGBSort.Items.Count)
                 this.comboBox_RGBSort.SelectedIndex = extendProp.RGBSeq;
             _isChangeValue = false;
