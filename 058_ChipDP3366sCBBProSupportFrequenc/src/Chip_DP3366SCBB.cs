@@ -408,7 +408,7 @@ namespace Chip_DP3366sCBB_Pro.SupportFrequency
             // Blank time is expressed in DCLK unit cycles and written at three places: 64, 93 and
             // 105.
             data[64] = (byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle));
-            data[65] = (byte)((byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
+            data[65] = (byte)((uint)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
             data[76] = (byte)(_receiverCard.ConstData.CapabilityParam.ShiftUnitCount);
             data[77] = (byte)(_receiverCard.ConstData.CapabilityParam.ShiftUnitCount >> 8);
             data[84] = UIntOperationUtils.GetBitsValue(_receiverCard.ConstData.ChipRegisterGroups[11].VRed, 15, 14) == 0 ? (byte)8 : (byte)4;
@@ -416,9 +416,9 @@ namespace Chip_DP3366sCBB_Pro.SupportFrequency
             data[91] = (byte)(_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan);
             data[92] = (byte)(_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan >> 8);
             data[93] = (byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle));
-            data[94] = (byte)((byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
+            data[94] = (byte)((uint)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
             data[105] = (byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle));
-            data[106] = (byte)((byte)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
+            data[106] = (byte)((uint)Math.Ceiling((double)(_receiverCard.ConstData.DecodeParamCBB.BlankTime / _receiverCard.ConstData.CapabilityParam.DclkUnitCycle)) >> 8);
             data[111] = (byte)(_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan);
             data[112] = (byte)(_receiverCard.ConstData.CapabilityParam.TotalGclkUintCountPerScan >> 8);
             data[123] = 42;
