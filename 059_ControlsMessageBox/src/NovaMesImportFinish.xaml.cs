@@ -18,6 +18,8 @@ namespace Controls.MessageBox
         {
             InitializeComponent();
             this.DataContext = viewModel;
+            SuccessValue = sucCount;
+            FailValue = failCount;
         }
 
         /// <summary>
