@@ -24,14 +24,21 @@ namespace Controls.MessageBox
             // below copies its value across.
             DataContext = viewModel;
             // Hooked to KeyDown: Enter sets DialogResult true and Escape false, and either closes
-            // the dialog. Unlike the click handlers there is no modal check, so this only works
-            // for windows opened with ShowDialog.
+            // the dialog. Like the click handlers it checks for a modal window first, so it does
+            // nothing for windows opened with Show.
             KeyDown += UC_NovaMessageBox_KeyUp;
         }
         private void UC_NovaMessageBox_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return) this.DialogResult = true;
-            if (e.Key == Key.Escape) this.DialogResult = false;
+            try
+            {
+                if (System.Windows.Interop.ComponentDispatcher.IsThreadModal)
+                {
+                    if (e.Key == Key.Return) this.DialogResult = true;
+                    if (e.Key == Key.Escape) this.DialogResult = false;
+                }
+            }
+            catch (Exception ex) { LogHelper.WriteLog(new MsgInfo() { Content = ex.ToString() }); }
         }
         /// <summary>
         /// 窗口标题
