@@ -196,13 +196,13 @@ namespace Common.Controls
             }
             else
             {
-                decimal m_Num = Convert.ToDecimal(num);
+                if (!decimal.TryParse(num, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal m_Num))
+                    return;
 
-                // The current number is compared with the limit before stepping, and the step is
-                // then applied in full.
-                if (e.Delta > 0 && m_Num < MaxValue)
+                // A step is taken only if the result stays within the limit.
+                if (e.Delta > 0 && m_Num <= MaxValue - ValueModifyRange)
                     Value = m_Num + ValueModifyRange;
-                else if (e.Delta < 0 && m_Num > MinValue)
+                else if (e.Delta < 0 && m_Num >= MinValue + ValueModifyRange)
                     Value = m_Num - ValueModifyRange;
             }
 
@@ -261,7 +261,7 @@ namespace Common.Controls
         /// </summary>
         private void CommitTextToValueCore(bool normalizeTextDisplay)
         {
-            if (decimal.TryParse(Text, out decimal val))
+            if (decimal.TryParse(Text, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal val))
             {
                 // Reset in finally so an exception thrown from a Value or Text setter cannot leave
                 // later Value changes unable to update Text.
