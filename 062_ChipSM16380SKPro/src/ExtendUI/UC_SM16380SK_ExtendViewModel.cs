@@ -952,8 +952,8 @@ namespace Chip_SM16380SK_Pro.ExtendUI
                 // 同步开启的情况下，修改某个数值，其他数值也随之变化
                 if (SynAdjustEnable && (CurrentGainG != value || CurrentGainB != value))
                 {
-                    CurrentGainG = value;
-                    CurrentGainB = value;
+                    if (CurrentGainG != value) CurrentGainG = value;
+                    if (CurrentGainB != value) CurrentGainB = value;
                 }
             }
         }
