@@ -129,22 +129,22 @@ namespace Chip_SM16380SK_Pro.SupportFrequency
         public void SetRegisterBadPoint(bool isSmartMode = false)
         {
             // Each of the three packets gets a fresh buffer, then the cbb address replacement,
-            // then its own settings. The replacement calls pass no isSmartMode, so they use false.
+            // then its own settings. The replacement calls pass the same isSmartMode.
             // _receiverCard must be set before calling.
             _receiverCard.Scanboard02Info.SendDataDisplay = NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay, isSmartMode);
             PackageBuilder.SetLatRamDisplay(_receiverCard);
 
             // Unlike display, power-on also writes packet params and registers after the LatRam
             // step.
             _receiverCard.Scanboard02Info.SendDataPowerOn = NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn, isSmartMode);
             PackageBuilder.SetPowerOnParams(_receiverCard.Scanboard02Info.SendDataPowerOn);
             PackageBuilder.SetLatRamPowerOn(_receiverCard);
             PackageBuilder.SetPowerOnRegisters(_receiverCard);
 
             _receiverCard.Scanboard02Info.SendDataBadPoint = NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataBadPoint);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataBadPoint, isSmartMode);
             PackageBuilder.SetBadPointParams(_receiverCard.Scanboard02Info.SendDataBadPoint, _receiverCard);
             PackageBuilder.SetLatRamBadPoint(_receiverCard);
             PackageBuilder.SetBadPointRegisters(_receiverCard);
