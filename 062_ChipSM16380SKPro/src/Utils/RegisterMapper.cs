@@ -11,7 +11,7 @@ namespace Chip_SM16380SK_Pro.Utils
     public static class RegisterMapper
     {
         // 毛刺消除等级 M21 first.
-        public static readonly RegisterAddressModel ShadowEliminationLevel = new RegisterAddressModel(0x17, 2, 0);//寄存器 M21
+        public static readonly RegisterAddressModel ShadowEliminationLevel = new RegisterAddressModel(0x15, 2, 0);//寄存器 M21
         //消除鬼影等级
         public static readonly RegisterAddressModel EliminateCharactersGhostLevel = new RegisterAddressModel(0x16, 1, 0);//寄存器 M22
         //首行暗补偿等级
