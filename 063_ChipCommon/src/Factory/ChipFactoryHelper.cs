@@ -534,6 +534,12 @@ namespace ChipCommon.Factory
                 type = RetrunFrequency(assembly, FreVerionEnum.None, GetIsSupportFrequency(chipType));
             }
 
+            if (type == null)
+            {
+                LogHelper.WriteLog("ChipFactoryHelper.GetOldChipByJson", "type == null");
+                return null;
+            }
+
             //老的文件内容是固定的，即固定IsSupportFrequency
             var jsonHelperType = typeof(Nova.ProductPlatform.Common.Helper.JsonHelper);
             // This is the ProductPlatform JsonHelper.FromJson, which reports no field error count.
