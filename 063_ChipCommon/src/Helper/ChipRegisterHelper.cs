@@ -2485,7 +2485,6 @@ namespace ChipCommon.Helper
                 regValue[4 + 0xD0] = 0x00;
             }
 
-            regValue[4 + 0xD0] = 0x01;
             regValue[5 + 0xD0] = 0x08;
 
             regValue[0 + 0xD8] = 0x00;
