@@ -1246,13 +1246,13 @@ namespace ChipCommon.Helper
 
 			if (magicGrayInfoR != null && magicGrayExtendR != null)
 			{
-				Array.Copy(magicGrayInfoR, 0, model.MagicGrayInfoR, 0, magicGrayExtendR.Length);
+				Array.Copy(magicGrayInfoR, 0, model.MagicGrayInfoR, 0, magicGrayInfoR.Length);
 				Array.Copy(magicGrayExtendR, 0, model.MagicGrayInfoR, 2048, magicGrayExtendR.Length);
 			}
 
 			if (magicGrayInfoG != null && magicGrayExtendG != null)
 			{
-				Array.Copy(magicGrayInfoG, 0, model.MagicGrayInfoG, 0, magicGrayExtendG.Length);
+				Array.Copy(magicGrayInfoG, 0, model.MagicGrayInfoG, 0, magicGrayInfoG.Length);
 				Array.Copy(magicGrayExtendG, 0, model.MagicGrayInfoG, 2048, magicGrayExtendG.Length);
 			}
 
