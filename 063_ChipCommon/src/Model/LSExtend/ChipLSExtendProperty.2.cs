@@ -364,9 +364,10 @@ namespace ChipCommon.Model.LSExtend
         /// <param name="path"></param>
         public void LoadTestMode(string path)
         {
-            // The char array is pinned only for the duration of SetTestData. An empty path throws
-            // at &ss[0], and a null path throws before the native call is reached.
+            // The char array is pinned only for the duration of SetTestData and ends with a
+            // terminating zero. A null path throws before the native call is reached.
             var ss = path.ToCharArray();
+            Array.Resize(ref ss, ss.Length + 1);
             unsafe
             {
                 fixed (char* ptr_ss = &ss[0])
