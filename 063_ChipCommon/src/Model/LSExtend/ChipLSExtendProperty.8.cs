@@ -56,7 +56,7 @@ namespace ChipCommon.Model.LSExtend
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.Set18bitValue", ex);
-                return 1;
+                return 0;
             }
         }
 
@@ -76,7 +76,7 @@ namespace ChipCommon.Model.LSExtend
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.SetGearCurrent", ex);
-                return 1;
+                return 0;
             }
         }
 
@@ -105,7 +105,7 @@ namespace ChipCommon.Model.LSExtend
             catch (Exception ex)
             {
                 LogHelper.WriteLog("ChipLSExtendProperty.GetCurrentMa", ex);
-                return 1;
+                return 0;
             }
         }
 
