@@ -282,7 +282,8 @@ namespace ChipCommon.Model.LSExtend
         [SecurityCritical]
         public unsafe void UpdateParamaters(bool isTrue)
         {
-            string s = ModuleChipTypeHelper.GetChipName(ChipType);
+            string[] sp = ModuleChipTypeHelper.GetChipName(ChipType).Split('_');
+            string s = sp.Length == 2 ? sp[1] : sp.First();
 
             #region 9935、Other
             ConfigDll6619Sdk.SetControlCardID(0);
@@ -305,7 +306,7 @@ namespace ChipCommon.Model.LSExtend
                 }
                 ConfigDll6619Sdk.SetShiftLen6619(ShiftLenth);
             }
-            GetStartScanSelf();
+            ConfigDll6619Sdk.SetStartScan(StartScanOne, StartScanTwo, StartScanThree, StartScanFour);
             ConfigDll6619Sdk.SetGammaStart6619(GammaStartValue);
             ConfigDll6619Sdk.SetGammaStep6619(GammaShift);
             if (SDKRelation.SetBrightBFNew.Contains(s))
@@ -341,9 +342,8 @@ namespace ChipCommon.Model.LSExtend
             }
             ConfigDll6619Sdk.SetLevelEnable(temp);
 
-            // This test and the one at 286 use the full chip name, not the part after '_' that
-            // Initailize uses. Names with a prefix can therefore take a different branch when
-            // writing than when reading.
+            // This test and the brightness test above use the same shortened chip name that
+            // Initailize uses, so writing takes the same branch as reading.
             if ("LS9931/LS9928".Contains(s))
             {
                 ConfigDll6619Sdk.SetColBlankingStatusNew(SelectRowSwitch, SelectRowSwitchG, SelectRowSwitchB);
