@@ -28,9 +28,9 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
         #region 私有成员
         /// <summary>
         /// The static fields below are process-wide state. GetColorManageCoef and the loaders set
-        /// them, and GetDataByCoord copies them into bytes 0-2 of the colour block. This class only
-        /// ever sets _haveColorGamut and _haveGary to true, so after one package with gray or
-        /// colour data, later loads report them as present too.
+        /// them, and GetDataByCoord copies them into bytes 0-2 of the colour block. _haveGary is
+        /// cleared at the start of each package load, but _haveColorGamut is only ever set to true,
+        /// so after one package with colour data, later loads report it as present too.
         /// </summary>
         private static readonly string _originalName = "Original";
         private static readonly string _curOriginalName = "";
@@ -337,6 +337,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
         public static bool LoadNrfFile(string openFileName, out PreciseGrayscaleCoef grayscaleCoef)
         {
             grayscaleCoef = new PreciseGrayscaleCoef();
+            _haveGary = false;
             if ((Path.GetExtension(openFileName) == ".nrf"))
             {
                 string tmpFile = ApplicationConstants.TEMP_FOLDER;
@@ -414,6 +415,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
             grayscaleCoef = new PreciseGrayscaleCoef();
 
             lEDFineGrayInfo = new LEDFineGrayInfo();
+            _haveGary = false;
 
             if ((Path.GetExtension(openFileName) == ".vglcx"))
             {
@@ -478,8 +480,8 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
                         if (UploadGrayCoef(gammaPath, out PreciseGrayscaleCoef temPreciseGrayscaleCoef, out lEDFineGrayInfo))
                         {
                             _haveGary = true;
-                            grayscaleCoef.IsHavePreciseGray = _haveGary;
                             grayscaleCoef = temPreciseGrayscaleCoef;
+                            grayscaleCoef.IsHavePreciseGray = _haveGary;
                         }
                         else
                         {
@@ -1087,7 +1089,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
                         targetColorGamnut.ColorItemList.Add(new ColorItem { ColLedType = LedType.WhiteLed, LedCx = float.Parse(((JProperty)child).Value[@"x"].ToString()), LedCy = float.Parse(((JProperty)child).Value[@"y"].ToString()), LedLum = double.Parse(((JProperty)child).Value[@"lum"].ToString()) });
                         break;
                     case "name":
-                        targetColorGamnut.ColorGamutName = jObject["TargetColorGamnut"][@"name"].ToString();
+                        targetColorGamnut.ColorGamutName = ((JProperty)child).Value.ToString();
                         break;
                     default:
                         break;
@@ -1856,7 +1858,7 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
                 ON_OFF_State.Instance.IsXbitEN = false; //24bit的开关强制关闭
                 ON_OFF_State.Instance.IsGrayCoefficientEN = false;
                 //强制输出灰度系数为假
-                foreach (var tmpItem in CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality)
+                foreach (var tmpItem in CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality.ToList())
                 {
                     ImageEngineCollectInfo imageEngineCollectInfo = null;
                     if (!(tmpItem.Value is ImageEngineCollectInfo))
@@ -1872,6 +1874,10 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.Helper
                         imageEngineCollectInfo.ImageQualityConfig.IsOGrayscale = false;
                         imageEngineCollectInfo.ImageQualityConfig.IsOMagicGray = false;
                         imageEngineCollectInfo.ImageQualityConfig.IsO22bit = false;
+                        if (!(tmpItem.Value is ImageEngineCollectInfo))
+                        {
+                            CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality[tmpItem.Key] = JsonHelper.ToJson(imageEngineCollectInfo, false);
+                        }
                     }
                 }
                 
