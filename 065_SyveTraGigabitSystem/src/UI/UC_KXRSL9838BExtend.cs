@@ -355,6 +355,9 @@ namespace SyveTra.GigabitSystem.UI
                         if (!GetExtendValue(strKey, strValue))
                             return false;
                     }
+                    _RZ_T1L = _extendProperty.RZ_T1H;
+                    _RZ_T0L = _extendProperty.RZ_T0L;
+                    _RZ_T = _extendProperty.RZ_T;
                     UpdateNormalUI();
                 }
             }
