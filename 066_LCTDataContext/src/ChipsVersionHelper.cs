@@ -98,7 +98,7 @@ namespace LCTDataContext
 						// A key missing from the English dictionary gives an empty notice. An
 						// empty or null key always does.
 						string tempSubNotice = System.Windows.Application.Current == null
-						? (langDictionary.Contains(item.Notice) ? langDictionary[item.Notice].ToString() : "")
+						? (item.Notice != null && langDictionary.Contains(item.Notice) ? langDictionary[item.Notice].ToString() : "")
 						: ModeBase.GetLangStrEx("", item.Notice);
 						//外层需要判断备注是否存在
 						temp.SubVers.Add(new SubVersionInfo { Notice = !string.IsNullOrEmpty(item.Notice) ? tempSubNotice : "", Revision = item.Revision, Version = item.Version });
