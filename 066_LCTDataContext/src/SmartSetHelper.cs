@@ -52,7 +52,11 @@ namespace LCTDataContext
         public static void EnterFirstStepParamSettiing(AutoSetStepParam param)
         {
             ConstValue.Instance.IsEditing = true;
-            InitReceiverCardProperty(param);
+            if (!InitReceiverCardProperty(param))
+            {
+                ConstValue.Instance.IsEditing = false;
+                return;
+            }
             SaveModuleInfoToAutoStepPram(param);
             // Throws if ChipList is null or empty, or if its first entry does not implement the
             // factory interface.
@@ -102,7 +106,7 @@ namespace LCTDataContext
 
         /// <summary>
         /// Returns false without touching shared state when no fourth-generation card exists for
-        /// the chip. Otherwise it returns whether the created control asked for DataSync.
+        /// the chip. Otherwise it returns true.
         /// </summary>
         private static bool InitReceiverCardProperty(AutoSetStepParam param)
         {
@@ -164,7 +168,7 @@ namespace LCTDataContext
                     ChipSmartSettingStepFactory = (IChipSmartSettingStepFactory)CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
                 }
             }
-            return hasToSync;
+            return true;
         }
 
         private static void SaveModuleInfoToAutoStepPram(AutoSetStepParam param)
