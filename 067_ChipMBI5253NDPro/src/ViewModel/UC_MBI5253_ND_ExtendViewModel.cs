@@ -1575,11 +1575,14 @@ namespace Chip_MBI5253_ND_Pro.ViewModel
                     RGrayHorizontalStripesEliminateEn = RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.GrayHorizontalStripesEliminateEn, RGBType.R) > 0;
                     GGrayHorizontalStripesEliminateEn = RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.GrayHorizontalStripesEliminateEn, RGBType.G) > 0;
                     BGrayHorizontalStripesEliminateEn = RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.GrayHorizontalStripesEliminateEn, RGBType.B) > 0;
-                    // With SynAdjustEnable on, these three assignments leave all channels at the
-                    // blue value. For example, R=10, G=20, B=30 ends as 30, 30, 30.
+                    // Sync is held off while the three gains are loaded, so each channel keeps
+                    // its own register value.
+                    bool synAdjustBeforeLoad = synAdjustEnable;
+                    synAdjustEnable = false;
                     RCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.CurrentGain, RGBType.R);
                     GCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.CurrentGain, RGBType.G);
                     BCurrentGain = (ushort)RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.CurrentGain, RGBType.B);
+                    synAdjustEnable = synAdjustBeforeLoad;
                     // A null ListTransfer makes the comparison false, so the loop is skipped.
                     for (int i = 0; i < ListTransfer?.Count; i++)
                     {
@@ -1654,8 +1657,8 @@ namespace Chip_MBI5253_ND_Pro.ViewModel
             GGradientCompensation1 = (byte)RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.GradientCompensation1, RGBType.G);
             BGradientCompensation1 = (byte)RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.GradientCompensation1, RGBType.B);
             // The sync flag is applied only when the group with Index 6 is processed. When groups
-            // arrive in index order, the gains from group 1 were already applied under the
-            // previous flag.
+            // arrive in index order, the gains from group 1 were already applied with sync held
+            // off.
             SynAdjustEnable = RegisterAddressHelper.GetRegisterValue(registers, RegisterAddressMap.SynAdjustEnable, RGBType.OTHER) == 1;
         }
 
