@@ -153,7 +153,7 @@ namespace Chip_ICND3065_ND_Pro.SupportFrequencyV3_1
             //初始化02命令
             _receiverCard.Scanboard02Info.SendDataDisplay =
                 NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay, isSmartMode);
             _receiverCard.Scanboard02Info.SendDataBadPoint =
                 NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard,isSmartMode);
             IReplacecbbBadPoint(_receiverCard.Scanboard02Info.SendDataBadPoint);
@@ -188,8 +188,8 @@ namespace Chip_ICND3065_ND_Pro.SupportFrequencyV3_1
             // Each step up SpecialFreList costs one grey-depth bit, and one more bit is dropped if
             // the reached rate overshoots the target. For example, with list [60,120,240], start
             // 60 and target 200, the result is depth −3; with target 120 it is −1. A target above
-            // the last list value runs past the end of the list.
-            while (maxRef < targetFieldRate)
+            // the last list value stops at the last list value.
+            while (maxRef < targetFieldRate && SpecialFreList.IndexOf(maxRef) < SpecialFreList.Count - 1)
             {
                 grayDepth = grayDepth - 1;
                 int i = SpecialFreList.IndexOf(maxRef);
