@@ -345,6 +345,10 @@ using System.Windows.Forms;
             }
 
             extendProperty = scanBoardProperty.ChipPropey as ChipLS9001BExtendProperty;
+            if (extendProperty == null)
+            {
+                return;
+            }
             // Parameters are read before UpdateParamtersUI so the controls show the loaded values.
             extendProperty.ReadParamaters(false, scanBoardProperty.StandardLedModuleProp.DecType);
             UpdateParamtersUI(extendProperty);
