@@ -2723,6 +2723,12 @@ namespace Chip_SM16239_Pro.ExtendProperties
         /// </summary>
         private void RemoveBadPoint()
         {
+            // Without an accessor, nothing is sent and the user gets no message.
+            if (SendScanBoardParameters.Instance.Accessor == null)
+            {
+                return;
+            }
+
             var chipList = CommonConstValue.Instance.ReceiverCardInstance.ChipList;
             var packages = PackageBuilder.BuildRemoveBadPointPackages(
                 CommonConstValue.Instance.ReceiverCardInstance.ConstData.ChipRegisterGroups);
