@@ -196,6 +196,51 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Listener_GoesOnAfterABadMessageAndAfterAForcedDisconnect()
+        {
+            var rates = new System.Collections.Concurrent.BlockingCollection<double>();
+            var owner = new object();
+            Messenger.Default.Register<double>(owner, MessengerToken.UpdateControllerFrameRateToken, value => rates.Add(value));
+            using (var push = new PushServer(NetworkLayerSettings.XCenterHost, 19160))
+            {
+                push.Start();
+                var listener = new XxControllerListener();
+                try
+                {
+                    listener.StartListener();
+                    WaitFor(() => push.ClientCount == 1);
+                    // A message that is no JSON, then a rate nested one level deeper.
+                    push.Push("not json");
+                    push.Push("{\"deviceKey\":\"127.0.0.1:1\",\"data\":{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"output\":{\"currentFrameRate\":50}}]}}}");
+                    Assert.True(rates.TryTake(out double rate, 10000));
+                    Assert.Equal(50.0, rate);
+
+                    // Started again after a forced disconnect, it connects and passes rates on.
+                    listener.ForceDisconnect();
+                    listener.StartListener();
+                    WaitFor(() => push.ClientCount == 2);
+                    push.Push("{\"deviceKey\":\"127.0.0.1:1\",\"data\":{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":75}]}}}");
+                    Assert.True(rates.TryTake(out rate, 10000));
+                    Assert.Equal(75.0, rate);
+                }
+                finally
+                {
+                    listener.ForceDisconnect();
+                    Messenger.Default.Unregister(owner);
+                }
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 10000)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
+        [Fact]
         public void CabinetBin_UploadsToLicensedCabinetsOnly()
         {
             byte[] bin = new List<PackageRequestV3> { new PackageRequestV3 { ScanboardAddr = 0x1B000100, DataThree = new byte[] { 9, 8, 7 } } }.ToBinPackage().DataThree;
