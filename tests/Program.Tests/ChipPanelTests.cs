@@ -124,6 +124,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DP32019PanelKeepsTheValuesOfABoardAssignedAfterLoad()
+        {
+            ScanBoardProperty first = new ScanBoardProperty();
+            first.DecodeChipParamExtendProp = new ChipDP32019NDDecodeParam { BlankVoltage = 2, BlankPattern = false };
+            ScanBoardProperty second = new ScanBoardProperty();
+            second.DecodeChipParamExtendProp = new ChipDP32019NDDecodeParam { BlankVoltage = 5, BlankPattern = true };
+            using (UC_DP32019NDDecode panel = new UC_DP32019NDDecode())
+            {
+                panel.ScanBdProp = first;
+                panel.CreateControl();
+                Application.DoEvents();
+                panel.ScanBdProp = second;
+                // What the send button does before it sends.
+                panel.SaveDecodeParam();
+                ChipDP32019NDDecodeParam sent = (ChipDP32019NDDecodeParam)panel.ScanBdProp.DecodeChipParamExtendProp;
+                Assert.Equal(5, sent.BlankVoltage);
+                Assert.True(sent.BlankPattern);
+            }
+        }
+
+        [Fact]
         public void HX8065ChipIsFoundAndItsCapabilityFollowsTheFrameRate()
         {
             ChipType hx8065 = new ChipType(473, false);
