@@ -288,10 +288,11 @@ namespace ChipCommon.Model.LSExtend
                 else
                 {
                     byte[] byteArray;
-                    // The name goes through gb2312 into a char array so it can be pinned. The
-                    // string is non-empty here, so tempArray[0] exists.
+                    // The name goes through gb2312 into a char array so it can be pinned, and the
+                    // array ends with a terminating zero.
                     byteArray = Encoding.GetEncoding("gb2312").GetBytes(bankPreset);
                     char[] tempArray = Encoding.GetEncoding("gb2312").GetChars(byteArray);
+                    Array.Resize(ref tempArray, tempArray.Length + 1);
                     fixed (char* p = &tempArray[0])
                     {
                         ConfigDll6619Sdk.SetPreSet9929(p, val);
