@@ -97,8 +97,8 @@ namespace ChipCommon.Model.LSExtend
                         Encoding gb = Encoding.GetEncoding("gb2312");
                         byte[] GbBytes = gb.GetBytes(BankPresetStr);
                         Char[] charArray = gb.GetChars(GbBytes);
-                        // The non-empty check above guarantees charArray has an element, so
-                        // &charArray[0] is valid. The pin lasts only for the call.
+                        // The array ends with a terminating zero. The pin lasts only for the call.
+                        Array.Resize(ref charArray, charArray.Length + 1);
                         fixed (char* ptore = &charArray[0])
                         {
                             Native.ConfigDll6619Sdk.SetPreSet9929(ptore, 0);
