@@ -133,6 +133,30 @@ namespace Program.Tests
             ChipPlugin.Call(helper, "SetBadPointRegiser", new object[] { null });
         }
 
+        [Fact]
+        public void Mbi5253nd_view_model_loads_each_channels_gain_while_sync_is_on()
+        {
+            object vm = ChipPlugin.Create("MBI5253_ND", "Chip_MBI5253_ND_Pro.ViewModel.UC_MBI5253_ND_ExtendViewModel");
+            Type type = vm.GetType();
+            ReceiverCard before = CommonConstValue.Instance.ReceiverCardInstance;
+            CommonConstValue.Instance.ReceiverCardInstance = Card(8);
+            try
+            {
+                type.GetProperty("SynAdjustEnable").SetValue(vm, true);
+                // Register 0 bits 5:0 hold the current gain of each channel.
+                type.GetProperty("RegisterList").SetValue(vm, new List<ChipCommon.Model.Register> { new ChipCommon.Model.Register { Index = 1, R = 10, G = 20, B = 30 } });
+                type.GetMethod("SetUCPropertyValue").Invoke(vm, new object[] { new ChipCommon.Model.Register { Index = 1 } });
+                Assert.Equal((ushort)10, type.GetProperty("RCurrentGain").GetValue(vm));
+                Assert.Equal((ushort)20, type.GetProperty("GCurrentGain").GetValue(vm));
+                Assert.Equal((ushort)30, type.GetProperty("BCurrentGain").GetValue(vm));
+                Assert.True((bool)type.GetProperty("SynAdjustEnable").GetValue(vm));
+            }
+            finally
+            {
+                CommonConstValue.Instance.ReceiverCardInstance = before;
+            }
+        }
+
         // ---- 062 SM16380SK: PackageBuilder ----
 
         [Fact]
