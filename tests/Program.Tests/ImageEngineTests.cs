@@ -181,6 +181,45 @@ namespace Program.Tests
             Directory.Delete(dir, true);
         }
 
+        [Fact]
+        public void VglcxPackageReportsItsGrayAndALaterPackageWithoutGrayDoesNot()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "g8-vglcx-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string gray = "{\"rGrayCoeffs\":[1,2,3,4],\"gGrayCoeffs\":[5,6,7,8],\"bGrayCoeffs\":[9,10,11,12],\"magnitudes\":[1,1,1,1,1,1,1,1,1]}";
+            string point = "{{\"lum\":{0},\"x\":{1},\"y\":{2}}}";
+            string gamut = "\"RedPoint\":" + string.Format(point, 90, 0.64, 0.33) + ",\"GreenPoint\":" + string.Format(point, 280, 0.3, 0.6)
+                + ",\"BluePoint\":" + string.Format(point, 30, 0.15, 0.06) + ",\"WhitePoint\":" + string.Format(point, 400, 0.3127, 0.329);
+            string nicc = "{\"IsOpen\":true,\"LEDColorGamnut\":{\"name\":\"LED\"," + gamut + "},\"TargetColorGamnut\":{\"name\":\"sRGB\"," + gamut + "}}";
+            Func<string, Tuple<string, string>[], string> pack = (name, entries) =>
+            {
+                string path = Path.Combine(dir, name);
+                using (var zip = new ZipOutputStream(File.Create(path)))
+                {
+                    foreach (var entry in entries)
+                    {
+                        zip.PutNextEntry(new ZipEntry(entry.Item1));
+                        byte[] bytes = Encoding.UTF8.GetBytes(entry.Item2);
+                        zip.Write(bytes, 0, bytes.Length);
+                        zip.CloseEntry();
+                    }
+                }
+                return path;
+            };
+
+            string vglcx = pack("panel.vglcx", new[] { Tuple.Create("panel.gray", gray), Tuple.Create("panel.nicc", nicc) });
+            Assert.True(ImageQualityHelper.LoadImageQualityFile(vglcx, out PreciseGrayscaleCoef withGray, out _));
+            Assert.True(withGray.IsHavePreciseGray);
+            // Byte 1 of the colour block tells the card whether gray is calibrated.
+            Assert.Equal(5, withGray.ColorManageData[1]);
+
+            string colourOnly = pack("colour.vglcx", new[] { Tuple.Create("panel.nicc", nicc) });
+            Assert.True(ImageQualityHelper.LoadImageQualityFile(colourOnly, out PreciseGrayscaleCoef withoutGray, out _));
+            Assert.False(withoutGray.IsHavePreciseGray);
+            Assert.Equal(0, withoutGray.ColorManageData[1]);
+            Directory.Delete(dir, true);
+        }
+
         private static ColorGamut Gamut(string name, double x, double y, double lum)
         {
             return new ColorGamut
