@@ -92,6 +92,30 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LCTDictionary_adds_a_version_record_that_reads_back_whole_after_reopening()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "lct" + Guid.NewGuid().ToString("N") + ".xml");
+            var info = new Nova.DMLayer.Object.Program.VersionInfo
+            {
+                Name = "Set1", SenderMCUFileName = "s.mcu", SenderFPGAFileName = "s.fpga", SenderAnotherFPGAFileName = "s2.fpga",
+                ScanBoardFPGAFileName = "r.fpga", ScanBoardModel = "R5", SenderModel = "S4", ModuleMCUFileName = "m.mcu",
+                ScanBoardMCUFileName = "r.mcu", ScanBoardMCUModel = "RM1", ScanBoardFontLib = "font.bin"
+            };
+            var dictionary = new LCTDictionary(path, Nova.Xml.XmlFile.XmlFileFlag.OpenOrCreate, out bool created);
+            Assert.True(created);
+            Assert.True(dictionary.AddVersionInfo(info));
+
+            var reopened = new LCTDictionary(path, Nova.Xml.XmlFile.XmlFileFlag.Open, out bool opened);
+            Assert.True(opened);
+            reopened.GetVersionInfoCount(out int count);
+            Assert.Equal(1, count);
+            var read = new Nova.DMLayer.Object.Program.VersionInfo();
+            Assert.True(reopened.GetVersionInfo(0, ref read));
+            Assert.Equal(JsonConvert.SerializeObject(info), JsonConvert.SerializeObject(read));
+            File.Delete(path);
+        }
+
+        [Fact]
         public void ScanCardIniHelper_merges_the_chip_list_of_the_ini_file()
         {
             Directory.CreateDirectory(ConstPathValue.PragramIniFileConfigPath);
