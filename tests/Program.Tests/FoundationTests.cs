@@ -116,6 +116,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FloatHelper_gives_the_fraction_byte_sent_to_the_card_under_a_comma_culture()
+        {
+            var before = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                // A fan temperature of 35.5 sends 50 as its fraction byte, whatever the culture.
+                Assert.Equal(50, FloatHelper.DecimalToByte(35.5f));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        [Fact]
         public void ScanCardIniHelper_merges_the_chip_list_of_the_ini_file()
         {
             Directory.CreateDirectory(ConstPathValue.PragramIniFileConfigPath);
