@@ -233,12 +233,12 @@ namespace Nova.GigabitController
                 _correctionFrm.UpdateFont(_softwareFont);
                 bool hideflag = HideOtherModules(CurDisplayModule.Correction);
                 // A false flag swallows exactly one click: the other modules are already hidden,
-                // the flag is flipped back to true, and the method returns with the lock still at
-                // 1. The close event of the display-adjustment window is where it is set back to
-                // 0.
+                // the flag is flipped back to true, and the lock is set back to 0 before the
+                // method returns.
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                     return;
                 }
                 if (hideflag)
@@ -270,6 +270,7 @@ namespace Nova.GigabitController
                     if (!_isColseDisplayAdjustment)
                     {
                         _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                        Interlocked.Exchange(ref _stripBtLockState, 0);
                         return;
                     }
                     if (hideflag)
@@ -580,6 +581,7 @@ namespace Nova.GigabitController
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                     return;
                 }
                 if (hideflag)
@@ -640,6 +642,7 @@ namespace Nova.GigabitController
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                     return;
                 }
                 if (hideflag)
