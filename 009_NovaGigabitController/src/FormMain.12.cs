@@ -425,6 +425,7 @@ namespace Nova.GigabitController
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                     return;
                 }
                 if (isShowUI)
@@ -529,6 +530,7 @@ namespace Nova.GigabitController
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                     return;
                 }
                 if (isShowUI)
