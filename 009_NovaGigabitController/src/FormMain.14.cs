@@ -153,6 +153,7 @@ namespace Nova.GigabitController
                     if (!_isColseDisplayAdjustment)
                     {
                         _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                        Interlocked.Exchange(ref _stripBtLockState, 0);
                         return;
                     }
                     if (canShow)
@@ -553,6 +554,7 @@ namespace Nova.GigabitController
                     if (!_isColseDisplayAdjustment)
                     {
                         _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                        Interlocked.Exchange(ref _stripBtLockState, 0);
                         return;
                     }
                     if (!canShow)
