@@ -921,6 +921,7 @@ namespace Nova.GigabitController
                 if (!_isColseDisplayAdjustment)
                 {
                     _isColseDisplayAdjustment = !_isColseDisplayAdjustment;
+                    Interlocked.Exchange(ref _stripBtLockState, 0);
                 }
                 else
                 {
