@@ -101,6 +101,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         public override void SetDecodeChipDefaultParam()
         {
             this.Registor = 0x8;
+            UpdateCabaplity();
         }
 
 
