@@ -99,6 +99,34 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DecoderParametersReadFromTheBlockGiveTheSameRamTable()
+        {
+            Func<ScanBoardProperty> board = () =>
+            {
+                ScanBoardProperty prop = new ScanBoardProperty();
+                prop.StandardLedModuleProp.ScanType = (ScanType)16;
+                return prop;
+            };
+            ScanBoardProperty unused = board();
+            byte[] block = new byte[512];
+
+            // MBS7986: sustain on and over-temperature off sit in byte 399, the blank voltage in 398.
+            ChipMBS7986DecodeParam mbs = new ChipMBS7986DecodeParam { GhostLevelSustainEn = true, OvertemperatureProtectionEn = false, BlankVoltage = 2 };
+            Assert.True(mbs.ToArray(unused, ref block));
+            ChipMBS7986DecodeParam mbsRead = new ChipMBS7986DecodeParam();
+            Assert.True(mbsRead.FromArray(block, ref unused));
+            Assert.True(mbsRead.GhostLevelSustainEn);
+            Assert.False(mbsRead.OvertemperatureProtectionEn);
+            Assert.Equal(mbs.GetDecodeRamTable(board()), mbsRead.GetDecodeRamTable(board()));
+
+            ChipDP32020NDDecodeParam dp = new ChipDP32020NDDecodeParam { BlankVoltage = 5, BlankPattern = true };
+            Assert.True(dp.ToArray(unused, ref block));
+            ChipDP32020NDDecodeParam dpRead = new ChipDP32020NDDecodeParam();
+            Assert.True(dpRead.FromArray(block, ref unused));
+            Assert.Equal(dp.GetDecodeRamTable(board()), dpRead.GetDecodeRamTable(board()));
+        }
+
+        [Fact]
         public void DecoderPanelSendReachesTheCards()
         {
             WithService(proxy =>
