@@ -176,6 +176,19 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public void ModuleClick_SwallowedByTheDisplayAdjustmentFlag_FreesTheLockForTheNextClick()
+        {
+            WithMainWindow(form =>
+            {
+                typeof(FormMain).GetField("_isColseDisplayAdjustment", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, false);
+                typeof(FormMain).GetMethod("ToolStripMenuItem_screenEffectAdjust_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.True(Field<bool>(form, "_isColseDisplayAdjustment"));
+                Assert.Equal(0, Field<int>(form, "_stripBtLockState"));
+            });
+        }
+
         private static void ClickDetails(FormMain form, MouseButtons button)
         {
             typeof(FormMain).GetMethod("linkLabel_DetailInfo_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
