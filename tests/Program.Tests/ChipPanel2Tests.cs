@@ -67,6 +67,21 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public void TA8028GCapabilityPanelKeepsAOneCodeHighTimeAbove255()
+        {
+            // 400 Kbps: 312 cycles a bit, stored as 57 with the prescaler on.
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 57, GCLKRate = 128 };
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(573, false));
+            using (UC_Capability_ChipTA8028G panel = new UC_Capability_ChipTA8028G())
+            {
+                panel.ScanBdProperty = prop;
+                panel.SenderProperty = new SenderProperty { FieldRate = 60f };
+                ((NumericUpDown)typeof(UC_Capability_ChipTA8028G).GetField("numUD_T1H", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Value = 300;
+                Assert.Equal(300, ((ChipTA8028GRGBVExtendProperty)prop.ChipPropey).RZ_T1H);
+            }
+        }
+
         [Theory]
         [InlineData(typeof(UC_TA8028GAutoSetStepHome), 573, 52, 52)]
         [InlineData(typeof(UC_KXRSL9838BAutoSetStepHome), 577, 67, 37)]
