@@ -156,7 +156,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
             // after SetBadPointRegiser, then power-on data.
             _receiverCard.Scanboard02Info.SendDataDisplay = NormalSingleton<ReceiverCardOperate>.Instance
                 .ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataDisplay, isSmartMode);
 
 
             _receiverCard.ConstData.ChipRegisterBadPoint = WriteRegisterHelper.CopyRegValueGroup(_receiverCard.ConstData.ChipRegisterGroups, 4);
@@ -175,7 +175,7 @@ namespace Chip_CFD455J_ND_Pro.SupportFrequency3_1
 
 
             _receiverCard.Scanboard02Info.SendDataPowerOn = NormalSingleton<ReceiverCardOperate>.Instance.ScanboardCbbData(_receiverCard, isSmartMode);
-            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn);
+            IReplacecbbAddress(_receiverCard.Scanboard02Info.SendDataPowerOn, isSmartMode);
 
 
         }
