@@ -179,6 +179,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ReceiverCardOperate_SubFieldLightTime_KeepsItsHighByte()
+        {
+            var card = NewCard();
+            card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = 0x21;
+            card.ConstData.CapabilityParam.AutoLightTimePerSubFieldNew = 0x1234;
+            byte[] image = ReceiverCardOperate.Instance.Scanboard02Data(card);
+            Assert.Equal(new byte[] { 0x34, 0x12 }, new[] { image[324], image[325] });
+
+            var back = NewCard();
+            ReceiverCardOperate.Instance.Address200DataToScanBoard(image, ref back);
+            Assert.Equal(0x1234, (int)back.ConstData.CapabilityParam.AutoLightTimePerSubFieldNew);
+        }
+
+        [Fact]
+        public void SoftwareSpace_OfACardWithoutACabinetName_KeepsThePhyTemperatureFlag()
+        {
+            var space = new Nova.DMLayer.Object.ScanBoard.Mode.NcPSoftSpaceMode { CabinetName = null, IsRvCardPhyTemperatureMonitor = 5 };
+            byte[] data = ScanBoardAccessor.Opration.CovertOperate.ConvertSpacetoData(space);
+            Assert.Equal(5, data[377]);
+            Assert.Equal(5, ScanBoardAccessor.Opration.CovertOperate.ConvertDataToNcpSpace(data).IsRvCardPhyTemperatureMonitor);
+        }
+
+        [Fact]
         public void ProgramVersions_AreReadFromTheVersionBlocks()
         {
             var fpga = new byte[256];
