@@ -39,9 +39,9 @@ namespace HardwareFunctionManager.Scanborad
                                                                ScanBoardPositionNew postion,out bool res)
         {
             byte[] result = new HardwareFunctionOperate().ReadScanBdFunctonData(serverProxy, postion);
-            // res only means some bytes came back; a reply not exactly 64 bytes still sets it
-            // true.
-            if (result != null && result.Length != 0)
+            // res is true only when a reply of exactly 64 bytes came back, the only length the
+            // parser decodes; otherwise it is false and the flags stay unchanged.
+            if (result != null && result.Length == 64)
             {
                 res = true;
             }
