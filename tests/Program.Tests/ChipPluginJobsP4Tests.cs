@@ -191,6 +191,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Dp3366_cbb_patch_writes_a_blank_time_of_256_units_or_more_with_its_high_byte()
+        {
+            ReceiverCard card = Card();
+            var cbb = (ICommonCbbInterface)NewDp3366(card);
+            // Blank 4000 in 8-cycle DCLK units: 500 = 0x01F4, low byte first at 64, 93 and 105.
+            card.ConstData.DecodeParamCBB.BlankTime = 4000;
+            byte[] block = new byte[1024];
+            cbb.IReplacecbbAddress(block);
+            Assert.Equal(new byte[] { 0xF4, 0x01, 0xF4, 0x01, 0xF4, 0x01 }, new[] { block[64], block[65], block[93], block[94], block[105], block[106] });
+        }
+
+        [Fact]
         public void Dp3366_smart_setting_module_step_sets_20_Hz_figures_and_their_refresh_registers()
         {
             ReceiverCard card = Card();
