@@ -130,6 +130,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ReceivingCardTableDecodesConfigBackupFromByte4Bit2()
+        {
+            // Byte 4 bit 2 alone: the config-parameter backup flag is on and the 18-bit mode flag (byte 3 bit 2) off.
+            byte[] table = new byte[64];
+            table[4] = 0x04;
+            var info = new ScanFunctionListInfo();
+            Assert.True(info.GetScanBdFunctionInfoFromBytes(table));
+            Assert.True(info.ScannerFunctionDictionary[ScanFunction.ConfigParameterDobuleBackUp]);
+            Assert.False(info.ScannerFunctionDictionary[ScanFunction.Is18BitMode]);
+        }
+
+        [Fact]
         public void ServiceNotRunningRefusesRegistrationAndRequests()
         {
             LCTServerMessageProxy proxy = new LCTServerMessageProxy();
