@@ -52,6 +52,22 @@ namespace Program.Tests
                 sent => new[] { (byte)((ChipLSExtendProperty)sent).PositiveScan, (byte)((ChipLSExtendProperty)sent).NegetiveScan });
         }
 
+        [Theory]
+        [InlineData(typeof(UC_LS6850Extend))]
+        [InlineData(typeof(UC_LS6853Extend))]
+        public void LSExtendPanelClearedGainBoxKeepsTheBarOnEnter(Type panelType)
+        {
+            using (UserControl panel = (UserControl)Activator.CreateInstance(panelType))
+            {
+                HScrollBar bar = (HScrollBar)Field(panel, "hScrollBar_RCurrentGain");
+                bar.Value = 100;
+                ((Control)Field(panel, "floatNumberTextbox_RCurrentGain")).Text = "";
+                panelType.GetMethod("floatNumberTextbox_RCurrentGain_EnterKeyDownEvent", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(panel, new object[] { null, null });
+                Assert.Equal(100, bar.Value);
+            }
+        }
+
         private static object Field(object panel, string name)
         {
             return panel.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(panel);
