@@ -206,12 +206,16 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         #region Update Method
 
         /// <summary>
-        /// This assumes _scanBdProperty is set and its ChipPropey is a
+        /// Does nothing while _scanBdProperty is null; its ChipPropey is taken to be a
         /// ChipHX8016HRGBVExtendProperty. Each list is filled before its value is shown, and the
         /// divider list is built after the DCLK is displayed because it reads the selected DCLK.
         /// </summary>
         public void UpdateParameters()
         {
+            if (_scanBdProperty == null)
+            {
+                return;
+            }
             //更新UI值
             this.InitDClockControl();
             this.InitPhaseControl();
