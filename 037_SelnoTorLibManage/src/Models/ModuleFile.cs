@@ -86,6 +86,9 @@ namespace SelnoTor.LibManage.Models
                 target.info = this.info;
                 target.DataGroupCount = this.DataGroupCount;
                 target.ModuleScreenDriverType = this.ModuleScreenDriverType;
+                target.FolderID = this.FolderID;
+                target.DataNumber = this.DataNumber;
+                target.LastName = this.LastName;
                 return true;
             }
             return false;
