@@ -103,6 +103,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Ncp_publish_edit_keeps_the_cabinets_side_files()
+        {
+            var card = NewCard("NcpEdited");
+            var info = Save(card);
+            string pix = Path.Combine(LibCommon.CabinetLibByIdPath, info.FileID + LibCommon.PixExtension);
+            File.WriteAllText(pix, "picture");
+            string folder = LibCommon.GetCabinetStorageDirectoryForId(info.FileID);
+            Directory.CreateDirectory(folder);
+            string note = Path.Combine(folder, "note.txt");
+            File.WriteAllText(note, "kept");
+
+            Assert.True(CabinetLibProvider.EditLib(info, info.FileID, card, true));
+
+            Assert.Equal("picture", File.ReadAllText(pix));
+            Assert.Equal("kept", File.ReadAllText(note));
+        }
+
+        [Fact]
         public void Folder_tree_is_restored_from_its_backup_when_the_file_is_broken()
         {
             string treeFile = LibCommon.DefaultCabinetLibpath + LibCommon.CabinetLibFolderConfigFile;
