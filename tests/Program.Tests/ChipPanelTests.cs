@@ -235,6 +235,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void CapabilityPanelsTakeTheFrameRateBeforeTheCard()
+        {
+            UC_Capability_ChipHX8016H hx8016h = Assert.IsType<UC_Capability_ChipHX8016H>(ChipUIMaker.GetCapabilityControl(new ChipType(456, false)));
+            UC_Capability_ChipHX8065 hx8065 = Assert.IsType<UC_Capability_ChipHX8065>(ChipUIMaker.GetCapabilityControl(new ChipType(473, false)));
+            // The sending card's frame rate may come before the receiving card's property.
+            hx8016h.SenderProperty = new SenderProperty { FieldRate = 60f };
+            hx8065.SenderProperty = new SenderProperty { FieldRate = 60f };
+            ScanBoardProperty prop = new ScanBoardProperty { DclkUnitCycle = 10, SubFields = 4 };
+            prop.StandardLedModuleProp.ScanType = (ScanType)16;
+            prop.ChipPropey = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(473, false));
+            hx8065.ScanBdProperty = prop;
+            Assert.Equal(809, prop.TotalUnitNum);
+        }
+
+        [Fact]
         public void HX8065FirstGroupGoesToTheCardsBlockAndBack()
         {
             ScanBoardProperty prop = new ScanBoardProperty();
