@@ -69,6 +69,19 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Cfd325s_calculator_takes_the_dclk_cycle_for_a_card_without_gclk_cycle()
+        {
+            // A card read without a GCLK cycle (0) is worked with the DCLK cycle (8), as Init does.
+            ReceiverCard card = ChipPlugin.Card(4, 0);
+            ReceiverCard same = ChipPlugin.Card(4, 8);
+            Caculator(LoadCfd325s()).UpdateCapability<ModuleChipType>(card, 60f);
+            Caculator(LoadCfd325s()).UpdateCapability<ModuleChipType>(same, 60f);
+            Assert.Equal(15u, same.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(same.ConstData.CapabilityParam.RefNumPerVs, card.ConstData.CapabilityParam.RefNumPerVs);
+            Assert.Equal(same.ConstData.CapabilityParam.TotalGclkUintCountPerScan, card.ConstData.CapabilityParam.TotalGclkUintCountPerScan);
+        }
+
+        [Fact]
         public void Cfd325s_calculator_refuses_a_call_without_frame_rate()
         {
             ReceiverCard card = Card();
