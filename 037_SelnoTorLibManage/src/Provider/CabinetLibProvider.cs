@@ -2246,7 +2246,7 @@ namespace SelnoTor.LibManage.Provider
             if (libFile.VarData.HubMappingInfos == null || libFile.VarData.HubMappingInfos.Count == 0)
             {
                 bool isEquess = IsJxConsistent(libFile);
-                if (!isEquess)
+                if (!isEquess || libFile.ConstData.CabinetConstructionInfo.ModuleInfos.Length == 0)
                 {
                     return;
                 }
