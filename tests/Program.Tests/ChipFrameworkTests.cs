@@ -200,6 +200,31 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Dp3378s_red_gray_level_above_the_maximum_is_written_to_the_registers_as_the_maximum()
+        {
+            WithPlugin("DP3378S", FreVerionEnum.Ver_V2_0, PluginCard(), chip =>
+            {
+                // The view model of the chip's editor, on the editor's registers (0-based as in the list).
+                List<Register> registers = chip.Register[0].Registers;
+                dynamic viewModel = chip.Register[0].UC_Resister.DataContext;
+                // Maximum (16 + 1·128 + 1·256) / 4 = 100: register 2 R bits 6..0, 18 R bit 3, 22 R bits 7..5.
+                registers[2].R = 16;
+                registers[18].R = 0x08;
+                registers[22].R = 0x20;
+                Assert.Equal(100, (int)viewModel.MaxGrayLevel);
+
+                // 300 is held at 100 = 0b1_100100: 36 in register 17 R bits 5..0, bit 6 in 20 R bit 3,
+                // bits 7 and 8 (21 R bit 2, 22 R bit 4) clear.
+                viewModel.GrayLevelR = 300;
+                Assert.Equal(36u, registers[17].R & 0x3F);
+                Assert.Equal(1u, (registers[20].R >> 3) & 1);
+                Assert.Equal(0u, (registers[21].R >> 2) & 1);
+                Assert.Equal(0u, (registers[22].R >> 4) & 1);
+                Assert.Equal(100, (int)viewModel.GrayLevelR);
+            });
+        }
+
+        [Fact]
         public void Point_detect_helper_finds_no_point_detection_in_a_chip_without_it()
         {
             // DP3378S's view model has no point detection: no parameters and no packages. (ICND1088's,
