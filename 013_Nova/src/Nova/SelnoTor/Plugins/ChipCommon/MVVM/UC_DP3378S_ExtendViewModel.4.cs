@@ -414,10 +414,11 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 {
                     _grayLevelG = MaxGrayLevel;
                 }
-                GrayLevelG1 = (byte)(value & 0x3f);
-                GrayLevelG2 = (byte)(value >> 6);
-                GrayLevelG3 = (byte)(value >> 7);
-                GrayLevelG4 = (byte)(value >> 8);
+                int level = _grayLevelG;
+                GrayLevelG1 = (byte)(level & 0x3f);
+                GrayLevelG2 = (byte)(level >> 6);
+                GrayLevelG3 = (byte)(level >> 7);
+                GrayLevelG4 = (byte)(level >> 8);
                 RaisePropertyChanged("GrayLevelG");
             }
         }
@@ -480,10 +481,11 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                 {
                     _grayLevelB = MaxGrayLevel;
                 }
-                GrayLevelB1 = (byte)(value & 0x3f);
-                GrayLevelB2 = (byte)(value >> 6);
-                GrayLevelB3 = (byte)(value >> 7);
-                GrayLevelB4 = (byte)(value >> 8);
+                int level = _grayLevelB;
+                GrayLevelB1 = (byte)(level & 0x3f);
+                GrayLevelB2 = (byte)(level >> 6);
+                GrayLevelB3 = (byte)(level >> 7);
+                GrayLevelB4 = (byte)(level >> 8);
                 RaisePropertyChanged("GrayLevelB");
             }
         }
@@ -551,14 +553,14 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                     // registers 17..22. Otherwise green's own block 48..53 is read.
                     if (ColorTemperatureEnable)
                     {
-                        _grayLevelG = (byte)(UIntOperation.GetBitsValue(RegisterList[17].G, 5, 0) +
+                        _grayLevelG = (int)(UIntOperation.GetBitsValue(RegisterList[17].G, 5, 0) +
                                              UIntOperation.GetBitsValue(RegisterList[20].G, 3, 3) * 64 +
                                              UIntOperation.GetBitsValue(RegisterList[21].G, 2, 2) * 128 +
                                              UIntOperation.GetBitsValue(RegisterList[22].G, 2, 2) * 256);
                     }
                     else
                     {
-                        _grayLevelG = (byte)(UIntOperation.GetBitsValue(RegisterList[48].G, 5, 0) +
+                        _grayLevelG = (int)(UIntOperation.GetBitsValue(RegisterList[48].G, 5, 0) +
                                              UIntOperation.GetBitsValue(RegisterList[51].G, 3, 3) * 64 +
                                              UIntOperation.GetBitsValue(RegisterList[52].G, 2, 2) * 128 +
                                              UIntOperation.GetBitsValue(RegisterList[53].G, 2, 2) * 256);
@@ -568,14 +570,14 @@ namespace Nova.SelnoTor.Plugins.ChipCommon.MVVM
                     // The same rule applies to blue, whose own block is 79..84.
                     if (ColorTemperatureEnable)
                     {
-                        _grayLevelB = (byte)(UIntOperation.GetBitsValue(RegisterList[17].B, 5, 0) +
+                        _grayLevelB = (int)(UIntOperation.GetBitsValue(RegisterList[17].B, 5, 0) +
                                              UIntOperation.GetBitsValue(RegisterList[20].B, 3, 3) * 64 +
                                              UIntOperation.GetBitsValue(RegisterList[21].B, 2, 2) * 128 +
                                              UIntOperation.GetBitsValue(RegisterList[22].B, 2, 2) * 256);
                     }
                     else
                     {
-                        _grayLevelB = (byte)(UIntOperation.GetBitsValue(RegisterList[79].B, 5, 0) +
+                        _grayLevelB = (int)(UIntOperation.GetBitsValue(RegisterList[79].B, 5, 0) +
                                              UIntOperation.GetBitsValue(RegisterList[82].B, 3, 3) * 64 +
                                              UIntOperation.GetBitsValue(RegisterList[83].B, 2, 2) * 128 +
                                              UIntOperation.GetBitsValue(RegisterList[84].B, 2, 2) * 256);
