@@ -287,6 +287,18 @@ namespace Program.Tests
             Assert.Equal(block, again);
         }
 
+        [Fact]
+        public void Mw1882GainSetOnACloneLeavesTheOriginalsGain()
+        {
+            // Red gain in bits 5..0 of register word 1.
+            ChipMW1882RGBVExtendProperty original = new ChipMW1882RGBVExtendProperty { RedGainReg = 1, RStartBit = 0, REndBit = 5 };
+            original.RedGain = 10;
+            ChipMW1882RGBVExtendProperty clone = (ChipMW1882RGBVExtendProperty)original.Clone();
+            clone.RedGain = 40;
+            Assert.Equal(40, clone.RedGain);
+            Assert.Equal(10, original.RedGain);
+        }
+
         internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             Process service = Process.Start(DeviceTests.ServicePath());
