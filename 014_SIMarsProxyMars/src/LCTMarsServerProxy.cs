@@ -397,12 +397,10 @@ namespace SI.MarsProxy.Mars
             LCTServerMessageProxy proxy = sender as LCTServerMessageProxy;
             if (proxy is not null)
             {
-                // If a traversal is in progress, this notification is dropped after a 100 ms pause
-                // and the list is not rebuilt.
+                // A traversal in progress is waited out before the list is rebuilt.
                 while (IsEquipsForeach)
                 {
                     ThreadNewUtils.Delay(100);
-                    return;
                 }
                 // The list is rebuilt from the proxy's table. Each controller raises
                 // OnComplateConnectControllerEvent before it is added.
