@@ -87,7 +87,7 @@ namespace Chip_DP3378S_Pro.Utils
             }
             data[56] = (byte)val_55;
             // ShiftUnitCount 300 writes 0x2C, then 0x01, and bits above 15 are dropped. The same
-            // pair also goes to offsets 80-81.
+            // pair also goes to offsets 76-77.
             data[62] = (byte)receiverCard.ConstData.CapabilityParam.ShiftUnitCount;
             data[63] = (byte)(receiverCard.ConstData.CapabilityParam.ShiftUnitCount >> 8);
             // Division binds tighter than >>, so the high byte is the quotient shifted, not
