@@ -16,7 +16,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Display adjustment windows (issue 18, second half) as the main window opens them, on
+    /// Display adjustment windows (second half) as the main window opens them, on
     /// screens of the device-service stand-in's sending card (port 0: cards 0 and 1; port 1: card 0).
     /// </summary>
     [Collection("Device service")]

@@ -16,7 +16,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The display adjustment windows of issue 18 (brightness and colour, picture control,
+    /// The display adjustment windows (brightness and colour, picture control,
     /// calibration switch, picture pre-store) as the main window opens them, on a screen of port 1
     /// of the device-service stand-in, checked against the cards' registers.
     /// </summary>

@@ -15,7 +15,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The screens (issue 16): the screen block the program keeps in the sending card, read by the
+    /// The screens: the screen block the program keeps in the sending card, read by the
     /// main window at connection and written by the screen configuration, against the device-service stand-in.
     /// </summary>
     [Collection("Device service")]
