@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The main window's multi-batch item (FormMain.11.cs) against the device-service stand-in it starts.</summary>
+    /// <summary>The main window's multi-batch item (FormMain.SettingMenus.cs) against the device-service stand-in it starts.</summary>
     [Collection("Device service")]
     public class MainWindowMultiBatchTests
     {
@@ -38,7 +38,7 @@ namespace Program.Tests
                 {
                     // The start looks for the device service beside Application.StartupPath, which here is
                     // the test host's folder: nothing is found, so no proxy is made. The stand-in is started
-                    // from out/ and the window connects as its start does (FormMain.3.cs).
+                    // from out/ and the window connects as its start does (FormMain.AsyncLoad.cs).
                     service = MainWindowDeviceTests.StartService(DeviceTests.ServicePath());
                     typeof(FormMain).GetMethod("createProxy", own).Invoke(form, new object[] { Nova.Lct.Framework.Common.SystemType.GIGABIT_CTRLSEND });
                     typeof(FormMain).GetMethod("initalizeProxy", own).Invoke(form, new object[] { Nova.Lct.Framework.Common.SystemType.GIGABIT_CTRLSEND });
@@ -56,7 +56,7 @@ namespace Program.Tests
                 lock (seen) { seen.Clear(); }
                 // The stand-in's sending card holds no saved screen info, so the window starts with no
                 // displays. Its screen-config window, after writing a configuration, raises
-                // ScreenInfoChangedEvent; FormMain's handler (FormMain.7.cs) fills AllCommPortLedDisplayDic
+                // ScreenInfoChangedEvent; FormMain's handler (FormMain.Language.cs) fills AllCommPortLedDisplayDic
                 // for that port. That handler is called here as the config window does, with two screens:
                 // output 0 (the stand-in's four-colour card) and output 1 (a three-colour card).
                 var proxy = (SyveTra.Message.Client.ILCTServerBaseProxy)typeof(FormMain)

@@ -9,7 +9,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// The main window's monitoring panel, fed with the JSON the monitor program sends, as
-    /// FormMain.12 parses it.
+    /// FormMain.TestToolAndMonitor parses it.
     /// </summary>
     [Collection("Controls and watchers")]
     public class MonitorPanelTests

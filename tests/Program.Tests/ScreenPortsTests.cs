@@ -8,7 +8,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// The ports of a screen, from which the main window addresses the global brightness of every
-    /// receiving card of the screen (FormMain.18 GetScreenAllPort).
+    /// receiving card of the screen (FormMain.LightspotBrightness GetScreenAllPort).
     /// </summary>
     public class ScreenPortsTests
     {
