@@ -6,7 +6,7 @@ namespace Nova.DMLayer.Object
     public class PreciseGrayscaleCoef
     {
 
-        // Coefficient tables, LUTs and the frame-rate preset they were collected at (ProtocolLibV3Command.9).
+        // Coefficient tables, LUTs and the frame-rate preset they were collected at (ProtocolLibV3Command.ImagePackages).
         public byte[] BGray24bitCoefData { get; set; }
         public byte[] BGrayCoefData { get; set; }
         public int CollectGrayDepth { get; set; }

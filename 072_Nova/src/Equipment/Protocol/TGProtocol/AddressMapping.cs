@@ -70,7 +70,7 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         /// <summary>
         /// Distribution layer (device type 3): a write saves the distribution parameters. 028 writes the
-        /// same address as the receiving card's direct-write mode switch (ProtocolLibV3Command.2 and .11).
+        /// same address as the receiving card's direct-write mode switch (ProtocolLibV3Command.ScanBoardSend and .SmartParam).
         /// </summary>
         public const uint SaveDistributeParameterAddr = 0x010000C6;
 
@@ -87,7 +87,7 @@ namespace Nova.Equipment.Protocol.TGProtocol
 
         /// <summary>
         /// Sending card: virtual (test) frame rate in Hz, two bytes, low byte first (chosen). 028 writes the
-        /// same address on the receiving card for its smart-setting mode (ProtocolLibV3Command.11 SetSmartMode).
+        /// same address on the receiving card for its smart-setting mode (ProtocolLibV3Command.SmartParam SetSmartMode).
         /// </summary>
         public const uint VirtualFrameRateAddr = 0x02000104;
 
