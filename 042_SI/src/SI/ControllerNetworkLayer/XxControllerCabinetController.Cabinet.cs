@@ -212,7 +212,7 @@ namespace SI.ControllerNetworkLayer
             return _result;
         }
 
-		// RequestGet/Put/Post/Delete<T>: one copy only, in XxControllerCabinetController.5.cs and .6.cs.
+		// RequestGet/Put/Post/Delete<T>: one copy only, in XxControllerCabinetController.Requests.cs and .RequestDelete.cs.
 		#endregion
     }
 }
