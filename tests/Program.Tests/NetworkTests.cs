@@ -217,6 +217,8 @@ namespace Program.Tests
 
                     // Started again after a forced disconnect, it connects and passes rates on.
                     listener.ForceDisconnect();
+                    // The state is posted to the listener's context, so the restart waits for it.
+                    WaitFor(() => XxControllerListener.ConnectionState == XxControllerConnectionState.Disconnected);
                     listener.StartListener();
                     WaitFor(() => push.ClientCount == 2);
                     push.Push("{\"deviceKey\":\"127.0.0.1:1\",\"data\":{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":75}]}}}");
