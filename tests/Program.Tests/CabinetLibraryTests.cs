@@ -269,6 +269,11 @@ namespace Program.Tests
             Assert.Equal(2, card.NcpSpace.NCPStatus);
             Assert.Equal("Maker", card.NcpSpace.ManufactureName);
             Assert.Equal("A10s", card.NcpSpace.ReceiveCardName);
+
+            card.Program.Version = "V4.6.1";
+            new CnovertNCPsoft().SetNCPsoft(card, null, baseInfo);
+            Assert.Equal(3, card.NcpSpace.NcpModifiedVerSion);
+            Assert.Equal(card.CabinetConfigGuid, card.NcpSpace.CabinetGUID);
         }
     
 

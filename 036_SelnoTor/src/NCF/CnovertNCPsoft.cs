@@ -34,6 +34,10 @@ namespace SelnoTor.NCF
                 card.NcpSpace.CabinetSolutionTypeId = CabinetSolutionTypeId;
                 try
                 {
+                    // The amendment number and GUID are set before the version is parsed, so a
+                    // version that does not parse resets only the version parts.
+                    card.NcpSpace.NcpModifiedVerSion = (byte)Convert.ToInt32(card.ConstData.CabinetConstructionInfo.FilePropertySet.AmendmentNum);
+                    card.NcpSpace.CabinetGUID = card.CabinetConfigGuid;
                     //由于部分软件版本不是1.2.3这种
                     string[] str = new string[4];
                     str = card.Program.Version.TrimStart('V', 'v').Split('.');
@@ -41,10 +45,6 @@ namespace SelnoTor.NCF
                     card.NcpSpace.NcpMinorVerSion = (byte)Convert.ToInt32(str[1]);
                     card.NcpSpace.NcpReviseVerSion = (byte)Convert.ToInt32(str[2]);
                     card.NcpSpace.NcpLastVersion = (byte)Convert.ToInt32(str[3]);
-                    // The amendment number and GUID are set only when all four version parts
-                    // parse. On failure they keep the fresh instance's defaults.
-                    card.NcpSpace.NcpModifiedVerSion = (byte)Convert.ToInt32(card.ConstData.CabinetConstructionInfo.FilePropertySet.AmendmentNum);
-                    card.NcpSpace.CabinetGUID = card.CabinetConfigGuid;
 
                 }
                 catch (Exception ex)
