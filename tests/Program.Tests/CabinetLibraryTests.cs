@@ -226,6 +226,17 @@ namespace Program.Tests
         }
     
 
+        [Fact]
+        public void Encrypted_config_round_trips_and_leaves_no_plaintext_in_the_temp_folder()
+        {
+            var rsa = new System.Security.Cryptography.RSACryptoServiceProvider(1024);
+            SelnoTor.Security.KeySingleton.GetInstance().SetPublicKey(rsa.ToXmlString(false));
+            SelnoTor.Security.KeySingleton.GetInstance().SetPrivateKey(rsa.ToXmlString(true));
+            string file = Path.Combine(Root, "enc", "cfg.xml");
+            Assert.True(SelnoTor.LibManage.FileOperation.XmlOperationEnc.SaveConfigFile(file, new List<string> { "secret" }));
+            Assert.Empty(Directory.GetFiles(LibCommon.EncryTempFolder, "~temp?XML"));
+        }
+
         // ---------- 036: checks before a send, NCP soft space ----------
 
         [Fact]

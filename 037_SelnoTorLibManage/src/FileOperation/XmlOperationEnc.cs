@@ -118,7 +118,15 @@ namespace SelnoTor.LibManage.FileOperation
             if (SetConfig(tempSFile, ref config))
             {
                 KeySingleton KS = KeySingleton.GetInstance();
-                return DataFileKeyCode.EncryptFiletoFile(tempSFile, saveFilePath, KS.GetPublicKey());
+                try
+                {
+                    return DataFileKeyCode.EncryptFiletoFile(tempSFile, saveFilePath, KS.GetPublicKey());
+                }
+                finally
+                {
+                    // The plaintext is deleted once encrypted, so it does not stay in the temp folder.
+                    File.Delete(tempSFile);
+                }
             }
             else
             {
