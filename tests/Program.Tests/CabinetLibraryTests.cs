@@ -235,6 +235,10 @@ namespace Program.Tests
             string file = Path.Combine(Root, "enc", "cfg.xml");
             Assert.True(SelnoTor.LibManage.FileOperation.XmlOperationEnc.SaveConfigFile(file, new List<string> { "secret" }));
             Assert.Empty(Directory.GetFiles(LibCommon.EncryTempFolder, "~temp?XML"));
+            var read = new List<string>();
+            Assert.True(SelnoTor.LibManage.FileOperation.XmlOperationEnc.LoadConfigFile(file, ref read));
+            Assert.Equal("secret", read.Single());
+            Assert.Empty(Directory.GetFiles(LibCommon.EncryTempFolder, "~temp?XML"));
         }
 
         // ---------- 036: checks before a send, NCP soft space ----------

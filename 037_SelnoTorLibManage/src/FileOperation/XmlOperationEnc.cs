@@ -48,7 +48,15 @@ namespace SelnoTor.LibManage.FileOperation
             }
             else
             {
-                return GetConfig(tempLFile, ref config);
+                try
+                {
+                    return GetConfig(tempLFile, ref config);
+                }
+                finally
+                {
+                    // The decrypted plaintext is deleted once read, so it does not stay in the temp folder.
+                    File.Delete(tempLFile);
+                }
             }
         }
         /// <summary>
