@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SelnoTor.LibManage.Provider
 {
@@ -169,7 +170,44 @@ namespace SelnoTor.LibManage.Provider
                 return false;
             }
 
-            var outer = ZipUtils.DecompressionData(imageBytes, null, null);
+            // Entries are inflated here with a running total, so the decompressed cap stops the
+            // read as soon as it is passed rather than after the whole payload is in memory.
+            Dictionary<string, byte[]> outer = null;
+            long inflated = 0;
+            try
+            {
+                using (var zip = new ZipFile(new MemoryStream(imageBytes)))
+                {
+                    outer = new Dictionary<string, byte[]>();
+                    var buffer = new byte[81920];
+                    foreach (ZipEntry entry in zip)
+                    {
+                        if (!entry.IsFile)
+                            continue;
+                        using (var s = zip.GetInputStream(entry))
+                        using (var ms = new MemoryStream())
+                        {
+                            int n;
+                            while ((n = s.Read(buffer, 0, buffer.Length)) > 0)
+                            {
+                                inflated += n;
+                                if (inflated > MaxImageDecompressedPayloadBytes)
+                                {
+                                    detail = ".image 解压后总体积超过安全上限";
+                                    return false;
+                                }
+                                ms.Write(buffer, 0, n);
+                            }
+                            outer[entry.Name] = ms.ToArray();
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                outer = null;
+            }
+
             if (outer == null || outer.Count == 0)
             {
                 detail = "无法解压 .image 或内容为空";
