@@ -93,14 +93,14 @@ namespace Commom.Helper
 
             ConstFunctionList.Instance.IsSupportLowGrayCard = ((data[18] & 0x10) >> 4) == 1;
 
-            // GetIntImageLink reads the link switches and FineGrayScale3 set above, so those lines
-            // must stay before this call.
+            ConstFunctionList.Instance.IsSupportMG20 = ((data[22] & 0x04) >> 2) == 1;//MG2.0渲染卡支持  20171031
+
+            // GetIntImageLink reads MG2.0, the link switches and FineGrayScale3 set above, so those
+            // lines must stay before this call.
             ConstFunctionList.Instance.SelectBitLink = GetIntImageLink();
 
             ConstFunctionList.Instance.IsSupportPowerBackUp = (((data[2]) & 0x04) >> 2) == 1;
             ConstFunctionList.Instance.PowerBackupEn = (((data[22]) & 0x40) >> 6) == 1;
-
-            ConstFunctionList.Instance.IsSupportMG20 = ((data[22] & 0x04) >> 2) == 1;//MG2.0渲染卡支持  20171031
 
             ConstFunctionList.Instance.IsSupportDynEngineV12 = ((data[22] & 0x08) >> 3) == 1;//动态引擎v12支持 20180109
             ConstFunctionList.Instance.IsSupportPowerCollect = ((data[19] & 0x20) >> 5) == 1;//纹波指令支持  20180118

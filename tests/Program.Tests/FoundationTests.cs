@@ -71,6 +71,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FunctionHelper_link_mode_follows_the_MG20_bit_of_the_same_table()
+        {
+            var table = new byte[64];
+            FunctionHelper.ConvertToFunctionByByte(table);
+            table[22] = 0x04;
+            FunctionHelper.ConvertToFunctionByByte(table);
+            Assert.Equal((int)PusMode.MX20, ConstFunctionList.Instance.SelectBitLink);
+            FunctionHelper.ConvertToFunctionByByte(new byte[64]);
+            Assert.Equal((int)PusMode.Null, ConstFunctionList.Instance.SelectBitLink);
+        }
+
+        [Fact]
         public void CabinetInfoHelper_maps_hubs_by_module_position_and_fills_the_rest()
         {
             ConstValue.Instance.AppType = AppTypeEnum.CabinetTool;
