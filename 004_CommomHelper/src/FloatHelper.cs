@@ -6,8 +6,8 @@ namespace Commom.Helper
     public static class FloatHelper
     {
         /// <summary>
-        /// Returns the fractional digits times ten, for example 2.5 gives "5" and then 50. A whole
-        /// number, whose text has no '.', gives 0.
+        /// Returns the first two fractional digits as hundredths, for example 2.5 gives "5" and then
+        /// 50, and 0.75 gives 75. A whole number, whose text has no '.', gives 0.
         /// </summary>
         public static byte DecimalToByte(float data)
         {
@@ -21,7 +21,7 @@ namespace Commom.Helper
             {
                 //拿到小数部分
                 strData = strData.Substring(strData.IndexOf('.') + 1);
-                return (byte)(Convert.ToByte(strData) * 10);
+                return Convert.ToByte(strData.PadRight(2, '0').Substring(0, 2));
             }
         }   
         public static string ChangePointDotation(this string Value)

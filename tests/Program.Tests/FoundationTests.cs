@@ -144,6 +144,13 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FloatHelper_gives_a_longer_fraction_in_hundredths()
+        {
+            Assert.Equal(75, FloatHelper.DecimalToByte(35.75f));
+            Assert.Equal(33, FloatHelper.DecimalToByte(1f / 3));
+        }
+
+        [Fact]
         public void ScanCardIniHelper_merges_the_chip_list_of_the_ini_file()
         {
             Directory.CreateDirectory(ConstPathValue.PragramIniFileConfigPath);
