@@ -136,14 +136,19 @@ namespace XController
                     Reply(context, 0, "", new { Type = HardwareType, ModelID = ModelId });
                     return;
                 case "/api/v1/device/hw/lock":
-                    // The program sends the lock mode's name as the method: a get, a lock or an unlock.
-                    if (method.Contains("UNLOCK"))
+                    // GET reads the lock, PUT takes it and DELETE gives it up; any other method is refused.
+                    if (method == "DELETE")
                     {
                         _lockIp = null;
                     }
-                    else if (method.Contains("LOCK") && !method.Contains("GET"))
+                    else if (method == "PUT")
                     {
                         _lockIp = context.Request.RemoteEndPoint.Address.ToString();
+                    }
+                    else if (method != "GET")
+                    {
+                        Reply(context, 405, "method not allowed", null);
+                        return;
                     }
                     Reply(context, 0, "", new { Locked = _lockIp == null ? 0 : 1, Ip = _lockIp ?? "" });
                     return;

@@ -144,6 +144,14 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void HwLock_QueriesTakesAndGivesUpTheLock()
+        {
+            Assert.Equal(0, XxControllerHwController.Instance.SetHwLock(ControllerFixture.Ip, HwlockMode.HwGetLock).Locked);
+            Assert.Equal(1, XxControllerHwController.Instance.SetHwLock(ControllerFixture.Ip, HwlockMode.HwLock).Locked);
+            Assert.Equal(0, XxControllerHwController.Instance.SetHwLock(ControllerFixture.Ip, HwlockMode.HwUnLock).Locked);
+        }
+
+        [Fact]
         public void CabinetController_ReadsTheCabinetListAndBaseInfo()
         {
             List<JsonCabinetInfo> cabinets = XxControllerCabinetController.Instance.GetCabinet(ControllerFixture.Ip);

@@ -164,10 +164,9 @@ namespace SI.ControllerNetworkLayer
         }
 
         /// <summary>
-        /// Under XCenter the call goes to the XCenter service. Otherwise the mode's enum name is
-        /// passed where other calls pass the method string ("GET"), so each HwlockMode name is used
-        /// as the request method. The 5000 ms timeout is longer than the 1500 ms used by the read
-        /// calls.
+        /// Under XCenter the call goes to the XCenter service. Otherwise the mode picks the request
+        /// method: GET reads the lock, PUT takes it and DELETE gives it up. The 5000 ms timeout is
+        /// longer than the 1500 ms used by the read calls.
         /// </summary>
         public LockState SetHwLock(string ip, HwlockMode hwlockMode, string json = "")
         {
@@ -190,7 +189,7 @@ namespace SI.ControllerNetworkLayer
                 var body = hwlockMode == HwlockMode.HwGetLock ? "" : string.IsNullOrEmpty(json) ? "{}" : json;
 
                 var httpResult = HttpRequestAccesser.HttpRequestNew(baseUrl + "/api/v1/device/hw/lock", body,
-                    hwlockMode.ToString(), "application/json", null, 5000, "");
+                    hwlockMode == HwlockMode.HwGetLock ? "GET" : hwlockMode == HwlockMode.HwLock ? "PUT" : "DELETE", "application/json", null, 5000, "");
                 if (null == httpResult || httpResult.code != 0)
                 {
                     string json2 = httpResult == null ? "httpResult=null" : string.Format("{0}", httpResult.code);
