@@ -133,6 +133,11 @@ namespace Program.Tests
                 MethodInfo load = panelType.GetMethod("LoadConfigFromFile");
                 Assert.True((bool)load.Invoke(panel, new object[] { file }));
                 Assert.Equal(3, prop.StandardLedModuleProp.SerialDotsNumPerColor);
+                // An imported timing is what the card is then saved with.
+                System.IO.File.WriteAllText(file, "T1H: 40");
+                Assert.True((bool)load.Invoke(panel, new object[] { file }));
+                panel.SaveDataParam();
+                Assert.Equal((ushort)40, prop.ChipPropey.GetType().GetProperty("RZ_T1H").GetValue(prop.ChipPropey));
                 // A value that does not parse stops the import.
                 System.IO.File.WriteAllText(file, "T1H: x");
                 Assert.False((bool)load.Invoke(panel, new object[] { file }));

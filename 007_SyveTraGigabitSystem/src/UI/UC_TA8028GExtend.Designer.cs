@@ -1101,6 +1101,9 @@ namespace SyveTra.GigabitSystem.UI
                         }
                     }
 
+                    _RZ_T1L = _extendProperty.RZ_T1H;
+                    _RZ_T0L = _extendProperty.RZ_T0L;
+                    _RZ_T = _extendProperty.RZ_T;
                     // 更新界面
                     UpdateNormalUI();
                     UpdateAdvancedUI();
