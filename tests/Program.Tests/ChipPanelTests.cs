@@ -299,6 +299,21 @@ namespace Program.Tests
             Assert.Equal(10, original.RedGain);
         }
 
+        [Fact]
+        public void Mw1882DefaultGainIsStep27OrTheLastStepOfAShorterTable()
+        {
+            // Default bit fields: a red field of one bit, 3 steps.
+            new ChipMW1882RGBVExtendProperty().GetDefaultGain(out int step, out int reg, out float gain);
+            Assert.Equal(2, step);
+            Assert.Equal(1f, gain);
+            new ChipMW1882RGBVExtendProperty().GetStepCurrentGain(5, out step, out gain);
+            Assert.Equal(2, step);
+            // Red bits 4..0: 33 steps, step 27 at 27 / 32.
+            new ChipMW1882RGBVExtendProperty { REndBit = 4 }.GetDefaultGain(out step, out reg, out gain);
+            Assert.Equal(27, reg);
+            Assert.Equal(27f / 32f, gain);
+        }
+
         internal static void WithService(Action<LCTServerMessageProxy> body)
         {
             Process service = Process.Start(DeviceTests.ServicePath());

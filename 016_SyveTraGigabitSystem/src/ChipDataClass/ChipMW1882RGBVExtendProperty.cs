@@ -540,7 +540,7 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
         /// <summary>
         /// This field stays null until CurrentGainStepInfo is read or set. GetDefaultGain and
-        /// GetStepCurrentGain read it directly and fail while it is null.
+        /// GetStepCurrentGain read the property, which builds it.
         /// </summary>
         private CurrentGainStepInfo _currentGainStepInfo = null;
 
@@ -636,10 +636,11 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             currentGain = 0f;
 
             // Step 27 exists only when the table has at least 28 steps. That needs a red field at
-            // least 5 bits wide (2^5 + 1 = 33 steps).
-            defalutStep = 0x1b;
+            // least 5 bits wide (2^5 + 1 = 33 steps); a shorter table gives its last step.
+            CurrentGainStepInfo stepInfo = this.CurrentGainStepInfo;
+            defalutStep = Math.Min(0x1b, stepInfo.TotalStep - 1);
 
-            RegistorGainMapping mapping = this._currentGainStepInfo.GainStepMapping[defalutStep];
+            RegistorGainMapping mapping = stepInfo.GainStepMapping[defalutStep];
             registorValue = mapping.RegistorValue;
             currentGain = mapping.CurrentGain;
 
@@ -654,11 +655,12 @@ namespace SyveTra.GigabitSystem.ChipDataClass
         public void GetStepCurrentGain(int registorValue, out int step, out float currentGain)
         {
             // Clamped only from above, so a negative register value goes to the lookup unchanged.
+            CurrentGainStepInfo stepInfo = this.CurrentGainStepInfo;
             step = registorValue;
-            if (step > this._currentGainStepInfo.TotalStep - 1)
-                step = this._currentGainStepInfo.TotalStep - 1;
+            if (step > stepInfo.TotalStep - 1)
+                step = stepInfo.TotalStep - 1;
 
-            currentGain = this._currentGainStepInfo.GainStepMapping[step].CurrentGain;
+            currentGain = stepInfo.GainStepMapping[step].CurrentGain;
         }
         /// <summary>
         /// 增益增益范围
