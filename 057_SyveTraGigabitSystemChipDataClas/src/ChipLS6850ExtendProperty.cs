@@ -379,11 +379,11 @@ namespace SyveTra.GigabitSystem.ChipDataClass
                     SDK.loadConfigBuffer6619(pPmData, Constants.DataLength * 2);
                 }
             }
-            // Unlike the other overload, this one snapshots PM/DM straight after loading, before
-            // the session values are restored.
-            SetPMDMData();
             int bufLen = Math.Min(PmData.Length, Constants.DataLength * 2);
             MergeHighNumberFromLoadedPm(bufLen);
+            // Unlike the other overload, this one snapshots PM/DM straight after loading and
+            // merging the PM's high-gray level, before the session values are restored.
+            SetPMDMData();
             int savedMaxRefreshRate = MaxRefreshRate;
             double savedShiftClock = ShiftClock;
             int savedClockPhase = ClockPhase;
