@@ -145,6 +145,28 @@ namespace Program.Tests
             System.IO.File.Delete(file);
         }
 
+        [Theory]
+        [InlineData(573)]
+        [InlineData(577)]
+        public void RZChipDefaultsOnALaterDayReadTheLatestEarlierDaysFile(int chipCode)
+        {
+            ChipBaseExtendPropey chip = ScanBoardProperty.GetChipPropeyByChipType(new ChipType(chipCode, false));
+            string dir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RZV2ConfigFile");
+            string yesterday = System.IO.Path.Combine(dir, $"{chip.ChipType}_{DateTime.Now.AddDays(-1):yyyyMMdd}.txt");
+            System.IO.Directory.CreateDirectory(dir);
+            System.IO.File.Delete(System.IO.Path.Combine(dir, $"{chip.ChipType}_{DateTime.Now:yyyyMMdd}.txt"));
+            System.IO.File.WriteAllText(yesterday, "T1H: 40");
+            try
+            {
+                chip.SetChipRegisterDefaultValue();
+                Assert.Equal((ushort)40, chip.GetType().GetProperty("RZ_T1H").GetValue(chip));
+            }
+            finally
+            {
+                System.IO.File.Delete(yesterday);
+            }
+        }
+
         [Fact]
         public void GS6112ExtendPanelSendWritesTheVoltagesToTheCards()
         {

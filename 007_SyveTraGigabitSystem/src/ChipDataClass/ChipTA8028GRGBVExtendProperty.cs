@@ -3,6 +3,7 @@ using SyveTra.GigabitSystem.DataClass;
 using SyveTra.GigabitSystem.ProtocolEnum;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Text;
@@ -666,11 +667,18 @@ namespace SyveTra.GigabitSystem.ChipDataClass
             GreenFirstReg4 = 0x0000;
             BlueFirstReg4 = 0x1004;
 
-            // There is one file per day: ChipType followed by today's date as yyyyMMdd. On a new
-            // day a fresh default file is created, so edits made to an earlier day's file are not
-            // read.
+            // There is one file per day: ChipType followed by today's date as yyyyMMdd. A day
+            // without its own file reads the latest earlier day's file, so edits made to it still
+            // hold; a default file is written only when there is none.
             string configFileName = string.Format("{0}_{1:yyyyMMdd}.txt", ChipType, DateTime.Now);
             string strPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CONFIG_DIR_NAME, configFileName);
+            string configDir = Path.GetDirectoryName(strPath);
+            if (!File.Exists(strPath) && Directory.Exists(configDir))
+            {
+                strPath = Directory.GetFiles(configDir, ChipType + "_*.txt")
+                    .Where(f => Path.GetFileName(f).Length == configFileName.Length && Path.GetFileName(f).Substring(configFileName.Length - 12, 8).All(char.IsDigit) && string.CompareOrdinal(Path.GetFileName(f), configFileName) < 0)
+                    .OrderBy(f => f, StringComparer.Ordinal).LastOrDefault() ?? strPath;
+            }
             // This must run before the gain lines, because it loads both the bit positions
             // (RStartBit and the rest) and the gain values placed at them.
             LoadConfigFromFile(strPath);

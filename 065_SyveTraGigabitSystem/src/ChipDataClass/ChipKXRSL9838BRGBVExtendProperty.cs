@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using SyveTra.GigabitSystem.ChipDataClass.ChipCommonData;
@@ -1054,9 +1055,17 @@ namespace SyveTra.GigabitSystem.ChipDataClass
 
             #region 默认值
             // The file name carries the chip type and today's date, so each calendar day reads its
-            // own file. A day without one gets a freshly written default file.
+            // own file. A day without one reads the latest earlier day's file, so edits made to it
+            // still hold; a default file is written only when there is none.
             String fileName = string.Format("{0}_{1:yyyyMMdd}.txt", ChipType, System.DateTime.Now);
             String filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CONFIG_DIR_NAME, fileName);
+            String configDir = Path.GetDirectoryName(filePath);
+            if (!File.Exists(filePath) && Directory.Exists(configDir))
+            {
+                filePath = Directory.GetFiles(configDir, ChipType + "_*.txt")
+                    .Where(f => Path.GetFileName(f).Length == fileName.Length && Path.GetFileName(f).Substring(fileName.Length - 12, 8).All(char.IsDigit) && string.CompareOrdinal(Path.GetFileName(f), fileName) < 0)
+                    .OrderBy(f => f, StringComparer.Ordinal).LastOrDefault() ?? filePath;
+            }
             LoadConfigFromFile(filePath);
             #endregion
 
