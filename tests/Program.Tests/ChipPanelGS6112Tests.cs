@@ -151,5 +151,26 @@ namespace Program.Tests
                 Assert.Equal(new[] { 5, 4, 3 }, new[] { full.BlankUnitNumPerScan, full.CtrlEndPoint, full.RowChangePoint });
             }
         }
+
+        [Fact]
+        public void ExtendPanelKeepsTheStoredVoltageForAnAdvancedBoxThatIsNotHex()
+        {
+            ChipGS6112RGBVExtendProperty chip = new ChipGS6112RGBVExtendProperty();
+            chip.RedProperty.IsAdvanceModel = true;
+            chip.RedProperty.TurningPointVoltage = 5;
+            chip.GreenProperty.TurningPointVoltage = 6;
+            chip.BlueProperty.TurningPointVoltage = 7;
+            using (UC_GS6112ExtendNew panel = new UC_GS6112ExtendNew())
+            {
+                panel.ScanBdProp = new ScanBoardProperty { ChipPropey = chip };
+                panel.UpdateDataParam();
+                // Green's box left empty keeps 6; blue's low byte 3A gives 10.
+                Field<TextBox>(panel, "textBox_GLow").Text = "";
+                Field<TextBox>(panel, "textBox_BLow").Text = "3A";
+                panel.SaveDataParam();
+                chip = panel.Chip6112RGBVExtendPropey;
+                Assert.Equal(new[] { 5, 6, 10 }, new[] { chip.RedProperty.TurningPointVoltage, chip.GreenProperty.TurningPointVoltage, chip.BlueProperty.TurningPointVoltage });
+            }
+        }
     }
 }

@@ -367,18 +367,21 @@ namespace SyveTra.GigabitSystem.UI
         }
         
         /// <summary>
-        /// Each box must hold hex text, or Convert throws. Only the low byte of each parsed value
-        /// is kept.
+        /// A box left empty or holding text that is not hex keeps the stored byte. Only the low
+        /// byte of each parsed value is kept.
         /// </summary>
         private void GetAdvanceModelData()
         {
-            byte[] btmp = new byte[8];
-            btmp[0] = (byte)Convert.ToInt16(textBox_RLow.Text, 16);
-            btmp[1] = (byte)Convert.ToInt16(textBox_RHigh.Text, 16);
-            btmp[2] = (byte)Convert.ToInt16(textBox_GLow.Text, 16);
-            btmp[3] = (byte)Convert.ToInt16(textBox_GHigh.Text, 16);
-            btmp[4] = (byte)Convert.ToInt16(textBox_BLow.Text, 16);
-            btmp[5] = (byte)Convert.ToInt16(textBox_BHigh.Text, 16);
+            byte[] btmp = _chip6112RGBVExtendPropey.GetFirstGroupBytes();
+            TextBox[] boxes = { textBox_RLow, textBox_RHigh, textBox_GLow, textBox_GHigh, textBox_BLow, textBox_BHigh };
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                short value;
+                if (short.TryParse(boxes[i].Text, System.Globalization.NumberStyles.HexNumber, null, out value))
+                {
+                    btmp[i] = (byte)value;
+                }
+            }
 
             // Each pair forms a little-endian 16-bit word, e.g. low 5C and high 00 give 0x005C.
             ushort red2 = (ushort)(btmp[0] | (btmp[1] << 8));
