@@ -109,5 +109,16 @@ namespace Program.Tests
             Assert.Equal(61u, card.ConstData.ChipRegisterGroups[1].Red & 0x7F);
             Assert.Equal(0u, card.ConstData.ChipRegisterGroups[13].Red & 0x80);
         }
+
+        [Fact]
+        public void Dp3375s_module_step_without_a_next_step_parameter_still_stores_the_refresh_count()
+        {
+            ReceiverCard card = ChipPluginJobsP4Tests.Card();
+            IChipCommon chip = NewChip("DP3375S", FreVerionEnum.Ver_V2_0, card);
+            SmartSettingConstValue.Instance.NextStepParamInstance = null;
+            Assert.True(((IChipSmartSettingStepFactory)chip).FilledModuleInfoToScanBoardProperty());
+            uint refresh = card.ConstData.CapabilityParam.RefNumPerVs;
+            Assert.Equal(refresh - 1, ((card.ConstData.ChipRegisterGroups[13].Red >> 7) & 1) * 128 + (card.ConstData.ChipRegisterGroups[1].Red & 0x7F));
+        }
     }
 }

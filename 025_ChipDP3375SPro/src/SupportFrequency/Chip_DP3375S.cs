@@ -423,7 +423,10 @@ namespace Chip_DP3375S_Pro.SupportFrequency
             }
             // Marking smart setting completed stops the channel override in GetDefaultRegister and
             // in the WriteFile branch of InitParam.
-            CommonData.SmartSettingConstValue.Instance.NextStepParamInstance.IsSmartSettingCompleted = true;
+            if (CommonData.SmartSettingConstValue.Instance.NextStepParamInstance != null)
+            {
+                CommonData.SmartSettingConstValue.Instance.NextStepParamInstance.IsSmartSettingCompleted = true;
+            }
             var chipCapability = new Chip_DP3375S_Caculator();
             // RefNumPerVs is read only after UpdateCapability, so the VS fields follow the value
             // present once the calculator has run.
