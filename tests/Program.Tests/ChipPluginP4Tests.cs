@@ -93,6 +93,16 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Sm16380sk_efficiency_keeps_the_fraction_of_a_divider_of_3()
+        {
+            ReceiverCard card = Sm16380skCard();
+            card.ConstData.ChipRegisterGroups[0x05].Red = (2u << 5) | 2u;
+            Sm16380sk().UpdateCapability<ModuleChipType>(card, 60f);
+            // (256/3)·16·64·8·8/(1000/60·10⁶) = 0.33554 (a truncated 85 would give 0.33423).
+            Assert.Equal(0.33554, card.ConstData.CapabilityParam.BrightEfficiency, 4);
+        }
+
+        [Fact]
         public void Sm16380sk_calculator_refuses_a_missing_or_non_positive_frame_rate()
         {
             ReceiverCard card = Sm16380skCard();

@@ -124,10 +124,9 @@ namespace Chip_SM16380SK_Pro.SupportFrequency2_1
                 //数据刷新时钟频率=20MHZ×[GclkNumLines]×4/[FreqDivFactorP+ 1]
                 int actualDataRate = RegisterAddressHelper.GetReceiveCardValue(_receiverCard, RegisterMapper.GclkNumLines) * 4;
                 int refNumPerVs = (int)_receiverCard.ConstData.CapabilityParam.RefNumPerVs;
-                // actualDataRate / gclkdiv is an integer division that truncates before the float
-                // math, e.g. 20 / 3 = 6. The ms field period times 10^6 is in ns. Any exception
-                // makes the method return 0.
-                radio = (float)((actualDataRate / gclkdiv) * _scanCount * refNumPerVs * 8 * _dclkUnitCycle / (_fieldPeriod * Math.Pow(10, 6)));//亮度效率
+                // actualDataRate / gclkdiv keeps its fraction, e.g. 20 / 3 = 6.67. The ms field
+                // period times 10^6 is in ns. Any exception makes the method return 0.
+                radio = (float)(((float)actualDataRate / gclkdiv) * _scanCount * refNumPerVs * 8 * _dclkUnitCycle / (_fieldPeriod * Math.Pow(10, 6)));//亮度效率
             }
             catch (Exception exp) 
             {
