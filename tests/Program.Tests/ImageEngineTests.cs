@@ -84,6 +84,15 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Mbi5864ChipDataShortOfEveryRegisterIsNotRead()
+        {
+            var regs = Enumerable.Range(0, 4).Select(_ => new Register { R = 7 }).ToList();
+            var read = new Nova.DMLayer.Object.Cabinet.CabinetConvertHelper.RecviverCardReadParam { ChipRegGoupsData = new byte[24], Address200Data = new byte[1] };
+            ReadScanBoardParamHelper.ConvertChipMBI5864RegisterData(read, regs);
+            Assert.All(regs, r => Assert.Equal(7u, r.R));
+        }
+
+        [Fact]
         public void ColourBlockReadsBackWhatWasWritten()
         {
             var led = Gamut("LED", 0.68, 0.31, 200.25);

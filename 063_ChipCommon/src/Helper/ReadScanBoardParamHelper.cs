@@ -1011,7 +1011,7 @@ namespace ChipCommon.Helper
 			}
 
 			var lsControllerRegGroupList = readScanBoardParam.ChipRegGoupsData;
-			if (lsControllerRegGroupList.Length < (regList.Count - 2) * 8)
+			if (lsControllerRegGroupList.Length < regList.Count * 8)
 			{
 				return;
 			}
