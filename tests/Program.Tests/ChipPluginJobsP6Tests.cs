@@ -120,5 +120,15 @@ namespace Program.Tests
             uint refresh = card.ConstData.CapabilityParam.RefNumPerVs;
             Assert.Equal(refresh - 1, ((card.ConstData.ChipRegisterGroups[13].Red >> 7) & 1) * 128 + (card.ConstData.ChipRegisterGroups[1].Red & 0x7F));
         }
+
+        [Fact]
+        public void Dp3375s_blank_preset_comes_from_the_card_read_back()
+        {
+            IChipCommon chip = NewChip("DP3375S", FreVerionEnum.Ver_V2_0, ChipPluginJobsP4Tests.Card());
+            ReceiverCard read = ChipPluginJobsP4Tests.Card();
+            read.ConstData.CapabilityParam.BlankOptPreSet = 9;
+            ((IConvertChipReadDataFromScanBoard)chip).AnalysisChipRelatedData(new Nova.DMLayer.Object.Cabinet.CabinetConvertHelper.RecviverCardReadParam(), ref read);
+            Assert.Equal(9, chip.GetType().GetProperty("Blackfield").GetValue(chip));
+        }
     }
 }

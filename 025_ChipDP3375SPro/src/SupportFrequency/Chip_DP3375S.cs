@@ -337,7 +337,7 @@ namespace Chip_DP3375S_Pro.SupportFrequency
             if (card?.ConstData != null && card.ConstData.CapabilityParam != null)
             {
                 // Blackfield is taken only after the V2_1 analysis has filled the capability data.
-                Blackfield = (int)_receiverCard.ConstData.CapabilityParam.BlankOptPreSet;
+                Blackfield = (int)card.ConstData.CapabilityParam.BlankOptPreSet;
             }
         }
 
