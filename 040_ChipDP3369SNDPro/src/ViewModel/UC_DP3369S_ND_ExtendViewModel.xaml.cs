@@ -61,7 +61,7 @@ namespace Chip_DP3369S_ND_Pro.ViewModel
         {
             try
             {
-                IGAIN_REG_CALCULATION(ref reg08, ref reg0f, "DP6369S", gaincacl, inflectPointLevel); //Note:可以调试分析
+                IGAIN_REG_CALCULATION(ref reg08, ref reg0f, "DP3369S", gaincacl, inflectPointLevel); //Note:可以调试分析
 
                 LogHelper.WriteLog(new MsgInfo()//Note:将该文件修改为与送验一致后，这里SME分析log的输入值、输出值与送验一致
                 {
