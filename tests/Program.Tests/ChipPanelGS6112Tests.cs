@@ -153,6 +153,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DriverCapabilityPanelStoresTheGclkPickedWithNoDclkSelected()
+        {
+            using (Form form = new Form())
+            using (UC_Capability_DriverChipGS6112 panel = new UC_Capability_DriverChipGS6112())
+            {
+                ScanBoardProperty prop = Card((ScanType)16);
+                Show(form, panel, prop);
+                Field<ComboBox>(panel, "comboBox_ShiftClock").SelectedIndex = -1;
+                // The first GCLK item is 125 / 32 MHz.
+                Field<ComboBox>(panel, "comboBox_gclkFreq").SelectedIndex = 0;
+                Assert.Equal(32, prop.GCLKRate);
+            }
+        }
+
+        [Fact]
         public void ExtendPanelKeepsTheStoredVoltageForAnAdvancedBoxThatIsNotHex()
         {
             ChipGS6112RGBVExtendProperty chip = new ChipGS6112RGBVExtendProperty();

@@ -832,7 +832,7 @@ namespace SyveTra.GigabitSystem.UI
             {
                 try
                 {
-                    if (comboBox_ShiftClock.SelectedIndex == -1)
+                    if (comboBox_gclkFreq.SelectedIndex == -1)
                         return;
                     if (_scanBdProperty != null)
                     {
