@@ -14,7 +14,6 @@ using Nova.Windows.Forms;
 namespace SyveTra.GigabitSystem.UI
 {
     [Export(typeof(UC_ChipExtendBase))]
-    [Export(typeof(UC_ChipExtendBase))]
     public partial class UC_GS6112ExtendNew : UC_ChipExtendBase
     {
         /// <summary>
