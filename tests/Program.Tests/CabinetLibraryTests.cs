@@ -261,6 +261,10 @@ namespace Program.Tests
                 unplaced.ConstData.CabinetConstructionInfo.ModuleInfos[1].ModuleGroupInfoArr[0].DataGroupInCabinet = -1;
                 Assert.False(ValidataScanBd.Instance.ValidataData(unplaced, out code, out error));
                 Assert.Equal(ErrorCode.errorCabinetDataGroup, code);
+
+                unplaced.ConstData.CabinetConstructionInfo.ModuleInfos = null;
+                Assert.False(ValidataScanBd.Instance.ValidataData(unplaced, out code, out error));
+                Assert.Equal(ErrorCode.errorCabinetConfigure, code);
             }
             finally
             {

@@ -57,7 +57,7 @@ namespace SelnoTor.Send
             {
                 if (codeindex == 0)
                 {
-                    code = ErrorCode.errorEquipment;
+                    code = ErrorCode.errorCabinetConfigure;
                     errorStr = LangStrResource.ModeBase.GetLangStrEx("箱体信息未配置，不能验证", "Cabinte_FailTip");
                 }
                 else if (codeindex == 1)
