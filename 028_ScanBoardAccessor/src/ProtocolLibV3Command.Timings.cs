@@ -357,13 +357,13 @@ namespace ScanBoardAccessor
                 }
             }
             // Gray depth goes out before the table, and the same table then goes to three
-            // addresses 0x200 apart. The send results are not inspected, and the method returns
-            // Success once all four sends have run.
-            SendPackage(GetPackage(new byte[] { (byte)grayDepth }, 0x02000025), isPublicDevice, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000000), isPublicDevice, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000200), isPublicDevice, listEquipment, isBroadcast);
-            SendPackage(GetPackage(dataGammaTable, 0x05000400), isPublicDevice, listEquipment, isBroadcast);
-            return PackageResult.Success;
+            // addresses 0x200 apart. All four sends run, and their results are combined with
+            // bitwise OR, so anything other than Success is returned.
+            PackageResult result = SendPackage(GetPackage(new byte[] { (byte)grayDepth }, 0x02000025), isPublicDevice, listEquipment, isBroadcast);
+            result |= SendPackage(GetPackage(dataGammaTable, 0x05000000), isPublicDevice, listEquipment, isBroadcast);
+            result |= SendPackage(GetPackage(dataGammaTable, 0x05000200), isPublicDevice, listEquipment, isBroadcast);
+            result |= SendPackage(GetPackage(dataGammaTable, 0x05000400), isPublicDevice, listEquipment, isBroadcast);
+            return result;
         }
 
         /// <summary>

@@ -237,6 +237,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void GammaTable18BitV2_ToACardThatIsNotOnTheController_ReportsTheFailure()
+        {
+            var before = Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance;
+            Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance = NewCard();
+            try
+            {
+                var missing = new List<AbstractEquipment> { Card(9, 7) };
+                Assert.NotEqual(PackageResult.Success, ((ProtocolLibV3Command)Param).Set18BitV2GammaTable(NewCard(), false, missing));
+            }
+            finally
+            {
+                Nova.DMLayer.Object.CommonConstValue.Instance.ReceiverCardInstance = before;
+            }
+        }
+
+        [Fact]
         public void CardThatIsNotOnTheController_FailsTheWrite()
         {
             var missing = Card(9, 7);
