@@ -2373,16 +2373,16 @@ namespace ScanBoardAccessor
 
 
             // Block offsets and word counts match the SetScanBoardInfo calls in the writer.
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeCntNumReg, 3, 56);
+            receiverCard.Scanboard02Info.DataTimeCntNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeCntNumReg, 3, 56);
 
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeTotalUnitNumReg, 7, 62);
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeClkOutNumReg, 3, 76);
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeCntNumReg, 3, 85);
+            receiverCard.Scanboard02Info.DataTimeTotalUnitNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeTotalUnitNumReg, 7, 62);
+            receiverCard.Scanboard02Info.DataTimeClkOutNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.DataTimeClkOutNumReg, 3, 76);
+            receiverCard.Scanboard02Info.OeTimeCntNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeCntNumReg, 3, 85);
 
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeTotalUnitNumReg, 7, 91);
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeDecodeStartPosiReg, 3, 105);
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeRowStartPosiReg, 3, 111);
-            RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeRowHighNumReg, 3, 117);
+            receiverCard.Scanboard02Info.OeTimeTotalUnitNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeTotalUnitNumReg, 7, 91);
+            receiverCard.Scanboard02Info.OeTimeDecodeStartPosiReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeDecodeStartPosiReg, 3, 105);
+            receiverCard.Scanboard02Info.OeTimeRowStartPosiReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeRowStartPosiReg, 3, 111);
+            receiverCard.Scanboard02Info.OeTimeRowHighNumReg = RegDataToScanBoard(data, receiverCard.Scanboard02Info.OeTimeRowHighNumReg, 3, 117);
 
 
             // Reads five bytes from 144. The writer puts the public decode parameter in byte 144,
@@ -2401,9 +2401,11 @@ namespace ScanBoardAccessor
         /// <param name="sourceData">字节</param>
         /// <param name="length">长度</param>
         /// <param name="start">开始点</param>
-        private static void RegDataToScanBoard(byte[] data, ushort[] sourceData, int length, int start)
+        private static ushort[] RegDataToScanBoard(byte[] data, ushort[] sourceData, int length, int start)
         {
-            // Fills the given array in place with length little-endian words read from start.
+            // Fills the given array in place with length little-endian words read from start. A
+            // null or shorter array is replaced by a new one; the filled array is returned for
+            // the caller to store.
             if (sourceData == null || sourceData.Length < length)
             {
                 sourceData = new ushort[length];
@@ -2414,6 +2416,7 @@ namespace ScanBoardAccessor
                 tempArray[i] = (ushort)((data[start + 2 * i + 1] << 8) | (data[start + 2 * i]));
             }
             Array.Copy(tempArray, sourceData, length);
+            return sourceData;
         }
         #endregion
 

@@ -179,6 +179,26 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ReceiverCardOperate_CbbImage_FillsACardWithoutRegisterArrays()
+        {
+            ChipPluginJobsP4Tests.WriteScript();
+            try
+            {
+                var card = ChipPluginJobsP4Tests.Card();
+                card.Scanboard02Info.DataTimeCntNumReg = new ushort[] { 1, 2, 3 };
+                byte[] cbb = ReceiverCardOperate.Instance.ScanboardCbbData(card);
+                var back = ChipPluginJobsP4Tests.Card();
+                back.Scanboard02Info.DataTimeCntNumReg = null;
+                ReceiverCardOperate.Instance.AddressCbbDataToScanBoard(cbb, ref back);
+                Assert.Equal(new ushort[] { 1, 2, 3 }, back.Scanboard02Info.DataTimeCntNumReg);
+            }
+            finally
+            {
+                System.IO.File.Delete(ChipPluginJobsP4Tests.ScriptPath);
+            }
+        }
+
+        [Fact]
         public void ReceiverCardOperate_SubFieldLightTime_KeepsItsHighByte()
         {
             var card = NewCard();
