@@ -357,9 +357,9 @@ namespace ChipCommon.Model.LSExtend
             ConfigDll6619Sdk.SetHighFrequenceStatus(HighFrequenceStatus);
 
             ConfigDll6619Sdk.Set9739Mode(Mode9739);
-            GetOELoLevelSelf();
-            GetOEHiLevelSelf();
-            GetMinPulseSelf();
+            ConfigDll6619Sdk.SetOELoLevel(OELoLevel);
+            ConfigDll6619Sdk.SetOEHiLevel(OEHiLevel);
+            ConfigDll6619Sdk.SetMinPulse(MinWidth);
             ConfigDll6619Sdk.SetMCup(ColEliminateUpPointOne, ColEliminateUpPointTwo, ColEliminateUpPointThree);
             ConfigDll6619Sdk.SetBlSel(ColUpVoltageOne, ColUpVoltageTwo, ColUpVoltageThree);
             ConfigDll6619Sdk.SetSelVds(CurrentThresholdVoltateOne, CurrentThresholdVoltateTwo, CurrentThresholdVoltateThree);
